@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using AutoGenerate.DbClass;
+
+namespace AutoGenerate.Data
+{
+    /// <summary>
+    /// Per-level transform for the gold storage model and shadow. It has the same layout as
+    /// GoldMineSizeProperty: one int and ten floats.
+    /// </summary>
+    [Serializable]
+    public class GoldStorageSizeProperty : PropertyBase
+    {
+        /// <summary>
+        /// 等级
+        /// </summary>
+        public Int32 Level;
+        /// <summary>
+        /// 缩放x
+        /// </summary>
+        public Single ScaleX;
+        /// <summary>
+        /// 缩放y
+        /// </summary>
+        public Single ScaleY;
+        /// <summary>
+        /// Shadow缩放x
+        /// </summary>
+        public Single ShadowScaleX;
+        /// <summary>
+        /// Shadow缩放y
+        /// </summary>
+        public Single ShadowScaleY;
+        /// <summary>
+        /// Shadow位置x
+        /// </summary>
+        public Single ShadowPosX;
+        /// <summary>
+        /// Shadow位置y
+        /// </summary>
+        public Single ShadowPosY;
+        /// <summary>
+        /// Shadow位置z
+        /// </summary>
+        public Single ShadowPosZ;
+        /// <summary>
+        /// 位置x
+        /// </summary>
+        public Single PosX;
+        /// <summary>
+        /// 位置y
+        /// </summary>
+        public Single PosY;
+        /// <summary>
+        /// 位置z
+        /// </summary>
+        public Single PosZ;
+
+        public GoldStorageSizeProperty()
+        {
+        }
+
+        public void FillByDb(db_base data)
+        {
+            var InfoalDB = data as DbClass.db_gold_storageSize;
+            Level = InfoalDB.Level;
+            ScaleX = InfoalDB.ScaleX;
+            ScaleY = InfoalDB.ScaleY;
+            ShadowScaleX = InfoalDB.ShadowScaleX;
+            ShadowScaleY = InfoalDB.ShadowScaleY;
+            ShadowPosX = InfoalDB.ShadowPosX;
+            ShadowPosY = InfoalDB.ShadowPosY;
+            ShadowPosZ = InfoalDB.ShadowPosZ;
+            PosX = InfoalDB.PosX;
+            PosY = InfoalDB.PosY;
+            PosZ = InfoalDB.PosZ;
+        }
+
+        /// <summary>
+        /// The field order must match DeSerialize exactly. Swapping two float fields would still
+        /// read without error but put the wrong values in place.
+        /// </summary>
+        public override void Serialize(MemoryStream stream)
+        {
+            RecordHelper.WriteInt(stream, Level);
+            RecordHelper.WriteFloat(stream, ScaleX);
+            RecordHelper.WriteFloat(stream, ScaleY);
+            RecordHelper.WriteFloat(stream, ShadowScaleX);
+            RecordHelper.WriteFloat(stream, ShadowScaleY);
+            RecordHelper.WriteFloat(stream, ShadowPosX);
+            RecordHelper.WriteFloat(stream, ShadowPosY);
+            RecordHelper.WriteFloat(stream, ShadowPosZ);
+            RecordHelper.WriteFloat(stream, PosX);
+            RecordHelper.WriteFloat(stream, PosY);
+            RecordHelper.WriteFloat(stream, PosZ);
+        }
+
+        public override void DeSerialize(MemoryStream stream)
+        {
+            Level = RecordHelper.ReadInt(stream);
+            ScaleX = RecordHelper.ReadFloat(stream);
+            ScaleY = RecordHelper.ReadFloat(stream);
+            ShadowScaleX = RecordHelper.ReadFloat(stream);
+            ShadowScaleY = RecordHelper.ReadFloat(stream);
+            ShadowPosX = RecordHelper.ReadFloat(stream);
+            ShadowPosY = RecordHelper.ReadFloat(stream);
+            ShadowPosZ = RecordHelper.ReadFloat(stream);
+            PosX = RecordHelper.ReadFloat(stream);
+            PosY = RecordHelper.ReadFloat(stream);
+            PosZ = RecordHelper.ReadFloat(stream);
+        }
+    }
+}

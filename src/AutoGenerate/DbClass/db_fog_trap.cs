@@ -1,0 +1,26 @@
+using AutoGenerate.Type;
+
+namespace AutoGenerate.DbClass
+{
+    /// <summary>
+    /// Fog trap stats for one Level.
+    /// </summary>
+    public class db_fog_trap : db_base
+    {
+	    public int Level;
+	    public int Hitpoints;
+	    public int UpgradingCostGold;
+	    public int UpgradingTime;
+	    public int MainBuildingLv;
+	    public TargetType TargetType;
+	    public DamageType DamageType;
+	    public int Damage;
+	    public int Range;
+	    public float Radius;
+	    public float Delay;
+	    public int AoeLimit;
+	    public int Exp;
+	    public int AutoFillCountMax;
+	    public int FillOneCost;
+    }
+}

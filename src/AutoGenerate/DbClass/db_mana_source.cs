@@ -1,0 +1,18 @@
+namespace AutoGenerate.DbClass
+{
+    /// <summary>
+    /// One row of the mana source table. ResourcePerHour is the output, and MainBuildingLv is the
+    /// main building level this row needs.
+    /// </summary>
+    public class db_mana_source : db_base
+	{
+        public int Level; //等级
+        public int Hitpoints; //生命值
+        public int UpgradingCostGold; //升级消耗金豆
+        public int UpgradingTime; //升级时间
+        public int ResourcePerHour; //每小时生产资源量
+        public int ManaCapacity; //可储备的魔法能量
+        public int MainBuildingLv; //主基地限制等级
+        public int Exp; //提供经验
+	}
+}

@@ -1,0 +1,16 @@
+namespace AutoGenerate.DbClass
+{
+    /// <summary>
+    /// One row of the research center table. Upgrades cost mana, and MainBuildingLv is the main
+    /// building level this row needs.
+    /// </summary>
+    public class db_research_center : db_base
+	{
+        public int Level; //等级
+        public int Hitpoints; //生命值
+        public int UpgradingCostMana; //升级消耗魔法
+        public int UpgradingTime; //升级时间
+        public int MainBuildingLv; //主基地限制等级
+        public int Exp; //提供经验
+	}
+}

@@ -1,0 +1,90 @@
+using System;
+
+namespace Message
+{
+	public class CgCreateBuildingByItem : AbstractNetMessage
+	{
+        //Auto Generate, Do NOT Edit.
+        public CgCreateBuildingByItem(){
+        }
+
+        public CgCreateBuildingByItem(long PlayerId, int ItemId, RecordBuildingInfoMacro BuildingRecord){
+            this.PlayerId = PlayerId;
+            this.ItemId = ItemId;
+            this.BuildingRecord = BuildingRecord;
+        }
+        public long PlayerId{get;set;}
+
+        public int ItemId{get;set;}
+
+        public RecordBuildingInfoMacro BuildingRecord{get;set;}
+
+        public override short Type{
+            get{ return 1109; }
+        }
+
+
+        public override string TypeName{
+            get{ return "CG_CREATE_BUILDING_BY_ITEM"; }
+        }
+
+
+        protected override AbstractMacro NewLocal(short type){
+
+            throw new ArgumentException("local " + type + "'s class does not exist");
+
+        }
+
+        public override void WriteImpl(Rudp.RudpBuffer buffer){
+
+            MessageUtil.WriteInt64(buffer, PlayerId);
+
+            MessageUtil.WriteInt32(buffer, ItemId);
+
+            MessageUtil.WriteMacro(buffer, this.BuildingRecord);
+
+        }
+
+        public override void ReadImpl(Rudp.RudpBuffer buffer){
+
+            PlayerId = MessageUtil.ReadInt64(buffer);
+            ItemId = MessageUtil.ReadInt32(buffer);
+            this.BuildingRecord = (RecordBuildingInfoMacro) MessageUtil.ReadMacro(buffer);
+
+
+        }
+
+
+
+        public override bool Equals(object obj) {
+			var other = obj as CgCreateBuildingByItem;
+			if(other == null){
+				return false;
+			}
+			return new EqualsBuilder()
+				.IsEquals
+				;
+		}
+
+		public override int GetHashCode() {
+			return new HashCodeBuilder()
+				.HashCode
+				;
+		}
+
+		public override string ToString() {
+			var builder = new System.Text.StringBuilder();
+			builder.Append ("CgCreateBuildingByItem [");
+			builder.Append ("PlayerId = ");
+			builder.Append (PlayerId);
+			builder.Append (", ");
+			builder.Append ("ItemId = ");
+			builder.Append (ItemId);
+			builder.Append (", ");
+			builder.Append ("BuildingRecord = ");
+			builder.Append (this.BuildingRecord);
+			builder.Append ("]");
+			return builder.ToString();
+		}
+    }
+}

@@ -1,0 +1,130 @@
+namespace Message {
+	using Message;
+	using System.Text;
+	using System;
+	using System.Collections.Generic;
+	using System.Net.Sockets;
+	using Rudp;
+	using Rudp.Event;
+	using Rudp.Packets;
+	using Rudp.Containers;
+	using Macro;
+	using Net;
+
+	/// <summary>
+	/// Server-to-client change list of activity bonuses, holding entries added or changed and ids
+	/// removed. It carries no player id.
+	/// </summary>
+	public class GcActivityBonusUpdatedList : AbstractNetMessage {
+		public GcActivityBonusUpdatedList() {
+		}
+
+		public GcActivityBonusUpdatedList(ActivityBonusMacro[] AddedOrUpdatedArray, int[] RemovedArray) {
+			this.AddedOrUpdatedArray = AddedOrUpdatedArray;
+			this.RemovedArray = RemovedArray;
+		}
+
+		public ActivityBonusMacro[] AddedOrUpdatedArray { get; set; }
+		public int[] RemovedArray { get; set; }
+
+		public override short Type {
+			get {
+				return 855;
+			}
+		}
+
+		public override string TypeName { 
+			get {
+				return "GC_ACTIVITY_BONUS_UPDATED_LIST";
+			}
+		}
+
+		/// <summary>
+		/// There are no local macro types, so any lookup throws ArgumentException.
+		/// </summary>
+		protected override AbstractMacro NewLocal(short type) {
+			switch (type) {			
+			default:
+				throw new ArgumentException("local " + type + "'s class does not exist");
+			}
+		}
+
+		/// <summary>
+		/// Each array is sent as a count followed by its items, with -1 for null. For example, one
+		/// updated bonus and removed ids 4 and 9 write 1, one macro, 2, 4, 9.
+		/// </summary>
+		public override void WriteImpl(RudpBuffer buffer) {
+			if (this.AddedOrUpdatedArray == null) {
+				MessageUtil.WriteInt32(buffer, -1);
+			} else {
+				MessageUtil.WriteInt32(buffer, this.AddedOrUpdatedArray.Length);
+				foreach (var e in this.AddedOrUpdatedArray) {
+					MessageUtil.WriteMacro(buffer, e);
+				}
+			}
+			if (this.RemovedArray == null) {
+				MessageUtil.WriteInt32(buffer, -1);
+			} else {
+				MessageUtil.WriteInt32(buffer, this.RemovedArray.Length);
+				// Removed entries are sent as plain Int32 ids, not as macros.
+				foreach (var e in this.RemovedArray) {
+					MessageUtil.WriteInt32(buffer, e);
+				}
+			}
+		}
+
+		public override void ReadImpl(RudpBuffer buffer) {
+			{
+				int n = MessageUtil.ReadInt32(buffer);
+				// A negative count leaves the property unchanged, so either array can stay null
+				// after reading.
+				if (n >= 0) {
+					var list = new List<ActivityBonusMacro>();
+					for (int i__ = 0; i__ < n; i__++) {
+						// The cast throws InvalidCastException if the macro read is of another
+						// type.
+						list.Add((ActivityBonusMacro)MessageUtil.ReadMacro(buffer));
+					}
+					this.AddedOrUpdatedArray = list.ToArray();
+				}
+			}
+			{
+				int n = MessageUtil.ReadInt32(buffer);
+				if (n >= 0) {
+					var list = new List<int>();
+					for (int i__ = 0; i__ < n; i__++) {
+						list.Add(MessageUtil.ReadInt32(buffer));
+					}
+					this.RemovedArray = list.ToArray();
+				}
+			}
+		}
+
+		public override bool Equals(object obj) {
+			var o = obj as GcActivityBonusUpdatedList;
+			if (o == null) {
+				return false;
+			} else {
+				return new EqualsBuilder()
+						.IsEquals;
+			}
+		}
+
+		public override int GetHashCode() {
+			return new HashCodeBuilder()
+					.HashCode;
+		}
+
+		public override string ToString() {
+			var str = new StringBuilder();
+			str.Append("GcActivityBonusUpdatedList [");
+			str.Append("AddedOrUpdatedArray = ");
+			str.Append(this.AddedOrUpdatedArray);
+			str.Append(", ");
+			str.Append("RemovedArray = ");
+			str.Append(this.RemovedArray);
+			str.Append("]");
+			return str.ToString();
+		}
+	}
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Text;
+
+using Rudp;
+
+using Message;
+
+namespace Message
+{
+    /// <summary>
+    /// AUTO GENERATED
+    /// NEVER MODIFY
+    /// </summary>
+    public class GcNineOneCheckIapResult : AbstractNetMessage
+    {
+        /// <summary>
+        /// NOTE : Do not use this function by our self.
+        /// </summary>
+        public GcNineOneCheckIapResult() { }
+
+        /// <summary>
+        /// The result code is the only payload of this message.
+        /// </summary>
+        public GcNineOneCheckIapResult(byte ErrorCode)
+        {
+            this.ErrorCode = ErrorCode;
+        }
+
+        #region Field
+        public byte ErrorCode { get; set;
+        }
+
+ 
+
+        #endregion
+ 
+
+        #region Property
+        /// <summary>
+        /// Fixed message id. It is the same for every instance.
+        /// </summary>
+        public override short Type
+        {
+            get
+            {
+                return 410;
+            }
+        }
+
+        public override string TypeName
+        {
+            get
+            {
+                return "GC_NINE_ONE_CHECK_IAP_RESULT";
+            }
+        }
+        #endregion
+
+        #region Macro Method
+        /// <summary>
+        /// No local nested types are declared here, so any type code that reaches here throws.
+        /// </summary>
+        protected override AbstractMacro NewLocal(short type)
+        {
+            throw new System.ArgumentException("local " + type + "'s class does not exist");
+        }
+        #endregion
+
+        #region WriteRead Method
+        /// <summary>
+        /// Writes the implementation.
+        /// </summary>
+        /// <param name='buffer'>
+        /// Buffer.
+        /// </param>
+        public override void WriteImpl(RudpBuffer buffer)
+        {
+            // The whole body is one byte. WriteImpl and ReadImpl must both handle exactly this one
+            // field to stay in step.
+            MessageUtil.WriteByte(buffer, ErrorCode);
+
+        }
+
+        /// <summary>
+        /// Reads the implementation.
+        /// </summary>
+        /// <param name='buffer'>
+        /// Buffer.
+        /// </param>
+        public override void ReadImpl(RudpBuffer buffer)
+        {
+            ErrorCode = MessageUtil.ReadByte(buffer);
+
+        }
+        #endregion
+
+        #region Override Method
+        public override bool Equals(object obj)
+        {
+            GcNineOneCheckIapResult rhs = obj as GcNineOneCheckIapResult;
+            if (rhs == null)
+                return false;
+
+            return new EqualsBuilder()
+                .IsEquals;
+        }
+
+        public override int GetHashCode()
+        {
+            return new HashCodeBuilder()
+                .HashCode;
+        }
+
+        /// <summary>
+        /// The output shows the raw numeric code, for example "GcNineOneCheckIapResult [ErrorCode =
+        /// 3]".
+        /// </summary>
+        public override string ToString()
+        {
+            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+
+            builder.Append("GcNineOneCheckIapResult [");
+
+            builder.Append("ErrorCode = ");
+            builder.Append(ErrorCode);
+            builder.Append("]");
+
+            return builder.ToString();
+        }
+        #endregion    
+    }
+
+}

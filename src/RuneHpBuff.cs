@@ -1,0 +1,31 @@
+using AutoGenerate.Data;
+using AutoGenerate.Type;
+using UnityEngine;
+
+public class RuneHpBuff : RuneInfo
+{
+    public RuneHpBuff()
+    {
+    }
+
+    protected override string GetDescription
+    {
+        get
+        {
+            return UtilityEx.TranTextBySymbol(Localization.instance.Get(_descriptionName), "{0}",
+                GetParamString(0, ParamType.percentage));
+        }
+    }
+
+    /// <summary>
+    /// The single parameter is the HP bonus, passed in the second value slot.
+    /// </summary>
+    protected override void AddBuffs(UnitBuffManager buffManager)
+    {
+        if (runeProperty.Parameters == null || runeProperty.Parameters.Length == 0)
+        {
+            return;
+        }
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddHp, 0, float.Parse(runeProperty.Parameters[0]), 0);
+    }
+}
