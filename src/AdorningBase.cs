@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using CSUtilityTool;
 using SolroVel;
 using Message;
 using UnityEngine;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using MelnoRel.Replays;
 
 using AutoGenerate.Type;
-using AutoGenerate.Document;
 
 public class AttackViewInterfaceBase : ViewBase
 {

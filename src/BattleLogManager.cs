@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Message;
-using Users;
 using AutoGenerate.Type;
 
 class BattleLogManager

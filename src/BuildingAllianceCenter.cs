@@ -1,6 +1,5 @@
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using CSUtilityTool;
 using SolroVel;
 using UnityEngine;
 using Random = System.Random;

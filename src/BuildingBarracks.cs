@@ -1,5 +1,4 @@
 using Message;
-using LoadingStrategy;
 using UnityEngine;
 using System.Collections.Generic;
 using AutoGenerate.Data;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using SolroVel;
 using Message;
-using Message.Store;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
 

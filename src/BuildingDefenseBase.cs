@@ -3,7 +3,6 @@ using UnityEngine;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using Message;
-using Message.Store;
 
 abstract class BuildingDefenseBase : BuildingBase
 {

@@ -2,7 +2,6 @@ using System;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using UnityEngine;
-using AnimatorLib;
 
 /// <summary>
 /// Gold mine building: produces gold every second up to the capacity set at its current level. The

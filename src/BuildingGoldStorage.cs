@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using UnityEngine;
-using AnimatorLib;
 
 /// <summary>
 /// Orders storages by free space, largest first. The float difference is truncated to int, so gaps

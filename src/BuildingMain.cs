@@ -4,8 +4,6 @@ using UnityEngine;
 
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using DataTable;
-using LG;
 using Message;
 
 	/// <summary>

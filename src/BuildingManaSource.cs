@@ -6,7 +6,6 @@ using UnityEngine;
 using Message;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
-using LG;
 
 
 	/// <summary>

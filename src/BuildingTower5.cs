@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
-using CoC.LayoutSystem;
-using CoC.GameBalance;
 
 /// <summary>
 /// Tower type whose stats all come from the Tower5 balance tables. Each getter looks up its row by

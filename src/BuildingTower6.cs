@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
-using CoC.LayoutSystem;
-using CoC.API.Buff;
-using CoC.GameBalance;
 
 /// <summary>
 /// Tower type backed by the Tower6 balance tables. Lookups follow the same layout as the other

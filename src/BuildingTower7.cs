@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
-using CoC.LayoutSystem;
-using CoC.GameBalance;
 
 /// <summary>
 /// Tower type backed by the Tower7 balance tables, following the same per-level lookup pattern as

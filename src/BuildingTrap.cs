@@ -4,10 +4,6 @@ using UnityEngine;
 using AutoGenerate;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using AutoGenerate.Table;
-using EffectTable;
-using VillageTable;
-using Sound;
 
 /// <summary>
 /// A placed trap with a limited number of uses (_trapLeftCount) that the player refills with

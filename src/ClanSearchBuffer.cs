@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Message;
-using Level;
 
 /// <summary>
 ///clan搜索时存储的临时数据

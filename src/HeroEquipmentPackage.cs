@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using AutoGenerate.Data;
-using UnitySlot;
-using NaGui;
 using Message;
 using SolroVel;
 

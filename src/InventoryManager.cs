@@ -1,5 +1,4 @@
 using System;
-using Common.ResNs;
 using UnityEngine;
 using System.Collections.Generic;
 using AutoGenerate.Type;

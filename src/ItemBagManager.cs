@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using ClientDataManage;
 using UnityEngine;
 using System.Linq;
 

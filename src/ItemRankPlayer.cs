@@ -1,5 +1,4 @@
 using AutoGenerate.Type;
-using AutoGenerate.UITable;
 using Message;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using Level;
-using Logic;
 using Message;
 using System;
 using System.Collections.Generic;

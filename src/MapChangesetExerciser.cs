@@ -1,5 +1,4 @@
 using Record;
-using Rms;
 
 public class MapChangesetExerciser
 {

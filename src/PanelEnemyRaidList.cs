@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Timers;
-using AutoGenerate.Define;
 using UnityEngine;
 
 [AddComponentMenu("UI/Panels/PanelEnemyRaidList")]

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Message = Proto.Message;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,5 @@
-using Proto;
 using UnityEngine;
 using System.Collections.Generic;
-using Message = Proto.Message;
 using System;
 /// <summary>
 /// Activity bonus tab. Each row's button number is its index in the activity bonus list.

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using AutoGenerate.Data;
-using MessageRecord_Define.Define;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
-using UpdateByTime.Define;
 
 [AddComponentMenu("UI/Panels/PanelTreasureStore")]
 class PanelTreasureStore : PanelGrid

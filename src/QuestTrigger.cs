@@ -1,7 +1,6 @@
 using System.IO;
 using AutoGenerate.Type;
 using LeLocalization;
-using MsgDefine;
 using UnityEngine;
 
 /// <summary>

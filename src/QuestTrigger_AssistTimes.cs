@@ -1,6 +1,5 @@
 using AutoGenerate.Type;
 using LeLocalization;
-using MsgDefine;
 using UnityEngine;
 /// <summary>
 /// Goal counted by assist events sent as quest messages. Completes once the count reaches the

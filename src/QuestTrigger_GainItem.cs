@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using AutoGenerate.Type;
-using LitJson;
 using AutoGenerate.Data;
 
 /// <summary>

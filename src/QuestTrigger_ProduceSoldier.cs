@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using Localization = LeLocalization.Localization;
 
 /// <summary>
 /// Counts produced troops, optionally of one troop type and only while that type's researched level

@@ -5,7 +5,6 @@ using LeLocalization;
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
-using Localization = LeLocalization.Localization;
 
 /// <summary>
 /// Counts rune enhancements that land exactly on a target level, optionally for one named rune.

@@ -4,7 +4,6 @@ using AutoGenerate.Type;
 using LeLocalization;
 using System;
 using System.IO;
-using Localization = LeLocalization.Localization;
 
 /// <summary>
 /// Counts hero skill uses, for either one skill or any skill when the type is -1.

@@ -1,7 +1,6 @@
 using AutoGenerate.Type;
 using System.IO;
 using UnityEngine;
-using Localization = LeLocalization.Localization;
 
 /// <summary>
 /// Completes when any building of the given type reaches the target level; targetNum is a level

@@ -1,7 +1,6 @@
 using AutoGenerate.Type;
 using System.IO;
 using UnityEngine;
-using Localization = LeLocalization.Localization;
 
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Record;
 using Message;
-using Rms;
 using UnityEngine;
 
 /// <summary>

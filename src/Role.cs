@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using SolroVel.Agent;
-using SolroVel.NavMesh;
 using Message;
 using UnityEngine;
 

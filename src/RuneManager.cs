@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AutoGenerate.Type;
 using Message;
 using AutoGenerate.Data;
-using Networking;
 
 /// <summary>
 /// 符文管理器

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SolroVel;
-using MelnoRel.Algo;
 
 /// <summary>
 /// Editor scene mode: buildings and obstacles are placed, selected and moved on the player's own

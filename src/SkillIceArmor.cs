@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using AutoGenerate.Data;
-using SimpleJSON;
 using UnityEngine;
 using AutoGenerate.Type;
 

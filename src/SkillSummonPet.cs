@@ -1,5 +1,4 @@
 using AutoGenerate.Data;
-using SimpleJSON;
 using AutoGenerate.Type;
 using UnityEngine;
 

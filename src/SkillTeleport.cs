@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AutoGenerate.Data;
-using SimpleJSON;
 using AutoGenerate.Type;
 using SolroVel;
 using SolroVel.Detour;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AutoGenerate.Type;
-using ProtoTable;
 using UnityEngine;
 
 [AddComponentMenu("UI/Views/SubViewTrainingTroops")]

@@ -1,4 +1,3 @@
-using Apm;
 using UnityEngine;
 
 /// <summary>

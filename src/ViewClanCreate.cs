@@ -1,7 +1,6 @@
 using System;
 using Engine.Utility;
 using Message;
-using MessageID;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,6 +1,5 @@
 using Engine.Utility;
 using Message;
-using MessageID;
 using UnityEngine;
 
 /// <summary>

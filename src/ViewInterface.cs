@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Text;
 using System.Globalization;
 using AutoGenerate.Type;
-using AutoGenerate.Tables;
 using Message;
 
 [AddComponentMenu("UI/Views/ViewInterface")]

@@ -1,4 +1,3 @@
-using Apm;
 
 /// <summary>
 /// Settings screen for the Laohu iOS build, with one entry for the Braleria account and one for the

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Async.Http;
-using Clash;
-using Clash.ServerShop;
 using UnityEngine;
 
 [AddComponentMenu("UI/Views/ViewBuildingInfo")]

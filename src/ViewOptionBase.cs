@@ -1,5 +1,4 @@
 using System;
-using Apm;
 using UnityEngine;
 
 /// <summary>

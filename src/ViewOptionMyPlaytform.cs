@@ -1,4 +1,3 @@
-using Apm;
 
 class ViewOptionMyPlaytform : ViewOptionBase
 {

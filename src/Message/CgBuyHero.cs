@@ -1,7 +1,6 @@
 using Rudp;
 using System.Text;
 using System;
-using Rudp.Event;
 namespace Message
 {
 	/// <summary>

@@ -4,11 +4,6 @@ namespace Message {
 	using System;
 	using System.Net.Sockets;
 	using Rudp;
-	using Rudp.Event;
-	using Rudp.Packets;
-	using Rudp.Containers;
-	using Macro;
-	using Net;
 
 	/// <summary>
 	/// Store purchase check carrying a player id, a product type id and an order id.

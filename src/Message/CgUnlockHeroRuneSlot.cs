@@ -4,11 +4,6 @@ namespace Message {
 	using System;
 	using System.Net.Sockets;
 	using Rudp;
-	using Rudp.Event;
-	using Rudp.Packets;
-	using Rudp.Containers;
-	using Macro;
-	using Net;
 
 	/// <summary>
 	/// Requests unlocking a hero rune slot. HeroName is an int, not text.

@@ -5,11 +5,6 @@ namespace Message {
 	using System.Collections.Generic;
 	using System.Net.Sockets;
 	using Rudp;
-	using Rudp.Event;
-	using Rudp.Packets;
-	using Rudp.Containers;
-	using Macro;
-	using Net;
 
 	/// <summary>
 	/// Sends a player's quest list.

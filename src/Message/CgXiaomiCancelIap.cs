@@ -4,11 +4,6 @@ namespace Message {
 	using System;
 	using System.Net.Sockets;
 	using Rudp;
-	using Rudp.Event;
-	using Rudp.Packets;
-	using Rudp.Containers;
-	using Macro;
-	using Net;
 
 	/// <summary>
 	/// Cancels a store order. Unlike the check messages it carries only the player and order ids,

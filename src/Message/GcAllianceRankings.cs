@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Config;
 using Rudp;
 using System.Text;
 using Message;

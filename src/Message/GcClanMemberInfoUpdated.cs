@@ -1,5 +1,4 @@
 namespace Message {
-    using ProtocolBuffers;
 
     /// <summary>
     /// Server push listing only the clan members whose info changed, not the full roster.

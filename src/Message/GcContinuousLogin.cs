@@ -1,7 +1,6 @@
 namespace Message {
     using System;
     using System.Collections.Generic;
-    using ProtocolBuffers;
 
     /// <summary>
     /// The map is the only field that uses a nested local type, BonusLocal.

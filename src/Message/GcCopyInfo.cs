@@ -1,5 +1,4 @@
 namespace Message {
-    using ProtocolBuffers;
 
     /// <summary>
     /// Saved layout records as three counted arrays in a fixed order: building, sundry, adorning.

@@ -1,5 +1,4 @@
 namespace Message {
-    using ProtocolBuffers;
 
     /// <summary>
     /// Crystal balance change. ReasonMask and Crystal are two Int32 values, written in that order.

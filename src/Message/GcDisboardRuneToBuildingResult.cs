@@ -1,5 +1,4 @@
 namespace Message {
-    using ProtocolBuffers;
     
     
     /// <summary>

@@ -1,4 +1,3 @@
-using LZPackAge;
 using UnityEngine;
 using System.Collections;
 using System.IO;

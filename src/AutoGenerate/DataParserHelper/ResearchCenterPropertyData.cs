@@ -3,7 +3,6 @@ namespace AutoGenerate.DataParserHelper
     using System;
     using System.Collections.Generic;
     using System.IO;
-    using ICSharpCode.SharpZipLib.Core;
     using UnityEngine;
     using AutoGenerate.Data;
     using AutoGenerate.DbClass;

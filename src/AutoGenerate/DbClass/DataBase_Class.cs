@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AutoGenerate.Db.Readdb;
 
 namespace AutoGenerate.DbClass{	
 	/// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 using AutoGenerate.Type;
 using AutoGenerate;
