@@ -135,7 +135,7 @@ public class BehaviorAttack : BehaviorBase
                     {
                         if (_attackTargetType == AttackTargetType.Building && _buildingTarget != null)
                         {
-                            if (_buildingTarget.BuildingType == BuildingType.Pylon && !_unit.unit.IsInCommand)
+                            if (_buildingTarget.BuildingType == (int)BuildingType.Wall && !_unit.unit.IsInCommand)
                             {
                                 _willStopAttack = true;
                             }

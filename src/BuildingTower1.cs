@@ -76,7 +76,7 @@ internal class BuildingTower1 : BuildingDefenseBase
         _actorShadow.transform.position = shadowPos + UnityEngine.Camera.mainCamera.transform.forward * 5f;
 
         // Magic and wizard towers use the shadow4 clip; every other tower type uses shadow2.
-        if (_buildingType == (int)AutoGenerate.Type.BuildingType.MagicTower || _buildingType == (int)AutoGenerate.Type.BuildingType.WizardTower)
+        if (_buildingType == (int)AutoGenerate.Type.BuildingType.Tower5 || _buildingType == (int)AutoGenerate.Type.BuildingType.Tower7)
         {
             shadowSprite.Play("shadow4", 1f, false);
         } else

@@ -61,7 +61,7 @@ class BuildingTrapUnit : Soldier
         if (this._level == 0) this._level = 1;
         switch (_TrapType)
         {
-            case (int)AutoGenerate.Type.BuildingType.MAIN_BUILDING_19:
+            case (int)AutoGenerate.Type.BuildingType.Trap:
                 {
                     _damagePerAttack = CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(this._level).Damage;
                    _attackRange = CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(this._level).Range;
@@ -72,7 +72,7 @@ class BuildingTrapUnit : Soldier
                    _delayTime = CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(this._level).Delay;
                 }
                 break;
-            case (int)AutoGenerate.Type.BuildingType.MAIN_BUILDING_20:
+            case (int)AutoGenerate.Type.BuildingType.HeavyTrap:
                 {
                     _damagePerAttack = CharacterDefineData.Instance.Manager.HeavyTrapPropertyData.GetPropertyByKeyName(this._level).Damage;
                    _attackRange = CharacterDefineData.Instance.Manager.HeavyTrapPropertyData.GetPropertyByKeyName(this._level).Range;
@@ -83,7 +83,7 @@ class BuildingTrapUnit : Soldier
                     _delayTime = CharacterDefineData.Instance.Manager.HeavyTrapPropertyData.GetPropertyByKeyName(this._level).Delay;
                 }
                 break;
-            case (int)AutoGenerate.Type.BuildingType.MAIN_BUILDING_23:
+            case (int)AutoGenerate.Type.BuildingType.FogTrap:
                 {
                     _damagePerAttack = CharacterDefineData.Instance.Manager.FogTrapPropertyData.GetPropertyByKeyName(this._level).Damage;
                    _attackRange = CharacterDefineData.Instance.Manager.FogTrapPropertyData.GetPropertyByKeyName(this._level).Range;
@@ -94,7 +94,7 @@ class BuildingTrapUnit : Soldier
                    _delayTime = CharacterDefineData.Instance.Manager.FogTrapPropertyData.GetPropertyByKeyName(this._level).Delay;
                 }
                 break;
-            case (int)AutoGenerate.Type.BuildingType.MAIN_BUILDING_24:
+            case (int)AutoGenerate.Type.BuildingType.FrostTrap:
                 {
                     _damagePerAttack = CharacterDefineData.Instance.Manager.FrostTrapPropertyData.GetPropertyByKeyName(this._level).Damage;
                    _attackRange = CharacterDefineData.Instance.Manager.FrostTrapPropertyData.GetPropertyByKeyName(this._level).Range;
@@ -122,11 +122,11 @@ class BuildingTrapUnit : Soldier
         {
             switch (_TrapType)
             {
-                case (int)AutoGenerate.Type.BuildingType.MAIN_BUILDING_19:
+                case (int)AutoGenerate.Type.BuildingType.Trap:
                     {
                         return CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(this._level).Hitpoints;
                     }
-                case (int)AutoGenerate.Type.BuildingType.MAIN_BUILDING_20:
+                case (int)AutoGenerate.Type.BuildingType.HeavyTrap:
                     {
                         return
                             CharacterDefineData.Instance.Manager.HeavyTrapPropertyData.GetPropertyByKeyName(this._level).Hitpoints;

@@ -35,7 +35,7 @@ class ItemBuildingButton : ItemBase
 
 		// Talent buildings are always shown locked with a coming-soon text, and their cost is
 		// hidden.
-		bool isDraconis = _data.buildingType == (int)BuildingType.Talent;
+		bool isDraconis = _data.buildingType == (int)BuildingType.LuckyHouse;
 		
 
 		buildingName.text = data.buildingName;

@@ -83,8 +83,8 @@ public class QuestTrigger_CollectResource : QuestTrigger {
 		// to; with none found, nothing happens.
 		foreach(BuildingBase bb in buildings)
 		{
-			if((bb.BuildingType == (int) BuildingType.Gold && (_resourceType == (int)ResourceType.Gold || _resourceType == (int)ResourceType.Any))
-			   || (bb.BuildingType == (int) BuildingType.Mine && (_resourceType == (int)ResourceType.Mana || _resourceType == (int)ResourceType.Any)))
+			if((bb.BuildingType == (int) BuildingType.GoldMine && (_resourceType == (int)ResourceType.Gold || _resourceType == (int)ResourceType.Any))
+			   || (bb.BuildingType == (int) BuildingType.ManaSource && (_resourceType == (int)ResourceType.Mana || _resourceType == (int)ResourceType.Any)))
 			{
 				// The null test lets the first match set minLevel, which starts at 0.
 				if(buildingBase == null || bb.BuildingLevel < minLevel)

@@ -33,7 +33,7 @@ public class QuestTrigger_JoinClan : QuestTrigger {
 		// Goes to the first town centre found; with none, nothing happens.
 		foreach(BuildingBase bb in buildings)
 		{
-			if(bb.BuildingType == (int) BuildingType.TownCenter)
+			if(bb.BuildingType == (int) BuildingType.AllianceCenter)
 			{
 				buildingBase = bb;
 				break;

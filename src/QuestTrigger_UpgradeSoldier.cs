@@ -52,7 +52,7 @@ public class QuestTrigger_UpgradeSoldier : QuestTrigger
         foreach (var b in buildings)
         {
             // Only the first barrack in the list is used; its level is not considered.
-            if (b.BuildingType == (int)BuildingType.Barrack)
+            if (b.BuildingType == (int)BuildingType.Barracks)
             {
                 building = b;
                 break;

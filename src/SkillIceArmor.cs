@@ -83,7 +83,7 @@ class SkillIceArmor : SkillBase
 		{
 			BuildingBase c = list[i];
 			// Destroyed buildings, traps and level-0 decorations never take the burst.
-			if (c.IsDestroyed() || c is BuildingTrap || (c.BuildingLevel == 0 && c.BuildingType == (int)BuildingType.Decorate))
+			if (c.IsDestroyed() || c is BuildingTrap || (c.BuildingLevel == 0 && c.BuildingType == (int)BuildingType.AllianceCenter))
 				continue;
 			
 			// 外围的建筑物不会受到伤害 接近一半的时候才开始受到伤害 小与三分之一功能区的时候不会受伤害

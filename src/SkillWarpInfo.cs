@@ -11,7 +11,7 @@ class SkillWarpInfo : SkillInfo
 
 	public override void Fill(int heroLevel)
 	{
-		heroSkillType = (int)AutoGenerate.Type.HeroSkill.Wrap;
+		heroSkillType = (int)AutoGenerate.Type.HeroSkill.Warp;
 
 		AutoGenerate.Data.NinjaSkillWarpProperty prop = CharacterDefineData.Instance.Manager.NinjaSkillWarpPropertyData.GetPropertyByKeyName(heroLevel);
 		this.damage = 0;

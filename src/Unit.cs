@@ -3049,7 +3049,7 @@ public abstract class Unit : AnimationInterface
         }
 
         // Fliers, jumpers and the Keep skip the wall checks entirely.
-        if (this.CanFly() || this.CanJump() || initTarget.BuildingType == (int)AutoGenerate.Type.BuildingType.Keep)
+        if (this.CanFly() || this.CanJump() || initTarget.BuildingType == (int)AutoGenerate.Type.BuildingType.Wall)
         {
             targetBuilding = initTarget;
             return true;

@@ -166,7 +166,7 @@ class ViewMsgCenter : ViewBase
         PanelClanEvent.DeActive();
         PanelClanChat.DeActive();
         PanelNoClanMsg.DeActive();
-        var lo = Level.Instance.PlayerRole.GetBuildingByType((int) AutoGenerate.Type.BuildingType.Alliance_Center);
+        var lo = Level.Instance.PlayerRole.GetBuildingByType((int) AutoGenerate.Type.BuildingType.AllianceCenter);
         if (lo == null || lo.BuildingLevel <= 0)
         {
             btnClanChat.gameObject.SetActive(false);

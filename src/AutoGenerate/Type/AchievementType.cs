@@ -1,0 +1,7 @@
+namespace AutoGenerate.Type
+{
+	public enum AchievementType
+	{
+		FirstVictory = 1,
+	}
+}

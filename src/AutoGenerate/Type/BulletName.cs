@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum BulletName
+	{
+		Arrow = 1,
+		Frost_fly = 2,
+	}
+}

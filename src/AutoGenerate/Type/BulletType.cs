@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum BulletType
+	{
+		Line = 1,
+		Parabola = 2,
+	}
+}

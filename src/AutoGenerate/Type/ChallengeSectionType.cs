@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum ChallengeSectionType
+	{
+		Bronze_1 = 1,
+		King = 2,
+	}
+}

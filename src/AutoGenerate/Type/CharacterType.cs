@@ -1,0 +1,7 @@
+namespace AutoGenerate.Type
+{
+	public enum CharacterType
+	{
+		SOLDIER_WORKER = 9,
+	}
+}

@@ -1,0 +1,9 @@
+namespace AutoGenerate.Type
+{
+	public enum CompareType
+	{
+		Equal = 1,
+		Greater = 2,
+		Less = 3,
+	}
+}

@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum DamageType
+	{
+		Single = 1,
+		Aoe = 2,
+	}
+}

@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum EquipName
+	{
+		IronSword = 1,
+		LuckyCharm = 2,
+	}
+}

@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum FameType
+	{
+		attack = 1,
+		defend = 2,
+	}
+}

@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum FinishConditionType
+	{
+		Click = 1,
+		Win = 2,
+	}
+}

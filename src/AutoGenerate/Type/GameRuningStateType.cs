@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum GameRuningStateType
+	{
+		Building = 1,
+		Attack = 2,
+	}
+}

@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum ItemType
+	{
+		Consumable = 1,
+		Material = 2,
+	}
+}

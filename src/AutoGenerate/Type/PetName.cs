@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum PetName
+	{
+		Boar = 1,
+		Water = 2,
+	}
+}

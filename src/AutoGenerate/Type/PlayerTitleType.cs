@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum PlayerTitleType
+	{
+		_Default_ = 0,
+		Prefix = 1,
+	}
+}

@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum QuestSortType
+	{
+		Grow = 1,
+		Battle = 2,
+	}
+}

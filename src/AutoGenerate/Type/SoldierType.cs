@@ -1,0 +1,7 @@
+namespace AutoGenerate.Type
+{
+	public enum SoldierType
+	{
+		NormalArcher = 2,
+	}
+}

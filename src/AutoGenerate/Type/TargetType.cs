@@ -1,0 +1,9 @@
+namespace AutoGenerate.Type
+{
+	public enum TargetType
+	{
+		Ground = 1,
+		Air = 2,
+		Both = 3,
+	}
+}

@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum TextBoxType
+	{
+		Dialog = 1,
+		Tip = 2,
+	}
+}

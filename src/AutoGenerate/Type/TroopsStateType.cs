@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum TroopsStateType
+	{
+		Idle = 1,
+		Attack = 2,
+	}
+}

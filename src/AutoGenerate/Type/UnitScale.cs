@@ -1,0 +1,8 @@
+namespace AutoGenerate.Type
+{
+	public enum UnitScale
+	{
+		Small = 1,
+		Large = 2,
+	}
+}
