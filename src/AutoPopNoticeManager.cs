@@ -69,7 +69,7 @@ public class AutoPopNoticeManager
 		}
 		switch (netMessage.Type)
 		{
-		case (short)GameMessageType.GC_POPUP_NOTICE:
+		case MessageType.GC_POPUP_NOTICE:
 			GcPopupNotice gcPopupNotice = netMessage as GcPopupNotice;
 			if (gcPopupNotice != null)
 			{

@@ -57,6 +57,12 @@ public class ConfigManager : MonoBehaviour
     private static string _versionNumber = null;
     public static string Port = "81";
 
+    /// <summary>
+    /// GAME_SERVER=host:port points the game server, its resource files and the platform server at
+    /// that one address; unset, the addresses below are used.
+    /// </summary>
+    public static readonly string GameServer = Environment.GetEnvironmentVariable("GAME_SERVER");
+
     public static string VersionNumber
     {
         get
@@ -168,7 +174,11 @@ public class ConfigManager : MonoBehaviour
         {
             // With a server list, the address the player picked is used; otherwise the fixed
             // address for ServerType plus the static Port.
-            if (bUseServerList)
+            if (!string.IsNullOrEmpty(GameServer))
+            {
+                return string.Format(URLFormatString, ServerIp, ServerPort);
+            }
+            else if (bUseServerList)
             {
                 var url = string.Format(URLFormatString, SelServerIp, SelServerPort);
                 return url;
@@ -185,7 +195,11 @@ public class ConfigManager : MonoBehaviour
     {
         get
         {
-            if (bUseServerList)
+            if (!string.IsNullOrEmpty(GameServer))
+            {
+                return GameServer.Substring(0, GameServer.LastIndexOf(':'));
+            }
+            else if (bUseServerList)
             {
                 return SelServerIp;
             }
@@ -200,7 +214,11 @@ public class ConfigManager : MonoBehaviour
     {
         get
         {
-            if (bUseServerList)
+            if (!string.IsNullOrEmpty(GameServer))
+            {
+                return int.Parse(GameServer.Substring(GameServer.LastIndexOf(':') + 1));
+            }
+            else if (bUseServerList)
             {
                 return SelServerPort;
             }

@@ -128,7 +128,7 @@ public class GoogleIabChecker : MonoBehaviour
         }
 
         Message.AbstractNetMessage abstractMsg = msg.msgBody as Message.AbstractNetMessage;
-        if (abstractMsg.Type != (int)Message.MessageType.GC_GoogleIAPVerifyResult)
+        if (abstractMsg.Type != Message.MessageType.GC_GOOGLE_IAP_VERIFY_RESULT)
         {
             return;
         }

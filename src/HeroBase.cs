@@ -753,14 +753,14 @@ public abstract class HeroBase : Unit
         //如果从神殿中来，1、先向服务器发送替换装备消息
         if (EquipmentPackage.EquipmentIndex >= 0)
         {
-            CgSwitchHeroEquip p1 = MessageFactory.NewMessage((int)MessageHead.CG_SWITCH_HERO_EQUIP) as CgSwitchHeroEquip;
+            CgSwitchHeroEquip p1 = MessageFactory.NewMessage(MessageType.CG_SWITCH_HERO_EQUIP) as CgSwitchHeroEquip;
             p1.PlayerId = MapDataCollection.PlayerId;
             p1.HeroName = (int)HeroName;
             p1.EquipmentIndex = EquipmentPackage.EquipmentIndex;
             NetMessageCenter.Instance.AddMessage(p1);
         }
         //2、向服务器发送恢复HP的消息
-        CgBuyHeroHp p = MessageFactory.NewMessage((int)MessageHead.CG_BUY_HERO_HP) as CgBuyHeroHp;
+        CgBuyHeroHp p = MessageFactory.NewMessage(MessageType.CG_BUY_HERO_HP) as CgBuyHeroHp;
         p.PlayerId = MapDataCollection.PlayerId;
         p.HeroName = (int)HeroName;
         p.CurrentHp = (int)_hp;

@@ -100,7 +100,7 @@ public class HeroSummonManager
     AutoGenerate.Data.AllHeroSettingsProperty allHeroSettingsProperty = CharacterDefineData.Instance.Manager.AllHeroSettingsPropertyData.GetPropertyByKeyName(hero.HeroName);
 
     int crystalCost = allHeroSettingsProperty.HireCost;
-    Message.CgBuyHero msg = (Message.CgBuyHero)Message.MessageFactory.NewMessage((int)MessageType.CG_BUYHERO);
+    Message.CgBuyHero msg = (Message.CgBuyHero)Message.MessageFactory.NewMessage(Message.MessageType.CG_BUY_HERO);
     msg.PlayerId = MapDataCollection.PlayerId;
     msg.CostValue = crystalCost;
     msg.HeroInfo = new Message.RecordHeroInfoMacro();
@@ -141,7 +141,7 @@ public class HeroSummonManager
     SummonHero(hero);
 
 
-    Message.CgChangeActiveHero msg = (Message.CgChangeActiveHero)Message.MessageFactory.NewMessage((int)MessageType.CG_CHANGEACTIVEHERO);
+    Message.CgChangeActiveHero msg = (Message.CgChangeActiveHero)Message.MessageFactory.NewMessage(Message.MessageType.CG_CHANGE_ACTIVE_HERO);
     msg.PlayerId = MapDataCollection.PlayerId;
     msg.CurrentActiveHeroName = getRole().currentActiveHeroName;
     NetMessageCenter.Instance.AddMessage(msg);

@@ -521,29 +521,29 @@ public class InventoryManager
         if (message == null)
             return;
 
-        if (message.Type == NetMessageType.GcGetEquipment)//init all
+        if (message.Type == MessageType.GC_GET_EQUIPMENT)//init all
         {
             GcGetEquipment sc = message as GcGetEquipment;
 
             UpdateAllPendingEquipmentByMarco(sc);
         }
-        else if (message.Type == NetMessageType.GcUpdateUntreatedEquipmentByType)
+        else if (message.Type == MessageType.GC_UPDATE_UNTREATED_EQUIPMENT_BY_TYPE)
         {
             GcUpdateUntreatedEquipmentByType sc = message as GcUpdateUntreatedEquipmentByType;
 
             UpdatePendingEquipmentByType(sc);
         }
-        else if (message.Type == NetMessageType.GcDealWithNewEquipmentResult)
+        else if (message.Type == MessageType.GC_DEAL_WITH_NEW_EQUIPMENT_RESULT)
         {
             GcDealWithNewEquipmentResult sc = message as GcDealWithNewEquipmentResult;
             OnDealWithNewEquipmentResult(sc);
         }
-        else if (message.Type == NetMessageType.GcDeleteEquipmentInBag)
+        else if (message.Type == MessageType.GC_DELETE_EQUIPMENT_IN_BAG)
         {
             GcDeleteEquipmentInBag sc = message as GcDeleteEquipmentInBag;
             OnDeleteInBagEquipmentResult(sc);
         }
-        else if (message.Type == NetMessageType.GcUpdateEquipmentInBag)
+        else if (message.Type == MessageType.GC_UPDATE_EQUIPMENT_IN_BAG)
         {
             GcUpdateEquipmentInBag sc = message as GcUpdateEquipmentInBag;
             UpdateInBagEquipmentByMarco(sc);

@@ -97,16 +97,16 @@ public class ItemBagManager
         }
         switch(serverReq.Type)
         {
-            case (int)(MessageId.GcItemList):
+            case MessageType.GC_ITEM_LIST:
                 OnUpdateAllItemByMsg(serverReq as GcItemList);
                 break;
-            case (int)(MessageId.GcUntreatedItemList):
+            case MessageType.GC_UNTREATED_ITEM_LIST:
                 OnUpdateUntreatedItemList(serverReq as GcUntreatedItemList);
                 break;
-            case (int)(MessageId.GcItemInfo):
+            case MessageType.GC_ITEM_INFO:
                 OnUpdateItemInfo(serverReq as GcItemInfo);
                 break;
-            case (int)(MessageId.GcItemBagSlotCount):
+            case MessageType.GC_ITEM_BAG_SLOT_COUNT:
                 OnExpandItemBag(serverReq as GcItemBagSlotCount);
                 break;
         }

@@ -18,6 +18,15 @@ public class MsgTools : MonoBehaviour
   //收到Response后，对消息进行的解析。
   public delegate int DelOnParseMsgResponse(Message.IInGameMessage msg);
 
+  //等待的结果：1 收到了等待的回复（没有解析函数时也是1），0 全部回复都到了却没有它。
+  public enum WaitReturnState
+  {
+    WRS_Nothing = 0,
+    WRS_Successful = 1,
+  }
+  public const int TRUE = (int)WaitReturnState.WRS_Successful;
+  public const int FALSE = (int)WaitReturnState.WRS_Nothing;
+
 
   private MsgTools()
   {
@@ -103,7 +112,7 @@ public class MsgTools : MonoBehaviour
   //waitType 是响应的类型id。
   //delParseResponse 是解析这个Response的结果。
   //-----------------------------------------------------------------------
-  public void SendMsgAndWaitResponse(Message.AbstractNetMessage msg, DelOnMsgResponse sucessDel, int waitType = -1, DelOnParseMsgResponse delParseResponse = null)
+  public void SendMsgAndWaitResponse(Message.AbstractNetMessage msg, DelOnMsgResponse sucessDel = null, int waitType = -1, DelOnParseMsgResponse delParseResponse = null)
   {
     // Only one request can wait at a time; a second call is dropped with only a warning, and its
     // callback is never called.

@@ -479,7 +479,7 @@ public class NoticeDataManager : MonoBehaviour
 
     private IEnumerator GetUrl()
     {
-        string urlRes = "http://" + ConfigManager.Instance.ServerIp + ":80/res/downloadurl.txt";
+        string urlRes = "http://" + (string.IsNullOrEmpty(ConfigManager.GameServer) ? ConfigManager.Instance.ServerIp + ":80" : ConfigManager.GameServer) + "/res/downloadurl.txt";
         Debug.Log("GetUrl from:" + urlRes);
         WWW www = new WWW(urlRes);
         yield return www;

@@ -38,7 +38,7 @@ public class PanelHeroRuneSlotList : PanelGrid
     /// <summary>
     /// Builds slots from message data, for heroes sent by the server rather than held locally.
     /// </summary>
-    public void RefreshItemsByHero(Message.HeroInfo hero, ItemButton.OnButtonIdxPressedDelegate itemPressedCallback)
+    public void RefreshItemsByHero(HeroInfo hero, ItemButton.OnButtonIdxPressedDelegate itemPressedCallback)
     {
         List<Message.HeroSlotInfoMarco> list = hero.heroSlotInfoList;
 

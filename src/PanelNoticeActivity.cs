@@ -333,7 +333,7 @@ class PanelNoticeActivity : ItemBase
         {
             LoadManager.Instance.PlayLoadingAnim();
             StartCoroutine(UnLocked());
-            Message.CgClaimContinuousLogin msg = (Message.CgClaimContinuousLogin)Message.MessageFactory.NewMessage(Message.MsgCode.CgClaimContinuousLogin);
+            Message.CgClaimContinuousLogin msg = (Message.CgClaimContinuousLogin)Message.MessageFactory.NewMessage(Message.MessageType.CG_CLAIM_CONTINUOUS_LOGIN);
             msg.PlayerId = MapDataCollection.PlayerId;
             NetMessageCenter.Instance.SendMessageImmediately(msg);
         }
@@ -487,7 +487,7 @@ class PanelNoticeActivity : ItemBase
     {
         if (NoticeDataManager.Instance.NotificationReadedRecordIds != null && NoticeDataManager.Instance.NotificationReadedRecordIds.Count > 0)
         {
-            Message.CgMarkNoticeRead msg = Message.MessageFactory.NewMessage(Message.MsgCode.CgMarkNoticeRead) as Message.CgMarkNoticeRead;
+            Message.CgMarkNoticeRead msg = Message.MessageFactory.NewMessage(Message.MessageType.CG_MARK_NOTICE_READ) as Message.CgMarkNoticeRead;
             msg.ReadArray = NoticeDataManager.Instance.NotificationReadedRecordIds.ToArray();
             msg.PlayerId = MapDataCollection.PlayerId;
             NetMessageCenter.Instance.SendMessageImmediately(msg);
@@ -495,7 +495,7 @@ class PanelNoticeActivity : ItemBase
 
         if (NoticeDataManager.Instance.ActivityReadedRecordIds != null && NoticeDataManager.Instance.ActivityReadedRecordIds.Count > 0)
         {
-            Message.CgMarkActivityNoticeRead msg = Message.MessageFactory.NewMessage(Message.MsgCode.CgMarkActivityNoticeRead) as Message.CgMarkActivityNoticeRead;
+            Message.CgMarkActivityNoticeRead msg = Message.MessageFactory.NewMessage(Message.MessageType.CG_MARK_ACTIVITY_NOTICE_READ) as Message.CgMarkActivityNoticeRead;
             msg.ReadArray = NoticeDataManager.Instance.ActivityReadedRecordIds.ToArray();
             msg.PlayerId = MapDataCollection.PlayerId;
             NetMessageCenter.Instance.SendMessageImmediately(msg);

@@ -75,7 +75,7 @@ class PanelNoticeReward : ItemBase
         StartCoroutine(UnLocked());
 
         //send message
-        Message.CgClaimActivityBonus msg = Message.MessageFactory.NewMessage(Message.MsgCode.CgClaimActivityBonus) as Message.CgClaimActivityBonus;
+        Message.CgClaimActivityBonus msg = Message.MessageFactory.NewMessage(Message.MessageType.CG_CLAIM_ACTIVITY_BONUS) as Message.CgClaimActivityBonus;
         msg.Id = NoticeDataManager.Instance.GetActivityBonusRecordList()[idx].Id;
         msg.PlayerId = MapDataCollection.PlayerId;
         NetMessageCenter.Instance.SendMessageImmediately(msg);

@@ -129,7 +129,7 @@ class PanelPayToolsStore : PanelGrid
         if (netMessage == null)
             return;
         // The loading animation stops on any shield reply, whether it succeeded or failed.
-        if (netMessage.Type == (int)GcOpCode.BuyShieldResult)
+        if (netMessage.Type == MessageType.GC_BUY_SHIELD_RESULT)
         {
             LoadManager.Instance.StopLoadingAnim();
             var shieldBuy = netMessage as GcBuyShieldResult;
@@ -218,7 +218,7 @@ class PanelPayToolsStore : PanelGrid
         var request = new Message.CgBuyProps(MapDataCollection.PlayerId, _waitBuyPropsType);
 
         MsgTools.Instance.SendMsgAndWaitResponse(request,
-            DelBuyResult, (int)GcOpCode.BuyPropsResult, DelParseBuyResponse);
+            DelBuyResult, MessageType.GC_BUY_PROPS_RESULT, DelParseBuyResponse);
     }
 
     /// <summary>

@@ -196,7 +196,7 @@ public class PanelRuneStore : PanelGrid
         {
             return;
         }
-        if (netMessage.Type == MessageType.GcBuyRuneResult)
+        if (netMessage.Type == MessageType.GC_BUY_RUNE_RESULT)
         {
             LoadManager.Instance.StopLoadingAnim();            
             var buyRuneResult = netMessage as GcBuyRuneResult;

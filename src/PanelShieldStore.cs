@@ -167,7 +167,7 @@ internal class PanelShieldStore : PanelGrid
         {
             return;
         }
-        if (netMessage.Type == MessageType.GcBuyShieldResult)
+        if (netMessage.Type == MessageType.GC_BUY_SHIELD_RESULT)
         {
             LoadManager.Instance.StopLoadingAnim();
             var buyShieldResult = netMessage as GcBuyShieldResult;

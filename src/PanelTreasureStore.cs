@@ -852,7 +852,7 @@ class PanelTreasureStore : PanelGrid
             }
             LoadManager.Instance.StopLoadingAnim();
         }
-        else if (result.Type == Message.MessageType.GC_PP_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_P_P_CHECK_IAP_RESULT)
         {
             Message.GcPPCheckIapResult pPResult = msg.msgBody as Message.GcPPCheckIapResult;
             // A channel pre-check success then verifies the stored record with the server. On
@@ -866,7 +866,7 @@ class PanelTreasureStore : PanelGrid
                 LoadManager.Instance.StopLoadingAnim();
             }
         }
-        else if (result.Type == Message.MessageType.GC_NINEONE_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_NINE_ONE_CHECK_IAP_RESULT)
         {
             Message.GcNineOneCheckIapResult gcNineOneResult = msg.msgBody as Message.GcNineOneCheckIapResult;
             if (gcNineOneResult.ErrorCode == (int)IAPChecker.ECheckCode.Success)
@@ -878,7 +878,7 @@ class PanelTreasureStore : PanelGrid
                 LoadManager.Instance.StopLoadingAnim();
             }
         }
-        else if (result.Type == Message.MessageType.GC_TBT_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_TBT_CHECK_IAP_RESULT)
         {
             var gcTBTResult = msg.msgBody as Message.GcTbtCheckIapResult;
             if (gcTBTResult.ErrorCode == (int)(IAPChecker.ECheckCode.Success))
@@ -890,7 +890,7 @@ class PanelTreasureStore : PanelGrid
                 LoadManager.Instance.StopLoadingAnim();
             }
         }
-        else if (result.Type == Message.MessageType.GC_LAOHU_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_LAOHU_CHECK_IAP_RESULT)
         {
             var gcLaohuResult = msg.msgBody as Message.GcLaohuCheckIapResult;
             if (gcLaohuResult.ErrorCode == (int)(IAPChecker.ECheckCode.Success))
@@ -901,7 +901,7 @@ class PanelTreasureStore : PanelGrid
             // the server check finishes.
             LoadManager.Instance.StopLoadingAnim();
         }
-        else if (result.Type == Message.MessageType.GC_QIHU_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_QIHOO_CHECK_IAP_RESULT)
         {
             var gcQihuResult = msg.msgBody as Message.GcQihooCheckIapResult;
             if (gcQihuResult.ErrorCode == (int)(IAPChecker.ECheckCode.Success))
@@ -916,7 +916,7 @@ class PanelTreasureStore : PanelGrid
                 LoadManager.Instance.StopLoadingAnim();
             }
         }
-        else if (result.Type == Message.MessageType.GC_XIAOMI_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_XIAOMI_CHECK_IAP_RESULT)
         {
             var gcXiaomiResult = msg.msgBody as Message.GcXiaomiCheckIapResult;
             if (gcXiaomiResult.ErrorCode == (int)(IAPChecker.ECheckCode.Success))
@@ -928,7 +928,7 @@ class PanelTreasureStore : PanelGrid
                 LoadManager.Instance.StopLoadingAnim();
             }
         }
-        else if (result.Type == Message.MessageType.GC_NEARME_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_NEAR_ME_CHECK_IAP_RESULT)
         {
             var gcNearMeResult = msg.msgBody as Message.GcNearMeCheckIapResult;
             if (gcNearMeResult.ErrorCode == (int)(IAPChecker.ECheckCode.Success))
@@ -941,7 +941,7 @@ class PanelTreasureStore : PanelGrid
                 LoadManager.Instance.StopLoadingAnim();
             }
         }
-        else if (result.Type == Message.MessageType.GC_MM_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_MM_CHECK_IAP_RESULT)
         {
             var gcMMResult = msg.msgBody as Message.GcMmCheckIapResult;
             if (gcMMResult.ErrorCode == (int)(IAPChecker.ECheckCode.Success))
@@ -953,7 +953,7 @@ class PanelTreasureStore : PanelGrid
                 LoadManager.Instance.StopLoadingAnim(); 
             }
         }
-        else if (result.Type == Message.MessageType.GC_GOOGLE_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_GOOGLE_IAP_RESULT)
         {
             var gcGoogleResult = msg.msgBody as Message.GcGoogleIapResult;
             if (gcGoogleResult.ErrorCode == (int)(IAPChecker.ECheckCode.Success))
@@ -965,7 +965,7 @@ class PanelTreasureStore : PanelGrid
                 LoadManager.Instance.StopLoadingAnim();
             }
         }
-        else if (result.Type == Message.MessageType.GC_KUAIYONG_CHECK_IAP)
+        else if (result.Type == Message.MessageType.GC_KUAIYONG_CHECK_IAP_RESULT)
         {
             var kyRet = msg.msgBody as Message.GcKuaiyongCheckIapResult;
             if (kyRet.ErrorCode == (int)(IAPChecker.ECheckCode.Success))

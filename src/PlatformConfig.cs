@@ -25,10 +25,13 @@ public class PlatformConfig
     {
         get
         {
+            if (!string.IsNullOrEmpty(ConfigManager.GameServer))
+            {
+                return "http://" + ConfigManager.GameServer + "/platform/";
+            }
             switch (ConfigManager.Instance.ServerType)
             {
             case ConfigManager.ServerList.Internel:
-            case ConfigManager.ServerList.LiKun:
                 return PublicPlatformAddress;
             case ConfigManager.ServerList.Public:
             case ConfigManager.ServerList.Zoro:

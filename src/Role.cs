@@ -64,7 +64,7 @@ public class Role
 		var msg = new Message.CgBackupCopy(MapDataCollection.PlayerId);
 			
 		LoadManager.Instance.PlayLoadingAnim();
-		MsgTools.Instance.SendMsgAndWaitResponse((IInGameMessage)msg, null, Message.MessageIdDefine.GcBackupCopyResult, DelOnSaveBuildLayoutResult);
+		MsgTools.Instance.SendMsgAndWaitResponse(msg, null, Message.MessageType.GC_BACKUP_COPY_RESULT, DelOnSaveBuildLayoutResult);
 	}
 
 	private int DelOnSaveBuildLayoutResult(IInGameMessage msg)
@@ -117,7 +117,7 @@ public class Role
 		Message.CgGetPlayerCopyInfo msg;
 		msg = new Message.CgGetPlayerCopyInfo(MapDataCollection.PlayerId, MapDataCollection.PlayerId);
 		LoadManager.Instance.PlayLoadingAnim();
-		MsgTools.Instance.SendMsgAndWaitResponse((IInGameMessage)msg, null, Message.MessageIdDefine.GcGetPlayerCopyInfo, DelOnViewBackupBuildLayoutResult);
+		MsgTools.Instance.SendMsgAndWaitResponse(msg, null, Message.MessageType.GC_GET_PLAYER_COPY_INFO, DelOnViewBackupBuildLayoutResult);
 	}
 
 	private int DelOnViewBackupBuildLayoutResult(IInGameMessage msg)
@@ -1880,7 +1880,7 @@ public class Role
 
 			case MsgDebugDefine.TestSkip:
         	{
-				Message.CgSkipTutorial msg2 = (Message.CgSkipTutorial)Message.MessageFactory.NewMessage(Message.MessageIdDefine.CgSkipTutorialIndex);
+				Message.CgSkipTutorial msg2 = (Message.CgSkipTutorial)Message.MessageFactory.NewMessage(Message.MessageType.CG_SKIP_TUTORIAL);
 				msg2.PlayerId = MapDataCollection.PlayerId;
 				NetMessageCenter.Instance.SendMessageImmediately(msg2);
         	}

@@ -68,7 +68,7 @@ class SceneBuilding : SceneBase
                 {
                     RMS.Instance.SaveRecord(RecordDataType.MapLocalData);
 
-                    CgRequestAllInfo msgaa = MessageFactory.NewMessage(CommandID.MSG_CG_REQUEST_ALL_INFO) as CgRequestAllInfo;
+                    CgRequestAllInfo msgaa = MessageFactory.NewMessage(MessageType.CG_REQUEST_ALL_INFO) as CgRequestAllInfo;
 
                     msgaa.PlayerId = MapDataCollection.PlayerId;
 
@@ -378,7 +378,7 @@ class SceneBuilding : SceneBase
             {
                 NetMessageCenter.Instance.DebugDeleteAllMessage();
 
-                CgRemoveRecordData ss = (CgRemoveRecordData)MessageFactory.NewMessage(CommandID.MSG_CG_REMOVE_RECORD_DATA);
+                CgRemoveRecordData ss = (CgRemoveRecordData)MessageFactory.NewMessage(MessageType.CG_REMOVE_RECORD_DATA);
                 ss.PlayerId = MapDataCollection.PlayerId;
                 NetMessageCenter.Instance.AddMessage(ss);
             }

@@ -90,7 +90,6 @@ class ServerUrlHelp
 					_serverUrlList.Add(new URL("192.168.1.121", int.Parse(ConfigManager.Port)));
                 }
                 break;
-            case ConfigManager.ServerList.BELVETO:
             case ConfigManager.ServerList.RenvaDex:
                 {
                     _serverUrlList.Add(new URL(ConfigManager.IPDictionary[ConfigManager.Instance.ServerType],

@@ -104,13 +104,13 @@ public class SpecialActivity
 
         switch (data.Type)
         {
-            case GcUpdateSpecialActivity1.MsgId:
+            case MessageType.GC_UPDATE_SPECIAL_ACTIVITY1:
                 FillSpecialActivity(data as GcUpdateSpecialActivity1);
                 break;
-            case GcCannotUpdateSpecialActivity1.MsgId:
+            case MessageType.GC_REMOVE_SPECIAL_ACTIVITY1:
                 _avalible = false;
                 break;
-            case GcClaimSpecialActivity1Result.MsgId:
+            case MessageType.GC_CLAIM_SPECIAL_ACTIVITY1_RESULT:
                 {
                     var temp = data as GcClaimSpecialActivity1Result;
 
@@ -334,7 +334,7 @@ public class VipManager
 
         switch (data.Type)
         {
-            case GcVipInfo.MsgId:
+            case MessageType.GC_VIP_INFO:
                 FillVip(data as GcVipInfo);
                 break;
             default:

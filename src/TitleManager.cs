@@ -343,7 +343,7 @@ public class TitleManager
                     OnTitleListMsg(info as GcTitleInfo);
                 }
                 break;
-            case (MessageType.GC_SET_CURRENT_TITLE):
+            case (MessageType.GC_SET_CURRENT_TITLE_RESULT):
                 {
                     OnTitleChangeResult(info as GcSetCurrentTitleResult);
                 }

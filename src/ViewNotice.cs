@@ -201,7 +201,7 @@ class ViewNotice : ViewBase
         if (NoticeDataManager.Instance.NotificationReadedRecordIds != null
           && NoticeDataManager.Instance.NotificationReadedRecordIds.Count > 0)
         {
-            var message = Message.MessageFactory.NewMessage((int)NetMessageDefine.NotificationReadPackage) as Message.CgMarkNoticeRead;
+            var message = Message.MessageFactory.NewMessage(Message.MessageType.CG_MARK_NOTICE_READ) as Message.CgMarkNoticeRead;
             message.ReadArray = NoticeDataManager.Instance.NotificationReadedRecordIds.ToArray();
             message.PlayerId = MapDataCollection.PlayerId;
             NetMessageCenter.Instance.SendMessageImmediately(message);
@@ -210,7 +210,7 @@ class ViewNotice : ViewBase
         if (NoticeDataManager.Instance.ActivityReadedRecordIds != null
           && NoticeDataManager.Instance.ActivityReadedRecordIds.Count > 0)
         {
-            var message = Message.MessageFactory.NewMessage((int)NetMessageDefine.NoticetActivityReadPackage) as Message.CgMarkActivityNoticeRead;
+            var message = Message.MessageFactory.NewMessage(Message.MessageType.CG_MARK_ACTIVITY_NOTICE_READ) as Message.CgMarkActivityNoticeRead;
             message.ReadArray = NoticeDataManager.Instance.ActivityReadedRecordIds.ToArray();
             message.PlayerId = MapDataCollection.PlayerId;
             NetMessageCenter.Instance.SendMessageImmediately(message);

@@ -1,0 +1,9 @@
+namespace Message
+{
+    /// <summary>
+    /// Anything that travels between client and server.
+    /// </summary>
+    public interface IMessage
+    {
+    }
+}
