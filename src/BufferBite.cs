@@ -1,4 +1,7 @@
+global using BufferBite = AutoGenerate.BufferBite;
 using System;
+
+namespace AutoGenerate;
 
 /// <summary>
 /// XORs every byte of stored numbers with 0x66; the same XOR turns them back.
