@@ -61,7 +61,10 @@ public class ConfigManager : MonoBehaviour
     /// GAME_SERVER=host:port points the game server, its resource files and the platform server at
     /// that one address; unset, the addresses below are used.
     /// </summary>
-    public static readonly string GameServer = Environment.GetEnvironmentVariable("GAME_SERVER");
+    public static string GameServer
+    {
+        get { return Environment.GetEnvironmentVariable("GAME_SERVER"); }
+    }
 
     public static string VersionNumber
     {
