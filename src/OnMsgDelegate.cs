@@ -1,0 +1,4 @@
+/// <summary>
+/// A message hub listener.
+/// </summary>
+public delegate void OnMsgDelegate(MsgBase msg);
