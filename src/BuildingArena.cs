@@ -247,7 +247,7 @@ public class BuildingArena : BuildingBase
     /// 购买挑战次数
     /// </summary>
     public void BuyChallengeCount(int num) {
-        if (Level.Instance.gameScene.GameMode == GameMode.NORMAL && _role == Level.Instance.PlayerRole)
+        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
         {
             // The purchase is capped at the attempts missing from the maximum; when already full
             // or when num is zero or negative, nothing is sent.
@@ -282,7 +282,7 @@ public class BuildingArena : BuildingBase
         
         // The server reply replaces the local count, check time and crystal balance, so local
         // refills and costs are overwritten by the server's values.
-        if(Level.Instance.gameScene.GameMode == GameMode.NORMAL && _role == Level.Instance.PlayerRole) {
+        if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole) {
             RecordManager.Instance().CurrentMapData.challengeCount = imsg.ChallengeCount;
             RecordManager.Instance().CurrentMapData.challengeCheckTime = imsg.CheckTime;
             _role.ResourceManager.SetCrystal(imsg.Crystal);
@@ -325,7 +325,7 @@ public class BuildingArena : BuildingBase
         
         // Refills are simulated only for the player's own base in normal mode; other bases never
         // change this record.
-        if(Level.Instance.gameScene.GameMode == GameMode.NORMAL && _role == Level.Instance.PlayerRole) {
+        if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole) {
             CheckRecoverChallenge();
         }
         

@@ -297,7 +297,7 @@ public class HeroSummonManager
 
       myRole.HeroInfoList[i].CopyTo(hero);
 
-      if (Level.Instance.gameScene.GameMode == GameMode.EditMap || Level.Instance.PlayerRole == myRole)
+      if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building || Level.Instance.PlayerRole == myRole)
       {
         AchievementManager.Instance.TriggerAchievement(AutoGenerate.Type.TriggerType.LevelUpHero, hero.HeroLevel, "Any");
       }
@@ -336,7 +336,7 @@ public class HeroSummonManager
       {
         heroInfo.CopyTo(hero);
 
-        if (Level.Instance.gameScene.GameMode == GameMode.EditMap || Level.Instance.PlayerRole == myRole)
+        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building || Level.Instance.PlayerRole == myRole)
         {
           AchievementManager.Instance.TriggerAchievement(AutoGenerate.Type.TriggerType.LevelUpHero, hero.HeroLevel, "Any");
         }

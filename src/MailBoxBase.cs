@@ -33,12 +33,12 @@ public class MailBoxBase
         EventList.Add(marco);
 
         //用于判断是否需要显示气泡
-        var isNewMsg = marco.MsgTimeInServer > MailEventData.LastEventMessageTime;
+        var isNewMsg = marco.MsgTimeInServer > Level.MailEventData.LastEventMessageTime;
         // Only a time later than the stored LastEventMessageTime marks the event as new; an older
         // event is still kept in the list but returns false.
         if (isNewMsg)
         {
-            MailEventData.LastEventMessageTime = marco.MsgTimeInServer;
+            Level.MailEventData.LastEventMessageTime = marco.MsgTimeInServer;
         }
 
         return isNewMsg;
@@ -57,10 +57,10 @@ public class MailBoxBase
         ChatList.Add(marco);
 
         //用于判断是否需要显示气泡
-        var isNewMsg = marco.MsgTimeInServer > MailEventData.LastChatMessageTime;
+        var isNewMsg = marco.MsgTimeInServer > Level.MailEventData.LastChatMessageTime;
         if (isNewMsg)
         {
-            MailEventData.LastChatMessageTime = marco.MsgTimeInServer;
+            Level.MailEventData.LastChatMessageTime = marco.MsgTimeInServer;
         }
 
         return isNewMsg;

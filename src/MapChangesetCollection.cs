@@ -283,8 +283,8 @@ public class MapChangesetCollection
         {
             return;
         }
-        GameMode gameMode = Level.Instance.gameScene.GameMode;
-        if (gameMode != GameMode.home)
+        SceneBase.GameModeType gameMode = Level.Instance.gameScene.GameMode;
+        if (gameMode != SceneBase.GameModeType.Building)
         {
             return;
         }
@@ -347,7 +347,7 @@ public class MapChangesetCollection
         Level.Instance.PlayerRole.FillRoleHeroMacord(currentMapData.roleRecord);
         // This check comes after PlayerRole and the record have already been used above, so it
         // only guards the building and decoration loops.
-        if (Level.Instance != null && Level.Instance.gameScene != null && Level.Instance.gameScene.GameMode == GameMode.home && Level.Instance.PlayerRole != null)
+        if (Level.Instance != null && Level.Instance.gameScene != null && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && Level.Instance.PlayerRole != null)
         {
             // Records are matched by Uid. Buildings with no record get one added; the others have
             // their existing record refreshed.

@@ -158,7 +158,7 @@ class PanelInventory : PanelGrid
     /// </summary>
     void OnEquipClicked(int idx)
     {
-        if (Level.Instance.gameScene.GameMode != GameScene.GameModeEnum.Battle)
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building)
             return;
 
         // With _hero null the active hero is used; otherwise the hero object is looked up by name.

@@ -127,7 +127,7 @@ public class ResearchCenterManager
 				AudioManager.Instance.PlayClip("sfx_troop_upgrade_complete", AudioManager.AudioType.sfx, false, false);
 				FillTroopData((TroopName)troopType, _troopDatas[i].Level, _troopDatas[i]);
 				{
-					if (Level.Instance.gameScene.GameMode == GameMode.Normal && _role == Level.Instance.PlayerRole) {
+					if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole) {
 						string event_id = string.Empty;
 						switch ((TroopName)troopType) {
 						case TroopName.Footman: event_id = UserLogEventDefine.FOOTMAN_UPGRADE; break;

@@ -45,7 +45,7 @@ public class Role
 	public void BackupBuildLayout()
 	{
 		// 不在编辑模式不需要备份，普通玩家
-		if((GameScene.MODE_TYPE.BUILDING_EDIT != Level.Instance.gameScene.GameMode) || (this != Level.Instance.PlayerRole))
+		if((SceneBase.GameModeType.Building != Level.Instance.gameScene.GameMode) || (this != Level.Instance.PlayerRole))
 		{
 			// 如果在pvp或者pve模式下这个就是防守方
 			return;
@@ -155,7 +155,7 @@ public class Role
 		get
 		{
 			// 主菜单特殊对待
-			if(GameScene.MODE_TYPE.BUILDING_EDIT == Level.Instance.gameScene.GameMode)
+			if(SceneBase.GameModeType.Building == Level.Instance.gameScene.GameMode)
 			{
 				return Level.SettingData.ShowRune;
 			}
@@ -275,7 +275,7 @@ public class Role
 	{
 		// Buying is ignored unless this is the player's own role in edit mode, and also when there
 		// is no arena.
-		if((GameScene.MODE_TYPE.BUILDING_EDIT != Level.Instance.gameScene.GameMode) || (this != Level.Instance.PlayerRole))
+		if((SceneBase.GameModeType.Building != Level.Instance.gameScene.GameMode) || (this != Level.Instance.PlayerRole))
 		{
 			// 如果在pvp或者pve模式下这个就是防守方
 			return;
@@ -290,7 +290,7 @@ public class Role
 	public int ChallengeCountCost(int num)
 	{
 		// Returns 0 in the same cases that BuyChallengeCount ignores.
-		if((GameScene.MODE_TYPE.BUILDING_EDIT != Level.Instance.gameScene.GameMode) || (this != Level.Instance.PlayerRole))
+		if((SceneBase.GameModeType.Building != Level.Instance.gameScene.GameMode) || (this != Level.Instance.PlayerRole))
 		{
 			// 如果在pvp或者pve模式下这个就是防守方
 			return 0;
@@ -382,7 +382,7 @@ public class Role
 			}
 
 			// 不在编辑模式不需要保存，普通玩家
-			if ((GameScene.MODE_TYPE.BUILDING_EDIT == Level.Instance.gameScene.GameMode) && (this == Level.Instance.PlayerRole))
+			if ((SceneBase.GameModeType.Building == Level.Instance.gameScene.GameMode) && (this == Level.Instance.PlayerRole))
 			{
 				// 修改当前英雄
 				MapChangesetCollection.Instance().SetChangeValueInt(MapChangesetCollection.ChangestValueType.currentActiveHero, 0, _currentActiveHeroName);
@@ -518,7 +518,7 @@ public class Role
 			AchievementManager.Instance.TriggerAchievement(TriggerType.Gain, value, "Fame");
 			_playerFameBytes = BufferBite.Bite(value);
 
-			if ((GameScene.MODE_TYPE.BUILDING_EDIT == Level.Instance.gameScene.GameMode) && (this == Level.Instance.PlayerRole))
+			if ((SceneBase.GameModeType.Building == Level.Instance.gameScene.GameMode) && (this == Level.Instance.PlayerRole))
 			{
 				// 通知玩家信息改变
 				MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onChangePlayerInfo));
@@ -598,7 +598,7 @@ public class Role
 
 				LevelupEffect();
 
-				if ((GameScene.MODE_TYPE.BUILDING_EDIT == Level.Instance.gameScene.GameMode) && (this == Level.Instance.PlayerRole))
+				if ((SceneBase.GameModeType.Building == Level.Instance.gameScene.GameMode) && (this == Level.Instance.PlayerRole))
 				{
 					Dictionary<string, string> logEvent = new Dictionary<string, string>();
 					logEvent["Level"] = _playerLevel.ToString();
@@ -610,7 +610,7 @@ public class Role
 				_playerExpBytes = BufferBite.Bite(value);
 			}
 
-			if ((GameScene.MODE_TYPE.BUILDING_EDIT == Level.Instance.gameScene.GameMode) && (this == Level.Instance.PlayerRole))
+			if ((SceneBase.GameModeType.Building == Level.Instance.gameScene.GameMode) && (this == Level.Instance.PlayerRole))
 			{
 				// 通知玩家信息改变
 				MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onChangePlayerInfo));
@@ -1682,7 +1682,7 @@ public class Role
 	/// <param name="roleData">Role data.</param>
 	public void FillRoleHeroMacord(RoleRecordMacro roleData)
 	{
-		if (GameScene.MODE_TYPE.BUILDING_EDIT == Level.Instance.gameScene.GameMode)
+		if (SceneBase.GameModeType.Building == Level.Instance.gameScene.GameMode)
 		{
 			HeroInfoList.Clear();
 			foreach (var hero in HeroManager.getHeroList())

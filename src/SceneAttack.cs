@@ -891,14 +891,14 @@ public class SceneAttack : SceneBase
 						opType = OpType.SelBuilding;
 						_replay.AddOp(new ReplayOp(opType, pos, Level.Instance.levelTime, _selBuilding.id, 0));
 						Level.Instance.PlayerRole.Troops.dropedHero.controllerHero.CurrentCommandParm.destBuilding = _selBuilding;
-						Level.Instance.PlayerRole.Troops.dropedHero.controller.Command(Controller.CmdType.AttackBuilding);
+						Level.Instance.PlayerRole.Troops.dropedHero.controller.Command((int)ControllerHero.CommandType.AttackTo);
 					}
 					else
 					{
 						opType = OpType.MoveHero;
 						_replay.AddOp(new ReplayOp(opType, pos, Level.Instance.levelTime, Level.Instance.unitManager.selSubType, 0));
 						Level.Instance.PlayerRole.Troops.dropedHero.controllerHero.CurrentCommandParm.destPoint = pos;
-						Level.Instance.PlayerRole.Troops.dropedHero.controller.Command(Controller.CmdType.MoveToward);
+						Level.Instance.PlayerRole.Troops.dropedHero.controller.Command((int)ControllerHero.CommandType.MoveTo);
 					}
 				}
 				else
@@ -906,7 +906,7 @@ public class SceneAttack : SceneBase
 					opType = OpType.MoveHero;
 					_replay.AddOp(new ReplayOp(opType, pos, Level.Instance.levelTime, Level.Instance.unitManager.selSubType, 0));
 					Level.Instance.PlayerRole.Troops.dropedHero.controllerHero.CurrentCommandParm.destPoint = pos;
-					Level.Instance.PlayerRole.Troops.dropedHero.controller.Command(Controller.CmdType.MoveToward);
+					Level.Instance.PlayerRole.Troops.dropedHero.controller.Command((int)ControllerHero.CommandType.MoveTo);
 				}
 
 				if (UnityEngine.Random.value > 0.5f)
@@ -932,7 +932,7 @@ public class SceneAttack : SceneBase
 				{
 					opType = OpType.DropHero;
 					_replay.AddOp(new ReplayOp(opType, pos, Level.Instance.levelTime, Level.Instance.unitManager.selSubType, 0));
-					Level.Instance.PlayerRole.Troops.dropedHero.controller.Command(Controller.CmdType.Attack);
+					Level.Instance.PlayerRole.Troops.dropedHero.controller.Command((int)ControllerHero.CommandType.AutoAttackTarget);
 					Level.Instance.PlayerRole.Troops.dropedHero.ShowHideSelectedPlat(true);
 
 					//戰鬥英雄放下後開始

@@ -182,7 +182,7 @@ public class SundryBase : ActorBase
     {
         // The building footprint is only cut out of the nav mesh in normal mode; the block
         // footprint is cut out in every mode.
-        if( Level.Instance.gameScene.GameMode == GameMode.Normal)
+        if( Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
             navMesh.SeparationPolyByFlagPloy(_buildingTile.GetPoly());
         navMesh.SeparationPolyByFlagPloy(_blockTile.GetPoly());
         UpdateWalkPolyList();
@@ -224,7 +224,7 @@ public class SundryBase : ActorBase
 
         _role.SundriesManager.RemoveSundry(this);
         VillagerManager.Instance.RemoveActor( this );
-        if (Level.Instance.gameScene.GameMode == GameMode.Normal && _role == Level.Instance.PlayerRole)
+        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
         {
             // Only the player's own map in normal mode keeps sundry records; the first record with
             // this uid is removed.
@@ -449,7 +449,7 @@ public class SundryBase : ActorBase
         if (_removeLeftTime <= 0)
         {
             _topHintManager.HideAll();
-            if (Level.Instance.gameScene.GameMode == GameMode.Normal && _role == Level.Instance.PlayerRole)
+            if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
             {
                 int speedCost = ResourceManager.NeedCostCrystal2Speed(_speededTime);
                 // A finish type of 2 is sent for a crystal speed-up together with its cost; the
@@ -510,11 +510,11 @@ public class SundryBase : ActorBase
         _removeStartTime = 0;
         _removeEndTime = 0;
         _removeLeftTime = 0;
-        if (Level.Instance.gameScene.GameMode == GameMode.Normal && _role == Level.Instance.PlayerRole)
+        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
         {
             Message.CgCancelRemoveRecordSundry build = new Message.CgCancelRemoveRecordSundry(MapDataCollection.PlayerId, id);
             NetMessageCenter.Instance.AddMessage(build);
-            if (Level.Instance.gameScene.GameMode == GameMode.Normal && _role == Level.Instance.PlayerRole)
+            if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
             {
                 for (int i = 0; i < RecordManager.Instance().CurrentMapData.sundryRecords.Count; i++)
                 {
@@ -574,7 +574,7 @@ public class SundryBase : ActorBase
         switch (st)
         {
             case StateType.Common:
-                if (Level.Instance.gameScene.GameMode == GameMode.Normal)
+                if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
                 {
                     // Saved start and end times mean a clear was in progress, so loading resumes
                     // it in the Remove state without charging again.
@@ -596,7 +596,7 @@ public class SundryBase : ActorBase
                 break;
             case StateType.Remove:
                 ResetRemoveTime();
-                if (Level.Instance.gameScene.GameMode == GameMode.Normal && _role == Level.Instance.PlayerRole)
+                if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
                 {
                     // The layout is saved, the start is sent to the server and the local record is
                     // updated, so a reload resumes the same timer.
@@ -604,7 +604,7 @@ public class SundryBase : ActorBase
                     Message.CgStartRemoveRecordSundry cfg = new Message.CgStartRemoveRecordSundry(MapDataCollection.PlayerId, id, _removeNowTime, _removeStartTime,
                         _removeEndTime);
                     NetMessageCenter.Instance.AddMessage(cfg);
-                    if (Level.Instance.gameScene.GameMode == GameMode.Normal && _role == Level.Instance.PlayerRole)
+                    if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
                     {
                          for (int i = 0; i < RecordManager.Instance().CurrentMapData.sundryRecords.Count; i++)
                          {
@@ -647,7 +647,7 @@ public class SundryBase : ActorBase
                 }
                 else
                 {
-                    if (Level.Instance.gameScene.GameMode == GameMode.Normal && _role == Level.Instance.PlayerRole)
+                    if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
                     {
                         Message.CgFinishRemoveRecordSundry cfg = new Message.CgFinishRemoveRecordSundry(MapDataCollection.PlayerId, id, (byte)1, 0, TimerManager.GetSecondFromTodayDateTime());
                         NetMessageCenter.Instance.AddMessage(cfg);

@@ -284,7 +284,7 @@ public class UnitManager {
             if(!u.isVisiable){
                 continue;
             }
-            if (u.GetUnitType != Constant.ModuleType.Troop) {
+            if (u.GetUnitType != Unit.UnitType.Soldier) {
                 continue;
             }
             if(!u.animatedSprite.transform.gameObject.active){
@@ -311,7 +311,7 @@ public class UnitManager {
 			if(!unit.isVisiable){
 				continue;
 			}
-            if (unit.GetUnitType != Constant.ModuleType.Troop) {
+            if (unit.GetUnitType != Unit.UnitType.Soldier) {
                 continue;
             }
             if(!unit.animatedSprite.transform.gameObject.active){

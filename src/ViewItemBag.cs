@@ -300,7 +300,7 @@ class ViewItemBag : ViewBase
         if ( Level.Instance.PlayerRole.Crystal < costCrystal)
         {
 
-            if (Level.Instance.gameScene.GameMode == GameModes.Home)
+            if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
             {
 
                 MessageBoxManager.Instance.OpenMessageBoxEnterShop(Localization.instance.Get("NOT_ENOUGH_CRYSTAL"), 
@@ -1427,7 +1427,7 @@ class ViewItemBag : ViewBase
 
         // Outside Home mode this returns false with no further checks, which disables the use
         // button.
-        if (Level.Instance.gameScene.GameMode != GameModes.Home) return false;
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building) return false;
 
 
 
@@ -1475,7 +1475,7 @@ class ViewItemBag : ViewBase
 
         // Outside Home mode, or while the drop list still holds items that have not been traded,
         // this is the only reason returned. No per-type checks run in that case.
-        if (Level.Instance.gameScene.GameMode != GameModes.Home || (drop != null && drop.IsHaveUntradedItems))
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building || (drop != null && drop.IsHaveUntradedItems))
 
         {
 

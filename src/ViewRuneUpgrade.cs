@@ -300,7 +300,7 @@ class ViewRuneUpgrade : ViewBase
         RuneMsg upgradeRuneResult = note as RuneMsg;
         if (upgradeRuneResult != null)
         {
-            if (upgradeRuneResult.Operation == RuneMsgDefine.Upgrade)
+            if (upgradeRuneResult.Operation == RuneMsg.RuneOperateType.UpgradeRune)
             {
                 upgradeResult = upgradeRuneResult;
                 
@@ -344,11 +344,11 @@ class ViewRuneUpgrade : ViewBase
                      animState = JuhuaState.None;
                      switch (result)
                      {
-                         case (int)RuneMsgDefine.Success:
+                         case (int)RuneMsg.RuneOperateResult.Success:
                              RuneInfo currRune = RuneManager.GetRuneInfo(RuneManager.GetRuneProperty(runeId, upgradeInfos.NextRuneLevel).Id);
                              view.OpenView(currRune, false);
                              break;
-                         case (int)RuneMsgDefine.Fail:
+                         case (int)RuneMsg.RuneOperateResult.Failed:
                              view.OpenView(null, false);
                              break;
                          default:

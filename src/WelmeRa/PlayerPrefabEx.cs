@@ -1,3 +1,4 @@
+using LZPackAge;
 using UnityEngine;
 using System.Collections;
 using System.IO;
