@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using AutoGenerate.DbClass;
+using AutoGenerate.Data;
+
+namespace AutoGenerate.DataParserHelper
+{
+    /// <summary>
+    /// 数据管理器
+    /// </summary>
+    [System.Serializable]
+    public class HeroNinjaPropertyData : DataBase
+    {
+        #region 数据库管理器
+        public db_hero_ninja_manager db_manager = new db_hero_ninja_manager();
+        #endregion
+
+        #region 属性数据
+        public List<HeroNinjaProperty> HeroNinjaPropertyList = new List<HeroNinjaProperty>();
+        #endregion
+
+        #region 基础
+        public HeroNinjaPropertyData() : base()
+        {
+        }
+
+        public HeroNinjaPropertyData(DataManager manager) : base(manager) { }
+
+        /// <summary>
+        /// 从数据库数据填充数据管理器
+        /// </summary>
+        /// <param name="dbs"></param>
+        public override void FillDbData(List<db_base> dbs)
+        {
+            // Each row is cast to db_hero_ninja, so a row of another type throws InvalidCastException.
+            foreach (db_hero_ninja data in dbs)
+            {
+                db_manager.AddDbData(data);
+            }
+        }
+
+        /// <summary>
+        /// 根据数据库记录生成所有记录
+        /// </summary>
+        public override void WriteProperties()
+        {
+            // Clearing first lets this run again without duplicating levels.
+            HeroNinjaPropertyList.Clear();
+            var dataList = db_manager.GetDataList();
+            foreach (var db in dataList)
+            {
+                var perfab = new HeroNinjaProperty();
+                perfab.FillByDb(db);
+                HeroNinjaPropertyList.Add(perfab);
+            }
+        }
+        #endregion
+
+        #region 相关索引方法
+        public HeroNinjaProperty GetPropertyByKeyName(int key)
+        {
+            // Returns the first record for the level, so with duplicate levels the earlier row
+            // wins. With no match, Find returns the default value.
+            var item = HeroNinjaPropertyList.Find(tmp => tmp.Level == key);
+
+            return item;
+
+        }
+        #endregion
+
+        #region 序列化反序列化
+        public override void Serialize(MemoryStream stream)
+        {
+            // The count is written as a 16-bit value, so at most 32767 levels round-trip. The
+            // records follow in list order.
+            RecordHelper.WriteShort(stream, (short)HeroNinjaPropertyList.Count);
+            foreach (var data in HeroNinjaPropertyList)
+            {
+                data.Serialize(stream);
+            }
+        }
+
+        public override void DeSerialize(MemoryStream stream)
+        {
+            int listLen = RecordHelper.ReadShort(stream);
+            // This assigns a new list, so references to the previous list keep the old levels.
+            HeroNinjaPropertyList = new List<HeroNinjaProperty>();
+            for (int i = 0; i < listLen; ++i)
+            {
+                var data = new HeroNinjaProperty();
+                data.DeSerialize(stream);
+                HeroNinjaPropertyList.Add(data);
+            }
+        }
+        #endregion
+    }
+}
