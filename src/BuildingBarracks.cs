@@ -24,7 +24,7 @@ public class BuildingBarracks : BuildingBase
 
     public bool CheckSoldier(int soldierType)
     {
-        AutoGenerate.Data.AllTroopSetting allTroopSetting = CharacterDefineData.Instance.Manager.AllTroopSettingsPropertyData.GetPropertyByKeyName((TroopName)soldierType);
+        AutoGenerate.Data.AllTroopSettingsProperty allTroopSetting = CharacterDefineData.Instance.Manager.AllTroopSettingsPropertyData.GetPropertyByKeyName((TroopName)soldierType);
         int needLevel = allTroopSetting.BarracksLevelRequired;
         if (needLevel <= BuildingLevel)
         {
