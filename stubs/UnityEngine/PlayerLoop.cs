@@ -1,0 +1,67 @@
+// Stands in for the Unity engine's player loop. Stand-in only: the player program calls RunFrame once a frame,
+// registers a builder for each scene, and reads QuitRequested.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class PlayerLoop
+    {
+        // Simulated time that one frame moves.
+        public const float FrameTime = 1f / 30f;
+
+        static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
+        static string s_PendingLevel;
+        static AsyncOperation s_PendingOperation;
+
+        // Set by Application.Quit: the player ends the run.
+        public static bool QuitRequested { get; internal set; }
+
+        // Every exception that the engine caught from the game's calls (Unity logs them and goes on).
+        public static readonly List<Exception> Errors = new List<Exception>();
+
+        public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
+
+        public static void RunFrame()
+        {
+            Time.Advance();
+            Scene.StartAndUpdate();
+            Scheduler.RunInvokes();
+            Scheduler.Resume(false);
+            Scene.LateUpdate();
+            Scheduler.Resume(true);
+            Scene.EndOfFrame();
+            if (s_PendingLevel != null) LoadPending();
+            Input.EndFrame();
+        }
+
+        internal static bool IsLoading { get { return s_PendingLevel != null; } }
+
+        internal static AsyncOperation RequestLevel(string name)
+        {
+            s_PendingLevel = name;
+            s_PendingOperation = new AsyncOperation();
+            return s_PendingOperation;
+        }
+
+        static void LoadPending()
+        {
+            string name = s_PendingLevel;
+            AsyncOperation operation = s_PendingOperation;
+            s_PendingLevel = null;
+            s_PendingOperation = null;
+            Action build;
+            s_Scenes.TryGetValue(name, out build);
+            Application.s_LoadedLevelName = name;
+            Scene.LoadScene(name, build);
+            operation.m_IsDone = true;
+            Scene.EndOfFrame();
+        }
+
+        internal static void Report(Exception e)
+        {
+            Errors.Add(e);
+            Debug.LogException(e);
+        }
+    }
+}

@@ -1,0 +1,122 @@
+// Stands in for the Unity engine: WWW and WWWForm over real HTTP (HttpClient); the request runs in the
+// background and a coroutine that yields the WWW resumes once it is done.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public sealed class WWW : IDisposable
+    {
+        static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+        readonly string m_Url;
+        volatile bool m_IsDone;
+        byte[] m_Bytes = new byte[0];
+        string m_Error;
+        Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
+
+        public WWW(string url) : this(url, (byte[])null, null) { }
+
+        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+
+        public WWW(string url, byte[] postData) : this(url, postData, null) { }
+
+        public WWW(string url, byte[] postData, Hashtable headers)
+        {
+            m_Url = url;
+            HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+            string contentType = "application/x-www-form-urlencoded";
+            if (headers != null)
+            {
+                foreach (DictionaryEntry header in headers)
+                {
+                    string name = header.Key.ToString();
+                    if (string.Equals(name, "Content-Type", StringComparison.OrdinalIgnoreCase)) contentType = header.Value.ToString();
+                    else request.Headers.TryAddWithoutValidation(name, header.Value.ToString());
+                }
+            }
+            if (postData != null)
+            {
+                request.Content = new ByteArrayContent(postData);
+                request.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
+            }
+            Task.Run(() => Send(request));
+        }
+
+        async Task Send(HttpRequestMessage request)
+        {
+            try
+            {
+                using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
+                {
+                    m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    Dictionary<string, string> headers = new Dictionary<string, string>();
+                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                    m_ResponseHeaders = headers;
+                    if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
+            }
+            finally
+            {
+                request.Dispose();
+                m_IsDone = true;
+            }
+        }
+
+        public string url { get { return m_Url; } }
+        public bool isDone { get { return m_IsDone; } }
+        public float progress { get { return m_IsDone ? 1f : 0f; } }
+        public string error { get { return m_IsDone ? m_Error : null; } }
+        public byte[] bytes { get { return m_IsDone ? m_Bytes : new byte[0]; } }
+        public Dictionary<string, string> responseHeaders { get { return m_ResponseHeaders; } }
+
+        public string text
+        {
+            get
+            {
+                if (!m_IsDone) return string.Empty;
+                int start = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(m_Bytes, start, m_Bytes.Length - start);
+            }
+        }
+
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
+
+        public void Dispose() { }
+    }
+
+    public sealed class WWWForm
+    {
+        readonly StringBuilder m_Data = new StringBuilder();
+
+        public void AddField(string fieldName, string value)
+        {
+            if (m_Data.Length > 0) m_Data.Append('&');
+            m_Data.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? string.Empty));
+        }
+
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+
+        public byte[] data { get { return Encoding.UTF8.GetBytes(m_Data.ToString()); } }
+
+        public Hashtable headers
+        {
+            get
+            {
+                Hashtable h = new Hashtable();
+                h["Content-Type"] = "application/x-www-form-urlencoded";
+                return h;
+            }
+        }
+    }
+}
