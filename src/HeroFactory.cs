@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 
 using Data = AutoGenerate.Data;
-using Db = AutoGenerate.Db;
 using Type = AutoGenerate.Type;
 
 class HeroFactory

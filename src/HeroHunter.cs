@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 
 using Data = AutoGenerate.Data;
-using Db = AutoGenerate.Db;
 using Type = AutoGenerate.Type;
 
 internal class HeroHunter : HeroBase

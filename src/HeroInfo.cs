@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Data = AutoGenerate.Data;
-using Db = AutoGenerate.Db;
 using Type = AutoGenerate.Type;
 using Message;
 using System.IO;

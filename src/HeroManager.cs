@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 
 using Data = AutoGenerate.Data;
-using Db = AutoGenerate.Db;
 using Type = AutoGenerate.Type;
 
 class HeroManager

@@ -12,7 +12,7 @@ public abstract class RecordBase : ChangeSetCollect
         get;
     }
 
-    public abstract AbstractMacro GetMacro();
+    public virtual AbstractMacro GetMacro() { return null; }
 
     protected RecordBase()
     {
