@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds an effect object together with its LeEffectAnimation.
+/// Holds an effect object together with its LeEffect.
 /// </summary>
 public class LeEffectPair {
 
     public GameObject effect = null;
-    public LeEffectAnimation le = null;
+    public LeEffect le = null;
 
-    public LeEffectPair(GameObject e, LeEffectAnimation l)
+    public LeEffectPair(GameObject e, LeEffect l)
     {
         effect = e;
         le = l;
