@@ -114,7 +114,7 @@ public class NetMessageCenter : MonoBehaviour
 
     public void RecodeFailedMessage(GcSimpleMessage msg)
     {
-        DebugLog.LogWarning("failed message, cg: " + msg.CgMessageId + " errorcode: " + msg.Erroecode);
+        Debug.LogWarning("failed message, cg: " + msg.CgMessageId + " errorcode: " + msg.Erroecode);
     }
 
     public void RecordCurrentSeverTime()
