@@ -1,4 +1,5 @@
 // Stands in for the Unity engine: renderers, materials, shaders, textures and meshes as state holders.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,7 +29,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material m_SharedMaterial;
-        bool m_Instanced;
+        [NonSerialized] bool m_Instanced;
 
         public bool enabled { get; set; } = true;
         public bool castShadows { get; set; }
@@ -157,6 +158,7 @@ namespace UnityEngine
         readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+        readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
         public Shader shader { get; set; }
         public int renderQueue { get; set; }
@@ -175,6 +177,7 @@ namespace UnityEngine
             m_Colors = new Dictionary<string, Color>(source.m_Colors);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
             m_Floats = new Dictionary<string, float>(source.m_Floats);
+            m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
         }
 
         public Material(string contents) : this(Shader.Find(contents)) { }
@@ -210,6 +213,14 @@ namespace UnityEngine
         }
 
         public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
+
+        public Vector2 GetTextureScale(string propertyName)
+        {
+            Vector2 scale;
+            return m_Scales.TryGetValue(propertyName, out scale) ? scale : Vector2.one;
+        }
+
+        public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
     }
 
     public class Texture : Object

@@ -249,6 +249,11 @@ namespace UnityEngine
                 PlayerLoop.Report(e.InnerException ?? e);
                 return null;
             }
+            catch (ArgumentException e)
+            {
+                PlayerLoop.Report(e);
+                return null;
+            }
             IEnumerator routine = result as IEnumerator;
             if (routine != null && !returnRoutine)
             {
@@ -324,7 +329,7 @@ namespace UnityEngine
             if (source == null && original is Component) source = ((Component)original).m_GameObject;
             if (source == null)
             {
-                Object copy = original.ShallowCopy();
+                Object copy = original is Material ? new Material((Material)original) : original.ShallowCopy();
                 copy.name = original.name + "(Clone)";
                 return copy;
             }

@@ -40,7 +40,7 @@ namespace UnityEngine
             r.methodName = methodName;
             if (owner.m_Destroyed || !owner.m_GameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 r.handle.m_Done = true;
                 return r.handle;
             }
