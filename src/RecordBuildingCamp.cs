@@ -1,0 +1,6 @@
+/// <summary>
+/// The record of an army camp.
+/// </summary>
+public class RecordBuildingCamp : BuildingRecord
+{
+}
