@@ -20,6 +20,9 @@ namespace UnityEngine
         // Every exception that the engine caught from the game's calls (Unity logs them and goes on).
         public static readonly List<Exception> Errors = new List<Exception>();
 
+        // How many WWW requests are still on their way (the player may wait for them between frames).
+        public static int PendingRequests { get { return WWW.Pending; } }
+
         public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
 
         public static void RunFrame()

@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly HashSet<GameObject> s_Kept = new HashSet<GameObject>();
         static readonly List<Object> s_DestroyQueue = new List<Object>();
         static readonly List<KeyValuePair<float, Object>> s_TimedDestroys = new List<KeyValuePair<float, Object>>();
-        static readonly Dictionary<string, MethodInfo[]> s_Methods = new Dictionary<string, MethodInfo[]>();
+        static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         // While a scene builder runs, life calls wait until the whole scene is made.
         static bool s_Building;
@@ -188,7 +188,7 @@ namespace UnityEngine
 
         static MethodInfo[] Methods(Type type, string name)
         {
-            string key = type.AssemblyQualifiedName + ":" + name;
+            KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
             MethodInfo[] found;
             if (s_Methods.TryGetValue(key, out found)) return found;
             List<MethodInfo> list = new List<MethodInfo>();

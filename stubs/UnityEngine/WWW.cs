@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -12,6 +13,9 @@ namespace UnityEngine
     public sealed class WWW : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        static int s_Pending;
+
+        internal static int Pending { get { return Volatile.Read(ref s_Pending); } }
 
         readonly string m_Url;
         volatile bool m_IsDone;
@@ -44,6 +48,7 @@ namespace UnityEngine
                 request.Content = new ByteArrayContent(postData);
                 request.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
             }
+            Interlocked.Increment(ref s_Pending);
             Task.Run(() => Send(request));
         }
 
@@ -69,6 +74,7 @@ namespace UnityEngine
             {
                 request.Dispose();
                 m_IsDone = true;
+                Interlocked.Decrement(ref s_Pending);
             }
         }
 
