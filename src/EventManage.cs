@@ -476,12 +476,7 @@ public class EventManage
         _stepTime = 0;
 
         EventState state = EventState.Instance;
-        state.NowTipButtonType = TipButtonType.None;
-        state.ClickRange = null;
-        state.BuildingCreatPos = null;
-        state.IsEventDialoging = false;
-        state.IsLoosen = false;
-        state.IsClickPause = false;
+        ResetStepState();
 
         GameEventViewManage view = GameEventViewManage.Instance;
         if (view != null && !string.IsNullOrEmpty(_curAction.TipTextID))
@@ -531,6 +526,20 @@ public class EventManage
                 CompleteAction();
                 break;
         }
+    }
+
+    /// <summary>
+    /// Forgets what the last step asked for; what the player was given (equipment) stays.
+    /// </summary>
+    private static void ResetStepState()
+    {
+        EventState state = EventState.Instance;
+        state.NowTipButtonType = TipButtonType.None;
+        state.ClickRange = null;
+        state.BuildingCreatPos = null;
+        state.IsEventDialoging = false;
+        state.IsLoosen = false;
+        state.IsClickPause = false;
     }
 
     private void CompleteAction()
@@ -585,7 +594,7 @@ public class EventManage
         _curEvent = null;
         _finishEvent = 1;
         IsActivation = false;
-        EventState.Clear();
+        ResetStepState();
         if (GameEventViewManage.Instance != null)
         {
             GameEventViewManage.Instance.HideTipText();
