@@ -413,7 +413,7 @@ class Level : MonoBehaviour
     void InitGame()
     {
         // Home scene only: donated clan troops are rebuilt from the server's alliance troop list.
-        if (gameScene.GameMode == SceneBase.GameModeType.Pve)
+        if (gameScene.GameMode == SceneBase.GameModeType.Building)
         {
             _playerRole.ClanManager.CleanDonatedSoldiers();
             foreach (AllianceTroopMacro macro in RecordManager.Instance().CurrentMapData.allianceTroop)
@@ -448,7 +448,7 @@ class Level : MonoBehaviour
         Unit.curId = 0;
 
         bool HasLocalRecord = false;
-        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Pve)
+        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
         {
             HasLocalRecord = LoginHelper.Instance.HasLocalRecord();
             if (gameScene.GameMode != SceneBase.GameModeType.Editor && !LoginHelper.Instance.HasLocalRecord())
@@ -536,7 +536,7 @@ class Level : MonoBehaviour
             _playerRole.FillDataByRoleRecordMacro(RecordManager.Instance().CurrentMapData);
         }
 
-        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Pve 
+        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Building 
             || gameScene.GameMode == SceneBase.GameModeType.Attack 
             || gameScene.GameMode == SceneBase.GameModeType.Event)
         {
@@ -565,7 +565,7 @@ class Level : MonoBehaviour
 
         _playerRole.RefreshBuilding();
 
-        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Pve)
+        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
         {
             _playerRole.GetHeroSummonManager().OnStartWork();
         }
@@ -605,7 +605,7 @@ class Level : MonoBehaviour
             AudioManager.Instance.PlayClip("sfx_ambient_all", AudioManager.AudioType.envm, true);
         }
 
-        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Pve)
+        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
         {
             RecordManager.OnInitGameFinish();
         }
@@ -643,7 +643,7 @@ class Level : MonoBehaviour
 
         LoadManager.Instance.EndLoading();
 
-        if( Instance.gameScene.GameMode == SceneBase.GameModeType.Pve && gameScene.GameMode != SceneBase.GameModeType.Editor )
+        if( Instance.gameScene.GameMode == SceneBase.GameModeType.Building && gameScene.GameMode != SceneBase.GameModeType.Editor )
         {
             LoginManager.Instance.ShowLoginView(HasLocalRecord);
             ((SceneBuilding)gameScene).StartCheckPopupViews();
@@ -665,7 +665,7 @@ class Level : MonoBehaviour
 
     public void BackupBuildLayout()
     {
-        if (PlayerRole != null && gameScene.GameMode == SceneBase.GameModeType.Pve)
+        if (PlayerRole != null && gameScene.GameMode == SceneBase.GameModeType.Building)
         {
             PlayerRole.BackupBuildLayout();
         }
@@ -675,7 +675,7 @@ class Level : MonoBehaviour
     {
         if (IsInited())
         {
-            if (PlayerRole != null && gameScene.GameMode == SceneBase.GameModeType.Pve)
+            if (PlayerRole != null && gameScene.GameMode == SceneBase.GameModeType.Building)
             {
                 PlayerRole.ChangeBuildLayout();
             }
@@ -684,7 +684,7 @@ class Level : MonoBehaviour
 
     public bool IsBuildLayoutChanged()
     {
-        if (PlayerRole != null && gameScene.GameMode == SceneBase.GameModeType.Pve)
+        if (PlayerRole != null && gameScene.GameMode == SceneBase.GameModeType.Building)
         {
             return PlayerRole.IsBuildLayoutChanged();
         }
@@ -887,7 +887,7 @@ class Level : MonoBehaviour
             //重设玩家数据
             InitPlayer();
 
-            if (Instance.gameScene.GameMode == SceneBase.GameModeType.Pve)
+            if (Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
             {
                 // get all info
                 RecordManager.Instance().CurrentMapData.Clear();
@@ -913,7 +913,7 @@ class Level : MonoBehaviour
 
         // If an event level should start, the home load is cancelled and the game jumps to the
         // event scene.
-        if ( Instance.gameScene.GameMode == SceneBase.GameModeType.Pve && EventManage.Instance.GetStartEventLevel )
+        if ( Instance.gameScene.GameMode == SceneBase.GameModeType.Building && EventManage.Instance.GetStartEventLevel )
         {
             StopCoroutine( "CheckLoadComplete" );
             OnEvent();
@@ -941,7 +941,7 @@ class Level : MonoBehaviour
         if ( !EventManage.Instance.GetEventRun )
             PlayCloudAnimation();
 
-        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Pve) //home scene
+        if (Instance.gameScene.GameMode == SceneBase.GameModeType.Building) //home scene
         {
             FxPool.Instance.AddPreloadFx(FxPool.PreLoadFxName.dust, 1);
             GameObject obj;
@@ -1185,7 +1185,7 @@ class Level : MonoBehaviour
     {
         // Server notices wait until the game is in the home scene and the loading screen has gone,
         // checking once a second.
-        while (Instance.gameScene.GameMode != SceneBase.GameModeType.Pve || LoadManager.Instance.IsLoadingScreenShown())
+        while (Instance.gameScene.GameMode != SceneBase.GameModeType.Building || LoadManager.Instance.IsLoadingScreenShown())
         {
             yield return new WaitForSeconds(1);
         }

@@ -124,7 +124,7 @@ public class RecordManager
             }
 
             //成就系统数据载入
-            if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Normal
+            if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building
             || Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Attack)
             {
                 AchievementManager.Instance.LoadFromServer(msg.AchievementRecords, msg.AchievementData);
