@@ -70,10 +70,7 @@ public class LeTextAnimatorManager
         }
         go.transform.position = position;
         Vector3 start = go.transform.localPosition;
-        Vector3 end = go.transform.parent != null
-            ? start + go.transform.parent.InverseTransformDirection(Vector3.up) * WorldRise
-            : start + Vector3.up * WorldRise;
-        Rise(go, start, end, WorldTime);
+        Rise(go, start, start + Vector3.up * WorldRise, WorldTime);
         if (scale)
         {
             TweenScale tweenScale = UITweener.Begin<TweenScale>(go, WorldTime * 0.3f);
