@@ -30,12 +30,16 @@ namespace UnityEngine
             get
             {
                 Camera first = null;
-                foreach (Object o in Scene.FindObjects(typeof(Camera), true))
+                foreach (GameObject go in Scene.Objects)
                 {
-                    Camera c = (Camera)o;
-                    if (!c.enabled) continue;
-                    if (c.CompareTag("MainCamera")) return c;
-                    if (first == null) first = c;
+                    if (go.m_Destroyed || !go.activeInHierarchy) continue;
+                    foreach (Component c in go.m_Components)
+                    {
+                        Camera camera = c as Camera;
+                        if (camera == null || !camera.enabled) continue;
+                        if (go.CompareTag("MainCamera")) return camera;
+                        if (first == null) first = camera;
+                    }
                 }
                 return first;
             }

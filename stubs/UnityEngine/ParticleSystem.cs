@@ -1,12 +1,15 @@
 // Stands in for the Unity engine: ParticleSystem as a state holder that plays over simulated time.
+using System;
+
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
     {
-        bool m_Playing;
-        bool m_Paused;
-        float m_Start;
-        float m_Stop = float.NegativeInfinity;
+        // A copy starts afresh, as the original did.
+        [NonSerialized] bool m_Playing;
+        [NonSerialized] bool m_Paused;
+        [NonSerialized] float m_Start;
+        [NonSerialized] float m_Stop = float.NegativeInfinity;
 
         public float startLifetime = 5f;
         public float startSize = 1f;

@@ -28,6 +28,9 @@ namespace UnityEngine
             if (go.m_Live) s_Objects.Add(go);
         }
 
+        // The live objects themselves, for searches that run no game code while they walk them.
+        internal static List<GameObject> Objects { get { return s_Objects; } }
+
         internal static IEnumerable<GameObject> LiveObjects()
         {
             foreach (GameObject go in s_Objects.ToArray())
@@ -117,7 +120,7 @@ namespace UnityEngine
         internal static void EnabledChanged(Behaviour b)
         {
             MonoBehaviour mb = b as MonoBehaviour;
-            if (mb == null || mb.m_Destroyed || !mb.m_GameObject.m_Live || !mb.m_GameObject.activeInHierarchy) return;
+            if (mb == null || mb.m_Destroyed || ReferenceEquals(mb.m_GameObject, null) || !mb.m_GameObject.m_Live || !mb.m_GameObject.activeInHierarchy) return;
             if (b.enabled) Activate(mb);
             else Deactivate(mb);
         }
@@ -198,7 +201,6 @@ namespace UnityEngine
                 {
                     if (m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters) list.Add(m);
                 }
-                if (list.Count > 0) break;
             }
             found = list.ToArray();
             s_Methods[key] = found;
