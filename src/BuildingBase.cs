@@ -932,8 +932,8 @@ public class BuildingBase : ActorBase
 
     private Vector3 GetWalkPosition(NavPoly navPoly, bool randomCol)
     {
-        int randomRow = Random.Range(0, navPoly.Row);
-        int col = randomCol ? Random.Range(0, navPoly.Col) : navPoly.Col - 1;
+        int randomRow = UnityEngine.Random.Range(0, navPoly.Row);
+        int col = randomCol ? UnityEngine.Random.Range(0, navPoly.Col) : navPoly.Col - 1;
         NavCell cell = navPoly.FindCellByIdx(randomRow, col);
         return cell != null ? cell.Center : Position;
     }
@@ -944,7 +944,7 @@ public class BuildingBase : ActorBase
         {
             return Position;
         }
-        return GetWalkPosition(_canWalkPolyList[Random.Range(0, _canWalkPolyList.Count)], true);
+        return GetWalkPosition(_canWalkPolyList[UnityEngine.Random.Range(0, _canWalkPolyList.Count)], true);
     }
 
     public override Vector3 GetWorkerCanWalkPositonRandom()
@@ -953,7 +953,7 @@ public class BuildingBase : ActorBase
         {
             return Position;
         }
-        return GetWalkPosition(_canWalkPolyList[temp[Random.Range(0, temp.Length)]], false);
+        return GetWalkPosition(_canWalkPolyList[temp[UnityEngine.Random.Range(0, temp.Length)]], false);
     }
 
     public override Vector3 GetDoorPositon()
