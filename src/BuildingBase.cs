@@ -1060,9 +1060,12 @@ public class BuildingBase : ActorBase
         SaveCurSelOriginalPos(true);
         UpdateWalkPolyList();
 
-        if (_level > 0)
+        // Each level is gone through as its upgrade would, so a level 3 worker shack brings its
+        // three builders.
+        int level = _level;
+        for (int i = 1; i <= level; i++)
         {
-            UpgradeLevel(_level);
+            UpgradeLevel(i);
         }
         SelAnimtion(_level == 0 ? BuildingState.Building : BuildingState.Puting);
 
