@@ -59,7 +59,7 @@ namespace UnityEngine
         static float Wrap(float angle)
         {
             angle %= 360f;
-            return angle < 0f ? angle + 360f : angle;
+            return angle < 0f ? angle + 360f : angle + 0f;
         }
 
         public static Quaternion Inverse(Quaternion q)
