@@ -18,6 +18,7 @@ public class UIAnchor : MonoBehaviour
         Center,
     }
 
+    [System.NonSerialized]
     public Camera uiCamera = null;
     public Side side = Side.Center;
     public Vector2 relativeOffset = Vector2.zero;
