@@ -638,6 +638,9 @@ namespace SolroVel
 
         #region Building cells
 
+        /// <summary>
+        /// Building cell rows count from the bottom (least z) and columns from the left.
+        /// </summary>
         public NavCell GetBuildingCell(int row, int col)
         {
             if (row < 0 || row >= BuildRow || col < 0 || col >= BuildCol)
@@ -646,7 +649,7 @@ namespace SolroVel
             }
 
             var size = BuildCellSize;
-            var topLeft = new Vector3(Left + col * size, _center.y, Top - row * size);
+            var topLeft = new Vector3(Left + col * size, _center.y, Bottom + (row + 1) * size);
             return new NavCell(topLeft, new Vector3(topLeft.x + size, topLeft.y, topLeft.z - size));
         }
 
@@ -661,12 +664,12 @@ namespace SolroVel
             }
 
             var c = Mathf.Clamp(Mathf.FloorToInt((pos.x - Left) / BuildCellSize), 0, BuildCol - 1);
-            var r = Mathf.Clamp(Mathf.FloorToInt((Top - pos.z) / BuildCellSize), 0, BuildRow - 1);
+            var r = Mathf.Clamp(Mathf.FloorToInt((pos.z - Bottom) / BuildCellSize), 0, BuildRow - 1);
             return GetBuildingCell(r, c);
         }
 
         /// <summary>
-        /// One byte a building cell, row by row from the top: 1 where a poly of the list covers
+        /// One byte a building cell, row by row from the bottom: 1 where a poly of the list covers
         /// part of the cell.
         /// </summary>
         public byte[] GetCellsMasks(List<NavPoly> polyList)
@@ -680,8 +683,8 @@ namespace SolroVel
                 var br = poly.BottomRight;
                 var c0 = Mathf.Max(0, Mathf.FloorToInt((tl.x - Left) / size + e));
                 var c1 = Mathf.Min(BuildCol, Mathf.CeilToInt((br.x - Left) / size - e));
-                var r0 = Mathf.Max(0, Mathf.FloorToInt((Top - tl.z) / size + e));
-                var r1 = Mathf.Min(BuildRow, Mathf.CeilToInt((Top - br.z) / size - e));
+                var r0 = Mathf.Max(0, Mathf.FloorToInt((br.z - Bottom) / size + e));
+                var r1 = Mathf.Min(BuildRow, Mathf.CeilToInt((tl.z - Bottom) / size - e));
                 for (var r = r0; r < r1; ++r)
                 {
                     for (var c = c0; c < c1; ++c)
