@@ -8,14 +8,19 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    /// <summary>
-    /// The camera of the event being delivered.
-    /// </summary>
-    public static Camera currentCamera = null;
-
+    private static Camera mCurrentCamera = null;
     private static List<UICamera> mList = new List<UICamera>();
     private static bool mInputEnabled = true;
     private static GameObject mSel = null;
+
+    /// <summary>
+    /// The camera of the event being delivered; before any event, the main camera.
+    /// </summary>
+    public static Camera currentCamera
+    {
+        get { return mCurrentCamera != null ? mCurrentCamera : Camera.mainCamera; }
+        set { mCurrentCamera = value; }
+    }
 
     /// <summary>
     /// The object that has the focus (the last one pressed); it gets OnSelect(false) when it loses it
@@ -45,9 +50,9 @@ public class UICamera : MonoBehaviour
     private void Awake()
     {
         mList.Add(this);
-        if (currentCamera == null)
+        if (mCurrentCamera == null)
         {
-            currentCamera = camera;
+            mCurrentCamera = camera;
         }
     }
 
@@ -125,13 +130,9 @@ public class UICamera : MonoBehaviour
         {
             if (cam != null && cam.enabled && cam.camera != null)
             {
-                currentCamera = cam.camera;
+                mCurrentCamera = cam.camera;
                 return true;
             }
-        }
-        if (currentCamera == null)
-        {
-            currentCamera = Camera.mainCamera;
         }
         return true;
     }

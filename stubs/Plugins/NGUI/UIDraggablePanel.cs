@@ -169,27 +169,27 @@ public class UIDraggablePanel : MonoBehaviour
             top += panel.clipSoftness.y;
         }
 
-        // The window's centre goes to the chosen place; the content moves the other way.
+        // Along each draggable axis the window's centre goes to the chosen place and the content
+        // moves the other way.
         float ox = left + (right - left) * x;
         float oy = top + (bottom - top) * y;
 
+        Vector3 pos = transform.localPosition;
+        if (scale.x != 0f)
+        {
+            pos.x += cr.x - ox;
+            cr.x = ox;
+        }
+        if (scale.y != 0f)
+        {
+            pos.y += cr.y - oy;
+            cr.y = oy;
+        }
         if (!updateScrollbars)
         {
-            Vector3 pos = transform.localPosition;
-            if (scale.x != 0f)
-            {
-                pos.x += cr.x - ox;
-            }
-            if (scale.y != 0f)
-            {
-                pos.y += cr.y - oy;
-            }
             transform.localPosition = pos;
+            panel.clipRange = cr;
         }
-
-        cr.x = ox;
-        cr.y = oy;
-        panel.clipRange = cr;
     }
 
     public void ResetPosition()

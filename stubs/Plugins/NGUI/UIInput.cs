@@ -33,7 +33,7 @@ public class UIInput : MonoBehaviour
         {
             Init();
             mText = value ?? "";
-            UpdateLabel();
+            UpdateLabel(selected);
         }
     }
 
@@ -54,19 +54,19 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    private void UpdateLabel()
+    private void UpdateLabel(bool isSelected)
     {
         if (label != null)
         {
-            string shown = string.IsNullOrEmpty(mText) && !selected ? mDefaultText : mText;
-            label.text = selected ? shown + caratChar : shown;
+            string shown = string.IsNullOrEmpty(mText) && !isSelected ? mDefaultText : mText;
+            label.text = isSelected ? shown + caratChar : shown;
         }
     }
 
     private void OnSelect(bool isSelected)
     {
         Init();
-        UpdateLabel();
+        UpdateLabel(isSelected);
     }
 
     private void OnInput(string input)
@@ -88,7 +88,7 @@ public class UIInput : MonoBehaviour
             }
             else if (c == '\r' || c == '\n')
             {
-                UpdateLabel();
+                UpdateLabel(true);
                 Submit();
                 return;
             }
@@ -97,7 +97,7 @@ public class UIInput : MonoBehaviour
                 mText += c;
             }
         }
-        UpdateLabel();
+        UpdateLabel(true);
     }
 
     private void Submit()
