@@ -5,18 +5,20 @@ using System.Reflection;
 using AutoGenerate.Data;
 using AutoGenerate.DataParserHelper;
 using AutoGenerate.Type;
+using UnityEngine;
 
 /// <summary>
 /// Makes the table file that CharacterDefineData loads: fills the game's own DataManager with the
 /// fewest rows that let each job run and writes it with DataManager.SaveToStream.
-/// Usage: TableMaker [file]; the file defaults to src/Resources/DataBase/CharacterDefineData.bytes.
-/// Tables no present code reads stay empty.
+/// Usage: TableMaker [folder]; the folder defaults to src/Resources. The stage map of the one PVE
+/// level goes beside it, under MapData. Tables no present code reads stay empty.
 /// </summary>
 static class Program
 {
     static int Main(string[] args)
     {
-        string file = args.Length > 0 ? args[0] : Path.Combine("src", "Resources", CharacterDefineData.DataFileName + ".bytes");
+        string folder = args.Length > 0 ? args[0] : Path.Combine("src", "Resources");
+        string file = Path.Combine(folder, CharacterDefineData.DataFileName + ".bytes");
         DataManager m = new DataManager();
         Buildings(m);
         Troops(m);
@@ -31,6 +33,7 @@ static class Program
             File.WriteAllBytes(file, stream.ToArray());
             Console.WriteLine("wrote " + file + " (" + stream.Length + " bytes)");
         }
+        Map(Path.Combine(folder, "MapData", m.PVEConfigsData.GetPropertyByKeyName(1).MapName + ".txt"));
         return 0;
     }
 
@@ -447,5 +450,41 @@ static class Program
         }
         m.PVEConfigsData.PVEConfigsList.Add(Row<PVEConfigs>(
             "LevelID", 1, "MapName", "test_001", "levelIcon", "Level1", "GoldAddition", 1f, "EnergyAddition", 1f));
+    }
+
+    /// <summary>
+    /// The stage map in the chunks BuildingMap reads: the buildings, each a type byte and its
+    /// record, then the sundries.
+    /// </summary>
+    static void Map(string file)
+    {
+        object[] buildings = {
+            BuildingType.Main, 0f, 0f, BuildingType.GoldMine, -8f, 0f, BuildingType.ManaSource, 8f, 0f,
+            BuildingType.GoldStorage, 0f, -8f, BuildingType.Tower1, 0f, 8f };
+        using (MemoryStream stream = new MemoryStream())
+        {
+            RecordHelper.WriteInt(stream, (int)BuildingMapTrunkType.Building);
+            RecordHelper.WriteInt(stream, buildings.Length / 3);
+            for (int i = 0; i < buildings.Length; i += 3)
+            {
+                BuildingRecord record = new BuildingRecord();
+                record.buildingType = (byte)(BuildingType)buildings[i];
+                record.level = 1;
+                record.position = new Vector3((float)buildings[i + 1], 0f, (float)buildings[i + 2]);
+                record.gold = 100f;
+                record.mana = 100f;
+                RecordHelper.WriteByte(stream, record.buildingType);
+                record.Serialize(stream);
+            }
+            RecordHelper.WriteInt(stream, (int)BuildingMapTrunkType.Sundry);
+            RecordHelper.WriteInt(stream, 1);
+            SundryRecord sundry = new SundryRecord();
+            sundry.type = (byte)ObstacleType.Obstacle_1;
+            sundry.position = new Vector3(12f, 0f, 12f);
+            sundry.Serialize(stream);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+            File.WriteAllBytes(file, stream.ToArray());
+            Console.WriteLine("wrote " + file + " (" + stream.Length + " bytes)");
+        }
     }
 }
