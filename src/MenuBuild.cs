@@ -1,7 +1,6 @@
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using UnityEngine;
-using UI.NGUI.Extensions;
 
 /// <summary>
 /// Floating confirm/cancel menu that follows the selected building or decoration and, on confirm,
