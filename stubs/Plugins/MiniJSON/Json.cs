@@ -125,7 +125,11 @@ public static class Json
         {
             writer.WriteStringValue(value.ToString());
         }
-        else if (value is float || value is double || value is decimal)
+        else if (value is float)
+        {
+            writer.WriteRawValue(((float)value).ToString("R", CultureInfo.InvariantCulture));
+        }
+        else if (value is double || value is decimal)
         {
             writer.WriteRawValue(Convert.ToDouble(value).ToString("R", CultureInfo.InvariantCulture));
         }
