@@ -132,7 +132,7 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>
     /// Applies the tween at the given factor, shaped by the method and the curve.
     /// </summary>
-    public void Sample(float factor, bool isFinished)
+    private void Sample(float factor, bool isFinished)
     {
         float val = Mathf.Clamp01(factor);
 
