@@ -96,14 +96,16 @@ public class EventManage
     }
 
     /// <summary>
-    /// On a first login with the event level switched on (ConfigManager.DebugEvent), the village
-    /// gives way to the event level once.
+    /// Asked at login, before the tutorial runs: a player who has not begun it (first play, or no
+    /// saved event), with the tutorial and its event level switched on (ConfigManager), goes to
+    /// the event level once instead of the village.
     /// </summary>
     public bool GetStartEventLevel
     {
         get
         {
-            if (!GetEventRun || _firstPlayGame == 0 || !ConfigManager.Instance.DebugEvent)
+            if (_finishEvent != 0 || (_firstPlayGame == 0 && _eventId != 0)
+                || !ConfigManager.Instance.DebugGameEventHelp || !ConfigManager.Instance.DebugEvent)
             {
                 return false;
             }
