@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using AutoGenerate.Data;
+using AutoGenerate.Type;
 using UnityEngine;
 using Message;
 
