@@ -848,7 +848,7 @@ public class Role
 		{
 			_buildingArena = building as BuildingArena;
 		}
-		else if (building.BuildingType == (int)BuildingType.RecruitTent)
+		else if (building.BuildingType == (int)BuildingType.WorkerShack)
 		{
 			_workerShackList.Add(building as BuildingWorkerShack);
 		}
