@@ -152,7 +152,7 @@ public abstract class ActorBase : AnimationInterface, ITileOwner
             if (_editorMenuBuild == null)
             {
                 GameObject obj = Level.Instance.menuBuild.gameObject;
-                obj = Instantiate(obj) as GameObject;
+                obj = UnityEngine.Object.Instantiate(obj) as GameObject;
                 if (obj != null)
                 {
                     obj.name = "_editorMenuBuild";
@@ -300,7 +300,7 @@ public abstract class ActorBase : AnimationInterface, ITileOwner
 
         _obj = Resources.Load(BuildingResourcePath + BuildingResourceName) as GameObject;
 
-        _obj = Instantiate(_obj, Vector3.zero, Camera.mainCamera.transform.rotation) as GameObject;
+        _obj = UnityEngine.Object.Instantiate(_obj, Vector3.zero, Camera.mainCamera.transform.rotation) as GameObject;
         if (_obj != null)
         {
             _obj.transform.parent = par.transform;

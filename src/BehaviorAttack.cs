@@ -671,7 +671,7 @@ public class BehaviorAttack : BehaviorBase
         {
             // 0.707 (about 1/√2) shrinks the search radius so a square around the point fits
             // inside the circle.
-            NavPoly validPoly = unit.GetCanRangeAttackAndValidPoly(targetPos, 0.707f * range);
+            NavPoly validPoly = unit.GetCanRangeAttackAndValidPoly(targetPos, 0.707f * range, -1);
             Vector3 v1, v2;
             if (validPoly != null && validPoly.GetIntersectCircularField(targetPos, range, out v1, out v2))
             {

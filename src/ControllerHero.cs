@@ -870,7 +870,7 @@ public class ControllerHero : ControllerBase
                         commandAttackToBuild = _hero.GetAttackBuildingTarget();
                     }
                     BehaviorPlayAnimationOnce bc = GetBehavior(typeof(BehaviorPlayAnimationOnce)) as BehaviorPlayAnimationOnce;
-                    bc.setClip(st == StateType.PlaySkillAnimation ? Unit.UnitAnimationState.UNIT_ANIMATION_SKILL : Unit.UnitAnimationState.UNIT_ANIMATION_SKILL2, _hero.GetTargetOrientation(_hero.FaceDir));
+                    bc.setClip(st == StateType.PlaySkillAnimation ? Unit.UnitAnimationState.skill1Cast : Unit.UnitAnimationState.skill2Cast, _hero.GetTargetOrientation(_hero.FaceDir));
                     _runBehavior = bc;
                     _hero.SetSkillAnimCompleteNextDo(isAttack, commandAttackToBuild, bc);
                 }

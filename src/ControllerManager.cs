@@ -276,7 +276,7 @@ public class ControllerManager
                     if (myController != null)
                     {
                         myController.CurrentCommandParm.destBuilding = building;
-                        myController.Command((int)ControllerHero.CommandType.AttackBuilding);
+                        myController.Command((int)ControllerHero.CommandType.AttackTarget);
                     }
                 }
                 else if (unit is PetBase)
@@ -323,7 +323,7 @@ public class ControllerManager
             var myController = unit.controller as ControllerTrap;
             if (myController != null)
             {
-                myController.Command((int)ControllerTrap.CommandType.Explode);
+                myController.Command((int)ControllerTrap.CommandTrapType.Explode);
             }
         }
     }
@@ -337,7 +337,7 @@ public class ControllerManager
             var myController = unit.controller as ControllerTrap;
             if (myController != null)
             {
-                myController.Command((int)ControllerTrap.CommandType.Wait);
+                myController.Command((int)ControllerTrap.CommandTrapType.Wait);
             }
         }
     }

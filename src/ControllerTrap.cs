@@ -220,7 +220,7 @@ internal class ControllerTrap : ControllerBase
 				{
 				}
 			}
-			else if (explodeTarget[i].GetUnitType == Unit.UnitType.Infantry
+			else if (explodeTarget[i].GetUnitType == Unit.UnitType.Soldier
 				|| explodeTarget[i].GetUnitType == Unit.UnitType.Hero 
 				|| explodeTarget[i].GetUnitType == Unit.UnitType.Pet )
 			{

@@ -137,7 +137,7 @@ internal class HeroHunter : HeroBase
     /// </summary>
     protected override void PlayAttackAnim()
     {
-        if (_behaviorAttack.GetAttackTargetType == UnitManager.SelType.PlayerBuilding)
+        if (_behaviorAttack.GetAttackTargetType == BehaviorAttack.AttackTargetType.Building)
         {
             BuildingBase b = _behaviorAttack.GetBuildingTarget();
             if (b != null)
@@ -146,7 +146,7 @@ internal class HeroHunter : HeroBase
                 animatedSprite.animationEventDelegate = AttackCallback;
                 // A ranged attack plays Attack1 and a melee attack plays Attack2. The hit callback
                 // is set before the clip starts so the animation event reaches AttackCallback.
-                PlayClip(RangeAttack() ? UnitAnimationState.Attack1 : UnitAnimationState.Attack2, dir.normalized);
+                PlayClip(RangeAttack() ? UnitAnimationState.Attack : UnitAnimationState.MeleeAttack, dir.normalized);
             }
         }
         else
@@ -156,7 +156,7 @@ internal class HeroHunter : HeroBase
             {
                 Vector3 dir = u.Position - Position;
                 animatedSprite.animationEventDelegate = AttackCallback;
-                PlayClip(RangeAttack() ? UnitAnimationState.Attack1 : UnitAnimationState.Attack2, dir.normalized);
+                PlayClip(RangeAttack() ? UnitAnimationState.Attack : UnitAnimationState.MeleeAttack, dir.normalized);
 
             }
         }
@@ -225,7 +225,7 @@ internal class HeroHunter : HeroBase
                 // do not create a second pet skill.
                 SkillSummonPet summonPet = skillUpdateManager.GetSkill(Type.HeroSkill.SummonPet) as SkillSummonPet ?? new SkillSummonPet(this);
                 animatedSprite.animationEventDelegate = summonPet.DoExecCallback;
-                _controllerHero.Command(ControllerHero.CommandType.Skill_1);
+                _controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim);
                 AudioManager.Instance.PlayClip("vfx_hunter_skill_1", AudioManager.AudioType.vfx, false, true);
                 return summonPet;
             }
@@ -235,7 +235,7 @@ internal class HeroHunter : HeroBase
                 // Wild clears the animation callback because it runs at once through DoExec rather
                 // than on an animation event.
                 animatedSprite.animationEventDelegate = null;
-                _controllerHero.Command(ControllerHero.CommandType.Skill_2);
+                _controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim2);
                 AudioManager.Instance.PlayClip("vfx_hunter_skill_2", AudioManager.AudioType.vfx, false, true);
                 SkillWild wild = skillUpdateManager.GetSkill(Type.HeroSkill.Wild) as SkillWild ?? new SkillWild(this);
                 wild.DoExec();

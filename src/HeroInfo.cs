@@ -90,7 +90,7 @@ public class HeroInfo
     {
         // Maps a skill index to its type for this hero class. Returns null when no saved entry has
         // that type.
-        Type.HeroSkill heroSkill = SkillInfo.HeroSkill((Type.HeroName)HeroName, idx);
+        Type.HeroSkill heroSkill = SkillInfo.GetHeroSkill((Type.HeroName)HeroName, idx);
 
         foreach (var item in skillInfoList)
         {

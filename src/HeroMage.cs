@@ -110,7 +110,7 @@ internal class HeroMage : HeroBase
                 SkillFrost kfs = new SkillFrost(this, skillDestBuilding);
                 SetFaceDir(skillDestPoint - Position);
                 animatedSprite.animationEventDelegate = kfs.DoExecCallback;
-                _controllerHero.Command(ControllerHero.CommandType.Skill_1);
+                _controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim);
 
                 PlayPreLoadFx(FxPool.PreLoadFxName.Frost_start, 2, null, -1f, -1f, false);
                 AudioManager.Instance.PlayClip("vfx_mage_skill_1", AudioManager.AudioType.vfx, false, true);
@@ -121,7 +121,7 @@ internal class HeroMage : HeroBase
             {
                 SetFaceDir(skillDestPoint - Position);
                 animatedSprite.animationEventDelegate = null;
-                controllerHero.Command(ControllerHero.CommandType.Skill_2);
+                controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim2);
                 AudioManager.Instance.PlayClip("vfx_mage_skill_2_cast", AudioManager.AudioType.vfx, false, true);
                 SkillBlizzard bst = new SkillBlizzard(this, skillDestPoint);
                 bst.DoExec();

@@ -143,7 +143,7 @@ class HeroNinjia : HeroBase
         // The animation event delegate is cleared so an earlier skill's callback cannot fire
         // during the warp animation; the next command of -1 follows the play-once animation.
         this.animatedSprite.animationEventDelegate = null;
-        this.controllerHero.Command((int)ControllerHero.CommandType.PlayAnimationOnce);
+        this.controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim);
         (this.controllerHero.GetBehavior(typeof(BehaviorPlayAnimationOnce)) as BehaviorPlayAnimationOnce).SetNextCommand(this.controllerHero, (-1));
 
         AudioManager.Instance.PlayClip("vfx_ninja_skill_1");

@@ -192,7 +192,7 @@ class HeroPriest : HeroBase
       case 0:
         if (isAttacking && attackToBuild != null && !attackToBuild.IsDestroyedOrLevel0())
         {
-          behavior.SetNextCommand(this.controllerHero, (int)ControllerHero.CommandType.Attack, attackToBuild);
+          behavior.SetNextCommand(this.controllerHero, (int)ControllerHero.CommandType.AttackTarget, attackToBuild);
         }
         break;
 
@@ -210,7 +210,7 @@ class HeroPriest : HeroBase
         case 0:
 
           this.animatedSprite.animationEventDelegate = null;
-          controllerHero.Command((int)ControllerHero.CommandType.PlayAnimationOnce);
+          controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim);
           AudioManager.Instance.PlayClip("vfx_priest_skill_1");
         SkillGuardian skillGuardian = new SkillGuardian(this);
           skillGuardian.DoExec();
@@ -220,7 +220,7 @@ class HeroPriest : HeroBase
         // AI was turned off in OnSelectSkill and is turned back on here when the teleport runs.
         this.EnableAI(true);
         this.animatedSprite.animationEventDelegate = null;
-        controllerHero.Command((int)ControllerHero.CommandType.PlayAnimationOnce2);
+        controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim2);
         SkillTeleport skillTeleport = new SkillTeleport(this, this.skillDestPoint);
           skillTeleport.DoExec();
         return skillTeleport;

@@ -20,7 +20,7 @@ public class SoldierSniper : Soldier
     /// </summary>
     public override void AttackTarget()
     {
-        _controllerSoldier.Command(ControllerSoldier.CommandType.AutoAttack);
+        _controllerSoldier.Command((int)ControllerSoldier.CommandType.AutoAttackTarget);
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ class SoldierTank : SoldierSniper
 
     public override void AttackTarget()
     {
-        _controllerSoldier.Command(ControllerSoldier.CommandType.AutoAttack);
+        _controllerSoldier.Command((int)ControllerSoldier.CommandType.AutoAttackTarget);
     }
 
     protected override int HpMax

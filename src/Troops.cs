@@ -907,7 +907,7 @@ public class Troops
         // For an invalid point, the hero walks there so it can cast the skill on arrival, and the
         // call returns false.
         Level.Instance.AttackRole.Troops.dropedHero.controllerHero.CurrentCommandParm.destPoint = pos;
-        Level.Instance.AttackRole.Troops.dropedHero.controller.Command(ControllerHero.CommandType.GotoDestPos4Skill);
+        Level.Instance.AttackRole.Troops.dropedHero.controller.Command((int)ControllerHero.CommandType.MoveToExecSkill);
         return false;
     }
 }

@@ -1327,7 +1327,7 @@ public abstract class Unit : AnimationInterface
 
     protected virtual void PlayAttackAnim()
     {
-        if (_behaviorAttack.GetAttackTargetType == BehaviorAttack.SelTargetType.ATTACK_BUILDING)
+        if (_behaviorAttack.GetAttackTargetType == BehaviorAttack.AttackTargetType.Building)
         {
             BuildingBase building = _behaviorAttack.GetBuildingTarget();
             if (building != null)
