@@ -26,6 +26,7 @@ static class Program
         Player(m);
         Stores(m);
         Battle(m);
+        Tutorial(m);
         using (MemoryStream stream = new MemoryStream())
         {
             m.SaveToStream(stream);
@@ -34,6 +35,7 @@ static class Program
             Console.WriteLine("wrote " + file + " (" + stream.Length + " bytes)");
         }
         Map(Path.Combine(folder, "MapData", m.PVEConfigsData.GetPropertyByKeyName(1).MapName + ".txt"));
+        Map(Path.Combine(folder, "MapData", "TutorialStart.txt"));
         return 0;
     }
 
@@ -450,6 +452,29 @@ static class Program
         }
         m.PVEConfigsData.PVEConfigsList.Add(Row<PVEConfigs>(
             "LevelID", 1, "MapName", "test_001", "levelIcon", "Level1", "GoldAddition", 1f, "EnergyAddition", 1f));
+    }
+
+    /// <summary>
+    /// A tutorial of one event at login: a dialog, a pointer at the shop button, a gold reward.
+    /// </summary>
+    static void Tutorial(DataManager m)
+    {
+        m.GameEventEditorEventData.GameEventEditorEventList.Add(Row<GameEventEditorEvent>(
+            "EventID", 1, "EventStart", EventStartCondition.Login, "ConditionID", "", "EventStartActionID", 1));
+        for (int id = 1; id <= 3; id++)
+        {
+            m.GameEventEditorActionData.GameEventEditorActionList.Add(Row<GameEventEditorAction>(
+                "ActionID", id, "ActionType", id, "StartNextAction", id < 3 ? id + 1 : 0, "SaveActionID", id, "TipTextID", ""));
+        }
+        m.GameEventEditorDialogActionData.GameEventEditorDialogActionList.Add(Row<GameEventEditorDialogAction>(
+            "ActionType", 1, "DialogHead", DialogHeadType.Npc, "DialogHeadPostion", AnchorPoint.Left, "DialogTextBoxType", TextBoxType.Dialog,
+            "DialogTextBoxSize", TextBoxSize.Large, "TextBoxPostion", AnchorPoint.Bottom, "DialogTextID", new[] { "TUTORIAL_WELCOME" },
+            "ShowHeads", new[] { "Npc" }));
+        m.GameEventEditorOperationActionData.GameEventEditorOperationActionList.Add(Row<GameEventEditorOperationAction>(
+            "ActionType", 2, "GameRuningState", GameRuningStateType.Building, "TipButton", TipButtonType.BtnShop,
+            "TipArrowType", ArrowType.Arrow1, "TipArrowPostion", AnchorPoint.Top, "CompleteConditions", CompleteConditionsType.Click));
+        m.GameEventEditorRewardsActionData.GameEventEditorRewardsActionList.Add(Row<GameEventEditorRewardsAction>(
+            "ActionType", 3, "RewardActionType", RewardType.Gold, "RewardNumber", 100));
     }
 
     /// <summary>
