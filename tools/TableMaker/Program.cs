@@ -135,13 +135,18 @@ static class Program
                 sort = BuildingSort.Defense;
             }
             bool trap = type == BuildingType.Trap || type == BuildingType.HeavyTrap || type == BuildingType.FogTrap || type == BuildingType.FrostTrap;
-            int size = type == BuildingType.Main || type == BuildingType.Camp || type == BuildingType.Arena ? 4
-                : type == BuildingType.Wall || trap ? 1 : type == BuildingType.WorkerShack || type == BuildingType.LuckyHouse ? 2 : 3;
+            // Sizes are in world units on the placing grid of SceneMapConfig.buildCellSize (4); the
+            // block is the solid inner part.
+            int size = type == BuildingType.Main || type == BuildingType.Camp || type == BuildingType.Arena ? 16
+                : type == BuildingType.Wall || trap ? 4
+                : type == BuildingType.WorkerShack || type == BuildingType.LuckyHouse || type == BuildingType.Tower1
+                  || type == BuildingType.Tower3 || type == BuildingType.Tower4 ? 8 : 12;
+            int block = size > 4 ? size - 4 : size;
             CostType cost = type == BuildingType.WorkerShack ? CostType.Crystal
                 : sort == BuildingSort.Defense || type == BuildingType.Main || type == BuildingType.AllianceCenter
                   || type == BuildingType.ManaSource || type == BuildingType.ManaStorage ? CostType.Gold : CostType.Mana;
             m.BuildingDefinesData.BuildingDefinesList.Add(Row<BuildingDefines>(
-                "BuildingType", type, "Sort", sort, "BuildSize", size, "BlockSize", size, "AnimationBaseName", type.ToString(),
+                "BuildingType", type, "Sort", sort, "BuildSize", size, "BlockSize", block, "AnimationBaseName", type.ToString(),
                 "RepairSpeed", 10, "Target", sort == BuildingSort.Defense ? Favorite.Any : Favorite.Empty,
                 "BulletName", type == BuildingType.Tower7 ? BulletName.Frost_fly : BulletName.Arrow,
                 "BuildingCost", 100, "CostType", cost, "BuildingTime", 10, "StoreOrder", ++order, "RuneSlotCount", 1));
@@ -170,33 +175,33 @@ static class Program
         Levels(m.ArenaPropertyData.ArenaPropertyList, level => new object[] { "Capacity", 5 * level });
 
         Func<int, object[]> tower = level => new object[] {
-            "TargetType", TargetType.Ground, "DamageType", DamageType.Single, "Dps", 20 * level, "Range", 7, "Radius", 0f,
+            "TargetType", TargetType.Ground, "DamageType", DamageType.Single, "Dps", 20 * level, "Range", 28, "Radius", 0f,
             "AoeLimit", 1, "AttackPerSecond", 1f };
         Func<int, object[]> towerWithRate = level => new object[] {
-            "TargetType", TargetType.Both, "DamageType", DamageType.Single, "Dps", 20 * level, "Range", 7, "Rate", 1, "Radius", 0f,
+            "TargetType", TargetType.Both, "DamageType", DamageType.Single, "Dps", 20 * level, "Range", 28, "Rate", 1, "Radius", 0f,
             "AoeLimit", 1, "AttackPerSecond", 1f };
         Levels(m.Tower1PropertyData.Tower1PropertyList, tower);
         Levels(m.Tower2PropertyData.Tower2PropertyList, towerWithRate);
         Levels(m.Tower3PropertyData.Tower3PropertyList, level => new object[] {
-            "TargetType", TargetType.Air, "DamageType", DamageType.Single, "Dps", 30 * level, "Range", 8, "Rate", 1, "Radius", 0f,
+            "TargetType", TargetType.Air, "DamageType", DamageType.Single, "Dps", 30 * level, "Range", 32, "Rate", 1, "Radius", 0f,
             "AoeLimit", 1, "AttackPerSecond", 1f });
         Levels(m.Tower4PropertyData.Tower4PropertyList, level => new object[] {
-            "TargetType", TargetType.Ground, "DamageType", DamageType.Aoe, "Dps", 15 * level, "Range", 6, "Rate", 1, "Radius", 1.5f,
+            "TargetType", TargetType.Ground, "DamageType", DamageType.Aoe, "Dps", 15 * level, "Range", 24, "Rate", 1, "Radius", 6f,
             "AoeLimit", 5, "AttackPerSecond", 0.5f });
         Levels(m.Tower5PropertyData.Tower5PropertyList, towerWithRate);
         Levels(m.Tower6PropertyData.Tower6PropertyList, level => new object[] {
-            "Dps", 25 * level, "Range", 6, "Rate", 1, "Radius", 1f, "AoeLimit", 3, "AttackPerSecond", 0.5f });
+            "Dps", 25 * level, "Range", 24, "Rate", 1, "Radius", 4f, "AoeLimit", 3, "AttackPerSecond", 0.5f });
         Levels(m.Tower7PropertyData.Tower7PropertyList, level => new object[] {
-            "Dps", 10 * level, "Range", 6, "Rate", 1, "Radius", 1f, "AoeLimit", 3, "AttackPerSecond", 0.5f, "PauseTime", 1f });
+            "Dps", 10 * level, "Range", 24, "Rate", 1, "Radius", 4f, "AoeLimit", 3, "AttackPerSecond", 0.5f, "PauseTime", 1f });
 
         Func<int, object[]> trapColumns = level => new object[] {
-            "TargetType", TargetType.Ground, "DamageType", DamageType.Aoe, "Damage", 50 * level, "Range", 1, "Radius", 1.5f,
+            "TargetType", TargetType.Ground, "DamageType", DamageType.Aoe, "Damage", 50 * level, "Range", 4, "Radius", 6f,
             "Delay", 0.5f, "AoeLimit", 10, "AutoFillCountMax", 1, "FillOneCost", 50 };
         Levels(m.TrapPropertyData.TrapPropertyList, trapColumns);
         Levels(m.HeavyTrapPropertyData.HeavyTrapPropertyList, trapColumns);
         Levels(m.FogTrapPropertyData.FogTrapPropertyList, trapColumns);
         Levels(m.FrostTrapPropertyData.FrostTrapPropertyList, level => new object[] {
-            "TargetType", TargetType.Both, "DamageType", DamageType.Aoe, "Damage", 10 * level, "Range", 1, "Radius", 1.5f,
+            "TargetType", TargetType.Both, "DamageType", DamageType.Aoe, "Damage", 10 * level, "Range", 4, "Radius", 6f,
             "Delay", 0.5f, "AoeLimit", 10, "AutoFillCountMax", 1, "FillOneCost", 50, "PauseTime", 2f });
 
         Sizes(m.MainBuildingSizePropertyData.MainBuildingSizePropertyList);
@@ -223,13 +228,13 @@ static class Program
         foreach (ObstacleType type in Enum.GetValues(typeof(ObstacleType)))
         {
             m.ObstacleDefinesData.ObstacleDefinesList.Add(Row<ObstacleDefines>(
-                "ObstacleType", type, "ObstacleSize", 2, "BlockSize", 2, "CostType", CostType.Gold, "Cost", 100, "RemoveTime", 10));
+                "ObstacleType", type, "ObstacleSize", 8, "BlockSize", 4, "CostType", CostType.Gold, "Cost", 100, "RemoveTime", 10));
         }
         int adorningOrder = 0;
         foreach (AdorningType type in Enum.GetValues(typeof(AdorningType)))
         {
             m.AdorningDefinesData.AdorningDefinesList.Add(Row<AdorningDefines>(
-                "AdorningType", type, "BuildingSize", 2, "BlockSize", 2, "CostType", CostType.Gold, "Cost", 500, "TextID", type.ToString(),
+                "AdorningType", type, "BuildingSize", 8, "BlockSize", 4, "CostType", CostType.Gold, "Cost", 500, "TextID", type.ToString(),
                 "StoreOrder", ++adorningOrder, "Limit", 1, "BuffType", type == AdorningType.LuckyBunny ? BufType.LuckyEnhance : BufType.None,
                 "BuffNum", type == AdorningType.LuckyBunny ? 0.1f : 0f));
         }
@@ -238,16 +243,16 @@ static class Program
     static void Troops(DataManager m)
     {
         object[][] troops = {
-            // name, housing, speed, range, target, damage, favorite, self, scale
-            new object[] { TroopName.Footman, 1, 20, 0.5f, TargetType.Ground, DamageType.Single, Favorite.Any, TargetType.Ground, UnitScale.Small },
-            new object[] { TroopName.Sniper, 1, 24, 3.5f, TargetType.Both, DamageType.Single, Favorite.Any, TargetType.Ground, UnitScale.Small },
-            new object[] { TroopName.Greed, 1, 32, 0.4f, TargetType.Ground, DamageType.Single, Favorite.Resource, TargetType.Ground, UnitScale.Small },
+            // name, housing, speed, range (world units), target, damage, favorite, self, scale
+            new object[] { TroopName.Footman, 1, 20, 1f, TargetType.Ground, DamageType.Single, Favorite.Any, TargetType.Ground, UnitScale.Small },
+            new object[] { TroopName.Sniper, 1, 24, 14f, TargetType.Both, DamageType.Single, Favorite.Any, TargetType.Ground, UnitScale.Small },
+            new object[] { TroopName.Greed, 1, 32, 1f, TargetType.Ground, DamageType.Single, Favorite.Resource, TargetType.Ground, UnitScale.Small },
             new object[] { TroopName.Golem, 5, 12, 1f, TargetType.Ground, DamageType.Single, Favorite.Defense, TargetType.Ground, UnitScale.Large },
             new object[] { TroopName.Bomb, 2, 24, 1f, TargetType.Ground, DamageType.Aoe, Favorite.Wall, TargetType.Ground, UnitScale.Small },
-            new object[] { TroopName.Tank, 5, 16, 4f, TargetType.Ground, DamageType.Aoe, Favorite.Defense, TargetType.Ground, UnitScale.Large },
-            new object[] { TroopName.AirCraft, 4, 20, 3f, TargetType.Both, DamageType.Single, Favorite.Any, TargetType.Air, UnitScale.Small },
-            new object[] { TroopName.Dragon, 20, 16, 3f, TargetType.Both, DamageType.Aoe, Favorite.Any, TargetType.Air, UnitScale.Large },
-            new object[] { TroopName.Worker, 1, 20, 0.5f, TargetType.Ground, DamageType.Single, Favorite.Any, TargetType.Ground, UnitScale.Small },
+            new object[] { TroopName.Tank, 5, 16, 16f, TargetType.Ground, DamageType.Aoe, Favorite.Defense, TargetType.Ground, UnitScale.Large },
+            new object[] { TroopName.AirCraft, 4, 20, 12f, TargetType.Both, DamageType.Single, Favorite.Any, TargetType.Air, UnitScale.Small },
+            new object[] { TroopName.Dragon, 20, 16, 12f, TargetType.Both, DamageType.Aoe, Favorite.Any, TargetType.Air, UnitScale.Large },
+            new object[] { TroopName.Worker, 1, 20, 1f, TargetType.Ground, DamageType.Single, Favorite.Any, TargetType.Ground, UnitScale.Small },
         };
         foreach (object[] t in troops)
         {
@@ -286,7 +291,7 @@ static class Program
             bool ranged = hero != HeroName.Swordman && hero != HeroName.Ninja;
             m.AllHeroSettingsPropertyData.AllHeroSettingsPropertyList.Add(Row<AllHeroSettingsProperty>(
                 "HeroName", hero, "HeroSkills", skills[(int)hero - 1], "HireCostType", CostType.Gold, "HireCost", 1000,
-                "Range", ranged ? 3.5f : 0.8f, "ShrineLevelRequired", 1, "TargetType", ranged ? TargetType.Both : TargetType.Ground,
+                "Range", ranged ? 14f : 3f, "ShrineLevelRequired", 1, "TargetType", ranged ? TargetType.Both : TargetType.Ground,
                 "DamageType", DamageType.Single, "Favorite", Favorite.Any, "BulletName", BulletName.Arrow, "TargetValue", 2,
                 "HeroSelfType", TargetType.Ground, "TextID", "HERO_" + hero.ToString().ToUpper(), "HeroUnitScale", UnitScale.Small,
                 "FavoriteAdvantage", 1f, "SizeAdjust", 1f));
@@ -299,16 +304,16 @@ static class Program
         Hero(m.HeroWizzardPropertyData.HeroWizzardPropertyList);
 
         Skill(m.SwordmanSkillEnergyWavePropertyData.SwordmanSkillEnergyWavePropertyList, level => new object[] {
-            "Damage", 50 * level, "AttackDistance", 5, "Width", 2, "WaveSpeed", 10 });
+            "Damage", 50 * level, "AttackDistance", 20, "Width", 8, "WaveSpeed", 10 });
         Skill(m.SwordmanSkillCommandPropertyData.SwordmanSkillCommandPropertyList, level => new object[] {
-            "CastDistance", 5, "AddTroopHP", 0.1f * level });
+            "CastDistance", 20, "AddTroopHP", 0.1f * level });
         Skill(m.PriestSkillGuardianPropertyData.PriestSkillGuardianPropertyList, level => new object[] {
-            "LastTime", 5, "GuardianRadius", 3, "DecreaseDamage", 0.2f * level });
-        Skill(m.PriestSkillTeleportPropertyData.PriestSkillTeleportPropertyList, level => new object[] { "DeployRange", 3 });
-        Skill(m.MageSkillFrostPropertyData.MageSkillFrostPropertyList, level => new object[] { "FrostTime", 2 * level, "CastDistance", 6 });
+            "LastTime", 5, "GuardianRadius", 12, "DecreaseDamage", 0.2f * level });
+        Skill(m.PriestSkillTeleportPropertyData.PriestSkillTeleportPropertyList, level => new object[] { "DeployRange", 12 });
+        Skill(m.MageSkillFrostPropertyData.MageSkillFrostPropertyList, level => new object[] { "FrostTime", 2 * level, "CastDistance", 24 });
         Skill(m.MageSkillBlizzardPropertyData.MageSkillBlizzardPropertyList, level => new object[] {
-            "DamagePerWave", 20 * level, "CastDistance", 6, "AttackRadius", 2, "WaveNumber", 3, "TimeInterval", 0.5f });
-        Skill(m.NinjaSkillWarpPropertyData.NinjaSkillWarpPropertyList, level => new object[] { "WarpDistance", 5 * level });
+            "DamagePerWave", 20 * level, "CastDistance", 24, "AttackRadius", 8, "WaveNumber", 3, "TimeInterval", 0.5f });
+        Skill(m.NinjaSkillWarpPropertyData.NinjaSkillWarpPropertyList, level => new object[] { "WarpDistance", 20 * level });
         Skill(m.NinjaSkillRefractionPropertyData.NinjaSkillRefractionPropertyList, level => new object[] {
             "AddDps", 0.1f * level, "ShieldNumber", 1, "LastTime", 5 });
         Skill(m.HunterSkillSummonPetPropertyData.HunterSkillSummonPetPropertyList, level => new object[] { "PetName", PetName.Boar, "PetLevel", level });
@@ -316,12 +321,12 @@ static class Program
             "AddHP", 0.1f * level, "AddDamagePerAttack", 5 * level, "AddAttackSpeed", 0.1f, "LastTime", 5 });
         Skill(m.WizzardSkillWaterElementalPropertyData.WizzardSkillWaterElementalPropertyList, level => new object[] { "PetName", PetName.Water, "PetLevel", level });
         Skill(m.WizzardSkillIceArmorPropertyData.WizzardSkillIceArmorPropertyList, level => new object[] {
-            "ResistFrozen", 0.5f, "BlastDamage", 20f * level, "AbsorbDamage", 50f * level, "ExplodeCoef", 1f, "ExplodeRange", 2f, "LastTime", 5 });
+            "ResistFrozen", 0.5f, "BlastDamage", 20f * level, "AbsorbDamage", 50f * level, "ExplodeCoef", 1f, "ExplodeRange", 8f, "LastTime", 5 });
 
         foreach (PetName pet in Enum.GetValues(typeof(PetName)))
         {
             m.AllPetPropertyData.AllPetPropertyList.Add(Row<AllPetProperty>(
-                "PetName", pet, "SelfTargetType", TargetType.Ground, "Range", pet == PetName.Water ? 3f : 0.8f, "TargetType", TargetType.Ground,
+                "PetName", pet, "SelfTargetType", TargetType.Ground, "Range", pet == PetName.Water ? 12f : 1f, "TargetType", TargetType.Ground,
                 "DamageType", DamageType.Single, "Favorite", Favorite.Any, "BulletName", BulletName.Frost_fly, "TargetValue", 1,
                 "PetUnitScale", UnitScale.Small, "SizeAdjust", 1f));
         }
@@ -484,8 +489,8 @@ static class Program
     static void Map(string file)
     {
         object[] buildings = {
-            BuildingType.Main, 0f, 0f, BuildingType.GoldMine, -8f, 0f, BuildingType.ManaSource, 8f, 0f,
-            BuildingType.GoldStorage, 0f, -8f, BuildingType.Tower1, 0f, 8f };
+            BuildingType.Main, 0f, 0f, BuildingType.GoldMine, -20f, 0f, BuildingType.ManaSource, 20f, 0f,
+            BuildingType.GoldStorage, 0f, -20f, BuildingType.Tower1, 0f, 20f };
         using (MemoryStream stream = new MemoryStream())
         {
             RecordHelper.WriteInt(stream, (int)BuildingMapTrunkType.Building);
@@ -505,7 +510,7 @@ static class Program
             RecordHelper.WriteInt(stream, 1);
             SundryRecord sundry = new SundryRecord();
             sundry.type = (byte)ObstacleType.Obstacle_1;
-            sundry.position = new Vector3(12f, 0f, 12f);
+            sundry.position = new Vector3(24f, 0f, 24f);
             sundry.Serialize(stream);
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
             File.WriteAllBytes(file, stream.ToArray());
