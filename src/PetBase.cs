@@ -203,7 +203,13 @@ public class PetBase : Unit
     /// </summary>
     public void SummonStart(Vector3 pos)
     {
-        _bIsDead = false;
+        // A pet summoned again after its death gets a new controller, as its old one stays dead.
+        if (_bIsDead)
+        {
+            _bIsDead = false;
+            CreateController();
+            _unitObj.controller = _controller;
+        }
         SetPositionImmediate(pos);
         SetVisiable(true);
         ApplyBuff();
