@@ -365,7 +365,7 @@ static class Program
     static void Player(DataManager m)
     {
         m.RolePropertyData.RolePropertyList.Add(Row<RoleProperty>(
-            "Id", PropertyType.HeroExpRatioSoldierYield, "InventoryMin", 20, "InventoryMax", 60, "PVPSearchCostInitial", 50,
+            "Id", PropertyType.HeroExpRatioSoldierYield, "InventoryMin", 20, "InventoryMax", 21, "PVPSearchCostInitial", 50,
             "PVPSearchCostDelta", 10, "ExpRatioHeroYield", 0.1f, "ExpRatioSoldierYield", 0.1f));
         for (int level = 1; level <= 3; level++)
         {
@@ -426,8 +426,11 @@ static class Program
         m.ItemPropertyData.ItemPropertyList.Add(Row<ItemProperty>(
             "Id", 2, "ItemName", "ITEM_RUNE_DPSBUFF", "Type", ItemType.Material, "Icon", "DpsBuff", "OverlayLimit", 99,
             "RelevanceType", ItemRelevaceType.Rune, "RelevanceId", 1, "Description", "ITEM_RUNE_DPSBUFF_DESC", "Sort", 2));
-        m.ItemBagExpandData.ItemBagExpandList.Add(Row<ItemBagExpand>("Slots", 10, "Price", 100));
-        m.TokenExpandInventoryCapacityData.TokenExpandInventoryCapacityList.Add(Row<TokenExpandInventoryCapacity>("ID", 1, "ExpandTokenCost", 10));
+        // The bag starts at the first row's size and grows to the last; the inventory's one
+        // expansion (RoleProperty InventoryMin to InventoryMax) is priced by the slot it adds.
+        m.ItemBagExpandData.ItemBagExpandList.Add(Row<ItemBagExpand>("Slots", 20, "Price", 0));
+        m.ItemBagExpandData.ItemBagExpandList.Add(Row<ItemBagExpand>("Slots", 25, "Price", 100));
+        m.TokenExpandInventoryCapacityData.TokenExpandInventoryCapacityList.Add(Row<TokenExpandInventoryCapacity>("ID", 21, "ExpandTokenCost", 10));
         foreach (EquipName equip in Enum.GetValues(typeof(EquipName)))
         {
             m.EquipPropertyData.EquipPropertyList.Add(Row<EquipProperty>(
