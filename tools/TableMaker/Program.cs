@@ -402,6 +402,12 @@ static class Program
                 "PayPropsType", props[i], "CostType", CostType.Crystal, "Cost", 10, "StoreOrder", i + 1, "BuffType", buffs[i],
                 "RateValue", 2f, "LimitTime", 3600));
         }
+        // Crystals asked for missing resources: one per 100 gold or mana, one per 10 souls.
+        foreach (TokenExchangeType type in Enum.GetValues(typeof(TokenExchangeType)))
+        {
+            m.TokenExchangeRulesPropertyData.TokenExchangeRulesPropertyList.Add(Row<TokenExchangeRulesProperty>(
+                "TokenExchangeType", type, "CoefInitial", type == TokenExchangeType.Soul ? 0.1f : 0.01f, "CoefThreshold", 1000f));
+        }
         for (int id = 1; id <= 3; id++)
         {
             m.ShieldShopConfigData.ShieldShopConfigList.Add(Row<ShieldShopConfig>(
