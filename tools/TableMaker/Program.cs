@@ -383,7 +383,7 @@ static class Program
             "Id", 1, "Type", PlayerTitleType._Default_, "MultiLanguage", "TITLE_1", "TitleColor", "ffffff"));
         m.AchievementDefineData.AchievementDefineList.Add(Row<AchievementDefine>(
             "Id", AchievementType.FirstVictory, "GroupId", 1, "PointValue", 10, "RewardType1", RewardType.Crystal, "RewardNum1", 10,
-            "TriggerType", TriggerType.BattleWin, "RequirementType", "", "CompareType", CompareType.Greater, "CompareValue", 0));
+            "TriggerType", TriggerType.BattleWin, "RequirementType", "Any", "CompareType", CompareType.Greater, "CompareValue", 1));
         m.CommonQuestDefineData.CommonQuestDefineList.Add(Row<CommonQuestDefine>(
             "Id", 1, "Activation", true, "QuestSortType", QuestSortType.Grow, "Targets", new[] { 1 }, "BonusGold", 100,
             "TitleId", "QUEST_1_TITLE", "DescriptionId", "QUEST_1_DESC"));
