@@ -566,6 +566,7 @@ public class AdorningBase : ActorBase, IActorMove
 		return Position;
 	}
 
+	public override Vector3 GetWorkerCanWalkPositonRandom(){return GetCanWalkPositonRandom();}
 	public override bool IsWorkerProcessing(){return false;}
 	public override float WorkerProcessLeftTime{get{return 0f;}}
 	public override bool WorkerSpeedProcess(){return false;}
