@@ -6,6 +6,7 @@ using AutoGenerate.Data;
 using AutoGenerate.DataParserHelper;
 using AutoGenerate.Type;
 using UnityEngine;
+using Utility;
 
 /// <summary>
 /// Makes the table file that CharacterDefineData loads: fills the game's own DataManager with the
