@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ItemHeroSkillInfoData : ItemDataBase
+{
+    public int skillIdx;
+    public SkillInfo skillInfo;
+    public string description;
+    public string requireInfo;
+}

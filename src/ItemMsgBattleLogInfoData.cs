@@ -1,0 +1,7 @@
+using UnityEngine;
+
+class ItemMsgBattleLogInfoData : ItemDataBase
+{
+    public BattleReportLog log;
+    public PanelMsgBattleLogInfo parentGrid;
+}

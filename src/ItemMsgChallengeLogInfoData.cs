@@ -1,0 +1,7 @@
+using UnityEngine;
+
+class ItemMsgChallengeLogInfoData : ItemDataBase
+{
+    public ChallengeReportLog log;
+    public PanelMsgChallengeLogInfo parentGrid;
+}
