@@ -29,11 +29,6 @@ public class Villager : Soldier
         get { return "Villager"; }
     }
 
-    protected override int HpMax
-    {
-        get { return CharacterDefineData.Instance.Manager.TroopWorkerPropertyData.GetPropertyByKeyName(1).Life; }
-    }
-
     /// <summary>
     /// The actor this villager is walking to; null when it goes home.
     /// </summary>

@@ -23,11 +23,6 @@ public class Worker : Soldier
         get { return _controllerWorker; }
     }
 
-    protected override string UnitResourceName
-    {
-        get { return "Worker"; }
-    }
-
     protected override int HpMax
     {
         get { return CharacterDefineData.Instance.Manager.TroopWorkerPropertyData.GetPropertyByKeyName(soldierLevel > 0 ? soldierLevel : 1).Life; }
