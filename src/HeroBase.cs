@@ -669,7 +669,7 @@ public abstract class HeroBase : Unit
                 {
                     this._controllerHero.getCurrentCommandParam().destBuilding = info;
                     this._controllerHero.getCurrentCommandParam().destPoint = Vector3.zero;
-                    this._controllerHero.Command(ControllerHero.CommandType.ATTACK);
+                    this._controllerHero.Command((int)ControllerHero.CommandType.AttackTarget);
                 }
             }
 
@@ -958,7 +958,7 @@ public abstract class HeroBase : Unit
                     //find same skill to be deleted
                     for (int k = 0; k < skillsModified.Count; k++)
                     {
-                        if (skillsModified[k].HeroSkillInfo.SkillTypeId == (int)SkillInfo.HeroSkill(HeroName, _willSkillIdx))
+                        if (skillsModified[k].HeroSkillInfo.SkillTypeId == (int)SkillInfo.GetHeroSkill(HeroName, _willSkillIdx))
                         {
                             continue;
                         }
@@ -966,7 +966,7 @@ public abstract class HeroBase : Unit
                     }
 
                     toBeSend.Add(new RecoverHeroSkillMacro((int)HeroName, true, usedCrystal,
-                                      new HeroSkillInfoMacro((int)SkillInfo.HeroSkill(HeroName, _willSkillIdx),
+                                      new HeroSkillInfoMacro((int)SkillInfo.GetHeroSkill(HeroName, _willSkillIdx),
                                                    _skillInfoList[i].skillAvailableCount,
                                                    _skillInfoList[i].skillCollDownStartTimer/1000)));
                     CgRecoverHeroSkill msg = new CgRecoverHeroSkill(MapDataCollection.PlayerId, toBeSend.ToArray());
@@ -1075,18 +1075,18 @@ public abstract class HeroBase : Unit
         }
         // The first building of this type supplies the door position, used only when the hero
         // comes from the shrine.
-        this.Role.GetAllBuildingByType((int)BuildingType.ResourceInstitMessage, buildingList);
+        this.Role.GetAllBuildingByType((int)BuildingType.Shrine, buildingList);
         if (buildingList.Count > 0 && fromShirne)
         {
             Position = buildingList[0].DoorPosition;
             _unitObj.transform.position = Position;
         }
-        _controllerHero.Command(ControllerHero.CommandType.TO_CAMP);
+        _controllerHero.Command((int)ControllerHero.CommandType.Move2Camp);
     }
 
     public void Move2Shrine()
     {
-        _controllerHero.Command(ControllerHero.CommandType.TO_SHRINE);
+        _controllerHero.Command((int)ControllerHero.CommandType.Move2ShrineThenVisable);
     }
 
     /// <summary>
@@ -1335,7 +1335,7 @@ public abstract class HeroBase : Unit
             attackRangePos = BehaviorAttack.GetAttackPosByTarget(info.range, this, attackRangePos, true);
             _controllerHero.nextToExecuteSkillId = typeIndex;
             _controllerHero.CurrentCommandParm.destPoint = attackRangePos;
-            _controllerHero.Command(ControllerHero.CommandType.MOVE_TO_DO_SKILL);
+            _controllerHero.Command((int)ControllerHero.CommandType.MoveToExecSkill);
 		}
 		return true;
 	}
@@ -1452,8 +1452,8 @@ public abstract class HeroBase : Unit
 
 		if (!Level.Instance.IsReplay() && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Attack && _role == Level.Instance.PlayerRole)
 		{
-		    NativeBridges.LogEventWithParam(UserLogEventDefine.PVP_SKILL_USE, "Type", SkillInfo.HeroSkill(HeroName, typeIndex).ToString());
-		    MsgCenter.GUICenter.SendMsg(new MsgQuest(MsgQuestDefine.SkillUsed, SkillInfo.HeroSkill(HeroName, typeIndex)));
+		    NativeBridges.LogEventWithParam(UserLogEventDefine.PVP_SKILL_USE, "Type", SkillInfo.GetHeroSkill(HeroName, typeIndex).ToString());
+		    MsgCenter.GUICenter.SendMsg(new MsgQuest(MsgQuestDefine.SkillUsed, SkillInfo.GetHeroSkill(HeroName, typeIndex)));
 		}
 		DebugLog.Log("on execute skill");
 		DisableAimObj();
@@ -1499,7 +1499,7 @@ public abstract class HeroBase : Unit
 		//攻击节点比较麻烦
 		if (isAttacking && attackToBuild != null && !attackToBuild.IsDestroyedOrLevel0())
 		{
-		    behavior.SetNextCommand(this.controllerHero, ControllerHero.CommandType.ATTACK, attackToBuild, Vector3.zero);
+		    behavior.SetNextCommand(this.controllerHero, ControllerHero.CommandType.AttackTarget, attackToBuild, Vector3.zero);
 		}
 	}
 	
@@ -1811,7 +1811,7 @@ public abstract class HeroBase : Unit
 		{
 		    EquipmentPackage.RemoveAllBuff();
 		    MsgCenter.GUICenter.SendMsg(new MsgUnit(MsgUnitDefine.onHeroDead));
-		    controllerHero.Command(ControllerHero.CommandType.IDLE);
+		    controllerHero.Command((int)ControllerHero.CommandType.Idle);
 		    HP = 0;
 		    // Cure is restarted at death so that out-of-battle healing is measured from this
 		    // moment.
