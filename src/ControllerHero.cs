@@ -97,7 +97,7 @@ public class ControllerHero : ControllerBase
         // A running event always gives a short fixed idle time.
         if (EventManage.Instance.GetEventRun)
             return 0.75f;
-        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Defend ||
+        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building ||
             Level.Instance.gameScene.GameMode == SceneBase.GameModeType.View)
         {
             return 5.0f;

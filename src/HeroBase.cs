@@ -1637,7 +1637,7 @@ public abstract class HeroBase : Unit
         if (!LevelStageConfig.bCanGetExp)
             return;
 
-            if (LevelStageConfig.pvpMode == LevelStageConfig.PvpMode.Worldbattle)
+            if (LevelStageConfig.pvpMode == LevelStageConfig.PvpMode.Loot)
             { 
                 LeTextAnimatorManager.ThrowEffect("ui/TextEffect/TextEffectExp", string.Format("+Exp {0:0.#}", e),
                          _topHintManager.TopPosition, Color.yellow, false, false);
@@ -1875,7 +1875,7 @@ public abstract class HeroBase : Unit
             }
         }
         
-		if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Normal || Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Attack)
+		if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building || Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Attack)
 		{
 		    // Plate visibility is rechecked only after 0.4 s of accumulated state time.
 		    if (_stateTimer > 0.4f)

@@ -302,7 +302,7 @@ public class SceneAttack : SceneBase
 		// base.
 		if (LevelStageConfig.Pvp && AttackView.IsBattleStart())
 		{
-			if (LevelStageConfig.pvpMode == LevelStageConfig.PvpMode.Battle)
+			if (LevelStageConfig.pvpMode == LevelStageConfig.PvpMode.Loot)
 			{
 				BattleReport report = CaculateGameReport();
 				LocalDataMap mapLocal = (LocalDataMap)RMS.Instance.GetRecord(RecordDataType.MapLocalData);
