@@ -99,8 +99,9 @@ namespace UnityEngine
 
         public static void Save()
         {
+            Dictionary<string, string> values = Values;
             StringBuilder sb = new StringBuilder();
-            foreach (KeyValuePair<string, string> pair in Values) sb.Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value)).Append('\n');
+            foreach (KeyValuePair<string, string> pair in values) sb.Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value)).Append('\n');
             File.WriteAllText(s_File, sb.ToString(), Encoding.UTF8);
         }
     }
