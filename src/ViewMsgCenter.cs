@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Async.Http;
 using UnityEngine;
 
 [AddComponentMenu("UI/Views/ViewBuildingInfo")]

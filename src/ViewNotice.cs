@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Async.Http;
 using System.Linq;
 using UnityEngine;
 
