@@ -44,6 +44,12 @@ public class BehaviorPlayAnimationOnce : BehaviorBase
     public override void ExecuteBegin()
     {
         base.ExecuteBegin();
+        // The unit skips a clip it is already in, so the same cast twice in a row starts from
+        // Ready to play (and fire its event) again.
+        if (_unit.unit.GetAnimationState() == _state)
+        {
+            _unit.unit.PlayClip(Unit.UnitAnimationState.Ready, _orientation, 2);
+        }
         _unit.unit.PlayClip(_state, _orientation, 2);
     }
 
