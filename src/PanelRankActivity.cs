@@ -22,7 +22,7 @@ class PanelRankActivity : PanelGrid
 
     public PanelRankPlayerPopupMenu PanelRankPlayerPopupMenu { get; set; }
 
-    public void Refresh(bool force)
+    public void Refresh(bool force = false)
     {
         gameObject.SetActive(true);
 

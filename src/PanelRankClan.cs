@@ -15,7 +15,7 @@ class PanelRankClan : PanelGrid
 
     public bool IsWaitForData { get; set; }
 
-    public void Refresh(bool force)
+    public void Refresh(bool force = false)
     {
         // The loading label follows force only; unlike the activity panel there is no data check.
         LabelLoading.gameObject.SetActive(force);
