@@ -9,13 +9,9 @@ namespace UnityEngine
         OSXEditor = 0,
         OSXPlayer = 1,
         WindowsPlayer = 2,
-        OSXWebPlayer = 3,
-        OSXDashboardPlayer = 4,
-        WindowsWebPlayer = 5,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
     }
 
     public sealed class Application
@@ -28,10 +24,8 @@ namespace UnityEngine
         public static string loadedLevelName { get { return s_LoadedLevelName; } }
         public static bool isLoadingLevel { get { return PlayerLoop.IsLoading; } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         // Folders the player may set; by default under the binaries' folder.
         public static string persistentDataPath
@@ -77,15 +71,10 @@ namespace UnityEngine
     {
         public static int width { get { return 960; } }
         public static int height { get { return 640; } }
-        public static float dpi { get { return 96f; } }
-        public static int sleepTimeout { get; set; }
     }
 
     public sealed class SystemInfo
     {
         public static int systemMemorySize { get { return 2048; } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-        public static string deviceModel { get { return "PC"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 }

@@ -1,27 +1,12 @@
-// Stands in for the Unity engine: Camera, orthographic by default, on the 960x640 stand-in screen.
-using System.Collections.Generic;
-
+// Stands in for the Unity engine: Camera, orthographic, on the 960x640 stand-in screen.
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4,
-    }
-
     public sealed class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
         public int cullingMask = -1;
         public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
         // The camera tagged MainCamera, else the first enabled camera of the scene.
@@ -48,34 +33,20 @@ namespace UnityEngine
         // Unity 3 name of Camera.main.
         public static Camera mainCamera { get { return main; } }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (Object o in Scene.FindObjects(typeof(Camera), true))
-                {
-                    if (((Camera)o).enabled) list.Add((Camera)o);
-                }
-                return list.ToArray();
-            }
-        }
-
         public float aspect { get { return pixelWidth / (float)pixelHeight; } }
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
         public int pixelWidth { get { return (int)(rect.width * Screen.width); } }
         public int pixelHeight { get { return (int)(rect.height * Screen.height); } }
 
-        // Half extents of the view at a distance from the camera.
-        Vector2 HalfSize(float distance)
+        // Half extents of the orthographic view.
+        Vector2 HalfSize()
         {
-            float h = orthographic ? orthographicSize : distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            return new Vector2(h * aspect, h);
+            return new Vector2(orthographicSize * aspect, orthographicSize);
         }
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            Vector2 half = HalfSize(position.z);
+            Vector2 half = HalfSize();
             Vector3 local = new Vector3((position.x * 2f - 1f) * half.x, (position.y * 2f - 1f) * half.y, position.z);
             return transform.position + transform.rotation * local;
         }
@@ -83,7 +54,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            Vector2 half = HalfSize(local.z);
+            Vector2 half = HalfSize();
             return new Vector3((local.x / half.x + 1f) * 0.5f, (local.y / half.y + 1f) * 0.5f, local.z);
         }
 
@@ -103,19 +74,11 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
 
-        public Ray ViewportPointToRay(Vector3 position)
+        public Ray ScreenPointToRay(Vector3 position)
         {
-            if (orthographic)
-            {
-                position.z = nearClipPlane;
-                return new Ray(ViewportToWorldPoint(position), transform.forward);
-            }
-            Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            return new Ray(near, near - transform.position);
+            Vector3 viewport = ScreenToViewportPoint(position);
+            viewport.z = nearClipPlane;
+            return new Ray(ViewportToWorldPoint(viewport), transform.forward);
         }
-
-        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
-
-        public void Render() { }
     }
 }

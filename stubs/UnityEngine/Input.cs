@@ -14,16 +14,10 @@ namespace UnityEngine
 
     public struct Touch
     {
-        internal int m_FingerId;
         internal Vector2 m_Position;
-        internal Vector2 m_PositionDelta;
         internal TouchPhase m_Phase;
 
-        public int fingerId { get { return m_FingerId; } }
         public Vector2 position { get { return m_Position; } }
-        public Vector2 deltaPosition { get { return m_PositionDelta; } }
-        public float deltaTime { get { return Time.deltaTime; } }
-        public int tapCount { get { return 1; } }
         public TouchPhase phase { get { return m_Phase; } }
     }
 
@@ -37,10 +31,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return s_MousePosition; } }
         public static int touchCount { get { return s_HasTouch ? 1 : 0; } }
-        public static Touch[] touches { get { return s_HasTouch ? new Touch[] { s_Touch } : new Touch[0]; } }
-        public static bool multiTouchEnabled { get; set; }
-        public static bool anyKey { get { return s_Keys.Count > 0; } }
-        public static bool anyKeyDown { get { foreach (KeyCode k in s_Keys) if (!s_LastKeys.Contains(k)) return true; return false; } }
 
         public static Touch GetTouch(int index)
         {
@@ -52,9 +42,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key) && !s_LastKeys.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return !s_Keys.Contains(key) && s_LastKeys.Contains(key); }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static float GetAxis(string axisName) { return 0f; }
 
         // Stand-in only: the player program feeds input between frames.
         public static void SetMousePosition(Vector3 position) { s_MousePosition = position; }
@@ -70,7 +57,6 @@ namespace UnityEngine
         // Stand-in only: one finger. Began, Moved or Stationary keep it down; Ended or Canceled lift it after that frame.
         public static void SetTouch(Vector2 position, TouchPhase phase)
         {
-            s_Touch.m_PositionDelta = s_HasTouch ? position - s_Touch.m_Position : Vector2.zero;
             s_Touch.m_Position = position;
             s_Touch.m_Phase = phase;
             s_HasTouch = true;
@@ -83,11 +69,7 @@ namespace UnityEngine
             s_LastKeys.UnionWith(s_Keys);
             if (!s_HasTouch) return;
             if (s_Touch.m_Phase == TouchPhase.Ended || s_Touch.m_Phase == TouchPhase.Canceled) s_HasTouch = false;
-            else
-            {
-                s_Touch.m_Phase = TouchPhase.Stationary;
-                s_Touch.m_PositionDelta = Vector2.zero;
-            }
+            else s_Touch.m_Phase = TouchPhase.Stationary;
         }
     }
 

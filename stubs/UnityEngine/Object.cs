@@ -17,8 +17,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
         public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
@@ -50,16 +48,9 @@ namespace UnityEngine
             return Scene.Clone(original, position, rotation);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Scene.Clone(original, null, null);
-        }
-
         public static void Destroy(Object obj) { Scene.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Scene.Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Scene.DestroyNow(obj); }
-        public static void DestroyObject(Object obj) { Scene.Destroy(obj, 0f); }
 
         public static void DontDestroyOnLoad(Object target) { Scene.DontDestroyOnLoad(target); }
 
@@ -73,40 +64,11 @@ namespace UnityEngine
         {
             return new List<Object>(Scene.FindObjects(type, true)).ToArray();
         }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in Scene.FindObjects(typeof(T), true)) list.Add((T)o);
-            return list.ToArray();
-        }
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSave = 4,
-        NotEditable = 8,
-        HideAndDontSave = 13,
     }
 
     public enum SendMessageOptions
     {
         RequireReceiver = 0,
         DontRequireReceiver = 1,
-    }
-
-    public enum PrimitiveType
-    {
-        Sphere = 0,
-        Capsule = 1,
-        Cylinder = 2,
-        Cube = 3,
-        Plane = 4,
     }
 }

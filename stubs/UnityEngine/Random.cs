@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         static System.Random s_random = new System.Random();
 
-        public static int seed
-        {
-            set { s_random = new System.Random(value); }
-        }
-
         public static float value { get { return (float)s_random.NextDouble(); } }
 
         public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
@@ -23,18 +18,6 @@ namespace UnityEngine
                 while (true)
                 {
                     Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
                     if (v.sqrMagnitude <= 1f) return v;
                 }
             }

@@ -75,10 +75,6 @@ namespace UnityEngine
                 return null;
             }
             if (type == typeof(Transform)) return go.m_Transform;
-            foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                if (require.m_Type0 != null && go.GetComponents(require.m_Type0).Length == 0) AddComponent(go, require.m_Type0);
-            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = go;
             go.m_Components.Add(c);

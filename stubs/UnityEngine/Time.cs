@@ -11,12 +11,9 @@ namespace UnityEngine
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
-        public static float smoothDeltaTime { get { return s_DeltaTime; } }
         public static float realtimeSinceStartup { get { return s_Realtime; } }
-        public static float timeSinceLevelLoad { get { return s_Time; } }
         public static int frameCount { get { return s_FrameCount; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.33333334f;
 
         public static float timeScale
         {

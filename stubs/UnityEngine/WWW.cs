@@ -17,11 +17,9 @@ namespace UnityEngine
 
         internal static int Pending { get { return Volatile.Read(ref s_Pending); } }
 
-        readonly string m_Url;
         volatile bool m_IsDone;
         byte[] m_Bytes = new byte[0];
         string m_Error;
-        Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, (byte[])null, null) { }
 
@@ -31,7 +29,6 @@ namespace UnityEngine
 
         public WWW(string url, byte[] postData, Hashtable headers)
         {
-            m_Url = url;
             HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
             string contentType = "application/x-www-form-urlencoded";
             if (headers != null)
@@ -59,10 +56,6 @@ namespace UnityEngine
                 using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
                 {
                     m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    Dictionary<string, string> headers = new Dictionary<string, string>();
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    m_ResponseHeaders = headers;
                     if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -78,12 +71,9 @@ namespace UnityEngine
             }
         }
 
-        public string url { get { return m_Url; } }
         public bool isDone { get { return m_IsDone; } }
-        public float progress { get { return m_IsDone ? 1f : 0f; } }
         public string error { get { return m_IsDone ? m_Error : null; } }
         public byte[] bytes { get { return m_IsDone ? m_Bytes : new byte[0]; } }
-        public Dictionary<string, string> responseHeaders { get { return m_ResponseHeaders; } }
 
         public string text
         {
@@ -94,9 +84,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(m_Bytes, start, m_Bytes.Length - start);
             }
         }
-
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 
         public void Dispose() { }
     }
