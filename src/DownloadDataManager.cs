@@ -36,6 +36,17 @@ public class DownloadDataManager
         }
     }
 
+    /// <summary>
+    /// Copies the kept values into target: a channel reads its own settings from them.
+    /// </summary>
+    public void CopyConfig(Dictionary<string, string> target)
+    {
+        foreach (KeyValuePair<string, string> item in _config)
+        {
+            target[item.Key] = item.Value;
+        }
+    }
+
     public void Save(MemoryStream ms)
     {
         RecordHelper.WriteInt(ms, _config.Count);

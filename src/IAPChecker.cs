@@ -50,7 +50,11 @@ internal class IAPChecker : MonoBehaviour
         CheatedOrder
     }
 
-    public enum CheckResultThirdPlatform
+    /// <summary>
+    /// The server's answer to a channel order check (the ErrorCode of Gc*CheckIapResult); only
+    /// Success lets the channel pay screen open.
+    /// </summary>
+    public enum ECheckCode
     {
         Success = 0,
         PlatformSuccess,

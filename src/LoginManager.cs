@@ -90,14 +90,14 @@ internal class LoginManager
         }
 
         // The hints only appear when quality is below High; after the low-quality notice, the
-        // sign-up hint appears only on the PCTest platform.
+        // sign-up hint appears only on the default (Apple) platform.
         if(ConfigManager.ShowQuilityLow && ConfigManager.Instance.QualitySetting != ConfigManager.EnumQualitySetting.High)
         {
             LeTextAnimatorManager.ThrowScreenEffect("ui/TextEffect/ScreenTextEffect", 
                 Localization.instance.Get("MESSAGE_QUALITY_LOW"), 
                 LeTextAnimatorManager.Red, false, 0);
             // 只有默认平台显示邮箱的提示
-            if (PlatformManager.CurrentPlatform != PlatformManager.PlatformTypeDefine.PCTest)
+            if (PlatformManager.CurrentPlatform != PlatformManager.PlatformTypeDefine.Apple)
             {
                 return;
             }
