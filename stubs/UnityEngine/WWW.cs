@@ -1,8 +1,6 @@
 // Stands in for the Unity engine: WWW and WWWForm over real HTTP (HttpClient); the request runs in the
 // background and a coroutine that yields the WWW resumes once it is done.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -10,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         static int s_Pending;
@@ -21,29 +19,20 @@ namespace UnityEngine
         byte[] m_Bytes = new byte[0];
         string m_Error;
 
-        public WWW(string url) : this(url, (byte[])null, null) { }
+        // GET.
+        public WWW(string url) : this(url, (byte[])null) { }
 
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+        // Form POST.
+        public WWW(string url, WWWForm form) : this(url, form.data) { }
 
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
-        public WWW(string url, byte[] postData, Hashtable headers)
+        // Raw POST (GET when postData is null), sent as a form, as Unity does.
+        public WWW(string url, byte[] postData)
         {
             HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-            string contentType = "application/x-www-form-urlencoded";
-            if (headers != null)
-            {
-                foreach (DictionaryEntry header in headers)
-                {
-                    string name = header.Key.ToString();
-                    if (string.Equals(name, "Content-Type", StringComparison.OrdinalIgnoreCase)) contentType = header.Value.ToString();
-                    else request.Headers.TryAddWithoutValidation(name, header.Value.ToString());
-                }
-            }
             if (postData != null)
             {
                 request.Content = new ByteArrayContent(postData);
-                request.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
+                request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
             }
             Interlocked.Increment(ref s_Pending);
             Task.Run(() => Send(request));
@@ -84,8 +73,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(m_Bytes, start, m_Bytes.Length - start);
             }
         }
-
-        public void Dispose() { }
     }
 
     public sealed class WWWForm
@@ -101,15 +88,5 @@ namespace UnityEngine
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
         public byte[] data { get { return Encoding.UTF8.GetBytes(m_Data.ToString()); } }
-
-        public Hashtable headers
-        {
-            get
-            {
-                Hashtable h = new Hashtable();
-                h["Content-Type"] = "application/x-www-form-urlencoded";
-                return h;
-            }
-        }
     }
 }
