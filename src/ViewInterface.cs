@@ -249,9 +249,9 @@ internal class ViewInterface : ViewBase
 
     public static void GotoSetting()
     {
-        // The settings screen depends on the platform: Normal and MM share one view, LaohuIOS has
+        // The settings screen depends on the platform: Apple and MM share one view, LaohuIOS has
         // its own, and every other platform uses the third-party view.
-        if (PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.Normal || PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.MM)
+        if (PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.Apple || PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.MM)
         {
             ViewOptionMyPlaytform viewOptionMyPlaytform = UIManager.Instance.GetViewByType(typeof(ViewOptionMyPlaytform)) as ViewOptionMyPlaytform;
             viewOptionMyPlaytform.OpenView();

@@ -114,7 +114,7 @@ class ViewStoreBuilding : ViewBase
     /// </summary>
     private void CheckBeforeOpenIAP()
     {
-        if ((PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.MyAppStore || PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.LaohuIOS)
+        if ((PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.Apple || PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.LaohuIOS)
             && Application.platform == RuntimePlatform.IPhonePlayer
             && !ConfigManager.UseFakeStore)
         {
