@@ -84,7 +84,7 @@ public class VillagerManager
             return null;
         }
 
-        ActorBase target = actors[Random.Range(0, actors.Count)];
+        ActorBase target = actors[UnityEngine.Random.Range(0, actors.Count)];
         _selTargets.Add(target);
         return target;
     }
