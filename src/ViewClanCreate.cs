@@ -1,5 +1,4 @@
 using System;
-using Engine.Utility;
 using Message;
 using UnityEngine;
 using Object = UnityEngine.Object;
