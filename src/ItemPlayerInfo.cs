@@ -1,7 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A player found by a search: name, level, fame, and the button that invites him to the clan.
+/// A player row (clan members, players to invite): name, level, fame; the button shows when the
+/// list gives it something to do (callback, called with the data's type). A list that builds the
+/// rows itself may set the button afterwards (SetButton).
 /// </summary>
 [AddComponentMenu("UI/Items/ItemPlayerInfo")]
 class ItemPlayerInfo : ItemBase
@@ -9,22 +11,19 @@ class ItemPlayerInfo : ItemBase
     public UILabel playerName;
     public UILabel playerLv;
     public UILabel playerFame;
-    public ItemButton btnInvite;
-
-    private ItemPlayerInfoData _data;
+    public ItemButton btn;
 
     public void FillData(ItemPlayerInfoData data)
     {
-        _data = data;
         playerName.text = data.playerName;
         playerLv.text = data.playerLv.ToString();
         playerFame.text = data.playerFame.ToString();
-        btnInvite.SetBtnCallback(0, OnInvite);
+        SetButton(data.type, data.callback);
     }
 
-    private void OnInvite(int idx)
+    public void SetButton(int idx, ItemButton.OnButtonIdxPressedDelegate callback)
     {
-        MailBoxManager.Instance.InviteJoinClan(_data.playerUID);
-        LeTextAnimatorManager.ThrowScreenEffect("ui/TextEffect/ScreenTextEffect", Localization.instance.Get("INVITE_SEND"), Color.white, false, 0.0f);
+        NGUITools.SetActive(btn.gameObject, callback != null);
+        btn.SetBtnCallback(idx, callback);
     }
 }

@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// A clan's details: badge, name, description, fame, how to join, and its members. For the
-/// player's own clan it offers leave (and edit to the leader); for another clan, join.
+/// player's own clan it offers leave, and to the leader edit and, on each other member, a menu to
+/// visit, kick or make him leader; for another clan, join.
 /// </summary>
 [AddComponentMenu("UI/Panels/PanelClanDetails")]
 class PanelClanDetails : PanelBase
@@ -21,8 +22,11 @@ class PanelClanDetails : PanelBase
     public ItemButton btnLeave;
     public ItemButton btnEdit;
     public PanelPlayerSearchList memberList;
+    public PanelRankPlayerPopupMenu memberMenu;
 
     private ClanInfoMacro _clan;
+    private List<PlayerInfoMacro> _members = new List<PlayerInfoMacro>();
+    private PlayerInfoMacro _selMember;
 
     public bool IsWaitForData { get; set; }
 
@@ -106,8 +110,46 @@ class PanelClanDetails : PanelBase
 
         if (members != null)
         {
+            _members = members;
             memberList.RefreshItemsByData(members);
         }
+        memberMenu.Hide();
+        List<ItemBase> rows = memberList.GetItemButtons;
+        for (int i = 0; i < _members.Count && i < rows.Count; i++)
+        {
+            ItemPlayerInfo row = rows[i] as ItemPlayerInfo;
+            if (row != null)
+            {
+                bool canManage = isMine && myClan.IsPlayerBeManager() && _members[i].Uid != MapDataCollection.PlayerId;
+                row.SetButton(i, canManage ? (ItemButton.OnButtonIdxPressedDelegate)OnMemberClicked : null);
+            }
+        }
+    }
+
+    private void OnMemberClicked(int idx)
+    {
+        _selMember = _members[idx];
+        List<ItemDataBase> menus = new List<ItemDataBase>();
+        menus.Add(new ItemDataBase() { lableText = Localization.instance.Get("INTERACT_VIST"), type = 0, callback = OnMemberMenu, spriteName = "Eye" });
+        menus.Add(new ItemDataBase() { lableText = Localization.instance.Get("ALLIANCE_KICK"), type = (int)ClanMailMessageType.Fire, callback = OnMemberMenu, spriteName = "ClanKick" });
+        menus.Add(new ItemDataBase() { lableText = Localization.instance.Get("ALLIANCE_SET_LEADER"), type = (int)ClanMailMessageType.Appoint, callback = OnMemberMenu, spriteName = "ClanLeader" });
+        memberMenu.Popup(new UIRankMsg.PopupMenu() { PlayerData = _selMember, PositionY = memberList.GetItemButtons[idx].transform.position.y }, menus);
+    }
+
+    /// <summary>
+    /// The server's answer comes back as an operation result; the clan views then ask for the
+    /// members again.
+    /// </summary>
+    private void OnMemberMenu(int type)
+    {
+        memberMenu.Hide();
+        if (type == 0)
+        {
+            BattleLogManager.Instance.RequestGetPlayerDetails(_selMember.Uid);
+            return;
+        }
+        ClanManager clan = Level.Instance.PlayerRole.ClanManager;
+        NetMessageCenter.Instance.SendMessageImmediately(new CgClanOperation(MapDataCollection.PlayerId, clan.ClanId, (byte)type, string.Empty, _selMember.Uid));
     }
 
     private void OnJoin(int idx)
