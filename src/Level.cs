@@ -752,7 +752,7 @@ class Level : MonoBehaviour
                     yield return new WaitForSeconds( 0.01f );
                 }
                 UtilityEx.EndCount("Load ServerUrlHelp");
-                if (ServerUrlHelp.Instance.GetLastError() != ServerUrlHelp.EnumResultError.E_RequestResultOK)
+                if (ServerUrlHelp.Instance.GetLastError() != ServerUrlHelp.EnumResultError.NOERROR)
                 {
                     if (ServerUrlHelp.Instance.GetLastError() == ServerUrlHelp.EnumResultError.NOTFIND_404)
                     {
