@@ -83,7 +83,7 @@ public class AdorningBase : ActorBase, IActorMove
 		
 		if((!EventManage.Instance.GetEventRun)&&(!EventState.Instance.GetEventBuildingPauseBuild))
 		{
-			if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Peace)
+			if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
 			{
 				if(_role == Level.Instance.PlayerRole)
 				{
@@ -99,7 +99,7 @@ public class AdorningBase : ActorBase, IActorMove
 		Level.Instance.gameScene.PutingTileOnNavMesh(_buildingTile);
 		UpdateWalkPolyList();
 
-		if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Peace)
+		if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
 		{
 			if (Level.Instance.PlayerRole == _role)
 			{
@@ -203,7 +203,7 @@ public class AdorningBase : ActorBase, IActorMove
 		_tileMap.RemoveTile(_buildingTile);
 		_buildingTile = null;
 
-		if((Level.Instance.gameScene.GameMode==SceneBase.GameModeType.Peace))
+		if((Level.Instance.gameScene.GameMode==SceneBase.GameModeType.Building))
 		{
 			if(_role == Level.Instance.PlayerRole)
 			{
@@ -230,7 +230,7 @@ public class AdorningBase : ActorBase, IActorMove
 		DismantleNotClearList();
 	
 	
-		if((Level.Instance.gameScene.GameMode==SceneBase.GameModeType.Peace))
+		if((Level.Instance.gameScene.GameMode==SceneBase.GameModeType.Building))
 		{
 			if(_role == Level.Instance.PlayerRole)
 			{
@@ -247,7 +247,7 @@ public class AdorningBase : ActorBase, IActorMove
 		
 		if((!EventManage.Instance.GetEventRun)&&(!EventState.Instance.GetEventBuildingPauseBuild))
 		{
-			if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Peace)
+			if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
 			{
 				if(_role == Level.Instance.PlayerRole)
 				{
@@ -314,7 +314,7 @@ public class AdorningBase : ActorBase, IActorMove
 			SetFlash(true, 1.5f, false);
 
 			SetBump(20f, 0.08f);
-			if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Peace && _buildingTile != null)
+			if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _buildingTile != null)
 			{
 				_buildingTile.OnSelect();
 			}
@@ -381,7 +381,7 @@ public class AdorningBase : ActorBase, IActorMove
 				}
 			}
 
-			if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Peace)
+			if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
 			{
 				if(onlyRelease)
 				{
@@ -491,7 +491,7 @@ public class AdorningBase : ActorBase, IActorMove
 	
 	public void PutOnNavMesh(NavMesh navMesh)
 	{
-		if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Peace)
+		if(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
 		{
 			navMesh.SeparationPolyByFlagPloy(_buildingTile.GetPoly());
 		}

@@ -52,12 +52,12 @@ class BuildingFogTrap : BuildingTrap
         
         // In guide and editor modes the normal sprite stays visible and no fog is created, so
         // Attachment remains unset there.
-        if(Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Guide && Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Editor)
+        if(Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building && Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Editor)
         {
             animatedSprite.gameObject.SetActiveRecursively(false);
         	// High quality loads the full fog prefab, and every other setting loads the "_low"
         	// variant for the same scene.
-        	if(ConfigManager.Instance.QualitySetting == ConfigManager.ConfigType.High)
+        	if(ConfigManager.Instance.QualitySetting == ConfigManager.QualityLevel.High)
         	{
             	Attachment = Resources.Load(BuildingFxPath + "blackfog_" + ConfigManager.Instance.NowScene.ToString( ).ToLower()) as GameObject; 
 

@@ -219,7 +219,7 @@ public class BuildingGoldMine : BuildingResourceBase
     /// </summary>
     protected override void SyncResource2MapData()
     {
-        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Guide || _role != Level.Instance.PlayerRole)
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building || _role != Level.Instance.PlayerRole)
             return;
         bool isBuildingFound = false;
         for (int i = 0; i < RecordManager.Instance().CurrentMapData.resourceProducingRecords.Count; i++)

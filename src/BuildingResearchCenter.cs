@@ -75,7 +75,7 @@ public class BuildingResearchCenter : BuildingBase
 		lastCheckedTime = TimerManager.GetSecondFromTodayDateTime();
 
         //进货了
-        if (!EventManage.Instance.GetEventRun && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Free && _role == Level.Instance.PlayerRole)
+        if (!EventManage.Instance.GetEventRun && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
         {
             Level.Instance.LevelSave2Server();
             Message.AbstractNetMessage m = MapChangesetCollection.Instance().encoder.CreateAndFillStartResearchMessage(leftTime, lastCheckedTime, upgradingTroopType);
@@ -136,7 +136,7 @@ public class BuildingResearchCenter : BuildingBase
 		if (upgradingTroopType > 0) 
 		{
 			leftTime = -1;
-            if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Free && _role == Level.Instance.PlayerRole)
+            if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
             {
                 Level.Instance.PlayerRole.ResourceManager.AddGold(_nextLevelData.ResearchCost);
                 Message.AbstractNetMessage m = MapChangesetCollection.Instance().encoder.CreateAndFillCancelResearchMessage(upgradingTroopType);
@@ -183,7 +183,7 @@ public class BuildingResearchCenter : BuildingBase
                     //add 4 Crystal Research Finish
                     if (isCrystalFinish == false)
                     {
-                        if (!EventManage.Instance.GetEventRun && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Free && _role == Level.Instance.PlayerRole)
+                        if (!EventManage.Instance.GetEventRun && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
                         {
                             Level.Instance.LevelSave2Server();
                             Message.AbstractNetMessage m = MapChangesetCollection.Instance().encoder.CreateAndFillFinishResearchMessage(0, Message.RecordMessageEncoder.FinishResearchType.byTime, upgradingTroopType);
@@ -235,7 +235,7 @@ public class BuildingResearchCenter : BuildingBase
     protected void ShowResearchingProgressBar(int totalTime, int tleftTime)
     {
         // The progress bar appears only in free and view modes.
-        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Free && Level.Instance.gameScene.GameMode != SceneBase.GameModeType.View) return;
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building && Level.Instance.gameScene.GameMode != SceneBase.GameModeType.View) return;
         if (_topHintManager == null)
         {
             return;
@@ -509,7 +509,7 @@ public class BuildingResearchCenter : BuildingBase
 
     void SyncRecord()
     {
-        if (IsWorking() && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Free && _role == Level.Instance.PlayerRole)
+        if (IsWorking() && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
         {
             if (RecordManager.Instance().CurrentMapData.troopTechnologyRecord == null)
             {

@@ -79,7 +79,7 @@ public abstract class BuildingResourceBase : BuildingBase
 	/// </summary>
 	private void ShowCollect(bool bShow, bool bCollectAll = false)
 	{
-        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Free)
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building)
         {
             return;
         }
@@ -131,7 +131,7 @@ public abstract class BuildingResourceBase : BuildingBase
     /// </summary>
     protected void AddCollectEvent(int num)
     {
-        if (!EventManage.Instance.GetEventRun && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Free && _role == Level.Instance.PlayerRole && num > 0)
+        if (!EventManage.Instance.GetEventRun && Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole && num > 0)
         {
             // Despite its name, bSynced being true marks data still waiting to be sent; it is
             // cleared when the data is read.

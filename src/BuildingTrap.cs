@@ -62,7 +62,7 @@ class BuildingTrap : BuildingDefenseBase
 
         // Outside Normal and Editor modes the sprite is hidden, except in View mode while a view
         // layout is shown.
-        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Normal
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building
             && Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Editor)
         {
             if (!(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.View
@@ -395,7 +395,7 @@ class BuildingTrap : BuildingDefenseBase
     private void SyncRecord()
     {
         if (!IsWorking()) return;
-        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Normal) return;
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building) return;
         if (this._role != Level.Instance.PlayerRole) return;
 
         Message.RecordTrapInfoMacro machine = null;
@@ -461,7 +461,7 @@ class BuildingTrap : BuildingDefenseBase
 
     protected void CheckShowFillCount()
     {
-        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Normal) return;
+        if (Level.Instance.gameScene.GameMode != SceneBase.GameModeType.Building) return;
         // The label shows only while at least one use remains; at zero it goes back to the pool.
         if (_trapLeftCount >= 1)
         {
