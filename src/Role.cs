@@ -150,6 +150,8 @@ public class Role
 	}
 	#endregion
 
+	private bool _bDisplayBuildingRuneInfo;
+
 	public bool IsDisplayBuildingRuneInfo
 	{
 		get
