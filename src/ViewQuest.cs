@@ -333,7 +333,7 @@ class ViewQuest:ViewBase
         for (int i = 0; i < quests.Count; ++i)
         {
             var q = quests[i];
-            int index = QuestSortTypeArray.IndexOf(q.sortType);
+            int index = QuestSortTypeArray.IndexOf((AutoGenerate.Type.QuestSortType)q.sortType);
             // Quests whose sort type is not in the enum list are not shown.
             if (index < 0)
             {
