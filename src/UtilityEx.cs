@@ -19,7 +19,7 @@ public static class UtilityEx
     /// placeholders and values are separated by commas ("{0},{1}" and "a,b"); a single placeholder
     /// takes the whole value, commas included.
     /// </summary>
-    public static string TranTextBySymbol(string text, string symbols, string values)
+    public static string TranTextBySymbol(this string text, string symbols, string values)
     {
         if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(symbols))
         {
