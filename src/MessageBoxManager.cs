@@ -461,7 +461,7 @@ internal class MessageBoxManager
         }
     }
 
-    public void OpenMessageBoxCost(string tile, string msg, string subMsg, string subIcon, ItemButton.OnButtonIdxPressedDelegate del, int delParam, MessageBoxCost.OnRefreshMsgContentDelegate refreshDel)
+    public void OpenMessageBoxCost(string tile, string msg, string subMsg, string subIcon, ItemButton.OnButtonIdxPressedDelegate del, int delParam, MessageBoxCost.OnRefreshMsgContentDelegate refreshDel = null)
     {
         MessageBoxCost messageBoxCost = Instance.GetMessageBox(MessageBoxType.Cost) as MessageBoxCost;
         messageBoxCost.Open(tile, msg, subMsg, subIcon, del, delParam, refreshDel);
