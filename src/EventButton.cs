@@ -15,4 +15,10 @@ public class EventButton : MonoBehaviour
     {
         ButtonType = type;
     }
+
+    // UICamera sends the click to every component of the button: a tutorial step may wait for it.
+    void OnClick()
+    {
+        EventManage.Instance.OnTipButtonClick(ButtonType);
+    }
 }
