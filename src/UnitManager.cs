@@ -7,6 +7,15 @@ public class UnitManager {
         Hero,
         HeroSkill,
         ClanTroop,
+        Num,
+    }
+
+    /// <summary>
+    /// The hero's two skill slots.
+    /// </summary>
+    public static class DropSkillType {
+        public const int first = 0;
+        public const int second = 1;
     }
 
     public SelType selType {
