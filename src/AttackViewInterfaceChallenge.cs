@@ -269,9 +269,9 @@ public class AttackViewInterfaceChallenge : AttackViewInterfaceBase
 
     protected override void ShowBattleReport()
     {
-        // Guards against showing the report twice. Once the state has reached EndBattle, later
+        // Guards against showing the report twice. Once the state has reached BattleEnd, later
         // calls do nothing.
-        if (this._state >= StateType.EndBattle)
+        if (this._state >= StateType.BattleEnd)
             return;
 
         base.ShowBattleReport();

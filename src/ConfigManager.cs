@@ -149,6 +149,8 @@ public class ConfigManager : MonoBehaviour
         MelvotixMt,
         BraleriaMe,
         HeFeng,
+        Normal,
+        GarleZa,
     }
     public EventMenuVersion EventMenuVersionTag;
     public bool JumpCardEvent()

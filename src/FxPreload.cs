@@ -52,7 +52,7 @@ public class FxPreload {
         for (int i = 0; i < fxPair.Length; i++)
         {
             GameObject rs = null;
-            if (ConfigManager.Instance.QualitySetting == ConfigManager.QualityStatus.High)
+            if (ConfigManager.Instance.QualitySetting == ConfigManager.QualityLevel.High)
             {
                 rs = Resources.Load(resourceName) as GameObject;
             }

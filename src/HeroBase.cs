@@ -440,7 +440,7 @@ public abstract class HeroBase : Unit
     public int GetBufferedSkillMaxvAilableCount(int index)
     {
         int v = GetSkillMaxvAilableCount(index);
-        for (int i = 0; i < EquipmentPackage.GetInfoList().Length; i++)
+        for (int i = 0; i < EquipmentPackage.GetInfoList().Count; i++)
         {
             EquipmentInfo info = EquipmentPackage.GetInfoList()[i];
             if (info.SkillPlusList == null) continue;
@@ -1152,7 +1152,7 @@ public abstract class HeroBase : Unit
     {
         SkillInfo info = GetSkillInfo(typeIndex);
         //技能加成
-        for (int i = 0; i < EquipmentPackage.GetInfoList().Length; i++)
+        for (int i = 0; i < EquipmentPackage.GetInfoList().Count; i++)
         {
             if (EquipmentPackage.GetInfoList()[i].EquipAffectHeroSkill == SkillIndexToType(typeIndex))
             {
@@ -1194,7 +1194,7 @@ public abstract class HeroBase : Unit
         bool wrangInRange = false;
         SkillInfo info = GetSkillInfo(typeIndex);
         //技能加成
-        for (int i = 0; i < EquipmentPackage.GetInfoList().Length; i++)
+        for (int i = 0; i < EquipmentPackage.GetInfoList().Count; i++)
         {
             if (EquipmentPackage.GetInfoList()[i].EquipAffectHeroSkill == SkillIndexToType(typeIndex))
             {
@@ -1286,7 +1286,7 @@ public abstract class HeroBase : Unit
         }
 
         //技能加成
-        for (int i = 0; i < EquipmentPackage.GetInfoList().Length; i++)
+        for (int i = 0; i < EquipmentPackage.GetInfoList().Count; i++)
         {
             if (EquipmentPackage.GetInfoList()[i].EquipAffectHeroSkill == SkillIndexToType(typeIndex))
             {

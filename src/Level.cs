@@ -945,7 +945,7 @@ class Level : MonoBehaviour
         {
             FxPool.Instance.AddPreloadFx(FxPool.PreLoadFxName.dust, 1);
             GameObject obj;
-            if (ConfigManager.Instance.QualitySetting == ConfigManager.QualitySet.high)
+            if (ConfigManager.Instance.QualitySetting == ConfigManager.QualityLevel.High)
             {
                 obj = Resources.Load("Building/Fx/sceneFX") as GameObject;
             }

@@ -90,7 +90,7 @@ internal class LoginManager
 
         // The hints only appear when quality is below High; after the low-quality notice, the
         // sign-up hint appears only on the default (Apple) platform.
-        if(ConfigManager.ShowQuilityLow && ConfigManager.Instance.QualitySetting != ConfigManager.EnumQualitySetting.High)
+        if(ConfigManager.ShowQuilityLow && ConfigManager.Instance.QualitySetting != ConfigManager.QualityLevel.High)
         {
             LeTextAnimatorManager.ThrowScreenEffect("ui/TextEffect/ScreenTextEffect", 
                 Localization.instance.Get("MESSAGE_QUALITY_LOW"), 

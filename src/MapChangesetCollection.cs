@@ -139,7 +139,7 @@ public class MapChangesetCollection
                         {
                             // The cooldown start time is divided by 1000 before it is sent. For
                             // example, 125000 becomes 125.
-                            this._recoverHeroSkills.Add(new RecoverHeroSkillMacro(heroName, false, 0, new HeroSkillInfoMacro(skillInfo.heroSkillType, (long)skillInfo.skillAvailableCount, skillInfo.skillCollDownStartTimer / 1000L)));
+                            this._recoverHeroSkills.Add(new RecoverHeroSkillMacro(heroName, false, 0, new HeroSkillInfoMacro(skillInfo.heroSkillType, skillInfo.skillAvailableCount, skillInfo.skillCollDownStartTimer / 1000L)));
                         }
                     }
                     // The flag is cleared even when the hero or skill is not found, so that change
@@ -184,7 +184,7 @@ public class MapChangesetCollection
                                 SkillInfo skillInfo = heroByType.GetSkillInfo(num);
                                 if (skillInfo != null)
                                 {
-                                    this._recoverHeroSkills.Add(new RecoverHeroSkillMacro(heroName, false, 0, new HeroSkillInfoMacro(skillInfo.heroSkillType, (long)skillInfo.skillAvailableCount, skillInfo.skillCollDownStartTimer / 1000L)));
+                                    this._recoverHeroSkills.Add(new RecoverHeroSkillMacro(heroName, false, 0, new HeroSkillInfoMacro(skillInfo.heroSkillType, skillInfo.skillAvailableCount, skillInfo.skillCollDownStartTimer / 1000L)));
                                 }
                             }
                             // Cleared even if no skill info was found; the change is dropped.

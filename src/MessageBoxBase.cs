@@ -30,6 +30,11 @@ abstract class MessageBoxBase : ViewBase
         }
     }
 
+    public void SetCanColse(bool close)
+    {
+        canClose = close;
+    }
+
     public bool IsWaitDel(ItemButton.OnButtonIdxPressedDelegate del)
     {
         return _submitDel == del;

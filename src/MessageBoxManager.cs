@@ -461,7 +461,7 @@ internal class MessageBoxManager
         }
     }
 
-    public void OpenMessageBoxCost(string tile, string msg, string subMsg, string subIcon, ItemButton.OnButtonIdxPressedDelegate del, int delParam, MessageBoxCost.OnRefreshMsgContentDelegate refreshDel = null)
+    public void OpenMessageBoxCost(string tile, string msg, string subMsg, string subIcon, ItemButton.OnButtonIdxPressedDelegate del, int delParam = 0, MessageBoxCost.OnRefreshMsgContentDelegate refreshDel = null)
     {
         MessageBoxCost messageBoxCost = Instance.GetMessageBox(MessageBoxType.Cost) as MessageBoxCost;
         messageBoxCost.Open(tile, msg, subMsg, subIcon, del, delParam, refreshDel);
@@ -486,7 +486,7 @@ internal class MessageBoxManager
     }
 
     public void OpenMessageBoxOkCancelPrice(string tile, string msg, string subMsg1, string subIcon1,
-                                            string ok, string cancel, ItemButton.OnButtonIdxPressedDelegate del, int delParam)
+                                            string ok, string cancel, ItemButton.OnButtonIdxPressedDelegate del, int delParam = 0)
     {
         MessageBoxOkCancelPrice messageBoxOkCancelPrice = Instance.GetMessageBox(MessageBoxType.OkCancelPrice) as MessageBoxOkCancelPrice;
         messageBoxOkCancelPrice.Open(tile, msg, subMsg1, subIcon1, ok, cancel, del, delParam);
@@ -531,7 +531,7 @@ internal class MessageBoxManager
     /// next Update. An open box of the same type stays up, and this request waits in the queue
     /// behind it.
     /// </summary>
-    public void OpenMessageBoxOkCancel(string tile, string msg, string ok, string cancel, ItemButton.OnButtonIdxPressedDelegate del, int delParam, MessageBoxType boxType = MessageBoxType.OkCancel)
+    public void OpenMessageBoxOkCancel(string tile, string msg, string ok, string cancel, ItemButton.OnButtonIdxPressedDelegate del = null, int delParam = 0, MessageBoxType boxType = MessageBoxType.OkCancel)
     {
         if (_curRunMsgBox != null && _curRunMsgBox.IsActive() && _curRunMsgBox.BoxType != boxType)
         {
@@ -550,7 +550,7 @@ internal class MessageBoxManager
         AddEvent(eventData);
     }
 
-    public void OpenMessageBoxHeroLevelUpNew(HeroBase heroInfo, int lastLevel, ItemButton.OnButtonIdxPressedDelegate onClose)
+    public void OpenMessageBoxHeroLevelUpNew(HeroBase heroInfo, int lastLevel, ItemButton.OnButtonIdxPressedDelegate onClose = null)
     {
         MessageBoxHeroLevelUpNew messageBoxHeroLevelUp = Instance.GetMessageBox(MessageBoxType.HeroLevelUpNew) as MessageBoxHeroLevelUpNew;
         messageBoxHeroLevelUp.Open(heroInfo, onClose, lastLevel);

@@ -249,7 +249,7 @@ class PanelTreasureStore : PanelGrid
                         }
                         else {
                             itemData.vipState = string.Format(LeLocalization.Dynamic.Get("STORE_TREASURE_VIP_1"), iapData.gem);
-                            NoticeDataManager.NoticeAdTypeDefine adType = (NoticeDataManager.NoticeAdTypeDefine)(shopConfigIndex - 1 + (int)NoticeDataManager.NoticeAdTypeDefine.TYPE_SP_AD_SHOP_CRYSTAL1);
+                            NoticeDataManager.NoticeAdTypeDefine adType = (NoticeDataManager.NoticeAdTypeDefine)(shopConfigIndex - 1 + (int)NoticeDataManager.NoticeAdTypeDefine.Treasure1);
                             NoticeADRecord record = NoticeDataManager.Instance.GetADRecordByType(adType);
                             if (record != null && !string.IsNullOrEmpty(record.Content))
                                 itemData.state = record.Content;

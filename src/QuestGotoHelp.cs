@@ -150,7 +150,7 @@ class QuestGotoHelp
     /// bLoot selects the Find button, otherwise the Challenge button. With no army, only a red
     /// on-screen message is shown.
     /// </summary>
-    public static void GotoAttackView(bool bLoot)
+    public static void GotoAttackView(bool bLoot = true)
     {
         if (!Level.Instance.PlayerRole.HasArmy())
         {

@@ -528,7 +528,7 @@ public class ResourceManager
     /// <summary>
     /// Routes to the per-type cost. Soul and crystal ignore isBuyCost, and unknown types throw.
     /// </summary>
-    public bool Cost(CostType costType, int cost, bool isBuyCost, DelOnBought del)
+    public bool Cost(CostType costType, int cost, bool isBuyCost = true, DelOnBought del = null)
     {
         switch (costType)
         {
@@ -868,7 +868,7 @@ public class ResourceManager
     /// is cast to CostType in OnEnterResourceBought to open the store. Otherwise the order is del,
     /// then server notification, then deduction.
     /// </summary>
-    public bool CrystalCost(int crystal, DelOnBought del)
+    public bool CrystalCost(int crystal, DelOnBought del = null)
     {
         if (Level.Instance.PlayerRole.Crystal < crystal)
         {

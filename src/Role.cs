@@ -81,7 +81,7 @@ public class Role
 		}
 
 		LeTextAnimatorManager.ThrowScreenEffect("ui/TextEffect/ScreenTextEffect", Localization.instance.Get("BACKUP_CITY_LAYOUT_SUCCESS"),
-													Color.white, br: 0f);
+													Color.white, offsetY: 0f);
 		// The changed flag is cleared only after the server confirms success, so a failed backup
 		// leaves it set.
 		ResetBuildLayout();
@@ -1687,7 +1687,7 @@ public class Role
 		if (SceneBase.GameModeType.Building == Level.Instance.gameScene.GameMode)
 		{
 			HeroInfoList.Clear();
-			foreach (var hero in HeroManager.getHeroList())
+			foreach (HeroBase hero in HeroManager.getHeroList())
 			{
 				HeroInfoList.Add(hero.Info);
 			}

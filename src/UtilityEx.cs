@@ -35,6 +35,15 @@ public static class UtilityEx
     }
 
     /// <summary>
+    /// The sprite name of an icon that differs by language: the name followed by the current
+    /// language, e.g. "Flag_English".
+    /// </summary>
+    public static string GetMultLanIcon(this string iconName)
+    {
+        return iconName + "_" + Localization.instance.currentLanguage;
+    }
+
+    /// <summary>
     /// The number a platform SDK reports as text; text that is not a number gives 0.
     /// </summary>
     public static int GetIntFromString(this string param)

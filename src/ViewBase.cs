@@ -355,7 +355,7 @@ public class ViewBase : MonoBehaviour
     {
     }
 
-    protected virtual void ReturnView(int idx)
+    protected virtual void ReturnView(int idx = 0)
     {
         UIManager.Instance.ReturnView();
     }
@@ -364,7 +364,7 @@ public class ViewBase : MonoBehaviour
     /// Closing goes back to the main interface view, except during an attack, where only this view
     /// is hidden.
     /// </summary>
-    protected virtual void CloseView(int idx)
+    protected virtual void CloseView(int idx = 0)
     {
         QuestGotoHelp.HideArrow();
         if (!(Level.Instance.interfaceView is AttackViewInterfaceBase))

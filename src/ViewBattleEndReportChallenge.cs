@@ -56,8 +56,8 @@ class ViewBattleEndReportChallenge : ViewBattleEndReportBase
     void OnDelGetInventry(EquipName equipmentName)
     {
         bool isToServer = true;
-        InventoryManager.CreateEquipmentByNameReason reason = EventManage.Instance.GetEventRun ? InventoryManager.CreateEquipmentByNameReason.Event : InventoryManager.CreateEquipmentByNameReason.Stage;
-        if (reason == InventoryManager.CreateEquipmentByNameReason.Event)
+        InventoryManager.CreateEquipmentByNameReason reason = EventManage.Instance.GetEventRun ? InventoryManager.CreateEquipmentByNameReason.Tutorial : InventoryManager.CreateEquipmentByNameReason.PVE;
+        if (reason == InventoryManager.CreateEquipmentByNameReason.Tutorial)
             if (Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipmentByType(InventoryManager.InventorySourceType.Attack))
             {
                 return;

@@ -509,7 +509,7 @@ internal class ViewInterface : ViewBase
                 Quest quest = msg.msgBody as Quest;
                 // Only one stretch banner plays at a time; a completion that arrives while it is
                 // busy gets no banner, but the indicator below still refreshes.
-                if (quest != null && quest.missionComplete && QuestCompletedStretch.GetState() == AutoStretchLabel.State.Free)
+                if (quest != null && quest.missionComplete && QuestCompletedStretch.GetState() == AutoStretchLabel.StretchState.None)
                 {
                     // CommonQuest completions show the growth text; every other quest type shows
                     // the timed text.
@@ -856,7 +856,7 @@ internal class ViewInterface : ViewBase
                     buildingFuncToolBar.RefreshItemsByData();
                     break;
                 case MsgUIDefine.onHasNewNotice:
-                    if (NoticeCompletedStretch.GetState() == AutoStretchLabel.State.Free)
+                    if (NoticeCompletedStretch.GetState() == AutoStretchLabel.StretchState.None)
                     {
                         // Notice types 1 to 3 each have a banner text; any other type shows
                         // nothing.

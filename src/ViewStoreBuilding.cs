@@ -68,15 +68,15 @@ class ViewStoreBuilding : ViewBase
                 break;
             case ViewStore.StoreType.Resources:
                 buildingStore.Active();
-                buildingStore.RefreshItemsByData(BuildingSort.Resource, _buildingType);
+                buildingStore.RefreshItemsByData((int)BuildingSort.Resource, _buildingType);
                 break;
             case ViewStore.StoreType.Military:
                 buildingStore.Active();
-                buildingStore.RefreshItemsByData(BuildingSort.Military, _buildingType);
+                buildingStore.RefreshItemsByData((int)BuildingSort.Military, _buildingType);
                 break;
             case ViewStore.StoreType.Defence:
                 buildingStore.Active();
-                buildingStore.RefreshItemsByData(BuildingSort.Defense, _buildingType);
+                buildingStore.RefreshItemsByData((int)BuildingSort.Defense, _buildingType);
                 break;
             case ViewStore.StoreType.EXP:
                 // With no active hero the EXP page shows nothing.

@@ -62,7 +62,7 @@ internal class ViewVipDetail : ViewBase
 				VipDesc.text = itemVipButtonData.Desc;
 			}
 		}
-		VipButtons.RefreshItemsByData(VipBtnDatas, skipSameItem: false);
+		VipButtons.RefreshItemsByData(VipBtnDatas, false);
 	}
 
 	private void OnVipChargeClick(int idx)
@@ -111,7 +111,7 @@ internal class ViewVipDetail : ViewBase
 					itemVipButtonData.vipLevel = item.Level;
 					VipBtnDatas.Add(itemVipButtonData);
 				}
-				VipButtons.RefreshItemsByData(VipBtnDatas, skipSameItem: false);
+				VipButtons.RefreshItemsByData(VipBtnDatas, false);
 			}
 		}
 		VipLevel.text = instance.vipLevel.ToString();
