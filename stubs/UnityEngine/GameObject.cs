@@ -92,7 +92,10 @@ namespace UnityEngine
             {
                 if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             }
-            return Scene.CanGrow(this, type) ? AddComponent(type) : null;
+            if (Scene.CanGrow(this, type)) return AddComponent(type);
+            // A prefab carries its script: an abstract base asked of a blank prefab is the class named after it.
+            Type named = m_Placeholder && type.IsAbstract ? Scene.FindType(name) : null;
+            return named != null && type.IsAssignableFrom(named) && Scene.CanGrow(this, named) ? AddComponent(named) : null;
         }
 
         public Component GetComponent(string type)
