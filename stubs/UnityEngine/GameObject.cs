@@ -94,7 +94,7 @@ namespace UnityEngine
             }
             if (Scene.CanGrow(this, type)) return AddComponent(type);
             // A prefab carries its script: an abstract base asked of a blank prefab is the class named after it.
-            Type named = m_Placeholder && type.IsAbstract ? Scene.FindType(name) : null;
+            Type named = m_Placeholder && type.IsAbstract ? Scene.FindType(name.Replace("(Clone)", string.Empty)) : null;
             return named != null && type.IsAssignableFrom(named) && Scene.CanGrow(this, named) ? AddComponent(named) : null;
         }
 
