@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using SolroVel;
+using UnityEngine;
+
+/// <summary>
+/// What each scene of the game holds, made as Unity would load it from the scene file: the root
+/// objects and the components the game's code expects there. Views and widgets come from blank
+/// prefabs, which grow the fields their components ask for.
+/// </summary>
+public static class Scenes
+{
+    public static void RegisterAll()
+    {
+        PlayerLoop.RegisterScene("ui_platform", BuildPlatform);
+        PlayerLoop.RegisterScene("ui_loading", BuildLoading);
+        PlayerLoop.RegisterScene("ui_001", () => BuildLevel<SceneBuilding>(typeof(ViewInterface), HomeViews));
+        PlayerLoop.RegisterScene("ui_002", () => BuildLevel<SceneAttack>(typeof(AttackViewInterface), typeof(ViewBattleEndReport)));
+        PlayerLoop.RegisterScene("ui_challenge", () => BuildLevel<SceneAttack>(typeof(AttackViewInterfaceChallenge), typeof(ViewBattleEndReportChallenge)));
+        PlayerLoop.RegisterScene("ui_003", () => BuildLevel<SceneReplay>(typeof(ReplayViewInterface)));
+        PlayerLoop.RegisterScene("ui_005", () => BuildLevel<SceneViewPlayer>(typeof(ViewOtherPlayerInterface)));
+        PlayerLoop.RegisterScene("ui_006_Event", () => BuildLevel<SceneEventCard>(typeof(ViewInterface)));
+        PlayerLoop.RegisterScene("ui_editor", () => BuildLevel<SceneEdit>(typeof(EditorViewInterface), typeof(EditorViewOpenWindow),
+            typeof(EditorViewSaveWindow), typeof(EditorViewStore), typeof(EditorViewStoreBuilding)));
+    }
+
+    /// <summary>
+    /// The village's views beside its HUD.
+    /// </summary>
+    static readonly Type[] HomeViews =
+    {
+        typeof(ViewStageMenu), typeof(ViewStore), typeof(ViewStoreBuilding), typeof(ViewBuildingInfo),
+        typeof(ViewBuildingUpgrade), typeof(ViewResearchTroops), typeof(ViewTrainingTroops), typeof(ViewTroopInfo),
+        typeof(ViewTroopUpgradeInfo), typeof(ViewHeroManage), typeof(ViewHeroInfo), typeof(ViewHeroHire),
+        typeof(ViewHeroItemUse), typeof(ViewHeroSkillInfo), typeof(ViewGamble), typeof(ViewInventoryMain),
+        typeof(ViewItemBag), typeof(ViewRuneEquip), typeof(ViewRuneUpgrade), typeof(ViewRuneUpgradeResult),
+        typeof(ViewRuneInfo), typeof(ViewQuest), typeof(ViewQuestDetail), typeof(ViewRank), typeof(ViewBattleLog),
+        typeof(ViewMsgCenter), typeof(ViewPlayerInfo), typeof(ViewTitleSelection), typeof(ViewClanCreate),
+        typeof(ViewClanDetails), typeof(ViewClanEditor), typeof(ViewClanRebuild), typeof(ViewNotice),
+        typeof(ViewAutoPopNotice), typeof(ViewEnemyRaid), typeof(ViewDropList), typeof(ViewRewards),
+        typeof(ViewSpecialActivity), typeof(ViewVipDetail), typeof(ViewHelp), typeof(ViewCredit),
+        typeof(ViewOptionMyPlaytform), typeof(ViewAccountManageBraleria),
+    };
+
+    static void BuildPlatform()
+    {
+        MakeMainCamera();
+        Camera uiCamera = MakeUIRoot();
+        GameObject login = Prefab("PlatformPPLogin", uiCamera.transform);
+        login.AddComponent<PlatformPPLogin>().camera = uiCamera;
+    }
+
+    static void BuildLoading()
+    {
+        MakeMainCamera();
+        GameObject root = Prefab("LoadingRoot", null);
+        ViewLoading loading = root.AddComponent<ViewLoading>();
+        loading.uiRoot = root.AddComponent<UIRoot>();
+        new GameObject("LevelLoading").AddComponent<LevelLoading>();
+    }
+
+    /// <summary>
+    /// A game scene: Level with its scene, map, HUD and views.
+    /// </summary>
+    static void BuildLevel<TScene>(Type hud, params Type[] views) where TScene : SceneBase
+    {
+        MakeMainCamera();
+        Camera uiCamera = MakeUIRoot();
+        new GameObject("UIManager").AddComponent<UIManager>().uiCamera = uiCamera;
+
+        GameObject map = new GameObject("SceneMap");
+        SceneMap sceneMap = map.AddComponent<SceneMap>();
+        sceneMap.screenDrag = map.AddComponent<ScreenDrag>();
+        sceneMap.ScenePlane = new GameObject("ScenePlane");
+        sceneMap.ScenePlane.AddComponent<MeshRenderer>();
+        sceneMap.ScenePlane.transform.parent = map.transform;
+        // The ground comes first: the navmesh starts as ground, then buildings, walls and blocks.
+        foreach (string flag in new[] { "ground", "building", "wall", "block" })
+        {
+            FieldFlagInfo info = new FieldFlagInfo();
+            info.name = flag;
+            sceneMap.flagDefines.Add(info);
+        }
+
+        GameObject levelObject = new GameObject("Level");
+        Level level = levelObject.AddComponent<Level>();
+        level.gameScene = levelObject.AddComponent<TScene>();
+        level.gameScene.sceneMap = sceneMap;
+        level.gameUIRoot = Prefab("GameUIRoot", null).AddComponent<LeUIRoot>();
+        level.menuBuild = Prefab("MenuBuild", uiCamera.transform).AddComponent<MenuBuild>();
+        level.interfaceView = MakeView(hud, uiCamera);
+        foreach (Type view in views)
+        {
+            MakeView(view, uiCamera);
+        }
+    }
+
+    static ViewBase MakeView(Type type, Camera uiCamera)
+    {
+        return (ViewBase)Prefab(type.Name, uiCamera.transform).AddComponent(type);
+    }
+
+    static void MakeMainCamera()
+    {
+        GameObject go = new GameObject("Main Camera");
+        go.tag = "MainCamera";
+        Camera camera = go.AddComponent<Camera>();
+        go.transform.position = new Vector3(96, 100, 96);
+        go.transform.rotation = Quaternion.Euler(90, 0, 0);
+    }
+
+    /// <summary>
+    /// NGUI's root with its camera, under which every view and dialog stands.
+    /// </summary>
+    static Camera MakeUIRoot()
+    {
+        GameObject root = new GameObject("UI Root");
+        root.AddComponent<UIRoot>();
+        GameObject cameraObject = new GameObject("Camera");
+        cameraObject.transform.parent = root.transform;
+        Camera camera = cameraObject.AddComponent<Camera>();
+        cameraObject.AddComponent<UICamera>();
+        return camera;
+    }
+
+    /// <summary>
+    /// A copy of the blank prefab named name, as the scene would hold it.
+    /// </summary>
+    static GameObject Prefab(string name, Transform parent)
+    {
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Scenes/" + name, typeof(GameObject)));
+        go.name = name;
+        if (parent != null)
+        {
+            go.transform.parent = parent;
+        }
+        return go;
+    }
+}
