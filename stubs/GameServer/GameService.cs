@@ -1,0 +1,408 @@
+using System;
+using System.Collections.Generic;
+using Message;
+
+/// <summary>
+/// The game server's side of /rttds_gameserver/process for the stand-in: applies each message of
+/// a batch to the players kept in memory and returns the messages of the reply, in order.
+/// Messages it has no answer for are accepted with nothing in reply.
+/// </summary>
+public class GameService
+{
+    public class Account
+    {
+        public string Password;
+        public long Pgid;
+    }
+
+    private const long FirstPlayerId = 100001;
+
+    private readonly Dictionary<string, PlayerVillage> _playerByPgId = new Dictionary<string, PlayerVillage>();
+    private readonly Dictionary<long, PlayerVillage> _playerById = new Dictionary<long, PlayerVillage>();
+    private readonly Dictionary<int, PlayerVillage> _playerBySession = new Dictionary<int, PlayerVillage>();
+    private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+    //战斗：BattleId -> 录像，被攻击者 -> 战报
+    private readonly Dictionary<int, byte[]> _replays = new Dictionary<int, byte[]>();
+    private readonly Dictionary<long, List<BattleReportLogMacro>> _battleLogs = new Dictionary<long, List<BattleReportLogMacro>>();
+    private readonly PlayerVillage _target;
+    private long _nextPlayerId = FirstPlayerId;
+    private int _nextSessionId = 1;
+    private short _nextBattleId = 1;
+
+    public GameService()
+    {
+        // 第二个玩家，给进攻用
+        _target = NewPlayer("0", "Neighbour");
+        _target.Level = 2;
+    }
+
+    public static long Now()
+    {
+        return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    }
+
+    public Account FindAccount(string userName)
+    {
+        Account account;
+        return userName != null && _accounts.TryGetValue(userName, out account) ? account : null;
+    }
+
+    public PlayerVillage FindPlayer(long playerId)
+    {
+        PlayerVillage player;
+        return _playerById.TryGetValue(playerId, out player) ? player : null;
+    }
+
+    private PlayerVillage NewPlayer(string pgId, string nickName)
+    {
+        PlayerVillage player = new PlayerVillage(_nextPlayerId++, pgId, nickName);
+        _playerByPgId[pgId] = player;
+        _playerById[player.PlayerId] = player;
+        return player;
+    }
+
+    public List<AbstractNetMessage> Process(int sessionId, List<AbstractNetMessage> messages)
+    {
+        List<AbstractNetMessage> reply = new List<AbstractNetMessage>();
+        PlayerVillage player;
+        _playerBySession.TryGetValue(sessionId, out player);
+        foreach (AbstractNetMessage message in messages)
+        {
+            if (message is CgLoginByToken)
+            {
+                player = Login((CgLoginByToken)message, reply);
+            }
+            else if (player == null)
+            {
+                // 没登录：除了登录什么都不接
+                reply.Add(new GcSimpleMessage(1, message.Type));
+            }
+            else
+            {
+                Apply(player, message, reply);
+            }
+        }
+        return reply;
+    }
+
+    private PlayerVillage Login(CgLoginByToken msg, List<AbstractNetMessage> reply)
+    {
+        PlayerVillage player;
+        if (string.IsNullOrEmpty(msg.PgId) || !_playerByPgId.TryGetValue(msg.PgId, out player))
+        {
+            player = NewPlayer(msg.PgId ?? string.Empty, string.IsNullOrEmpty(msg.Name) ? "Player" : msg.Name);
+        }
+        int sessionId = _nextSessionId++;
+        _playerBySession[sessionId] = player;
+        long now = Now();
+        reply.Add(new GcLoginResult(true, 0, string.Empty, player.PlayerId, sessionId, false, string.Empty, new int[0], now, now));
+        reply.Add(player.ToAllInfo());
+        return player;
+    }
+
+    private void Apply(PlayerVillage player, AbstractNetMessage message, List<AbstractNetMessage> reply)
+    {
+        RecordBuildingInfoMacro building;
+        switch (message.Type)
+        {
+        case MessageType.CG_REQUEST_ALL_INFO:
+            reply.Add(player.ToAllInfo());
+            break;
+        case MessageType.CG_ALL_INFO:
+            {
+                CgAllInfo msg = (CgAllInfo)message;
+                player.RoleRecord = msg.RoleRecord ?? player.RoleRecord;
+                player.Buildings = new List<RecordBuildingInfoMacro>(msg.BuildingRecords ?? player.Buildings.ToArray());
+                player.ResourceProducing = new List<RecordResourceProducingMacro>(msg.ResourceProducingRecords ?? player.ResourceProducing.ToArray());
+                player.TroopProducing = msg.TroopProducingRecords ?? player.TroopProducing;
+                player.TroopProduced = msg.TroopProducedRecords ?? player.TroopProduced;
+                player.Sundries = new List<RecordSundryMacro>(msg.SundryRecord ?? player.Sundries.ToArray());
+            }
+            break;
+        case MessageType.CG_CREATE_BUILDING:
+            player.Buildings.Add(((CgCreateBuilding)message).BuildingRecord);
+            break;
+        case MessageType.CG_START_UPGRADE_BUILDING:
+            {
+                CgStartUpgradeBuilding msg = (CgStartUpgradeBuilding)message;
+                building = player.FindBuilding(msg.Uid);
+                if (building != null)
+                {
+                    building.UpgradeStartTime = msg.UpgradeStartTime;
+                    building.UpgradeEndTime = msg.UpgradeEndTime;
+                }
+            }
+            break;
+        case MessageType.CG_CANCEL_UPGRADE_BUILDING:
+            building = player.FindBuilding(((CgCancelUpgradeBuilding)message).Uid);
+            if (building != null)
+            {
+                building.UpgradeStartTime = 0;
+                building.UpgradeEndTime = 0;
+            }
+            break;
+        case MessageType.CG_BUILD_OR_UPGRADE_FINISH:
+            {
+                // 建造中的建筑是0级，完成后升一级
+                CgBuildOrUpgradeFinish msg = (CgBuildOrUpgradeFinish)message;
+                building = player.FindBuilding(msg.Uid);
+                if (building != null)
+                {
+                    building.Level++;
+                    building.UpgradeStartTime = 0;
+                    building.UpgradeEndTime = 0;
+                }
+                player.RoleRecord.Crystal -= msg.CrystalCosted;
+            }
+            break;
+        case MessageType.CG_MOVE_BUILDING:
+            foreach (MoveBuildingMacro move in ((CgMoveBuilding)message).MoveBuilding ?? new MoveBuildingMacro[0])
+            {
+                building = player.FindBuilding(move.Uid);
+                if (building != null)
+                {
+                    building.Position_x = move.Position_x;
+                    building.Position_z = move.Position_z;
+                }
+            }
+            break;
+        case MessageType.CG_REMOVE_BUILDING:
+            {
+                int uid = ((CgRemoveBuilding)message).Uid;
+                player.Buildings.RemoveAll(b => b.Uid == uid);
+                player.ResourceProducing.RemoveAll(r => r.Uid == uid);
+            }
+            break;
+        case MessageType.CG_CREATE_ADORNING:
+            player.Adornings.Add(((CgCreateAdorning)message).Adorning);
+            break;
+        case MessageType.CG_MOVE_ADORNING:
+            foreach (MoveBuildingMacro move in ((CgMoveAdorning)message).MoveAdorning ?? new MoveBuildingMacro[0])
+            {
+                RecordAdorningMacro adorning = player.Adornings.Find(a => a.Uid == move.Uid);
+                if (adorning != null)
+                {
+                    adorning.Position_x = move.Position_x;
+                    adorning.Position_z = move.Position_z;
+                }
+            }
+            break;
+        case MessageType.CG_REMOVE_ADORNING:
+            {
+                int uid = ((CgRemoveAdorning)message).Uid;
+                player.Adornings.RemoveAll(a => a.Uid == uid);
+            }
+            break;
+        case MessageType.CG_COLLECT_RESOURCES:
+            foreach (CollectResourceMacro collect in ((CgCollectResources)message).CollectEntitys ?? new CollectResourceMacro[0])
+            {
+                Collect(player, collect);
+            }
+            break;
+        case MessageType.CG_SYNCHRONOUS_TRAIN:
+            {
+                CgSynchronousTrain msg = (CgSynchronousTrain)message;
+                player.TroopProducing = msg.TroopProducingRecords ?? player.TroopProducing;
+                player.TroopProduced = msg.TroopProducedRecords ?? player.TroopProduced;
+                player.RoleRecord.Crystal -= msg.CrystalCosted;
+            }
+            break;
+        case MessageType.CG_START_RESEACH:
+            {
+                CgStartReseach msg = (CgStartReseach)message;
+                player.TroopTechnology.UpgradingTroopType = msg.UpgradingTroopType;
+                player.TroopTechnology.LeftTime = msg.LeftTime;
+                player.TroopTechnology.LastCheckedTime = msg.LastCheckedTime;
+            }
+            break;
+        case MessageType.CG_FINISH_RESEACH:
+            {
+                CgFinishReseach msg = (CgFinishReseach)message;
+                foreach (RecordTroopInfoMacro troop in player.TroopTechnology.TroopInfoList)
+                {
+                    if (troop.TroopType == msg.UpgradingTroopType)
+                    {
+                        troop.TroopLevel++;
+                    }
+                }
+                player.TroopTechnology.UpgradingTroopType = 0;
+                player.TroopTechnology.LeftTime = 0;
+                player.RoleRecord.Crystal -= msg.CrystalCosted;
+            }
+            break;
+        case MessageType.CG_CANCEL_RESEACH:
+            player.TroopTechnology.UpgradingTroopType = 0;
+            player.TroopTechnology.LeftTime = 0;
+            break;
+        case MessageType.CG_BUY_HERO:
+            {
+                List<RecordHeroInfoMacro> heroes = new List<RecordHeroInfoMacro>(player.RoleRecord.HeroInfoList ?? new RecordHeroInfoMacro[0]);
+                heroes.Add(((CgBuyHero)message).HeroInfo);
+                player.RoleRecord.HeroInfoList = heroes.ToArray();
+                player.RoleRecord.EquipmentInfoList = player.RoleRecord.EquipmentInfoList ?? new RecordEquipmentInfoMacro[0];
+            }
+            break;
+        case MessageType.CG_CHANGE_ACTIVE_HERO:
+            player.RoleRecord.CurrentActiveHeroName = ((CgChangeActiveHero)message).CurrentActiveHeroName;
+            break;
+        case MessageType.CG_BUY_RESOURCE:
+            {
+                CgBuyResource msg = (CgBuyResource)message;
+                RecordResourceProducingMacro storage = Storage(player, msg.BuyResourceType == 1 ? 6 : 7);
+                if (storage != null && msg.BuyResourceType == 1)
+                {
+                    storage.Gold += msg.BuyResourceValue;
+                }
+                else if (storage != null)
+                {
+                    storage.Energy += msg.BuyResourceValue;
+                }
+                player.RoleRecord.Crystal -= msg.CostCrystal;
+            }
+            break;
+        case MessageType.CG_CRYSTAL_COST:
+            player.RoleRecord.Crystal -= ((CgCrystalCost)message).CostCount;
+            break;
+        case MessageType.CG_BIND_USER_PASSWORD:
+            {
+                CgBindUserPassword msg = (CgBindUserPassword)message;
+                long pgid;
+                long.TryParse(msg.PgId, out pgid);
+                _accounts[msg.User] = new Account { Password = msg.Password, Pgid = pgid };
+            }
+            break;
+        default:
+            ApplyBattle(player, message, reply);
+            break;
+        }
+    }
+
+    private void ApplyBattle(PlayerVillage player, AbstractNetMessage message, List<AbstractNetMessage> reply)
+    {
+        switch (message.Type)
+        {
+        case MessageType.CG_MARCH_ATTACK_TARGET_BY_ID:
+        case MessageType.CG_ATTACK_APPOINT_TARGET:
+        case MessageType.CG_REVENGE:
+            {
+                PlayerVillage target = _target;
+                if (message is CgAttackAppointTarget)
+                {
+                    target = FindPlayer(((CgAttackAppointTarget)message).DefenceId) ?? _target;
+                }
+                else if (message is CgRevenge)
+                {
+                    target = FindPlayer(((CgRevenge)message).DefenceId) ?? _target;
+                }
+                reply.Add(new GcAttackTargetInfo(_nextBattleId++, target.PlayerId, target.NickName, target.Level, 0,
+                    10, 5, 5, 10, target.Buildings.ToArray(), target.ResourceProducing.ToArray(), target.Sundries.ToArray(),
+                    target.Adornings.ToArray(), new RecordTrapInfoMacro[0], 0.2f, 0, string.Empty, 0, null));
+            }
+            break;
+        case MessageType.CG_REPORT_BATTLE:
+            {
+                CgReportBattle msg = (CgReportBattle)message;
+                _replays[msg.BattleId] = msg.OpData;
+                List<BattleReportLogMacro> logs;
+                if (!_battleLogs.TryGetValue(msg.DefenderUid, out logs))
+                {
+                    logs = new List<BattleReportLogMacro>();
+                    _battleLogs[msg.DefenderUid] = logs;
+                }
+                logs.Add(new BattleReportLogMacro(msg.BattleId, player.PlayerId, player.NickName, player.Level, 0,
+                    msg.BattleTime, msg.Report, false, msg.OpData != null, null, 0));
+                reply.Add(new GcReportBattleSuc(true));
+            }
+            break;
+        case MessageType.CG_REQUEST_BATTLE_LOGS:
+            {
+                List<BattleReportLogMacro> logs;
+                _battleLogs.TryGetValue(player.PlayerId, out logs);
+                reply.Add(new GcRefreshBattleReportLog(logs == null ? new BattleReportLogMacro[0] : logs.ToArray(), new ChallengeReportLogMacro[0]));
+            }
+            break;
+        case MessageType.CG_GET_BATTLE_REPLAY:
+            {
+                int uid = ((CgGetBattleReplay)message).Uid;
+                byte[] opData;
+                if (_replays.TryGetValue(uid, out opData))
+                {
+                    reply.Add(new GcBattleReplay(uid, opData));
+                }
+                else
+                {
+                    reply.Add(new GcSimpleMessage(1, message.Type));
+                }
+            }
+            break;
+        case MessageType.CG_GET_PLAYER_DETAILS:
+            {
+                PlayerVillage target = FindPlayer(((CgGetPlayerDetails)message).Uid);
+                if (target != null)
+                {
+                    reply.Add(target.ToPlayerDetails());
+                }
+                else
+                {
+                    reply.Add(new GcSimpleMessage(1, message.Type));
+                }
+            }
+            break;
+        default:
+            ApplyPurchase(player, message, reply);
+            break;
+        }
+    }
+
+    /// <summary>
+    /// No store confirms a purchase here: every check answers Invalid and no gems are credited.
+    /// </summary>
+    private void ApplyPurchase(PlayerVillage player, AbstractNetMessage message, List<AbstractNetMessage> reply)
+    {
+        const int Invalid = 2;
+        if (message is CgCheckIap)
+        {
+            CgCheckIap msg = (CgCheckIap)message;
+            reply.Add(new GcCheckIapResult(false, msg.StoreType, Invalid, msg.Timestamp));
+        }
+        else if (message is CgFakeCheckIap)
+        {
+            reply.Add(new GcCheckIapResult(false, 0, Invalid, 0));
+        }
+        else if (message.GetType().Name.EndsWith("CheckIap") && message.Type != MessageType.CG_GOOGLE_IAP_CHECK_IAP)
+        {
+            // 渠道订单检查：回应是下一个编号，ErrorCode是Invalid
+            AbstractNetMessage result = MessageFactory.NewMessage((short)(message.Type + 1));
+            result.GetType().GetProperty("ErrorCode").SetValue(result, (byte)Invalid);
+            reply.Add(result);
+        }
+    }
+
+    private static void Collect(PlayerVillage player, CollectResourceMacro collect)
+    {
+        RecordBuildingInfoMacro mine = player.FindBuilding(collect.Uid);
+        RecordResourceProducingMacro produced = player.ResourceProducing.Find(r => r.Uid == collect.Uid);
+        if (mine == null || produced == null)
+        {
+            return;
+        }
+        produced.Gold = 0;
+        produced.Energy = 0;
+        produced.LastCheckedTime = collect.CollectTime;
+        RecordResourceProducingMacro storage = Storage(player, mine.BuildingType == 4 ? 6 : 7);
+        if (storage != null && mine.BuildingType == 4)
+        {
+            storage.Gold += collect.ResourceValue;
+        }
+        else if (storage != null)
+        {
+            storage.Energy += collect.ResourceValue;
+        }
+    }
+
+    private static RecordResourceProducingMacro Storage(PlayerVillage player, int storageType)
+    {
+        RecordBuildingInfoMacro storage = player.Buildings.Find(b => b.BuildingType == storageType);
+        return storage == null ? null : player.ResourceProducing.Find(r => r.Uid == storage.Uid);
+    }
+}

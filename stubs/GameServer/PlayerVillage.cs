@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using Message;
+
+/// <summary>
+/// One player's village as the stand-in server keeps it in memory: the lists that GcAllInfo
+/// carries, changed by the messages the client sends. Seeded with a town hall, a few buildings,
+/// resources, troops and a hero from the ids the table file holds.
+/// </summary>
+public class PlayerVillage
+{
+    public long PlayerId;
+    public string PgId;
+    public string NickName;
+    public int Level = 1;
+    public int Fame;
+    public RoleRecordMacro RoleRecord;
+    public List<RecordBuildingInfoMacro> Buildings = new List<RecordBuildingInfoMacro>();
+    public List<RecordResourceProducingMacro> ResourceProducing = new List<RecordResourceProducingMacro>();
+    public RecordTroopProducingMacro[] TroopProducing = new RecordTroopProducingMacro[0];
+    public RecordTroopProducedMacro[] TroopProduced = new RecordTroopProducedMacro[0];
+    public RecordTroopTechnologyMacro TroopTechnology;
+    public List<RecordSundryMacro> Sundries = new List<RecordSundryMacro>();
+    public List<RecordAdorningMacro> Adornings = new List<RecordAdorningMacro>();
+    public AllianceTroopMacro[] AllianceTroop = new AllianceTroopMacro[0];
+    public int ShieldLeftTime;
+    public int ShieldBuyCdLeftTime;
+
+    public PlayerVillage(long playerId, string pgId, string nickName)
+    {
+        PlayerId = playerId;
+        PgId = pgId;
+        NickName = nickName;
+        long now = GameService.Now();
+
+        RoleRecord = new RoleRecordMacro((int)playerId, 500, 0, 0, 1, 0f, 0f, 1, 40,
+            new RecordHeroInfoMacro[] { NewHero(1) }, new RecordEquipmentInfoMacro[0], new RecordStageLevelInfoMacro[0], null);
+
+        // 大本营在中间，其他建筑围着它
+        AddBuilding(1, 1, 20f, 20f);    // Main
+        AddBuilding(4, 1, 14f, 20f);    // GoldMine
+        AddBuilding(5, 1, 26f, 20f);    // ManaSource
+        AddBuilding(6, 1, 14f, 14f);    // GoldStorage
+        AddBuilding(7, 1, 26f, 14f);    // ManaStorage
+        AddBuilding(8, 1, 20f, 26f);    // Barracks
+        AddBuilding(9, 1, 20f, 13f);    // Camp
+        AddBuilding(10, 1, 14f, 26f);   // Shrine
+        AddBuilding(21, 1, 26f, 26f);   // WorkerShack
+        foreach (RecordBuildingInfoMacro building in Buildings)
+        {
+            if (building.BuildingType >= 4 && building.BuildingType <= 7)
+            {
+                float gold = building.BuildingType == 6 ? 1000f : 0f;
+                float energy = building.BuildingType == 7 ? 1000f : 0f;
+                ResourceProducing.Add(new RecordResourceProducingMacro(building.Uid, now, gold, energy));
+            }
+        }
+
+        TroopProducing = new RecordTroopProducingMacro[] {
+            new RecordTroopProducingMacro(UidOf(8), new RecordIntValueMacro[0], new RecordIntValueMacro[0], false, 0, now, 0) };
+        TroopProduced = new RecordTroopProducedMacro[] {
+            new RecordTroopProducedMacro(UidOf(9),
+                new RecordIntValueMacro[] { new RecordIntValueMacro(1), new RecordIntValueMacro(2) },
+                new RecordIntValueMacro[] { new RecordIntValueMacro(10), new RecordIntValueMacro(5) }) };
+        List<RecordTroopInfoMacro> troops = new List<RecordTroopInfoMacro>();
+        for (int type = 1; type <= 9; type++)
+        {
+            troops.Add(new RecordTroopInfoMacro(type, (byte)type, 1));
+        }
+        TroopTechnology = new RecordTroopTechnologyMacro(0, 0, now, troops.ToArray());
+
+        Sundries.Add(new RecordSundryMacro(1, 1, 8f, 8f, 0, 0, 0));
+        Sundries.Add(new RecordSundryMacro(2, 2, 32f, 32f, 0, 0, 0));
+        Adornings.Add(new RecordAdorningMacro(1, 1, 30f, 8f));
+    }
+
+    public static RecordHeroInfoMacro NewHero(int heroName)
+    {
+        return new RecordHeroInfoMacro(1000, 0, 1, 0, heroName, -1, new HeroSkillInfoMacro[0], new HeroSlotInfoMarco[0]);
+    }
+
+    public void AddBuilding(byte type, short level, float x, float z)
+    {
+        Buildings.Add(new RecordBuildingInfoMacro(MaxUid(Buildings.ConvertAll(b => b.Uid)) + 1, type, level, x, z, 0, 0, 0, 0));
+    }
+
+    public RecordBuildingInfoMacro FindBuilding(int uid)
+    {
+        return Buildings.Find(b => b.Uid == uid);
+    }
+
+    private int UidOf(byte type)
+    {
+        return Buildings.Find(b => b.BuildingType == type).Uid;
+    }
+
+    private static int MaxUid(List<int> uids)
+    {
+        int max = 0;
+        foreach (int uid in uids)
+        {
+            max = Math.Max(max, uid);
+        }
+        return max;
+    }
+
+    public GcAllInfo ToAllInfo()
+    {
+        return new GcAllInfo(NickName, ShieldLeftTime, ShieldBuyCdLeftTime, RoleRecord, Buildings.ToArray(),
+            MaxUid(Buildings.ConvertAll(b => b.Uid)), ResourceProducing.ToArray(), TroopProducing, TroopProduced,
+            TroopTechnology, Sundries.ToArray(), 0, MaxUid(Sundries.ConvertAll(s => s.Uid)), AllianceTroop, null,
+            new AchievementMacro[0], null, Adornings.ToArray(), MaxUid(Adornings.ConvertAll(a => a.Uid)),
+            new RecordTrapInfoMacro[0], false, 5, Now(), 0, 0);
+    }
+
+    public GcGetPlayerDetails ToPlayerDetails()
+    {
+        return new GcGetPlayerDetails(PlayerId, NickName, Level, 0, Fame, RoleRecord, Buildings.ToArray(),
+            ResourceProducing.ToArray(), TroopProducing, TroopProduced, TroopTechnology, Sundries.ToArray(),
+            AllianceTroop, Adornings.ToArray(), new RecordTrapInfoMacro[0], 0, string.Empty, 0, 0);
+    }
+
+    private static long Now()
+    {
+        return GameService.Now();
+    }
+}
