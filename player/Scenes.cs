@@ -114,7 +114,7 @@ public static class Scenes
     /// </summary>
     static Camera MakeUIRoot()
     {
-        GameObject root = new GameObject("UI Root");
+        GameObject root = new GameObject("UIRoot");
         root.AddComponent<UIRoot>();
         GameObject cameraObject = new GameObject("Camera");
         cameraObject.transform.parent = root.transform;
