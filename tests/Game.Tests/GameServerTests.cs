@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using Message;
+using UnityEngine;
+using Xunit;
+
+public class GameServerTests
+{
+    [Fact]
+    public async Task LoginGivesSeededVillageAndCreatedBuildingComesBack()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer server = new GameServer(port);
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + port);
+        try
+        {
+            // The client's own handlers of 102 and 104 store what the reply carries.
+            NetMessageCenter.Instance.CleanAndRestartNetwork();
+            await Send(new CgLoginByToken("device", "10001", "Tester", "2.2.2.0", 0));
+            MapDataCollection village = RecordManager.Instance().CurrentMapData;
+            Assert.True(MapDataCollection.PlayerId > 0);
+            Assert.True(MapDataCollection.SessionId > 0);
+            Assert.NotEmpty(village.roleRecord.HeroInfoList);
+            Assert.Contains(village.buildingRecords, b => b.BuildingType == (byte)AutoGenerate.Type.BuildingType.Main);
+
+            int uid = village.buildingRecords.Max(b => b.Uid) + 1;
+            NetMessageCenter.Instance.AddMessage(new CgCreateBuilding(MapDataCollection.PlayerId,
+                new RecordBuildingInfoMacro(uid, (byte)AutoGenerate.Type.BuildingType.Barracks, 0, 30f, 30f, 0, 1, 2, 0)));
+            await Send(new CgRequestAllInfo(MapDataCollection.PlayerId));
+            Assert.Contains(RecordManager.Instance().CurrentMapData.buildingRecords, b => b.Uid == uid && b.Position_x == 30f);
+        }
+        finally
+        {
+            MapDataCollection.SessionId = 0;
+            MapDataCollection.PlayerId = 0;
+            server.Stop();
+        }
+    }
+
+    private static async Task Send(AbstractNetMessage msg)
+    {
+        NetMessageCenter.Instance.SendMessageImmediately(msg);
+        for (int frame = 0; frame < 300 && !NetMessageCenter.Instance.IsAllMsgReceived(); frame++)
+        {
+            PlayerLoop.RunFrame();
+            await Task.Delay(10);
+        }
+        Assert.True(NetMessageCenter.Instance.IsOK());
+    }
+}
