@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using AutoGenerate.Data;
+using AutoGenerate.DataParserHelper;
 using Message;
 
 /// <summary>
@@ -349,9 +352,139 @@ public class GameService
             }
             break;
         default:
+            ApplyStore(player, message, reply);
+            break;
+        }
+    }
+
+    /// <summary>
+    /// Quests, props, shields, titles, the item bag, runes and rankings: each answered with its
+    /// result message, as its sender waits for it.
+    /// </summary>
+    private void ApplyStore(PlayerVillage player, AbstractNetMessage message, List<AbstractNetMessage> reply)
+    {
+        switch (message.Type)
+        {
+        case MessageType.CG_CLAIM_QUEST:
+            reply.Add(new GcClaimQuestResult(((CgClaimQuest)message).QuestId, true, 0));
+            break;
+        case MessageType.CG_CLAIM_ACTIVITY_QUEST:
+            reply.Add(new GcClaimActivityQuestResult(((CgClaimActivityQuest)message).InstId, true, 0));
+            break;
+        case MessageType.CG_BUY_PROPS:
+            reply.Add(new GcBuyPropsResult(true, ((CgBuyProps)message).PropsType));
+            break;
+        case MessageType.CG_BUY_SHIELD:
+            {
+                // 护盾的时长和冷却在表里，单位是小时
+                ShieldShopConfig shield = Tables().ShieldShopConfigData.GetPropertyByKeyName(((CgBuyShield)message).ShieldId);
+                if (shield == null || player.ShieldBuyCdLeftTime > 0 || player.RoleRecord.Crystal < shield.Cost)
+                {
+                    reply.Add(new GcBuyShieldResult(false, player.ShieldLeftTime, player.ShieldBuyCdLeftTime));
+                    break;
+                }
+                player.RoleRecord.Crystal -= shield.Cost;
+                player.ShieldLeftTime += (int)(shield.Length * 3600);
+                player.ShieldBuyCdLeftTime = (int)(shield.CoolDown * 3600);
+                reply.Add(new GcBuyShieldResult(true, player.ShieldLeftTime, player.ShieldBuyCdLeftTime));
+                reply.Add(new GcShiledUpdate(player.ShieldLeftTime, player.ShieldBuyCdLeftTime));
+            }
+            break;
+        case MessageType.CG_SET_CURRENT_TITLE:
+            reply.Add(new GcSetCurrentTitleResult(true, ((CgSetCurrentTitle)message).TitleId));
+            break;
+        case MessageType.CG_DEAL_WITH_ITEM:
+            reply.Add(new GcItemInfo(((CgDealWithItem)message).Item));
+            break;
+        case MessageType.CG_EXPAND_BAG:
+            player.ItemBagSlotCount += 5;
+            reply.Add(new GcItemBagSlotCount(player.ItemBagSlotCount));
+            break;
+        case MessageType.CG_UPGRADE_RUNE:
+            {
+                CgUpgradeRune msg = (CgUpgradeRune)message;
+                reply.Add(new GcUpgradeRuneResult(msg.BaseRuneId, msg.BaseRuneId, 1));
+            }
+            break;
+        case MessageType.CG_UNLOCK_HERO_RUNE_SLOT:
+            {
+                CgUnlockHeroRuneSlot msg = (CgUnlockHeroRuneSlot)message;
+                reply.Add(new GcUnlockHeroRuneSlotResult(msg.HeroName, msg.SlotId, 1));
+            }
+            break;
+        case MessageType.CG_EQUIP_RUNE_TO_HERO:
+            {
+                CgEquipRuneToHero msg = (CgEquipRuneToHero)message;
+                reply.Add(new GcEuiptRuneToHeroResult(msg.RuneId, msg.HeroName, msg.SlotId, 1));
+            }
+            break;
+        case MessageType.CG_DISBOARD_RUNE_TO_HERO:
+            {
+                CgDisboardRuneToHero msg = (CgDisboardRuneToHero)message;
+                reply.Add(new GcDisboardRuneToHeroResult(msg.HeroName, msg.SlotId, 1));
+            }
+            break;
+        case MessageType.CG_EQUIP_RUNE_TO_BUILDING:
+            {
+                CgEquipRuneToBuilding msg = (CgEquipRuneToBuilding)message;
+                RecordBuildingInfoMacro building = player.FindBuilding(msg.BuildingId);
+                if (building != null)
+                {
+                    building.RuneIdEquiped = msg.RuneId;
+                }
+                reply.Add(new GcEquipRuneToBuildingResult(msg.BuildingId, msg.RuneId, 1));
+            }
+            break;
+        case MessageType.CG_DISBOARD_RUNE_TO_BUILDING:
+            {
+                CgDisboardRuneToBuilding msg = (CgDisboardRuneToBuilding)message;
+                RecordBuildingInfoMacro building = player.FindBuilding(msg.BuildingId);
+                if (building != null)
+                {
+                    building.RuneIdEquiped = 0;
+                }
+                reply.Add(new GcDisboardRuneToBuildingResult(msg.BuildingId, msg.RuneId, 1));
+            }
+            break;
+        case MessageType.CG_GET_PLAYER_RANKINGS:
+            {
+                List<PlayerRankingsMacro> rankings = new List<PlayerRankingsMacro>();
+                PlayerRankingsMacro self = null;
+                foreach (PlayerVillage other in _playerById.Values)
+                {
+                    PlayerRankingsMacro ranking = new PlayerRankingsMacro(other.PlayerId, rankings.Count + 1, rankings.Count + 1,
+                        other.NickName, other.Level, other.Fame, string.Empty, 0, 0f, 0, 0);
+                    rankings.Add(ranking);
+                    if (other == player)
+                    {
+                        self = ranking;
+                    }
+                }
+                reply.Add(new GcPlayerRankings(((CgGetPlayerRankings)message).PageNum, rankings.ToArray(), self));
+            }
+            break;
+        case MessageType.CG_GET_ACTIVITY_PLAYER_RANKINGS:
+            reply.Add(new GcActivityPlayerRankings(0, ((CgGetActivityPlayerRankings)message).PageNum, new ActivityPlayerRankingsMacro[0], null));
+            break;
+        case MessageType.CG_GET_ALLIANCE_RANKINGS:
+            reply.Add(new GcAllianceRankings(((CgGetAllianceRankings)message).PageNum, new AllianceRankingsMacro[0], null));
+            break;
+        default:
             ApplyPurchase(player, message, reply);
             break;
         }
+    }
+
+    private static DataManager Tables()
+    {
+        if (CharacterDefineData.Instance.Manager == null)
+        {
+            IEnumerator load = CharacterDefineData.Instance.LoadData();
+            while (load.MoveNext())
+            {
+            }
+        }
+        return CharacterDefineData.Instance.Manager;
     }
 
     /// <summary>

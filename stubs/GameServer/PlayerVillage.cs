@@ -25,6 +25,7 @@ public class PlayerVillage
     public AllianceTroopMacro[] AllianceTroop = new AllianceTroopMacro[0];
     public int ShieldLeftTime;
     public int ShieldBuyCdLeftTime;
+    public int ItemBagSlotCount = 20;
 
     public PlayerVillage(long playerId, string pgId, string nickName)
     {
