@@ -27,6 +27,8 @@ public class GameService
     //战斗：BattleId -> 录像，被攻击者 -> 战报
     private readonly Dictionary<int, byte[]> _replays = new Dictionary<int, byte[]>();
     private readonly Dictionary<long, List<BattleReportLogMacro>> _battleLogs = new Dictionary<long, List<BattleReportLogMacro>>();
+    private readonly Dictionary<int, byte[]> _challengeReplays = new Dictionary<int, byte[]>();
+    private readonly ClanBook _clans = new ClanBook();
     private readonly PlayerVillage _target;
     private long _nextPlayerId = FirstPlayerId;
     private int _nextSessionId = 1;
@@ -468,6 +470,83 @@ public class GameService
             break;
         case MessageType.CG_GET_ALLIANCE_RANKINGS:
             reply.Add(new GcAllianceRankings(((CgGetAllianceRankings)message).PageNum, new AllianceRankingsMacro[0], null));
+            break;
+        default:
+            if (!_clans.Apply(player, message, FindPlayer, reply))
+            {
+                ApplyChallenge(player, message, reply);
+            }
+            break;
+        }
+    }
+
+    /// <summary>
+    /// The arena: a match against the second player, its report and replay, and the copy of a
+    /// layout.
+    /// </summary>
+    private void ApplyChallenge(PlayerVillage player, AbstractNetMessage message, List<AbstractNetMessage> reply)
+    {
+        switch (message.Type)
+        {
+        case MessageType.CG_CHANGE_CHALLENGE_STATUS:
+            reply.Add(new GcChangeChallengeStatusResult(true));
+            break;
+        case MessageType.CG_MARCH_CHALLENGE_TARGET_BY_ID:
+        case MessageType.CG_GM_CHALLENGE_BY_ID:
+            {
+                PlayerVillage target = _target;
+                if (message is CgGmChallengeById)
+                {
+                    target = FindPlayer(((CgGmChallengeById)message).DefencerId) ?? _target;
+                }
+                reply.Add(new GcChallengeTargetInfo(_nextBattleId++, target.PlayerId, target.NickName, target.Level, 0,
+                    10, 5, 5, 10, target.Buildings.ToArray(), target.Sundries.ToArray(), target.Adornings.ToArray(),
+                    new RecordTrapInfoMacro[0], 180, 10, 2, 0, player.ChallengeCount, Now(), 0, string.Empty, 0));
+            }
+            break;
+        case MessageType.CG_REPORT_CHALLENGE:
+            {
+                CgReportChallenge msg = (CgReportChallenge)message;
+                _challengeReplays[msg.BattleId] = msg.OpData;
+                if (player.ChallengeCount > 0)
+                {
+                    player.ChallengeCount--;
+                }
+                reply.Add(new GcReportChallengeSuc(true));
+            }
+            break;
+        case MessageType.CG_GET_CHALLENGE_REPLAY:
+            {
+                int uid = ((CgGetChallengeReplay)message).Uid;
+                byte[] opData;
+                if (_challengeReplays.TryGetValue(uid, out opData))
+                {
+                    reply.Add(new GcChallengeReplay(uid, opData));
+                }
+                else
+                {
+                    reply.Add(new GcSimpleMessage(1, message.Type));
+                }
+            }
+            break;
+        case MessageType.CG_BUY_CHALLENGE_COUNT:
+            // 价格不在这里：不卖
+            reply.Add(new GcBuyChallengeCountResult(false, player.ChallengeCount, Now(), player.RoleRecord.Crystal));
+            break;
+        case MessageType.CG_BACKUP_COPY:
+            reply.Add(new GcBackupCopyResult(true));
+            break;
+        case MessageType.CG_GET_PLAYER_COPY_INFO:
+            {
+                PlayerVillage target = FindPlayer(((CgGetPlayerCopyInfo)message).TargetId);
+                if (target == null)
+                {
+                    reply.Add(new GcSimpleMessage(1, message.Type));
+                    break;
+                }
+                reply.Add(new GcGetPlayerCopyInfo(target.PlayerId, target.NickName, target.Level, 0, target.Fame, 0, 0,
+                    string.Empty, 0, target.Buildings.ToArray(), target.Sundries.ToArray(), target.Adornings.ToArray()));
+            }
             break;
         default:
             ApplyPurchase(player, message, reply);

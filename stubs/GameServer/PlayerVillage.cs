@@ -26,6 +26,7 @@ public class PlayerVillage
     public int ShieldLeftTime;
     public int ShieldBuyCdLeftTime;
     public int ItemBagSlotCount = 20;
+    public int ChallengeCount = 5;
 
     public PlayerVillage(long playerId, string pgId, string nickName)
     {
@@ -111,7 +112,7 @@ public class PlayerVillage
             MaxUid(Buildings.ConvertAll(b => b.Uid)), ResourceProducing.ToArray(), TroopProducing, TroopProduced,
             TroopTechnology, Sundries.ToArray(), 0, MaxUid(Sundries.ConvertAll(s => s.Uid)), AllianceTroop, null,
             new AchievementMacro[0], null, Adornings.ToArray(), MaxUid(Adornings.ConvertAll(a => a.Uid)),
-            new RecordTrapInfoMacro[0], false, 5, Now(), 0, 0);
+            new RecordTrapInfoMacro[0], false, ChallengeCount, Now(), 0, 0);
     }
 
     public GcGetPlayerDetails ToPlayerDetails()
