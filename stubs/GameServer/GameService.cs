@@ -102,6 +102,7 @@ public class GameService
         long now = Now();
         reply.Add(new GcLoginResult(true, 0, string.Empty, player.PlayerId, sessionId, false, string.Empty, new int[0], now, now));
         reply.Add(player.ToAllInfo());
+        reply.Add(new GcAllQuestList(new List<QuestMacro>(player.Quests.Values).ToArray()));
         return player;
     }
 
@@ -367,8 +368,18 @@ public class GameService
     {
         switch (message.Type)
         {
+        case MessageType.CG_UPDATE_QUEST:
+            foreach (QuestMacro quest in ((CgUpdateQuest)message).QuestList ?? new QuestMacro[0])
+            {
+                player.Quests[quest.QuestId] = quest;
+            }
+            break;
         case MessageType.CG_CLAIM_QUEST:
-            reply.Add(new GcClaimQuestResult(((CgClaimQuest)message).QuestId, true, 0));
+            {
+                int questId = ((CgClaimQuest)message).QuestId;
+                bool claimed = player.Quests.Remove(questId);
+                reply.Add(new GcClaimQuestResult(questId, claimed, claimed ? 0 : 1));
+            }
             break;
         case MessageType.CG_CLAIM_ACTIVITY_QUEST:
             reply.Add(new GcClaimActivityQuestResult(((CgClaimActivityQuest)message).InstId, true, 0));

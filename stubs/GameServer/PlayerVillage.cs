@@ -27,6 +27,7 @@ public class PlayerVillage
     public int ShieldBuyCdLeftTime;
     public int ItemBagSlotCount = 20;
     public int ChallengeCount = 5;
+    public Dictionary<int, QuestMacro> Quests = new Dictionary<int, QuestMacro>();
 
     public PlayerVillage(long playerId, string pgId, string nickName)
     {
@@ -74,6 +75,8 @@ public class PlayerVillage
         Sundries.Add(new RecordSundryMacro(1, 1, 8f, 8f, 0, 0, 0));
         Sundries.Add(new RecordSundryMacro(2, 2, 32f, 32f, 0, 0, 0));
         Adornings.Add(new RecordAdorningMacro(1, 1, 30f, 8f));
+        // 表里的第一个任务：造一座金矿
+        Quests[1] = new QuestMacro(1, false, null);
     }
 
     public static RecordHeroInfoMacro NewHero(int heroName)
