@@ -592,7 +592,12 @@ public class GameService
         {
             reply.Add(new GcCheckIapResult(false, 0, Invalid, 0));
         }
-        else if (message.GetType().Name.EndsWith("CheckIap") && message.Type != MessageType.CG_GOOGLE_IAP_CHECK_IAP)
+        else if (message is CgGoogleIapVerify)
+        {
+            // Google的校验没有Invalid：KeepItLater，不消耗订单，也不加钻石
+            reply.Add(new GcGoogleIapVerifyResult(((CgGoogleIapVerify)message).OrderId, (int)GoogleIabChecker.VerifyResult.KeepItLater));
+        }
+        else if (message.GetType().Name.EndsWith("CheckIap"))
         {
             // 渠道订单检查：回应是下一个编号，ErrorCode是Invalid
             AbstractNetMessage result = MessageFactory.NewMessage((short)(message.Type + 1));
