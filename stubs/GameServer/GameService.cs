@@ -199,6 +199,47 @@ public class GameService
                 player.Adornings.RemoveAll(a => a.Uid == uid);
             }
             break;
+        case MessageType.CG_ADD_RECORD_SUNDRY:
+            player.Sundries.AddRange(((CgAddRecordSundry)message).RecordSundry ?? new RecordSundryMacro[0]);
+            break;
+        case MessageType.CG_START_REMOVE_RECORD_SUNDRY:
+            {
+                CgStartRemoveRecordSundry msg = (CgStartRemoveRecordSundry)message;
+                RecordSundryMacro sundry = player.Sundries.Find(x => x.Uid == msg.Uid);
+                if (sundry != null)
+                {
+                    sundry.RemoveNowTime = msg.RemoveNowTime;
+                    sundry.RemoveStartTime = msg.RemoveStartTime;
+                    sundry.RemoveEndTime = msg.RemoveEndTime;
+                }
+            }
+            break;
+        case MessageType.CG_CANCEL_REMOVE_RECORD_SUNDRY:
+            {
+                int uid = ((CgCancelRemoveRecordSundry)message).Uid;
+                RecordSundryMacro sundry = player.Sundries.Find(x => x.Uid == uid);
+                if (sundry != null)
+                {
+                    sundry.RemoveNowTime = 0;
+                    sundry.RemoveStartTime = 0;
+                    sundry.RemoveEndTime = 0;
+                }
+            }
+            break;
+        case MessageType.CG_FINISH_REMOVE_RECORD_SUNDRY:
+            {
+                CgFinishRemoveRecordSundry msg = (CgFinishRemoveRecordSundry)message;
+                player.Sundries.RemoveAll(x => x.Uid == msg.Uid);
+                player.RoleRecord.Crystal -= msg.CrystalCosted;
+            }
+            break;
+        case MessageType.CG_BUY_BATTLE_SOUL:
+            {
+                CgBuyBattleSoul msg = (CgBuyBattleSoul)message;
+                player.BattleSoul += msg.Soul;
+                player.RoleRecord.Crystal -= msg.CostCrystal;
+            }
+            break;
         case MessageType.CG_COLLECT_RESOURCES:
             foreach (CollectResourceMacro collect in ((CgCollectResources)message).CollectEntitys ?? new CollectResourceMacro[0])
             {
@@ -391,16 +432,19 @@ public class GameService
             {
                 // 护盾的时长和冷却在表里，单位是小时
                 ShieldShopConfig shield = Tables().ShieldShopConfigData.GetPropertyByKeyName(((CgBuyShield)message).ShieldId);
-                if (shield == null || player.ShieldBuyCdLeftTime > 0 || player.RoleRecord.Crystal < shield.Cost)
+                long now = Now();
+                if (shield == null || player.ShieldBuyCdEndTime > now || player.RoleRecord.Crystal < shield.Cost)
                 {
-                    reply.Add(new GcBuyShieldResult(false, player.ShieldLeftTime, player.ShieldBuyCdLeftTime));
+                    reply.Add(new GcBuyShieldResult(false, PlayerVillage.SecondsLeft(player.ShieldEndTime), PlayerVillage.SecondsLeft(player.ShieldBuyCdEndTime)));
                     break;
                 }
                 player.RoleRecord.Crystal -= shield.Cost;
-                player.ShieldLeftTime += (int)(shield.Length * 3600);
-                player.ShieldBuyCdLeftTime = (int)(shield.CoolDown * 3600);
-                reply.Add(new GcBuyShieldResult(true, player.ShieldLeftTime, player.ShieldBuyCdLeftTime));
-                reply.Add(new GcShiledUpdate(player.ShieldLeftTime, player.ShieldBuyCdLeftTime));
+                player.ShieldEndTime = Math.Max(player.ShieldEndTime, now) + (long)(shield.Length * 3600 * 1000);
+                player.ShieldBuyCdEndTime = now + (long)(shield.CoolDown * 3600 * 1000);
+                int left = PlayerVillage.SecondsLeft(player.ShieldEndTime);
+                int cdLeft = PlayerVillage.SecondsLeft(player.ShieldBuyCdEndTime);
+                reply.Add(new GcBuyShieldResult(true, left, cdLeft));
+                reply.Add(new GcShiledUpdate(left, cdLeft));
             }
             break;
         case MessageType.CG_SET_CURRENT_TITLE:

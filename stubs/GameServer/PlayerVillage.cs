@@ -23,10 +23,12 @@ public class PlayerVillage
     public List<RecordSundryMacro> Sundries = new List<RecordSundryMacro>();
     public List<RecordAdorningMacro> Adornings = new List<RecordAdorningMacro>();
     public AllianceTroopMacro[] AllianceTroop = new AllianceTroopMacro[0];
-    public int ShieldLeftTime;
-    public int ShieldBuyCdLeftTime;
+    //护盾到期的时间，Unix毫秒
+    public long ShieldEndTime;
+    public long ShieldBuyCdEndTime;
     public int ItemBagSlotCount = 20;
     public int ChallengeCount = 5;
+    public int BattleSoul;
     public Dictionary<int, QuestMacro> Quests = new Dictionary<int, QuestMacro>();
 
     public PlayerVillage(long playerId, string pgId, string nickName)
@@ -111,11 +113,11 @@ public class PlayerVillage
 
     public GcAllInfo ToAllInfo()
     {
-        return new GcAllInfo(NickName, ShieldLeftTime, ShieldBuyCdLeftTime, RoleRecord, Buildings.ToArray(),
+        return new GcAllInfo(NickName, SecondsLeft(ShieldEndTime), SecondsLeft(ShieldBuyCdEndTime), RoleRecord, Buildings.ToArray(),
             MaxUid(Buildings.ConvertAll(b => b.Uid)), ResourceProducing.ToArray(), TroopProducing, TroopProduced,
             TroopTechnology, Sundries.ToArray(), 0, MaxUid(Sundries.ConvertAll(s => s.Uid)), AllianceTroop, null,
             new AchievementMacro[0], null, Adornings.ToArray(), MaxUid(Adornings.ConvertAll(a => a.Uid)),
-            new RecordTrapInfoMacro[0], false, ChallengeCount, Now(), 0, 0);
+            new RecordTrapInfoMacro[0], false, ChallengeCount, Now(), BattleSoul, 0);
     }
 
     public GcGetPlayerDetails ToPlayerDetails()
@@ -123,6 +125,11 @@ public class PlayerVillage
         return new GcGetPlayerDetails(PlayerId, NickName, Level, 0, Fame, RoleRecord, Buildings.ToArray(),
             ResourceProducing.ToArray(), TroopProducing, TroopProduced, TroopTechnology, Sundries.ToArray(),
             AllianceTroop, Adornings.ToArray(), new RecordTrapInfoMacro[0], 0, string.Empty, 0, 0);
+    }
+
+    public static int SecondsLeft(long endTime)
+    {
+        return (int)Math.Max(0, (endTime - Now()) / 1000);
     }
 
     private static long Now()
