@@ -25,6 +25,16 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
 
+        // Stand-in only: no object, coroutine or pending scene is left, as at a new start of the player.
+        public static void Reset()
+        {
+            Scene.Clear();
+            s_PendingLevel = null;
+            s_PendingOperation = null;
+            QuitRequested = false;
+            Errors.Clear();
+        }
+
         public static void RunFrame()
         {
             Time.Advance();

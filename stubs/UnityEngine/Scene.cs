@@ -517,6 +517,17 @@ namespace UnityEngine
             }
         }
 
+        // Stand-in only: ends every object, kept ones too, as a new run of the player starts with none.
+        internal static void Clear()
+        {
+            foreach (GameObject go in LiveObjects())
+            {
+                if (go.m_Transform.m_Parent == null) DestroyNow(go);
+            }
+            s_DestroyQueue.Clear();
+            s_TimedDestroys.Clear();
+        }
+
         // ---- scenes ----
 
         internal static void LoadScene(string name, Action build)

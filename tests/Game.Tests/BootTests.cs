@@ -8,6 +8,12 @@ using Xunit;
 
 public class BootTests
 {
+    // Each test starts from no objects, as a new start of the player does.
+    public BootTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
     /// <summary>
     /// The player's scenes boot through ui_platform and ui_loading to the village: a guest account
     /// is registered, the login answers the server's village, and the HUD shows its amounts.

@@ -7,6 +7,12 @@ using Xunit;
 
 public class BuildingRecordTests
 {
+    // Each test starts from no objects, as a new start of the player does.
+    public BuildingRecordTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
     // A map record as BuildingMap.ReadFromStream reads it: the factory picks the class from the type
     // byte, and the record gives back the building and resource records the scenes build from.
     [Fact]

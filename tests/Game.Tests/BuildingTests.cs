@@ -17,6 +17,7 @@ public class BuildingTests : IDisposable
 
     public BuildingTests()
     {
+        UnityEngine.PlayerLoop.Reset();
         IEnumerator load = CharacterDefineData.Instance.LoadData();
         while (load.MoveNext())
         {

@@ -9,6 +9,12 @@ using Xunit;
 
 public class GameServerTests
 {
+    // Each test starts from no objects, as a new start of the player does.
+    public GameServerTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
     [Fact]
     public async Task LoginGivesSeededVillageAndCreatedBuildingComesBack()
     {

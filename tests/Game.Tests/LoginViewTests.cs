@@ -3,6 +3,12 @@ using Xunit;
 
 public class LoginViewTests
 {
+    // Each test starts from no objects, as a new start of the player does.
+    public LoginViewTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
     [Fact]
     public void LoginViewRefusesAnEmptyOrMalformedAddress()
     {

@@ -5,6 +5,12 @@ using Xunit;
 
 public class MessageBoxTests
 {
+    // Each test starts from no objects, as a new start of the player does.
+    public MessageBoxTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
     [Fact]
     public void CrystalCostAsksForCrystalsAndRefusesWhenThePlayerLacksThem()
     {

@@ -10,6 +10,12 @@ using Xunit;
 
 public class NetMessageCenterTests
 {
+    // Each test starts from no objects, as a new start of the player does.
+    public NetMessageCenterTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
     [Fact]
     public async Task ReplyIsDispatchedInOrderBeforeAllReceived()
     {

@@ -8,6 +8,12 @@ using Xunit;
 
 public class PlatformLoginTests
 {
+    // Each test starts from no objects, as a new start of the player does.
+    public PlatformLoginTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
     [Fact]
     public void FailedAccountLoginShowsThePlatformError()
     {

@@ -13,6 +13,12 @@ using Xunit;
 
 public class UiPanelTests
 {
+    // Each test starts from no objects, as a new start of the player does.
+    public UiPanelTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
     [Fact]
     public void ClanSearchSendsTheTypedNameAndListsTheClansOfTheReply()
     {
