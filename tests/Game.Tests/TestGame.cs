@@ -1,0 +1,58 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Starts the game as the player does: the server stand-in on a free port of this machine, the
+/// player's scenes, and frames until the village of ui_001 shows its HUD.
+/// </summary>
+public static class TestGame
+{
+    public static GameServer Boot()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer server = new GameServer(port);
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + port);
+        string data = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid());
+        Directory.CreateDirectory(data);
+        Application.persistentDataPath = data;
+        NetMessageCenter.Instance.CleanAndRestartNetwork();
+        Scenes.RegisterAll();
+        Application.LoadLevel("ui_platform");
+        RunFramesUntil(() =>
+        {
+            GameObject crystal = GameObject.Find("UIRoot/Camera/ViewInterface/crystalLabel");
+            return Application.loadedLevelName == "ui_001" && crystal != null && crystal.activeInHierarchy
+                && crystal.GetComponent<UILabel>().text == Level.Instance.PlayerRole.Crystal.ToString();
+        });
+        return server;
+    }
+
+    public static void Stop(GameServer server)
+    {
+        server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+    }
+
+    /// <summary>
+    /// Runs frames, a few milliseconds apart as the network needs, until done or a minute has gone.
+    /// </summary>
+    public static void RunFramesUntil(Func<bool> done)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 60)
+        {
+            PlayerLoop.RunFrame();
+            System.Threading.Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+}
