@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.DataParserHelper;
+using AutoGenerate.Type;
 using Message;
 
 /// <summary>
@@ -103,6 +104,7 @@ public class GameService
         reply.Add(new GcLoginResult(true, 0, string.Empty, player.PlayerId, sessionId, false, string.Empty, new int[0], now, now));
         reply.Add(player.ToAllInfo());
         reply.Add(new GcAllQuestList(new List<QuestMacro>(player.Quests.Values).ToArray()));
+        reply.Add(new GcItemList(player.ItemBagSlotCount, new ItemListMacro(player.Items.ToArray()), player.UntreatedItems.ToArray()));
         return player;
     }
 
@@ -292,6 +294,33 @@ public class GameService
         case MessageType.CG_CHANGE_ACTIVE_HERO:
             player.RoleRecord.CurrentActiveHeroName = ((CgChangeActiveHero)message).CurrentActiveHeroName;
             break;
+        case MessageType.CG_SWITCH_HERO_EQUIP:
+            {
+                CgSwitchHeroEquip msg = (CgSwitchHeroEquip)message;
+                Array.Find(player.RoleRecord.HeroInfoList, h => h.HeroName == msg.HeroName).EquipmentIndex = msg.EquipmentIndex;
+            }
+            break;
+        case MessageType.CG_DEAL_WITH_EQUIPMENT_IN_BAG:
+            {
+                // 卖掉背包里的装备
+                int equipId = ((CgDealWithEquipmentInBag)message).EquipId;
+                List<RecordEquipmentInfoMacro> equips = new List<RecordEquipmentInfoMacro>(player.RoleRecord.EquipmentInfoList);
+                bool sold = equips.RemoveAll(e => e.EquipId == equipId) > 0;
+                player.RoleRecord.EquipmentInfoList = equips.ToArray();
+                reply.Add(new GcDeleteEquipmentInBag(sold));
+            }
+            break;
+        case MessageType.CG_ROLEMAX_EQUIPMENT_COUNT:
+            {
+                // 装备栏加一格，价钱按加的那一格
+                TokenExpandInventoryCapacity price = Tables().TokenExpandInventoryCapacityData.GetPropertyByKeyName(player.RoleRecord.MaxEquipmentCount + 1);
+                if (price != null)
+                {
+                    player.RoleRecord.MaxEquipmentCount++;
+                    player.RoleRecord.Crystal -= price.ExpandTokenCost;
+                }
+            }
+            break;
         case MessageType.CG_BUY_RESOURCE:
             {
                 CgBuyResource msg = (CgBuyResource)message;
@@ -451,11 +480,58 @@ public class GameService
             reply.Add(new GcSetCurrentTitleResult(true, ((CgSetCurrentTitle)message).TitleId));
             break;
         case MessageType.CG_DEAL_WITH_ITEM:
-            reply.Add(new GcItemInfo(((CgDealWithItem)message).Item));
+            {
+                // 卖掉或用掉：从背包里扣，回剩下的数量
+                ItemMacro item = ((CgDealWithItem)message).Item;
+                TakeItem(player, item.ItemId, item.Count, reply);
+            }
+            break;
+        case MessageType.CG_DEAL_WITH_NEW_ITEM:
+            {
+                CgDealWithNewItem msg = (CgDealWithNewItem)message;
+                foreach (UntreatedItemListMacro item in msg.UntreateditemList ?? new UntreatedItemListMacro[0])
+                {
+                    int idx = player.UntreatedItems.FindIndex(x => x.ItemId == item.ItemId && x.ItemGetType == item.ItemGetType);
+                    if (idx >= 0)
+                    {
+                        player.UntreatedItems.RemoveAt(idx);
+                        if (msg.OperationType == 2)
+                        {
+                            TakeItem(player, item.ItemId, -1, reply);
+                        }
+                    }
+                }
+                reply.Add(new GcUntreatedItemList(player.UntreatedItems.ToArray()));
+            }
             break;
         case MessageType.CG_EXPAND_BAG:
-            player.ItemBagSlotCount += 5;
-            reply.Add(new GcItemBagSlotCount(player.ItemBagSlotCount));
+            {
+                // 扩到表里的下一行，价钱在那一行
+                List<ItemBagExpand> expands = Tables().ItemBagExpandData.ItemBagExpandList;
+                int next = expands.FindIndex(x => x.Slots == player.ItemBagSlotCount) + 1;
+                if (next > 0 && next < expands.Count)
+                {
+                    player.ItemBagSlotCount = expands[next].Slots;
+                    player.RoleRecord.Crystal -= expands[next].Price;
+                }
+                reply.Add(new GcItemBagSlotCount(player.ItemBagSlotCount));
+            }
+            break;
+        case MessageType.CG_BUY_RUNE:
+            {
+                // 买到的符文先放在待处理里
+                CgBuyRune msg = (CgBuyRune)message;
+                RuneStoreItem store = Tables().RuneStoreItemData.GetPropertyByKeyName(msg.RuneStoreType);
+                List<UntreatedItemListMacro> bought = new List<UntreatedItemListMacro>();
+                for (int i = 0; store != null && i < store.RuneCount; i++)
+                {
+                    bought.Add(new UntreatedItemListMacro(3, Tables().ItemPropertyData.ItemPropertyList.Find(
+                        x => x.RelevanceType == ItemRelevaceType.Rune && Tables().RunePropertyData.GetPropertyByKeyName(x.RelevanceId).Level == store.RuneLevel).Id));
+                }
+                player.UntreatedItems.AddRange(bought);
+                player.RoleRecord.Crystal -= msg.CostCrystal;
+                reply.Add(new GcBuyRuneResult((byte)(store != null ? 1 : 2), bought.ToArray()));
+            }
             break;
         case MessageType.CG_UPGRADE_RUNE:
             {
@@ -466,12 +542,15 @@ public class GameService
         case MessageType.CG_UNLOCK_HERO_RUNE_SLOT:
             {
                 CgUnlockHeroRuneSlot msg = (CgUnlockHeroRuneSlot)message;
+                SetHeroSlot(player, msg.HeroName, msg.SlotId, -1);
                 reply.Add(new GcUnlockHeroRuneSlotResult(msg.HeroName, msg.SlotId, 1));
             }
             break;
         case MessageType.CG_EQUIP_RUNE_TO_HERO:
             {
                 CgEquipRuneToHero msg = (CgEquipRuneToHero)message;
+                SetHeroSlot(player, msg.HeroName, msg.SlotId, msg.RuneId);
+                TakeItem(player, RuneItemId(msg.RuneId), 1, reply);
                 reply.Add(new GcEuiptRuneToHeroResult(msg.RuneId, msg.HeroName, msg.SlotId, 1));
             }
             break;
@@ -488,6 +567,7 @@ public class GameService
                 if (building != null)
                 {
                     building.RuneIdEquiped = msg.RuneId;
+                    TakeItem(player, RuneItemId(msg.RuneId), 1, reply);
                 }
                 reply.Add(new GcEquipRuneToBuildingResult(msg.BuildingId, msg.RuneId, 1));
             }
@@ -648,6 +728,45 @@ public class GameService
             result.GetType().GetProperty("ErrorCode").SetValue(result, (byte)Invalid);
             reply.Add(result);
         }
+    }
+
+    /// <summary>
+    /// Takes count of an item from the bag (a negative count puts it in) and tells the client the
+    /// count left; a bag with too few of it is left as it is.
+    /// </summary>
+    private static void TakeItem(PlayerVillage player, int itemId, int count, List<AbstractNetMessage> reply)
+    {
+        ItemMacro item = player.Items.Find(x => x.ItemId == itemId);
+        if (item == null)
+        {
+            item = new ItemMacro(itemId, 0);
+            player.Items.Add(item);
+        }
+        if (item.Count >= count)
+        {
+            item.Count -= count;
+        }
+        reply.Add(new GcItemInfo(new ItemMacro(itemId, item.Count)));
+        player.Items.RemoveAll(x => x.Count <= 0);
+    }
+
+    private static int RuneItemId(int runeId)
+    {
+        ItemProperty item = Tables().ItemPropertyData.ItemPropertyList.Find(x => x.RelevanceType == ItemRelevaceType.Rune && x.RelevanceId == runeId);
+        return item == null ? 0 : item.Id;
+    }
+
+    private static void SetHeroSlot(PlayerVillage player, int heroName, byte slotId, int runeId)
+    {
+        RecordHeroInfoMacro hero = Array.Find(player.RoleRecord.HeroInfoList, h => h.HeroName == heroName);
+        if (hero == null)
+        {
+            return;
+        }
+        List<HeroSlotInfoMarco> slots = new List<HeroSlotInfoMarco>(hero.HeroSlotList ?? new HeroSlotInfoMarco[0]);
+        slots.RemoveAll(x => x.SlotId == slotId);
+        slots.Add(new HeroSlotInfoMarco(slotId, true, runeId));
+        hero.HeroSlotList = slots.ToArray();
     }
 
     private static void Collect(PlayerVillage player, CollectResourceMacro collect)

@@ -29,6 +29,9 @@ public class PlayerVillage
     public int ItemBagSlotCount = 20;
     public int ChallengeCount = 5;
     public int BattleSoul;
+    //背包里的物品和还没处理的物品（战利品、买来的符文）
+    public List<ItemMacro> Items = new List<ItemMacro>();
+    public List<UntreatedItemListMacro> UntreatedItems = new List<UntreatedItemListMacro>();
     public Dictionary<int, QuestMacro> Quests = new Dictionary<int, QuestMacro>();
 
     public PlayerVillage(long playerId, string pgId, string nickName)
@@ -38,8 +41,13 @@ public class PlayerVillage
         NickName = nickName;
         long now = GameService.Now();
 
-        RoleRecord = new RoleRecordMacro((int)playerId, 500, 0, 0, 1, 0f, 0f, 1, 40,
-            new RecordHeroInfoMacro[] { NewHero(1) }, new RecordEquipmentInfoMacro[0], new RecordStageLevelInfoMacro[0], null);
+        // 装备栏从表里的最小格数开始，里面一把剑
+        RoleRecord = new RoleRecordMacro((int)playerId, 500, 0, 0, 1, 0f, 0f, 1, 20,
+            new RecordHeroInfoMacro[] { NewHero(1) }, new RecordEquipmentInfoMacro[] { new RecordEquipmentInfoMacro(1, 1, new EquipmentPropertyMacro[0]) },
+            new RecordStageLevelInfoMacro[0], null);
+        // 背包：表里的药水两瓶，符文三个
+        Items.Add(new ItemMacro(1, 2));
+        Items.Add(new ItemMacro(2, 3));
 
         // 大本营在中间，其他建筑围着它
         AddBuilding(1, 1, 20f, 20f);    // Main

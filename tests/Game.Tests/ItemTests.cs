@@ -1,0 +1,74 @@
+using System;
+using System.Reflection;
+using Message;
+using UnityEngine;
+using Xunit;
+
+// Runes, equipment, the item bag and the gamble, from the village the server stand-in seeds: a
+// hero, a sword in the equipment store, two potions (item 1) and three runes (item 2) in the bag.
+public class ItemTests
+{
+    const int Potion = 1;
+    const int RuneItem = 2;
+
+    public ItemTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
+    // Calls the handler a button of the view is wired to.
+    static void Click(object view, string handler, int idx = 0)
+    {
+        view.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(view, new object[] { idx });
+    }
+
+    static PlayerVillage Record(GameServer server)
+    {
+        return server.Game.FindPlayer(MapDataCollection.PlayerId);
+    }
+
+    static int ServerCount(GameServer server, int itemId)
+    {
+        ItemMacro item = Record(server).Items.Find(x => x.ItemId == itemId);
+        return item == null ? 0 : item.Count;
+    }
+
+    [Fact]
+    public void BagItemsAreSoldUsedAndTheBagExpandedOnBothSides()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            Role role = Level.Instance.PlayerRole;
+            ItemBagManager bag = role.ItemBagManager;
+            Assert.Equal(3, bag.GetItemCountById(RuneItem));
+            int gold = role.ResourceManager.Gold;
+            int mana = role.ResourceManager.Mana;
+
+            bag.SellItem(RuneItem, 1);
+            TestGame.RunFramesUntil(() => bag.GetItemCountById(RuneItem) == 2 && !MsgTools.Instance.IsWait());
+            Assert.Equal(2, ServerCount(server, RuneItem));
+            Assert.Equal(gold + ItemBagManager.ItemPrice, role.ResourceManager.Gold);
+            Assert.Equal(mana + ItemBagManager.ItemPrice, role.ResourceManager.Mana);
+
+            bag.UseItem(Potion);
+            TestGame.RunFramesUntil(() => bag.GetItemCountById(Potion) == 1);
+            Assert.Equal(1, ServerCount(server, Potion));
+
+            // The bag view's expand, confirmed: the crystals are paid and the bag grows to the
+            // next row of the expand table.
+            ViewItemBag view = (ViewItemBag)UIManager.Instance.GetViewByType(typeof(ViewItemBag));
+            int crystal = role.Crystal;
+            TestGame.RunFramesUntil(() => !MsgTools.Instance.IsWait());
+            Click(view, "OnExpandConfirmed");
+            TestGame.RunFramesUntil(() => bag.CurrentSlot == 25);
+            Assert.Equal(25, Record(server).ItemBagSlotCount);
+            Assert.Equal(crystal - 100, role.Crystal);
+            Assert.Equal(role.Crystal, Record(server).RoleRecord.Crystal);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+}
