@@ -22,6 +22,9 @@ public static class Scenes
         PlayerLoop.RegisterScene("ui_006_Event", () => BuildLevel<SceneEventCard>(typeof(ViewInterface)));
         PlayerLoop.RegisterScene("ui_editor", () => BuildLevel<SceneEdit>(typeof(EditorViewInterface), typeof(EditorViewOpenWindow),
             typeof(EditorViewSaveWindow), typeof(EditorViewStore), typeof(EditorViewStoreBuilding)));
+        // The two dialog prefabs whose scripts are not named after them.
+        ((GameObject)Resources.Load("ui/Login/DebugLoginView")).AddComponent<ViewCreateID>();
+        ((GameObject)Resources.Load("ui/MessageBox/MessageBoxServerMaintain")).AddComponent<MessageBoxServerMaintainNotice>();
     }
 
     /// <summary>

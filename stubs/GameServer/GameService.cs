@@ -345,6 +345,7 @@ public class GameService
                 long pgid;
                 long.TryParse(msg.PgId, out pgid);
                 _accounts[msg.User] = new Account { Password = msg.Password, Pgid = pgid };
+                reply.Add(new GcBindUserPassword(true, string.Empty));
             }
             break;
         default:

@@ -34,6 +34,39 @@ public class LoginViewTests
         Assert.Equal(1, CountLabels("ACCOUNT_PASSWORD_LENGTH_INCORRECT"));
     }
 
+    [Fact]
+    public void AccountCreatedFromTheSettingsIsBoundToThePlayersPgidOnTheServer()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            ClickPath("UIRoot/Camera/ViewInterface/btnSettings");
+            ClickPath("UIRoot/Camera/ViewOptionMyPlaytform/ButtonNew");
+            ViewCreateID box = GameObject.Find("UIRoot/Camera/DebugLoginView(Clone)").GetComponent<ViewCreateID>();
+            box.inputEmail.text = "owner@example.com";
+            box.inputPassword.text = "secret1";
+            box.inputPasswordAgain.text = "secret1";
+            Click(box.btnCreate);
+            TestGame.RunFramesUntil(() => !box.gameObject.activeSelf);
+
+            Assert.Equal(LoginHelper.UserLoginData.Pgid, server.Game.FindAccount("owner@example.com").Pgid);
+            Assert.True(LoginHelper.UserLoginData.IsUsingEvlevexAccount);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    private static void ClickPath(string path)
+    {
+        Assert.True(UICamera.Click(GameObject.Find(path)));
+        for (int i = 0; i < 10; i++)
+        {
+            PlayerLoop.RunFrame();
+        }
+    }
+
     /// <summary>
     /// A button takes a click only some time after the last one, and calls back in its Update.
     /// </summary>
