@@ -59,6 +59,8 @@ public static class Scenes
         GameObject root = Prefab("LoadingRoot", null);
         ViewLoading loading = root.AddComponent<ViewLoading>();
         loading.uiRoot = root.AddComponent<UIRoot>();
+        // The hint stands in its own bar, which the view shows and hides; the root stays up.
+        loading.hint.transform.parent = root.transform.Find("hintBar");
         new GameObject("LevelLoading").AddComponent<LevelLoading>();
     }
 
