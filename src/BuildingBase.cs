@@ -10,7 +10,7 @@ using UnityEngine;
 /// construction and upgrades against server time, hit points and loot in battle, runes and buffs,
 /// its record, and its sprite, shadow, hints and effects.
 /// </summary>
-public class BuildingBase : ActorBase
+public class BuildingBase : ActorBase, IActorMove
 {
     /// <summary>
     /// The clip set a building plays; storages pick Quarter to Full from how full they are.
