@@ -1049,7 +1049,6 @@ public class BuildingBase : ActorBase, IActorMove
     /// </summary>
     public virtual void BuildImmediate(RecordBuildingInfoMacro record, bool editor = false)
     {
-        _bCreated = true;
         id = record.Uid;
         _level = record.Level;
         _upgradeStartTime = record.UpgradeStartTime;
@@ -1067,6 +1066,9 @@ public class BuildingBase : ActorBase, IActorMove
         {
             UpgradeLevel(i);
         }
+        // Working only from here: the levels gone through must not write over the resource
+        // records the building reads next.
+        _bCreated = true;
         SelAnimtion(_level == 0 ? BuildingState.Building : BuildingState.Puting);
 
         if (record.RuneIdEquiped > 0)

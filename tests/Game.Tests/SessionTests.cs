@@ -1,0 +1,43 @@
+using System;
+using Message;
+using UnityEngine;
+using Xunit;
+
+// The player's session with the game server: the village's records at login, the nick name, staying
+// logged in, new versions and the debug cheats.
+public class SessionTests
+{
+    public SessionTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
+    /// <summary>
+    /// The gold and mana the server keeps in the storages' records reach the storages, the role's
+    /// totals and the HUD; a mine's record keeps its time, so it has made nothing in the boot.
+    /// </summary>
+    [Fact]
+    public void TheServersStoredGoldAndManaReachTheStoragesAndHud()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            PlayerVillage village = server.Game.FindPlayer(MapDataCollection.PlayerId);
+            Role role = Level.Instance.PlayerRole;
+            BuildingGoldStorage storage = (BuildingGoldStorage)role.GetBuildingByType((int)AutoGenerate.Type.BuildingType.GoldStorage);
+            RecordResourceProducingMacro record = village.ResourceProducing.Find(r => r.Uid == storage.id);
+            Assert.Equal(1000f, record.Gold);
+            Assert.Equal(record.Gold, storage.Gold);
+            Assert.Equal(1000, role.ResourceManager.Gold);
+            Assert.Equal(1000, role.ResourceManager.Mana);
+            GameObject gold = GameObject.Find("UIRoot/Camera/ViewInterface/goldResource/description");
+            Assert.Equal("1000", gold.GetComponent<UILabel>().text);
+            BuildingGoldMine mine = (BuildingGoldMine)role.GetBuildingByType((int)AutoGenerate.Type.BuildingType.GoldMine);
+            Assert.True(RecordManager.Instance().CurrentMapData.resourceProducingRecords.Find(r => r.Uid == mine.id).Gold < 10f);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+}
