@@ -483,6 +483,7 @@ class ViewQuest:ViewBase
         }
 
         // Entries with type 0 or less are empty slots and are skipped.
+        if (quest.questReword.troops != null)
         foreach (QuestReword.TroopData troop in quest.questReword.troops)
         {
             if (troop.type <= 0) continue;
@@ -498,7 +499,7 @@ class ViewQuest:ViewBase
             rewards.Add(iqrData);
         }
 
-        // itemDatas may be null; troops are assumed to be non-null.
+        // itemDatas may be null, as troops may.
         if (quest.questReword.itemDatas != null)
         foreach (Message.ItemMacro item in quest.questReword.itemDatas)
         {
@@ -618,6 +619,7 @@ class ViewQuest:ViewBase
             rewards.Add(crystal);
         }
 
+        if (reword.troops != null)
         foreach (QuestReword.TroopData troop in reword.troops)
         {
             if (troop.type <= 0) continue;

@@ -447,8 +447,24 @@ public class GameService
             break;
         case MessageType.CG_CLAIM_QUEST:
             {
+                // 完成了的任务才能领；奖励进仓库和钻石，在结果之前发给客户端
                 int questId = ((CgClaimQuest)message).QuestId;
-                bool claimed = player.Quests.Remove(questId);
+                QuestMacro quest;
+                bool claimed = player.Quests.TryGetValue(questId, out quest) && quest.CanClaim && player.Quests.Remove(questId);
+                CommonQuestDefine define = claimed ? Tables().CommonQuestDefineData.GetPropertyByKeyName(questId) : null;
+                if (define != null)
+                {
+                    RecordResourceProducingMacro gold = Storage(player, 6);
+                    RecordResourceProducingMacro energy = Storage(player, 7);
+                    gold.Gold += define.BonusGold;
+                    energy.Energy += define.BonusEnergy;
+                    reply.Add(new GcResourceInfo(new[] { gold, energy }));
+                    if (define.BonusCrystal > 0)
+                    {
+                        player.RoleRecord.Crystal += define.BonusCrystal;
+                        reply.Add(new GcCrystalUpdated(0, player.RoleRecord.Crystal));
+                    }
+                }
                 reply.Add(new GcClaimQuestResult(questId, claimed, claimed ? 0 : 1));
             }
             break;

@@ -1,10 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using Message;
@@ -23,7 +19,7 @@ public class UiPanelTests
     public void ClanSearchSendsTheTypedNameAndListsTheClansOfTheReply()
     {
         CgGetClanList asked = null;
-        using (GameServer server = new GameServer(request =>
+        using (RecordingServer server = new RecordingServer(request =>
         {
             asked = request.Find(m => m is CgGetClanList) as CgGetClanList;
             return new GcClanList(new[]
@@ -139,46 +135,5 @@ public class UiPanelTests
             System.Threading.Thread.Sleep(10);
         }
         Assert.True(done());
-    }
-
-    /// <summary>
-    /// The game server's endpoint on this machine, answering each batch with one message.
-    /// </summary>
-    private sealed class GameServer : IDisposable
-    {
-        private readonly HttpListener _listener = new HttpListener();
-        private readonly string _oldServer = Environment.GetEnvironmentVariable("GAME_SERVER");
-
-        public GameServer(Func<List<AbstractNetMessage>, AbstractNetMessage> answer)
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            _listener.Start();
-            Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + port);
-            Task.Run(() =>
-            {
-                while (_listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = _listener.GetContext(); } catch (HttpListenerException) { return; }
-                    MemoryStream body = new MemoryStream();
-                    context.Request.InputStream.CopyTo(body);
-                    int session;
-                    List<AbstractNetMessage> request = NetMessageBatch.Read(body.ToArray(), out session);
-                    byte[] reply = NetMessageBatch.Write(session, new List<AbstractNetMessage> { answer(request) });
-                    context.Response.OutputStream.Write(reply, 0, reply.Length);
-                    context.Response.Close();
-                }
-            });
-        }
-
-        public void Dispose()
-        {
-            _listener.Stop();
-            Environment.SetEnvironmentVariable("GAME_SERVER", _oldServer);
-        }
     }
 }
