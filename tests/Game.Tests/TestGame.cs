@@ -25,6 +25,8 @@ public static class TestGame
         Directory.CreateDirectory(data);
         Application.persistentDataPath = data;
         NetMessageCenter.Instance.CleanAndRestartNetwork();
+        // A new start of the player logs in again.
+        Level.bNeedLogin = true;
         Scenes.RegisterAll();
         Application.LoadLevel("ui_platform");
         RunFramesUntil(() =>
