@@ -94,6 +94,13 @@ public static class Scenes
         level.gameUIRoot = Prefab("GameUIRoot", null).AddComponent<LeUIRoot>();
         level.menuBuild = Prefab("MenuBuild", uiCamera.transform).AddComponent<MenuBuild>();
         level.interfaceView = MakeView(hud, uiCamera);
+        // The attack HUD's troop and skill rows are made of drop buttons.
+        AttackViewInterfaceBase attack = level.interfaceView as AttackViewInterfaceBase;
+        if (attack != null)
+        {
+            attack.dropTroopList.btnPrefabs.GetComponent<ItemDropTroopBtn>();
+            attack.dropHeroSkillList.btnPrefabs.GetComponent<ItemDropTroopBtn>();
+        }
         foreach (Type view in views)
         {
             MakeView(view, uiCamera);

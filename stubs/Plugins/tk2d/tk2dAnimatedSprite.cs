@@ -56,11 +56,12 @@ public class tk2dAnimatedSprite : tk2dSprite
     }
 
     /// <summary>
-    /// Steps the animation by dt seconds when the sprite is stepped by hand (bManuUpdate).
+    /// Steps the animation by dt seconds when the sprite is stepped by hand (bManuUpdate), or when its
+    /// object is hidden and so gets no Update: the game hides stacked soldiers and they fight on.
     /// </summary>
     public void Run(float dt)
     {
-        if (bManuUpdate)
+        if (bManuUpdate || !gameObject.activeInHierarchy)
         {
             Step(dt);
         }

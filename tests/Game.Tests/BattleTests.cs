@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using AutoGenerate.Type;
+using Message;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle as the player fights it: from the village's attack button to the battle scene, troops
+/// dropped with a tap, the units' own AI on the nav mesh, and the report the server keeps.
+/// </summary>
+public class BattleTests
+{
+    public BattleTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+    }
+
+    /// <summary>
+    /// The village's attack button, then the stage menu's button, until the battle scene runs.
+    /// </summary>
+    static SceneAttack EnterBattle(string button)
+    {
+        UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnAttack"));
+        TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/ViewStageMenu/" + button) != null);
+        UICamera.Click(GameObject.Find("UIRoot/Camera/ViewStageMenu/" + button));
+        TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_002" && Level.Instance != null && Level.Instance.IsInited());
+        return (SceneAttack)Level.Instance.gameScene;
+    }
+
+    /// <summary>
+    /// The troop button's selection, then a tap on the ground where the troop lands.
+    /// </summary>
+    static Soldier Drop(SceneAttack scene, TroopName troop, Vector3 pos)
+    {
+        int dropped = Level.Instance.PlayerRole.Troops.dropedSoldiers.Count;
+        scene.SetSelType(UnitManager.SelType.Troop, (int)troop);
+        scene.sceneMap.screenDrag.touchEndCallBack(pos);
+        TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.Troops.dropedSoldiers.Count > dropped);
+        return Level.Instance.PlayerRole.Troops.dropedSoldiers.Last();
+    }
+
+    /// <summary>
+    /// The defender's own client asks the server for its defence log.
+    /// </summary>
+    static List<AbstractNetMessage> AskAsDefender(GameServer server, AbstractNetMessage request)
+    {
+        CgLoginByToken login = (CgLoginByToken)MessageFactory.NewMessage(MessageType.CG_LOGIN_BY_TOKEN);
+        login.PgId = server.Game.FindPlayer(BattleLogManager.Instance.DefenderUid).PgId;
+        int session = ((GcLoginResult)server.Game.Process(0, new List<AbstractNetMessage> { login })[0]).SessionId;
+        return server.Game.Process(session, new List<AbstractNetMessage> { request });
+    }
+
+    /// <summary>
+    /// Job 22: a searched player's village is attacked; a footman dropped beside the worker shack
+    /// walks to it and knocks it down; the surrender ends the battle and its report, with the replay,
+    /// is kept by the server as the defender's log.
+    /// </summary>
+    [Fact]
+    public void DroppedSoldierDestroysABuildingAndTheReportReachesTheDefendersLog()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            SceneAttack scene = EnterBattle("FindButton");
+            BuildingBase shack = Level.Instance.DefendRole.BuildingList.First(b => b.BuildingType == (int)BuildingType.WorkerShack);
+
+            Soldier footman = Drop(scene, TroopName.Footman, shack.Position + new Vector3(14, 0, 14));
+            Assert.True(scene.AttackView.IsBattleStart());
+            TestGame.RunFramesUntil(() => shack.IsDestroyed());
+            Assert.True((footman.Position - shack.Position).magnitude < 5f);
+
+            short battleId = BattleLogManager.Instance.BattleId;
+            scene.AttackView.OnSurrenderConfirm(0);
+            TestGame.RunFramesUntil(() => AskAsDefender(server, MessageFactory.NewMessage(MessageType.CG_REQUEST_BATTLE_LOGS)).OfType<GcRefreshBattleReportLog>().Single().BattleReportLogList.Length > 0);
+
+            BattleReportLogMacro log = AskAsDefender(server, MessageFactory.NewMessage(MessageType.CG_REQUEST_BATTLE_LOGS))
+                .OfType<GcRefreshBattleReportLog>().Single().BattleReportLogList.Single();
+            Assert.Equal(battleId, log.BattleId);
+            Assert.Equal(MapDataCollection.PlayerId, log.AttackerId);
+            DamagedBuildingMacro shackDamage = log.Report.BuildingList.Single(b => b.Uid == shack.id);
+            Assert.Equal(0f, shackDamage.CurHp);
+            Assert.Equal(1, log.Report.DropedTroopInfoList.Single(t => t.Type == (int)TroopName.Footman).Number);
+            CgGetBattleReplay replay = (CgGetBattleReplay)MessageFactory.NewMessage(MessageType.CG_GET_BATTLE_REPLAY);
+            replay.Uid = battleId;
+            Assert.NotEmpty(AskAsDefender(server, replay).OfType<GcBattleReplay>().Single().OpData);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+}
