@@ -71,4 +71,67 @@ public class ItemTests
             TestGame.Stop(server);
         }
     }
+
+    [Fact]
+    public void ARuneFromTheBagIsEquippedToAnOpenHeroSlot()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            HeroBase hero = Level.Instance.PlayerRole.CurActiveHero;
+            ItemBagManager bag = Level.Instance.PlayerRole.ItemBagManager;
+            ViewRuneEquip view = (ViewRuneEquip)UIManager.Instance.GetViewByType(typeof(ViewRuneEquip));
+            // The rune grid's cell prefab, which the art would give.
+            view.PanelRuneCell.btnPrefabs = (GameObject)Resources.Load("ui/RuneCell");
+            view.PanelRuneCell.btnPrefabs.GetComponent<ItemBagCell>();
+            view.OpenByHeroRune(hero, 0);
+
+            // Slot 0 asks for level 1 and no soul, so it is open: the bag's rune is selected.
+            Assert.True(view.RootSelectRune.activeSelf);
+            Click(view, "OnOperateButtonClicked", (int)RuneMsg.RuneOperateType.EuiptHeroRune);
+            TestGame.RunFramesUntil(() => hero.runeManager.GetSlotAtIdx(0).HasRuneInSlot());
+            Assert.Equal(1, hero.runeManager.GetSlotAtIdx(0).RuneId);
+            HeroSlotInfoMarco slot = Array.Find(Record(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)hero.HeroName).HeroSlotList[0];
+            Assert.Equal(1, slot.RuneIdEquiped);
+            Assert.Equal(2, bag.GetItemCountById(RuneItem));
+            Assert.Equal(2, ServerCount(server, RuneItem));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void ABoughtRuneIsPaidInCrystalsAndPutInTheBagFromTheDropList()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            Role role = Level.Instance.PlayerRole;
+            ItemBagManager bag = role.ItemBagManager;
+            PanelRuneStore store = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/RuneStore"))).GetComponent<PanelRuneStore>();
+            int crystal = role.Crystal;
+
+            // The store's one row: one level 1 rune for 50 crystals, confirmed in its price box.
+            Click(store, "OnBuyRuneItem", 1);
+            Click(store, "OnBuyRune", 1);
+            TestGame.RunFramesUntil(() => bag.UntreatedItems.Count == 1);
+            Assert.Equal(RuneItem, bag.UntreatedItems[0].ItemId);
+            Assert.Equal(crystal - 50, role.Crystal);
+            Assert.Equal(role.Crystal, Record(server).RoleRecord.Crystal);
+
+            // The drop list opened with the rune; storing all puts it in the bag.
+            ViewDropList drops = (ViewDropList)UIManager.Instance.GetViewByType(typeof(ViewDropList));
+            TestGame.RunFramesUntil(() => !MsgTools.Instance.IsWait());
+            Click(drops, "OnStorageAllItems");
+            TestGame.RunFramesUntil(() => bag.GetItemCountById(RuneItem) == 4 && bag.UntreatedItems.Count == 0);
+            Assert.Equal(4, ServerCount(server, RuneItem));
+            Assert.Empty(Record(server).UntreatedItems);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
