@@ -250,7 +250,7 @@ using AutoGenerate.Data;
 				}
 			}
 			if (!exit)
-				RecordManager.Instance().CurrentMapData.resourceProducingRecords.Add(new RecordResourceProducingMacro(id, _lastCheckTime, _accumulationMana, 0));
+				RecordManager.Instance().CurrentMapData.resourceProducingRecords.Add(new RecordResourceProducingMacro(id, _lastCheckTime, 0, _accumulationMana));
 		}
 		
 		/// <summary>

@@ -181,7 +181,7 @@ public class BuildingManaStorage : BuildingBase
         {
             // A new record is added only once per Uid, because the loop above breaks on the first
             // match.
-            RecordManager.Instance().CurrentMapData.resourceProducingRecords.Add(new Message.RecordResourceProducingMacro(id, 0, _mana, 0));
+            RecordManager.Instance().CurrentMapData.resourceProducingRecords.Add(new Message.RecordResourceProducingMacro(id, 0, 0, _mana));
         }
 
     }

@@ -40,4 +40,26 @@ public class SessionTests
             TestGame.Stop(server);
         }
     }
+
+    /// <summary>
+    /// A storage with no record yet (a new one) writes its mana as the record's Energy, which is
+    /// what it reads back.
+    /// </summary>
+    [Fact]
+    public void ManaAddedToAStorageWithoutARecordReadsBackFromItsNewRecord()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            BuildingManaStorage storage = (BuildingManaStorage)Level.Instance.PlayerRole.GetBuildingByType((int)AutoGenerate.Type.BuildingType.ManaStorage);
+            RecordManager.Instance().CurrentMapData.resourceProducingRecords.RemoveAll(r => r.Uid == storage.id);
+            storage.AddMana(100);
+            storage.ReadFuncRecord(RecordManager.Instance().CurrentMapData.resourceProducingRecords.Find(r => r.Uid == storage.id));
+            Assert.Equal(1100f, storage.Mana);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }

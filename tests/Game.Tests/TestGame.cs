@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,8 +26,9 @@ public static class TestGame
         Directory.CreateDirectory(data);
         Application.persistentDataPath = data;
         NetMessageCenter.Instance.CleanAndRestartNetwork();
-        // A new start of the player logs in again.
+        // A new start of the player logs in again and makes its role anew.
         Level.bNeedLogin = true;
+        typeof(Level).GetField("_playerRoleCopy", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Scenes.RegisterAll();
         Application.LoadLevel("ui_platform");
         RunFramesUntil(() =>
