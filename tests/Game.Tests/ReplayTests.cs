@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using MelnoRel.Replays;
+using Message;
 using UnityEngine;
 using Xunit;
 
@@ -52,7 +53,7 @@ public class ReplayTests
             byte[] blob = WriteReplay(10f, 190f);
             ConfigManager.Instance.NowScene = scene;
 
-            ReplaySaveLoad reader = new ReplaySaveLoad(new Role(), new Role());
+            ReplaySaveLoad reader = new ReplaySaveLoad(village, village);
             reader.FillOpDatas(blob);
 
             Assert.False(reader.IsVersionWrong);
@@ -76,11 +77,55 @@ public class ReplayTests
             Assert.Equal(FillZipTool.UnZipBytes(blob, "OPS"), FillZipTool.UnZipBytes(reader.GetOpDatas(), "OPS"));
             ConfigManager.Instance.NowScene = scene;
             Assert.Equal(village.BuildingList.ConvertAll(b => b.id + ":" + b.BuildingType + ":" + b.BuildingLevel),
-                Records<Message.RecordBuildingInfoMacro>(reader, "_buildingRecords").ConvertAll(r => r.Uid + ":" + r.BuildingType + ":" + r.Level));
-            Assert.Equal(village.AdorningManager.AdorningList.Count, Records<Message.RecordAdorningMacro>(reader, "_adorningRecords").Count);
-            Assert.Equal(village.SundriesManager.SundryList.Count, Records<Message.RecordSundryMacro>(reader, "_sundryRecords").Count);
+                Records<RecordBuildingInfoMacro>(reader, "_buildingRecords").ConvertAll(r => r.Uid + ":" + r.BuildingType + ":" + r.Level));
+            Assert.Equal(village.AdorningManager.AdorningList.Count, Records<RecordAdorningMacro>(reader, "_adorningRecords").Count);
+            Assert.Equal(village.SundriesManager.SundryList.Count, Records<RecordSundryMacro>(reader, "_sundryRecords").Count);
             Assert.NotEmpty(village.AdorningManager.AdorningList);
             Assert.NotEmpty(village.SundriesManager.SundryList);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// The neighbour the server seeds logs in and reports an attack on the player's village with
+    /// the given replay, as the neighbour's own client would; gives the battle's id.
+    /// </summary>
+    private static short NeighbourAttacks(GameServer server, byte[] replay, int gold)
+    {
+        List<AbstractNetMessage> login = server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, "0", "Neighbour", string.Empty, 0) });
+        GcLoginResult result = (GcLoginResult)login[0];
+        List<AbstractNetMessage> target = server.Game.Process(result.SessionId, new List<AbstractNetMessage> { new CgAttackAppointTarget(result.PlayerId, MapDataCollection.PlayerId) });
+        short battleId = ((GcAttackTargetInfo)target[0]).BattleId;
+        BattleReportMacro report = new BattleReportMacro(true, 0.5f, gold, 20, 0, null, null, false, null, 1, false, 0, 0);
+        server.Game.Process(result.SessionId, new List<AbstractNetMessage> { new CgReportBattle(result.PlayerId, MapDataCollection.PlayerId, battleId, 0, -1, report, replay, 180) });
+        return battleId;
+    }
+
+    /// <summary>
+    /// Job 25: the replay button of a defence log fetches the battle's replay from the server; the
+    /// replay scene builds the village it was fought on, drops the recorded troops and plays to
+    /// the end, where its button offers to play again.
+    /// </summary>
+    [Fact]
+    public void AReplayFetchedFromTheServerPlaysInTheReplayScene()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            List<string> layout = Level.Instance.PlayerRole.BuildingList.ConvertAll(b => b.id + ":" + b.BuildingType);
+            short battleId = NeighbourAttacks(server, WriteReplay(0f, 6f), 100);
+
+            BattleLogManager.Instance.SendGetBattleReplay(battleId);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_003" && ((SceneReplay)Level.Instance.gameScene).Replay != null);
+            Replay replay = ((SceneReplay)Level.Instance.gameScene).Replay;
+            Assert.Equal(layout, Level.Instance.DefendRole.BuildingList.ConvertAll(b => b.id + ":" + b.BuildingType));
+            ReplayViewInterface view = (ReplayViewInterface)Level.Instance.interfaceView;
+            TestGame.RunFramesUntil(() => replay.IsPlay());
+            TestGame.RunFramesUntil(() => !replay.IsPlay() && view.xType.text == Localization.instance.Get("REPLAY_PLAYAGAIN"));
+            Assert.Equal(2, Level.Instance.AttackRole.Troops.dropedSoldiers.Count);
         }
         finally
         {
