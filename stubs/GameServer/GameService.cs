@@ -294,6 +294,16 @@ public class GameService
         case MessageType.CG_CHANGE_ACTIVE_HERO:
             player.RoleRecord.CurrentActiveHeroName = ((CgChangeActiveHero)message).CurrentActiveHeroName;
             break;
+        case MessageType.CG_RECORD_STAGE_LEVEL_INFO:
+            {
+                // 关卡进度：同一关换成新的，登录时随角色记录回给客户端
+                RecordStageLevelInfoMacro stage = ((CgRecordStageLevelInfo)message).RecordStageLevelInfo;
+                List<RecordStageLevelInfoMacro> stages = new List<RecordStageLevelInfoMacro>(player.RoleRecord.StageLevelInfoList);
+                stages.RemoveAll(s => s.Uid == stage.Uid);
+                stages.Add(stage);
+                player.RoleRecord.StageLevelInfoList = stages.ToArray();
+            }
+            break;
         case MessageType.CG_SWITCH_HERO_EQUIP:
             {
                 CgSwitchHeroEquip msg = (CgSwitchHeroEquip)message;

@@ -90,4 +90,40 @@ public class BattleTests
             TestGame.Stop(server);
         }
     }
+
+    /// <summary>
+    /// Job 24: the stage button plays the first stage on its map file; three footmen take the mana
+    /// well, the town hall and the storage (60%), and the surrender ends it with two stars, which the
+    /// server keeps for the next login.
+    /// </summary>
+    [Fact]
+    public void StageBattleOnItsMapEndsWithItsStarsKeptByTheServer()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            SceneAttack scene = EnterBattle("StageButton");
+            Assert.Equal(new[] { 1, 4, 5, 6, 12 }, Level.Instance.DefendRole.BuildingList.Select(b => b.BuildingType).OrderBy(t => t));
+
+            for (int i = 0; i < 3; i++)
+            {
+                Drop(scene, TroopName.Footman, new Vector3(14 + i, 0, -14));
+            }
+            TestGame.RunFramesUntil(() => Level.Instance.DefendRole.BuildingTotalDamagePercent() >= 0.6f);
+            Assert.True(Level.Instance.DefendRole.BuildingMain.IsDestroyed());
+            int stage = LevelStageConfig.AttackMapID;
+            scene.AttackView.OnSurrenderConfirm(0);
+
+            PlayerVillage player = server.Game.FindPlayer(MapDataCollection.PlayerId);
+            TestGame.RunFramesUntil(() => player.RoleRecord.StageLevelInfoList.Length > 0);
+            RecordStageLevelInfoMacro record = player.RoleRecord.StageLevelInfoList.Single();
+            Assert.Equal(stage, record.Uid);
+            Assert.Equal(2, record.StarNumber);
+            Assert.True(record.IsFinish);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
