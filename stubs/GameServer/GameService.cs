@@ -349,6 +349,9 @@ public class GameService
         case MessageType.CG_CRYSTAL_COST:
             player.RoleRecord.Crystal -= ((CgCrystalCost)message).CostCount;
             break;
+        case MessageType.CG_CHANGE_NICK_NAME:
+            player.NickName = ((CgChangeNickName)message).NickName;
+            break;
         case MessageType.CG_BIND_USER_PASSWORD:
             {
                 CgBindUserPassword msg = (CgBindUserPassword)message;
@@ -807,14 +810,32 @@ public class GameService
         produced.Gold = 0;
         produced.Energy = 0;
         produced.LastCheckedTime = collect.CollectTime;
-        RecordResourceProducingMacro storage = Storage(player, mine.BuildingType == 4 ? 6 : 7);
-        if (storage != null && mine.BuildingType == 4)
+        // 和客户端一样：先放进大本营，满了再放进仓库
+        bool gold = mine.BuildingType == 4;
+        float value = collect.ResourceValue;
+        RecordBuildingInfoMacro main = player.Buildings.Find(b => b.BuildingType == 1);
+        if (main != null)
         {
-            storage.Gold += collect.ResourceValue;
+            MainBuildingProperty property = Tables().MainBuildingPropertyData.GetPropertyByKeyName(main.Level);
+            RecordResourceProducingMacro held = player.ResourceProducing.Find(r => r.Uid == main.Uid);
+            if (held == null)
+            {
+                held = new RecordResourceProducingMacro(main.Uid, 0, 0f, 0f);
+                player.ResourceProducing.Add(held);
+            }
+            float real = Math.Max(0f, Math.Min(value, gold ? property.GoldCapacity - held.Gold : property.ManaCapacity - held.Energy));
+            held.Gold += gold ? real : 0f;
+            held.Energy += gold ? 0f : real;
+            value -= real;
+        }
+        RecordResourceProducingMacro storage = Storage(player, gold ? 6 : 7);
+        if (storage != null && gold)
+        {
+            storage.Gold += value;
         }
         else if (storage != null)
         {
-            storage.Energy += collect.ResourceValue;
+            storage.Energy += value;
         }
     }
 

@@ -12,6 +12,16 @@ public class SessionTests
         UnityEngine.PlayerLoop.Reset();
     }
 
+    // A button calls back in its next update, and takes a second click only 0.2 s later.
+    static void Click(GameObject button)
+    {
+        Assert.True(UICamera.Click(button));
+        for (int i = 0; i < 8; i++)
+        {
+            PlayerLoop.RunFrame();
+        }
+    }
+
     /// <summary>
     /// The gold and mana the server keeps in the storages' records reach the storages, the role's
     /// totals and the HUD; a mine's record keeps its time, so it has made nothing in the boot.
@@ -56,6 +66,37 @@ public class SessionTests
             storage.AddMana(100);
             storage.ReadFuncRecord(RecordManager.Instance().CurrentMapData.resourceProducingRecords.Find(r => r.Uid == storage.id));
             Assert.Equal(1100f, storage.Mana);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// Job 5: a blank name is refused; a name typed in the change-name panel becomes the role's at
+    /// once and the server's with the message.
+    /// </summary>
+    [Fact]
+    public void ANameTypedInTheChangeNamePanelBecomesTheRolesAndTheServers()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            string before = Level.Instance.PlayerRole.NickName;
+            PanelChangeName panel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/Login/ViewChangeName"))).AddComponent<PanelChangeName>();
+            panel.RefreshItems();
+            UICamera.Type(panel.newName.gameObject, "  ");
+            Click(panel.btnChange.gameObject);
+            Assert.Equal(before, Level.Instance.PlayerRole.NickName);
+
+            panel.newName.text = string.Empty;
+            UICamera.Type(panel.newName.gameObject, "Hero");
+            Click(panel.btnChange.gameObject);
+            Assert.Equal("Hero", Level.Instance.PlayerRole.NickName);
+            Assert.Equal("Hero", panel.currrentName.text);
+            PlayerVillage village = server.Game.FindPlayer(MapDataCollection.PlayerId);
+            TestGame.RunFramesUntil(() => village.NickName == "Hero");
         }
         finally
         {
