@@ -427,7 +427,7 @@ public class GameService
             break;
         case MessageType.CG_GET_PLAYER_DETAILS:
             {
-                PlayerVillage target = FindPlayer(((CgGetPlayerDetails)message).Uid);
+                PlayerVillage target = FindPlayer(((CgGetPlayerDetails)message).PlayerId);
                 if (target != null)
                 {
                     reply.Add(target.ToPlayerDetails());
