@@ -26,8 +26,9 @@ public static class TestGame
         Directory.CreateDirectory(data);
         Application.persistentDataPath = data;
         NetMessageCenter.Instance.CleanAndRestartNetwork();
-        // A new start of the player logs in again and makes its role anew.
+        // A new start of the player logs in again and makes its role and heroes anew.
         Level.bNeedLogin = true;
+        HeroManager.Clear();
         typeof(Level).GetField("_playerRoleCopy", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Scenes.RegisterAll();
         Application.LoadLevel("ui_platform");
