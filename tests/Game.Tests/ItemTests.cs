@@ -27,6 +27,18 @@ public class ItemTests
         return server.Game.FindPlayer(MapDataCollection.PlayerId);
     }
 
+    // The hero comes out of the shrine a few frames after the village shows.
+    static HeroBase ActiveHero()
+    {
+        TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.CurActiveHero != null);
+        return Level.Instance.PlayerRole.CurActiveHero;
+    }
+
+    static RecordHeroInfoMacro HeroRecord(GameServer server, HeroBase hero)
+    {
+        return Array.Find(Record(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)hero.HeroName);
+    }
+
     static int ServerCount(GameServer server, int itemId)
     {
         ItemMacro item = Record(server).Items.Find(x => x.ItemId == itemId);
@@ -78,7 +90,7 @@ public class ItemTests
         GameServer server = TestGame.Boot();
         try
         {
-            HeroBase hero = Level.Instance.PlayerRole.CurActiveHero;
+            HeroBase hero = ActiveHero();
             ItemBagManager bag = Level.Instance.PlayerRole.ItemBagManager;
             ViewRuneEquip view = (ViewRuneEquip)UIManager.Instance.GetViewByType(typeof(ViewRuneEquip));
             // The rune grid's cell prefab, which the art would give.
@@ -91,7 +103,7 @@ public class ItemTests
             Click(view, "OnOperateButtonClicked", (int)RuneMsg.RuneOperateType.EuiptHeroRune);
             TestGame.RunFramesUntil(() => hero.runeManager.GetSlotAtIdx(0).HasRuneInSlot());
             Assert.Equal(1, hero.runeManager.GetSlotAtIdx(0).RuneId);
-            HeroSlotInfoMarco slot = Array.Find(Record(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)hero.HeroName).HeroSlotList[0];
+            HeroSlotInfoMarco slot = HeroRecord(server, hero).HeroSlotList[0];
             Assert.Equal(1, slot.RuneIdEquiped);
             Assert.Equal(2, bag.GetItemCountById(RuneItem));
             Assert.Equal(2, ServerCount(server, RuneItem));
@@ -133,5 +145,85 @@ public class ItemTests
         {
             TestGame.Stop(server);
         }
+    }
+
+    [Fact]
+    public void TheStoresSwordIsEquippedTheStoreExpandedAndTheSwordSold()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            Role role = Level.Instance.PlayerRole;
+            InventoryManager inventory = role.InvetoryManager;
+            HeroBase hero = ActiveHero();
+            PanelInventory panel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/Inventory"))).GetComponent<PanelInventory>();
+            panel.btnPrefabs = (GameObject)Resources.Load("ui/InventoryButton");
+            panel.btnPrefabs.GetComponent<ItemInventoryBtn>();
+            panel.RefreshItemsByData(null, InventoryFilterType.All);
+            Assert.Equal(1, inventory.EquipmentCount);
+
+            Click(panel, "OnEquipClicked", 1);
+            Assert.Equal(1, hero.EquipmentPackage.EquipmentIndex);
+            TestGame.RunFramesUntil(() => HeroRecord(server, hero).EquipmentIndex == 1);
+
+            // The store's one paid slot, confirmed in its price box.
+            ViewInventoryMain view = (ViewInventoryMain)UIManager.Instance.GetViewByType(typeof(ViewInventoryMain));
+            int crystal = role.Crystal;
+            Click(view, "Expand");
+            Assert.Equal(21, inventory.CurrentSlot);
+            TestGame.RunFramesUntil(() => Record(server).RoleRecord.MaxEquipmentCount == 21);
+            Assert.Equal(crystal - 10, role.Crystal);
+            Assert.Equal(role.Crystal, Record(server).RoleRecord.Crystal);
+
+            // Selling the worn sword takes it off the hero too.
+            Click(panel, "OnSellEquipConfirm", 1);
+            Assert.Equal(0, inventory.EquipmentCount);
+            Assert.Equal(-1, hero.EquipmentPackage.EquipmentIndex);
+            TestGame.RunFramesUntil(() => Record(server).RoleRecord.EquipmentInfoList.Length == 0 && HeroRecord(server, hero).EquipmentIndex == -1);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void TheGambleAsksMoreGoldThanTheStoragesHoldAndRollsNothing()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            ResourceManager resources = Level.Instance.PlayerRole.ResourceManager;
+            Assert.True(resources.GoldCapacity < ViewGamble.GambleCost);
+            int gold = resources.Gold;
+            ViewGamble._equipmentInfo = null;
+            ViewGamble view = (ViewGamble)UIManager.Instance.GetViewByType(typeof(ViewGamble));
+
+            Click(view, "OnGambleClick");
+            Assert.Null(ViewGamble._equipmentInfo);
+            Assert.Equal(gold, resources.Gold);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    // The roll draws only what a hero of the level may use and was not excluded.
+    [Fact]
+    public void TheGambleRollKeepsToTheHerosLevelAndLeavesOutExcludedNames()
+    {
+        System.Collections.IEnumerator load = CharacterDefineData.Instance.LoadData();
+        while (load.MoveNext())
+        {
+        }
+        EquipmentDropRule2nd rule = EquipmentDropRule2nd.Instance;
+        Assert.Null(rule.getNextDrop(0, 0f, null));
+        for (int i = 0; i < 20; i++)
+        {
+            EquipmentInfo drop = rule.getNextDrop(1, 50f, new System.Collections.Generic.List<int> { (int)AutoGenerate.Type.EquipName.IronSword });
+            Assert.Equal((int)AutoGenerate.Type.EquipName.LuckyCharm, drop.EquipName);
+        }
+        Assert.Null(rule.getNextDrop(1, 0f, new System.Collections.Generic.List<int> { 1, 2 }));
     }
 }
