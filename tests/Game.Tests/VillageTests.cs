@@ -1,0 +1,209 @@
+using System;
+using AutoGenerate.Type;
+using Message;
+using UnityEngine;
+using Xunit;
+
+// Village building jobs from the village the game boots into, each through the client's own entry
+// and the batched sync to the server stand-in.
+public class VillageTests
+{
+    // Each test starts from no objects, no builders and the true time, as a new start of the
+    // player does: the send and idle clocks of the test before ran on a clock moved ahead.
+    public VillageTests()
+    {
+        UnityEngine.PlayerLoop.Reset();
+        WorkerManage.Instance.Clean();
+        TimerManager.DiffMillisecondWithServer = 0;
+        TimerManager.DiffSecondWithServer = 0;
+        MapChangesetCollection.Instance().RecordStartRefeshAndAddMsgTime();
+        PlayerNetStateManager.getInstance().ResetNetState();
+    }
+
+    static Role Player
+    {
+        get { return Level.Instance.PlayerRole; }
+    }
+
+    static PlayerVillage Record(GameServer server)
+    {
+        return server.Game.FindPlayer(MapDataCollection.PlayerId);
+    }
+
+    static T First<T>() where T : BuildingBase
+    {
+        return (T)Player.BuildingList.Find(b => b is T);
+    }
+
+    // Lets the given seconds go by on the game's clock; past 90 s the batched sync is due.
+    static void Pass(int seconds)
+    {
+        TimerManager.DiffMillisecondWithServer += seconds * 1000L;
+        TimerManager.DiffSecondWithServer += seconds;
+    }
+
+    // The gold the server's record keeps in the building.
+    static float ServerGold(GameServer server, int uid)
+    {
+        RecordResourceProducingMacro record = Record(server).ResourceProducing.Find(r => r.Uid == uid);
+        return record == null ? 0 : record.Gold;
+    }
+
+    // A press on the ground at from, a move to to over a few frames, and the release there.
+    static void Touch(Vector3 from, Vector3 to)
+    {
+        Input.SetMousePosition(Camera.mainCamera.WorldToScreenPoint(from));
+        Input.SetMouseButton(0, true);
+        PlayerLoop.RunFrame();
+        for (int step = 1; step <= 5; step++)
+        {
+            Input.SetMousePosition(Camera.mainCamera.WorldToScreenPoint(Vector3.Lerp(from, to, step / 5f)));
+            PlayerLoop.RunFrame();
+        }
+        Input.SetMouseButton(0, false);
+        PlayerLoop.RunFrame();
+    }
+
+    // Places a building of the type from the store and confirms it on the build menu.
+    static BuildingBase Place(BuildingType type)
+    {
+        BuildingBase building = ((SceneBuilding)Level.Instance.gameScene).BuildABuilding((int)type);
+        UICamera.Click(Level.Instance.menuBuild.btnOk.gameObject);
+        PlayerLoop.RunFrame();
+        return building;
+    }
+
+    [Fact]
+    public void PlacingAStoreBuildingPaysItsCostAndTheServerKeepsIt()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            float mana = Player.ResourceManager.Mana;
+            BuildingBase mine = Place(BuildingType.GoldMine);
+
+            TestGame.RunFramesUntil(() => Record(server).FindBuilding(mine.id) != null);
+            Assert.True(mine.IsCreated());
+            Assert.True(mine.IsUpgrading());
+            Assert.Equal(mana - mine.GetBuildingDefines().BuildingCost, Player.ResourceManager.Mana);
+            Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
+            RecordBuildingInfoMacro record = Record(server).FindBuilding(mine.id);
+            Assert.Equal((int)BuildingType.GoldMine, record.BuildingType);
+            Assert.Equal(0, record.Level);
+            Assert.Equal(mine.Position.x, record.Position_x);
+            Assert.Equal(mine.Position.z, record.Position_z);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void HiringABuilderBuildsAWorkerShackForCrystalsThatBringsOneMoreBuilder()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            int workers = WorkerManage.Instance.GetWorkerTotal;
+            int cost = WorkerManage.Instance.GetNextWorkerShackCost();
+            int crystal = Player.Crystal;
+            BuildingBase shack = Place(BuildingType.WorkerShack);
+            Assert.Equal(crystal - cost, Player.Crystal);
+
+            Pass(91);
+            TestGame.RunFramesUntil(() => Record(server).FindBuilding(shack.id) != null && Record(server).FindBuilding(shack.id).Level == 1);
+            Assert.Equal(1, shack.BuildingLevel);
+            Assert.Equal(workers + 1, WorkerManage.Instance.GetWorkerTotal);
+            Assert.Equal(2, Record(server).Buildings.FindAll(b => b.BuildingType == (int)BuildingType.WorkerShack).Count);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void DraggingABuildingMovesItAndTheBatchTellsTheServerThenTheLayoutIsBackedUp()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            BuildingBase barracks = First<BuildingBarracks>();
+            // Held by its corner that no other building covers: a tap selects it, a drag moves it
+            // by whole build cells.
+            Vector3 from = barracks.Position + new Vector3(1, 0, 4);
+            Vector3 to = barracks.Position + new Vector3(40, 0, 0);
+            Touch(from, from);
+            Touch(from, from + new Vector3(40, 0, 0));
+            Assert.Equal(to, barracks.Position);
+            Assert.True(Player.IsBuildLayoutChanged());
+
+            Pass(91);
+            TestGame.RunFramesUntil(() => Record(server).FindBuilding(barracks.id).Position_x == to.x);
+            Assert.Equal(to.z, Record(server).FindBuilding(barracks.id).Position_z);
+
+            // The player saves the layout; the server's answer clears the changed mark.
+            Player.BackupBuildLayout();
+            TestGame.RunFramesUntil(() => !Player.IsBuildLayoutChanged());
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void CollectingAMineMovesItsGoldIntoTheStorageHereAndOnTheServer()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            BuildingGoldMine mine = First<BuildingGoldMine>();
+            BuildingMain main = First<BuildingMain>();
+            BuildingGoldStorage storage = First<BuildingGoldStorage>();
+            float gold = Player.ResourceManager.Gold;
+
+            // A minute and a half of production; the sync that falls due goes out with nothing
+            // collected yet.
+            Pass(91);
+            TestGame.RunFramesUntil(() => mine.Gold >= 1);
+            int mined = mine.Resource;
+            mine.OnCollect(0);
+            Assert.Equal(gold + mined, Player.ResourceManager.Gold);
+
+            // The server keeps the gold where the client put it: the town hall first, then the
+            // storage.
+            Pass(91);
+            TestGame.RunFramesUntil(() => ServerGold(server, main.id) + ServerGold(server, storage.id) == gold + mined);
+            Assert.Equal(main.Gold, ServerGold(server, main.id));
+            Assert.Equal(storage.Gold, ServerGold(server, storage.id));
+            Assert.Equal(0, ServerGold(server, mine.id));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void RemovingAnObstaclePaysForItAndTheServerDropsItWhenItIsCleared()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            SundryBase obstacle = Player.SundriesManager.SundryList.Find(s => Record(server).Sundries.Exists(r => r.Uid == s.id));
+            float gold = Player.ResourceManager.Gold;
+            obstacle.StartRemove();
+            Assert.Equal(gold - obstacle.RemoveCost, Player.ResourceManager.Gold);
+
+            Pass(91);
+            TestGame.RunFramesUntil(() => !Record(server).Sundries.Exists(r => r.Uid == obstacle.id));
+            Assert.DoesNotContain(obstacle, Player.SundriesManager.SundryList);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+}
