@@ -485,7 +485,20 @@ public class GameService
             reply.Add(new GcClaimActivityQuestResult(((CgClaimActivityQuest)message).InstId, true, 0));
             break;
         case MessageType.CG_BUY_PROPS:
-            reply.Add(new GcBuyPropsResult(true, ((CgBuyProps)message).PropsType));
+            {
+                // 道具：表里的水晶价钱，买到的是LimitTime秒的增益，先发增益再发结果
+                PayPropsDefines props = Tables().PayPropsDefinesData.GetPropertyByKeyName((PayPropsType)((CgBuyProps)message).PropsType);
+                int cost = props != null && props.CostType == CostType.Crystal ? props.Cost : 0;
+                bool bought = props != null && player.RoleRecord.Crystal >= cost;
+                if (bought)
+                {
+                    long now = Now();
+                    player.RoleRecord.Crystal -= cost;
+                    reply.Add(new GcTimeBuffUpdatedList(new[] { new TimeBuffMacro((int)props.BuffType, new[] {
+                        new TimeBuffEffectorMacro((int)AffectReason.payTool, props.RateValue, props.FixedValue, now, now + props.LimitTime * 1000L) }) }, new int[0]));
+                }
+                reply.Add(new GcBuyPropsResult(bought, ((CgBuyProps)message).PropsType));
+            }
             break;
         case MessageType.CG_BUY_SHIELD:
             {

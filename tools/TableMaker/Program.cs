@@ -414,6 +414,14 @@ static class Program
             m.ShieldShopConfigData.ShieldShopConfigList.Add(Row<ShieldShopConfig>(
                 "ID", id, "Length", 24f * id, "CoolDown", 24f * id, "Cost", 100 * id));
         }
+        // Two gem packs of the default store, the crystal shop's first rows.
+        for (int pack = 1; pack <= 2; pack++)
+        {
+            m.IAPConfigData.IAPConfigList.Add(Row<IAPConfig>(
+                "type_id", "Gem" + pack, "product_platform", IAPChecker.DefaultIAPPlatform, "product_id", "gem_pack_" + pack,
+                "gem", 500 * pack, "title", "IAP_GEM_" + pack, "pp_money", 6 * pack, "item_type", (int)IAPChecker.IAP_ITEM_TYPE.GEM,
+                "item_param", string.Empty));
+        }
         m.RunePropertyData.RunePropertyList.Add(Row<RuneProperty>(
             "Id", 1, "RuneName", "DpsBuff", "Level", 1, "UseTarget", RuneUseTargetType.Hero, "EffectTarget", RuneEffectTargetType.Hero,
             "EffectType", RuneEffectType.DpsBuff, "Parameters", new[] { "0.1" }, "Icon", "DpsBuff", "Description", "RUNE_DPSBUFF"));
