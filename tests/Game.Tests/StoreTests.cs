@@ -178,7 +178,7 @@ public class StoreTests
             Assert.Equal(crystal - shield.Cost, Level.Instance.PlayerRole.Crystal);
             Assert.Equal(crystal - shield.Cost, village.RoleRecord.Crystal);
             Assert.InRange(MapDataCollection.TimerShieldLeft.RealTimeLeft, shield.Length * 3600 - 5, shield.Length * 3600);
-            Assert.Equal(PlayerVillage.SecondsLeft(village.ShieldEndTime), shield.Length * 3600, 5.0);
+            Assert.InRange(PlayerVillage.SecondsLeft(village.ShieldEndTime), shield.Length * 3600 - 5, shield.Length * 3600);
 
             System.Threading.Thread.Sleep(250);
             Click(row.btnBuy.gameObject);
