@@ -28,6 +28,8 @@ public static class TestGame
         NetMessageCenter.Instance.CleanAndRestartNetwork();
         // A new start of the player logs in again and makes its role and heroes anew.
         Level.bNeedLogin = true;
+        // The loading scene goes on to the village, not to the scene an earlier test went to.
+        LevelLoading.nextLevel = "ui_001";
         HeroManager.Clear();
         typeof(Level).GetField("_playerRoleCopy", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Scenes.RegisterAll();
