@@ -122,6 +122,8 @@ public class BuildingBase : ActorBase, IActorMove
         _buildingSize = buildSize;
         CreateTile(_tileMap, pos, ((BuildingType)_buildingType).ToString(), buildSize, blockSize);
         runeManager.Init(this);
+        // A building's one rune slot is never locked; CanEquipRune decides whether it is offered.
+        runeManager.SetUnlockSlot(0);
     }
 
     /// <summary>

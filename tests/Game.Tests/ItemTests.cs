@@ -85,7 +85,7 @@ public class ItemTests
     }
 
     [Fact]
-    public void ARuneFromTheBagIsEquippedToAnOpenHeroSlot()
+    public void ARuneFromTheBagIsEquippedToAnOpenHeroSlotAndOnlyThere()
     {
         GameServer server = TestGame.Boot();
         try
@@ -107,6 +107,18 @@ public class ItemTests
             Assert.Equal(1, slot.RuneIdEquiped);
             Assert.Equal(2, bag.GetItemCountById(RuneItem));
             Assert.Equal(2, ServerCount(server, RuneItem));
+
+            // Slot 1 asks for level 2: a level 1 hero is told so and is offered no unlock.
+            Click(view, "OnPageButton", 1);
+            Assert.True(hero.runeManager.IsSlotLock(1));
+            Assert.False(view.ButtonOperate.gameObject.activeSelf);
+
+            // A building's slot is open to equip, but the hero rune is not offered there.
+            BuildingBase shrine = Level.Instance.PlayerRole.GetBuildingByType((int)AutoGenerate.Type.BuildingType.Shrine);
+            view.OpenByBuilding(shrine);
+            Assert.True(view.ButtonOperate.gameObject.activeSelf);
+            Assert.True(view.LabelNoRuneEquip.gameObject.activeSelf);
+            Assert.False(view.RootSelectRune.activeSelf);
         }
         finally
         {
