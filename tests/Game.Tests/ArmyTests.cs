@@ -15,6 +15,15 @@ public class ArmyTests
         UnityEngine.PlayerLoop.Reset();
     }
 
+    // The village once its loading has ended (a second after the HUD shows): only then does it
+    // save to the server.
+    static GameServer Boot()
+    {
+        GameServer server = TestGame.Boot();
+        TestGame.RunFramesUntil(() => Level.Instance.IsInited());
+        return server;
+    }
+
     static Role Player
     {
         get { return Level.Instance.PlayerRole; }
@@ -54,7 +63,7 @@ public class ArmyTests
     [Fact]
     public void TrainedFootmanIsPaidGoesFromTheQueueIntoTheCampAndTheSyncTellsTheServer()
     {
-        GameServer server = TestGame.Boot();
+        GameServer server = Boot();
         try
         {
             BuildingBarracks barracks = First<BuildingBarracks>();
@@ -74,6 +83,125 @@ public class ArmyTests
             Assert.Empty(barracks.ProducingQueue);
             Assert.Equal(-1, barracks.ProducingSoldierType);
             Assert.Empty(Array.Find(Record(server).TroopProducing, b => b.Uid == barracks.id).ProducingQueue);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void FinishingTrainingNowTakesTheCrystalsOfItsTimeAndHousesTheQueueAtOnceHereAndOnTheServer()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingBarracks barracks = First<BuildingBarracks>();
+            BuildingCamp camp = First<BuildingCamp>();
+            int inCamp = camp.GetSoldierNum((int)TroopName.Footman);
+            Player.ResourceManager.AddMana(100);
+            barracks.AddSoldier((int)TroopName.Footman);
+            barracks.AddSoldier((int)TroopName.Footman);
+            barracks.AddSoldier((int)TroopName.Footman);
+            int crystal = Player.Crystal;
+
+            // As the finish-now button prices it: the queue's time left, in crystals.
+            float seconds = barracks.TotalLeftTrainingTime() / 1000.0f;
+            int cost = ResourceManager.NeedCostCrystal2Speed(seconds);
+            barracks.SpeedTraining(seconds, cost);
+
+            Assert.Equal(crystal - cost, Player.Crystal);
+            Assert.Equal(inCamp + 3, camp.GetSoldierNum((int)TroopName.Footman));
+            Assert.Empty(barracks.ProducingQueue);
+            TestGame.RunFramesUntil(() => Record(server).RoleRecord.Crystal == crystal - cost);
+            TestGame.RunFramesUntil(() => CampCount(server, camp.id, TroopName.Footman) == inCamp + 3);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void RemovingATroopFromTheQueueGivesItsCostBackAndItIsNeverTrained()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingBarracks barracks = First<BuildingBarracks>();
+            BuildingCamp camp = First<BuildingCamp>();
+            int footmen = camp.GetSoldierNum((int)TroopName.Footman);
+            int snipers = camp.GetSoldierNum((int)TroopName.Sniper);
+            Player.ResourceManager.AddMana(200);
+            barracks.AddSoldier((int)TroopName.Footman);
+            barracks.AddSoldier((int)TroopName.Sniper);
+            int mana = Player.ResourceManager.Mana;
+
+            // The queue slot's remove button: a type behind the one in training is taken by type.
+            Assert.True(barracks.RemoveSoldier((int)TroopName.Sniper));
+
+            Assert.Equal(mana + Player.ResearchCenterManager.GetTroopData((int)TroopName.Sniper).TrainingCost, Player.ResourceManager.Mana);
+            Assert.Equal(new List<int> { (int)TroopName.Footman }, barracks.ProducingQueue);
+            Pass(91);
+            TestGame.RunFramesUntil(() => CampCount(server, camp.id, TroopName.Footman) == footmen + 1);
+            Assert.Equal(snipers, CampCount(server, camp.id, TroopName.Sniper));
+            Assert.Equal(snipers, camp.GetSoldierNum((int)TroopName.Sniper));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void TrainingStopsWhenTheCampsAreFullAndTheRestWaitsInTheQueue()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingBarracks barracks = First<BuildingBarracks>();
+            BuildingCamp camp = First<BuildingCamp>();
+            int room = Player.CampManager.GetLeftHouseSpace();
+            int inCamp = camp.GetSoldierNum((int)TroopName.Footman);
+            Player.ResourceManager.AddMana(500);
+            for (int i = 0; i <= room; i++)
+            {
+                Assert.True(barracks.AddSoldier((int)TroopName.Footman));
+            }
+
+            Pass(91);
+            TestGame.RunFramesUntil(() => CampCount(server, camp.id, TroopName.Footman) == inCamp + room);
+            Assert.Equal(inCamp + room, camp.GetSoldierNum((int)TroopName.Footman));
+            Assert.Equal(0, Player.CampManager.GetLeftHouseSpace());
+            Assert.Equal(new List<int> { (int)TroopName.Footman }, barracks.ProducingQueue);
+            Assert.Equal(1, barracks.ProducingNum[0]);
+            Assert.Equal(1, Array.Find(Record(server).TroopProducing, b => b.Uid == barracks.id).ProducingNum[0].Value);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void TheBarracksRefusesATroopItsQueueHasNoRoomForAndTakesNoMana()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingBarracks barracks = First<BuildingBarracks>();
+            int length = barracks.GetPropertyData(barracks.BuildingLevel).QueueLength;
+            Player.ResourceManager.AddMana(1000);
+            for (int i = 0; i < length; i++)
+            {
+                Assert.True(barracks.AddSoldier((int)TroopName.Footman));
+            }
+            int mana = Player.ResourceManager.Mana;
+
+            Assert.False(barracks.AddSoldier((int)TroopName.Footman));
+            Assert.Equal(mana, Player.ResourceManager.Mana);
+            Assert.Equal(length, barracks.LengthNow);
+            Assert.Equal(length, barracks.ProducingNum[0]);
         }
         finally
         {
