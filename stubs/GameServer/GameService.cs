@@ -242,6 +242,19 @@ public class GameService
                 player.RoleRecord.Crystal -= msg.CostCrystal;
             }
             break;
+        case MessageType.CG_REFILL_TRAP:
+            {
+                // 补满的次数按表里每次的水晶价钱收
+                CgRefillTrap msg = (CgRefillTrap)message;
+                RecordTrapInfoMacro trap = player.Traps.Find(t => t.Uid == msg.Uid);
+                building = player.FindBuilding(msg.Uid);
+                if (trap != null && building != null)
+                {
+                    trap.Num += msg.RefillNum;
+                    player.RoleRecord.Crystal -= Tables().TrapPropertyData.GetPropertyByKeyName(building.Level).FillOneCost * msg.RefillNum;
+                }
+            }
+            break;
         case MessageType.CG_COLLECT_RESOURCES:
             foreach (CollectResourceMacro collect in ((CgCollectResources)message).CollectEntitys ?? new CollectResourceMacro[0])
             {

@@ -22,6 +22,7 @@ public class PlayerVillage
     public RecordTroopTechnologyMacro TroopTechnology;
     public List<RecordSundryMacro> Sundries = new List<RecordSundryMacro>();
     public List<RecordAdorningMacro> Adornings = new List<RecordAdorningMacro>();
+    public List<RecordTrapInfoMacro> Traps = new List<RecordTrapInfoMacro>();
     public AllianceTroopMacro[] AllianceTroop = new AllianceTroopMacro[0];
     //护盾到期的时间，Unix毫秒
     public long ShieldEndTime;
@@ -59,6 +60,7 @@ public class PlayerVillage
         AddBuilding(9, 1, 20f, 13f);    // Camp
         AddBuilding(10, 1, 14f, 26f);   // Shrine
         AddBuilding(21, 1, 26f, 26f);   // WorkerShack
+        AddBuilding(19, 1, 40f, 20f);   // Trap
         foreach (RecordBuildingInfoMacro building in Buildings)
         {
             if (building.BuildingType >= 4 && building.BuildingType <= 7)
@@ -85,6 +87,8 @@ public class PlayerVillage
         Sundries.Add(new RecordSundryMacro(1, 1, 8f, 8f, 0, 0, 0));
         Sundries.Add(new RecordSundryMacro(2, 2, 32f, 32f, 0, 0, 0));
         Adornings.Add(new RecordAdorningMacro(1, 1, 30f, 8f));
+        // 陷阱在一次防守里用掉了
+        Traps.Add(new RecordTrapInfoMacro(UidOf(19), 0));
         // 表里的第一个任务：造一座金矿
         Quests[1] = new QuestMacro(1, false, null);
     }
@@ -125,14 +129,14 @@ public class PlayerVillage
             MaxUid(Buildings.ConvertAll(b => b.Uid)), ResourceProducing.ToArray(), TroopProducing, TroopProduced,
             TroopTechnology, Sundries.ToArray(), 0, MaxUid(Sundries.ConvertAll(s => s.Uid)), AllianceTroop, null,
             new AchievementMacro[0], null, Adornings.ToArray(), MaxUid(Adornings.ConvertAll(a => a.Uid)),
-            new RecordTrapInfoMacro[0], false, ChallengeCount, Now(), BattleSoul, 0);
+            Traps.ToArray(), false, ChallengeCount, Now(), BattleSoul, 0);
     }
 
     public GcGetPlayerDetails ToPlayerDetails()
     {
         return new GcGetPlayerDetails(PlayerId, NickName, Level, 0, Fame, RoleRecord, Buildings.ToArray(),
             ResourceProducing.ToArray(), TroopProducing, TroopProduced, TroopTechnology, Sundries.ToArray(),
-            AllianceTroop, Adornings.ToArray(), new RecordTrapInfoMacro[0], 0, string.Empty, 0, 0);
+            AllianceTroop, Adornings.ToArray(), Traps.ToArray(), 0, string.Empty, 0, 0);
     }
 
     public static int SecondsLeft(long endTime)

@@ -187,6 +187,29 @@ public class VillageTests
     }
 
     [Fact]
+    public void RefillingASpentTrapPaysItsCrystalsAndTheServerKeepsItsCharges()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            BuildingTrap trap = First<BuildingTrap>();
+            Assert.Equal(0, trap.TrapLeftCount);
+            int crystal = Player.Crystal;
+            int cost = trap.FillCost;
+            trap.FillingTrap();
+            Assert.Equal(trap.MaxFillCount, trap.TrapLeftCount);
+            Assert.Equal(crystal - cost, Player.Crystal);
+
+            TestGame.RunFramesUntil(() => Record(server).Traps.Find(t => t.Uid == trap.id).Num == trap.MaxFillCount);
+            Assert.Equal(Player.Crystal, Record(server).RoleRecord.Crystal);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void RemovingAnObstaclePaysForItAndTheServerDropsItWhenItIsCleared()
     {
         GameServer server = TestGame.Boot();
