@@ -93,12 +93,13 @@ public class ReplayTests
     /// The neighbour the server seeds logs in and reports an attack on the player's village with
     /// the given replay, as the neighbour's own client would; gives the battle's id.
     /// </summary>
-    private static short NeighbourAttacks(GameServer server, byte[] replay, int gold)
+    private static short NeighbourAttacks(GameServer server, byte[] replay, int gold, out long neighbourId)
     {
         List<AbstractNetMessage> login = server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, "0", "Neighbour", string.Empty, 0) });
         GcLoginResult result = (GcLoginResult)login[0];
         List<AbstractNetMessage> target = server.Game.Process(result.SessionId, new List<AbstractNetMessage> { new CgAttackAppointTarget(result.PlayerId, MapDataCollection.PlayerId) });
         short battleId = ((GcAttackTargetInfo)target[0]).BattleId;
+        neighbourId = result.PlayerId;
         BattleReportMacro report = new BattleReportMacro(true, 0.5f, gold, 20, 0, null, null, false, null, 1, false, 0, 0);
         server.Game.Process(result.SessionId, new List<AbstractNetMessage> { new CgReportBattle(result.PlayerId, MapDataCollection.PlayerId, battleId, 0, -1, report, replay, 180) });
         return battleId;
@@ -116,7 +117,8 @@ public class ReplayTests
         try
         {
             List<string> layout = Level.Instance.PlayerRole.BuildingList.ConvertAll(b => b.id + ":" + b.BuildingType);
-            short battleId = NeighbourAttacks(server, WriteReplay(0f, 6f), 100);
+            long neighbourId;
+            short battleId = NeighbourAttacks(server, WriteReplay(0f, 6f), 100, out neighbourId);
 
             BattleLogManager.Instance.SendGetBattleReplay(battleId);
             TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_003" && ((SceneReplay)Level.Instance.gameScene).Replay != null);
@@ -126,6 +128,50 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => replay.IsPlay());
             TestGame.RunFramesUntil(() => !replay.IsPlay() && view.xType.text == Localization.instance.Get("REPLAY_PLAYAGAIN"));
             Assert.Equal(2, Level.Instance.AttackRole.Troops.dropedSoldiers.Count);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+    /// <summary>
+    /// Job 26: the battle log lists the defence the server holds for the player, and the visit
+    /// button of its row shows the attacker's village, as the server keeps it.
+    /// </summary>
+    [Fact]
+    public void TheBattleLogListsTheServersDefenceAndVisitShowsTheAttackersVillage()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            long neighbourId;
+            NeighbourAttacks(server, WriteReplay(0f, 6f), 120, out neighbourId);
+            // The neighbour's village differs from the player's: it has no worker shack.
+            List<RecordBuildingInfoMacro> neighbourVillage = server.Game.FindPlayer(neighbourId).Buildings;
+            neighbourVillage.RemoveAt(neighbourVillage.Count - 1);
+            BattleLogManager.Instance.RequestBattleLogs();
+            TestGame.RunFramesUntil(() => BattleLogManager.Instance.GetBattleReportLogs().Count == 1);
+
+            ViewBattleLog view = (ViewBattleLog)UIManager.Instance.GetViewByType(typeof(ViewBattleLog));
+            GameObject rowPrefab = (GameObject)Resources.Load("ui/BattleLogRow");
+            rowPrefab.GetComponent<ItemMsgBattleLogInfo>();
+            view.panelBattleLogList.btnPrefabs = rowPrefab;
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnBattleLog"));
+            TestGame.RunFramesUntil(() => view.panelBattleLogList.GetItemButtons.Count == 1);
+            ItemMsgBattleLogInfo row = (ItemMsgBattleLogInfo)view.panelBattleLogList.GetItemButtons[0];
+            Assert.Equal("120", row.gold.text);
+            Assert.Contains("Neighbour", row.attackerName.text);
+            Assert.True(row.btnReplay.gameObject.activeSelf);
+
+            UICamera.Click(row.gameObject);
+            TestGame.RunFramesUntil(() => view.panelBattleLogList.ButtonEye.gameObject.activeSelf);
+            UICamera.Click(view.panelBattleLogList.ButtonEye.gameObject);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_005" && Level.Instance.IsInited());
+            Assert.Equal(neighbourVillage.ConvertAll(b => b.Uid + ":" + b.BuildingType),
+                Level.Instance.DefendRole.BuildingList.ConvertAll(b => b.id + ":" + b.BuildingType));
+            ViewOtherPlayerInterface visit = (ViewOtherPlayerInterface)Level.Instance.interfaceView;
+            Assert.Contains("Neighbour", visit.playerName.text);
+            Assert.Equal("2", visit.playerLv.text);
         }
         finally
         {
