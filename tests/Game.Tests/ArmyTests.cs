@@ -208,4 +208,77 @@ public class ArmyTests
             TestGame.Stop(server);
         }
     }
+
+    // A level 1 lab beside the village the server gives, which has none.
+    static BuildingResearchCenter BuildLab()
+    {
+        BuildingResearchCenter lab = (BuildingResearchCenter)BuildingFactory.CreateBuilding(Player, null, (int)BuildingType.ResearchCenter, Vector3.zero);
+        lab.BuildImmediate(new RecordBuildingInfoMacro(100, (byte)BuildingType.ResearchCenter, 1, 0, 0, 0, 0, 0, -1));
+        Player.AddBuilding(lab);
+        return lab;
+    }
+
+    static int TroopLevel(GameServer server, TroopName troop)
+    {
+        return Array.Find(Record(server).TroopTechnology.TroopInfoList, t => t.TroopType == (int)troop).TroopLevel;
+    }
+
+    [Fact]
+    public void ResearchIsPaidFromTheTableStartsOnTheServerAndFinishedNowRaisesTheTroopsLevelThere()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingResearchCenter lab = BuildLab();
+            int level = Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level;
+            TroopData next = Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman, level + 1);
+            Player.ResourceManager.AddMana(next.ResearchCost);
+            int mana = Player.ResourceManager.Mana;
+
+            lab.UpgradeTroop((int)TroopName.Footman);
+
+            Assert.Equal(mana - next.ResearchCost, Player.ResourceManager.Mana);
+            Assert.Equal((int)TroopName.Footman, lab.upgradingTroopType);
+            Assert.Equal(next.ResearchTime, lab.LeftTime);
+            TestGame.RunFramesUntil(() => Record(server).TroopTechnology.UpgradingTroopType == (int)TroopName.Footman);
+
+            // The finish-now button, priced from the time left.
+            int crystal = Player.Crystal;
+            int cost = ResourceManager.NeedCostCrystal2Speed(lab.LeftTime);
+            lab.SpeedResearch(lab.LeftTime, cost);
+
+            Assert.Equal(level + 1, Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level);
+            Assert.False(lab.IsUpgradingTroop());
+            Assert.Equal(crystal - cost, Player.Crystal);
+            TestGame.RunFramesUntil(() => TroopLevel(server, TroopName.Footman) == level + 1);
+            Assert.Equal(crystal - cost, Record(server).RoleRecord.Crystal);
+            Assert.Equal(0, Record(server).TroopTechnology.UpgradingTroopType);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void TheLabRefusesASecondResearchWhileOneRunsAndTakesNoMana()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingResearchCenter lab = BuildLab();
+            Player.ResourceManager.AddMana(Player.ResourceManager.ManaCapacity);
+            lab.UpgradeTroop((int)TroopName.Footman);
+            int mana = Player.ResourceManager.Mana;
+
+            lab.UpgradeTroop((int)TroopName.Sniper);
+
+            Assert.Equal(mana, Player.ResourceManager.Mana);
+            Assert.Equal((int)TroopName.Footman, lab.upgradingTroopType);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
