@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using Message;
 using UnityEngine;
 using Xunit;
@@ -100,6 +104,75 @@ public class SessionTests
         }
         finally
         {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// Job 6: five minutes without an operation bring up the AFK box, whose OK logs in again to the
+    /// village; a GcKickOut from the server logs in again as well.
+    /// </summary>
+    [Fact]
+    public void TheAfkBoxAndAKickOutLogInAgainToTheVillage()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            int session = MapDataCollection.SessionId;
+            PlayerNetStateManager.LastGameOperationiTime -= 301 * 1000;
+            MessageBoxOkCancel box = (MessageBoxOkCancel)MessageBoxManager.Instance.GetMessageBox(MessageBoxManager.MessageBoxType.OkCancel);
+            TestGame.RunFramesUntil(() => box.IsActive() && box.message.text == Localization.instance.Get("INFO_AFK"));
+            Click(box.btnOkCenter.gameObject);
+            TestGame.RunFramesUntil(() => MapDataCollection.SessionId != session && Level.Instance != null && Level.Instance.IsInited());
+            Assert.False(PlayerNetStateManager.IsInactiveState());
+
+            session = MapDataCollection.SessionId;
+            new MsgRetransmission().SendMsg(MessageType.GC_KICK_OUT, new GcKickOut());
+            TestGame.RunFramesUntil(() => MapDataCollection.SessionId != session && Level.Instance != null && Level.Instance.IsInited());
+            Assert.Equal(1000, Level.Instance.PlayerRole.ResourceManager.Gold);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// Job 41: a login answered WrongVersion shows the new-version box; its OK reads the platform's
+    /// download page from the resource files of the server's address, opens it and quits.
+    /// </summary>
+    [Fact]
+    public void AWrongVersionLoginOpensThePlatformsDownloadPageAndQuits()
+    {
+        GameServer server = TestGame.Boot();
+        HttpListener files = new HttpListener();
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        try
+        {
+            new MsgRetransmission().SendMsg(MessageType.GC_LOGIN_RESULT, new GcLoginResult(false, (byte)GcLoginResultEnum.WrongVersion,
+                string.Empty, MapDataCollection.PlayerId, MapDataCollection.SessionId, false, string.Empty, new int[0], 0, 0));
+            MessageBoxOkCancel box = (MessageBoxOkCancel)MessageBoxManager.Instance.GetMessageBox(MessageBoxManager.MessageBoxType.OkCancel);
+            TestGame.RunFramesUntil(() => box.IsActive() && box.message.text == Localization.instance.Get("HINT_SERVER_WRONG_VERSION_CONTENT"));
+
+            files.Prefixes.Add("http://" + ConfigManager.GameServer + "/res/");
+            files.Start();
+            files.GetContextAsync().ContinueWith(request =>
+            {
+                HttpListenerContext context = request.Result;
+                byte[] page = Encoding.UTF8.GetBytes("{\"urls\":[{\"" + PlatformManager.CurrentPlatform + "\":\"http://127.0.0.1/new\"}]}");
+                context.Response.OutputStream.Write(page, 0, page.Length);
+                context.Response.Close();
+            }, TaskContinuationOptions.OnlyOnRanToCompletion);
+            Console.SetOut(output);
+            Click(box.btnOkCenter.gameObject);
+            TestGame.RunFramesUntil(() => PlayerLoop.QuitRequested);
+            Assert.Contains("OpenURL: http://127.0.0.1/new", output.ToString());
+        }
+        finally
+        {
+            Console.SetOut(console);
+            files.Close();
             TestGame.Stop(server);
         }
     }
