@@ -176,4 +176,26 @@ public class SessionTests
             TestGame.Stop(server);
         }
     }
+
+    /// <summary>
+    /// Job 40: "gm rich 500" typed on the debug console gives the player 500 gold, mana and crystals.
+    /// </summary>
+    [Fact]
+    public void TheRichCheatOfTheDebugConsoleAddsGoldManaAndCrystals()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            Role role = Level.Instance.PlayerRole;
+            int crystal = role.Crystal;
+            Assert.True(DebugConsole.Execute("gm rich 500"));
+            TestGame.RunFramesUntil(() => role.Crystal == crystal + 500);
+            Assert.Equal(1500, role.ResourceManager.Gold);
+            Assert.Equal(1500, role.ResourceManager.Mana);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
