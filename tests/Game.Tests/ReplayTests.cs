@@ -178,4 +178,50 @@ public class ReplayTests
             TestGame.Stop(server);
         }
     }
+    /// <summary>
+    /// Job 23: the arena's challenge button finds a target on the server and the arena battle
+    /// opens on the target's village; a footman dropped and the surrender send the challenge's
+    /// report, which spends one of the player's challenges on the server.
+    /// </summary>
+    [Fact]
+    public void AnArenaChallengeFightsTheServersTargetAndSpendsAChallenge()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // The player's village has an arena, on the server and on the screen.
+            PlayerVillage player = server.Game.FindPlayer(MapDataCollection.PlayerId);
+            player.AddBuilding((byte)AutoGenerate.Type.BuildingType.Arena, 1, 32f, 20f);
+            BuildingBase arena = Level.Instance.gameScene.BuildABuilding(player.Buildings[player.Buildings.Count - 1]);
+            int challenges = player.ChallengeCount;
+
+            // The arena tapped, its tool bar's challenge button.
+            PanelBuildingFuncToolBar toolBar = ((ViewInterface)Level.Instance.interfaceView).buildingFuncToolBar;
+            GameObject buttonPrefab = (GameObject)Resources.Load("ui/FuncToolButton");
+            buttonPrefab.GetComponent<ItemFuncToolBtn>();
+            toolBar.btnPrefabs = buttonPrefab;
+            arena.OnSelect();
+            ItemFuncToolBtn challenge = null;
+            TestGame.RunFramesUntil(() => (challenge = (ItemFuncToolBtn)toolBar.GetItemButtons.Find(b => b.gameObject.activeSelf
+                && ((ItemFuncToolBtn)b).funcName.text == Localization.instance.Get("CHALLENGE_START"))) != null);
+            UICamera.Click(challenge.btn.gameObject);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_challenge" && Level.Instance != null && Level.Instance.IsInited());
+            Assert.Equal(LevelStageConfig.PvpMode.Challenge, LevelStageConfig.pvpMode);
+            PlayerVillage target = server.Game.FindPlayer(BattleLogManager.Instance.DefenderUid);
+            Assert.NotEqual(MapDataCollection.PlayerId, target.PlayerId);
+            Assert.Equal(target.Buildings.ConvertAll(b => b.Uid + ":" + b.BuildingType),
+                Level.Instance.DefendRole.BuildingList.ConvertAll(b => b.id + ":" + b.BuildingType));
+
+            SceneAttack scene = (SceneAttack)Level.Instance.gameScene;
+            scene.SetSelType(UnitManager.SelType.Troop, (int)AutoGenerate.Type.TroopName.Footman);
+            scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(40f, 0f, 40f));
+            TestGame.RunFramesUntil(() => scene.AttackView.IsBattleStart());
+            scene.AttackView.OnSurrenderConfirm(0);
+            TestGame.RunFramesUntil(() => player.ChallengeCount == challenges - 1);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
