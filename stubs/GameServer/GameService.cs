@@ -307,6 +307,10 @@ public class GameService
         case MessageType.CG_CHANGE_ACTIVE_HERO:
             player.RoleRecord.CurrentActiveHeroName = ((CgChangeActiveHero)message).CurrentActiveHeroName;
             break;
+        case MessageType.CG_BUY_HERO_HP:
+            // 用钻石回满血：扣掉钻石
+            player.RoleRecord.Crystal -= ((CgBuyHeroHp)message).CostCrystal;
+            break;
         case MessageType.CG_RECORD_STAGE_LEVEL_INFO:
             {
                 // 关卡进度：同一关换成新的，登录时随角色记录回给客户端

@@ -281,4 +281,80 @@ public class ArmyTests
             TestGame.Stop(server);
         }
     }
+
+    [Fact]
+    public void HiringAHeroPaysItsTableCostMakesItTheActiveHeroAndTheServerKeepsIt()
+    {
+        GameServer server = Boot();
+        try
+        {
+            AutoGenerate.Data.AllHeroSettingsProperty priest = CharacterDefineData.Instance.Manager.AllHeroSettingsPropertyData.GetPropertyByKeyName(HeroName.Priest);
+            Assert.Equal(CostType.Gold, priest.HireCostType);
+            Player.ResourceManager.AddGold(priest.HireCost);
+            int gold = Player.ResourceManager.Gold;
+
+            // The hire button of the shrine's hero page.
+            Player.GetHeroSummonManager().SummonHero(HeroName.Priest);
+
+            Assert.Equal(gold - priest.HireCost, Player.ResourceManager.Gold);
+            Assert.True(Player.heroSummonManager.ExistHero(HeroName.Priest));
+            Assert.Equal((int)HeroName.Priest, Player.currentActiveHeroName);
+            TestGame.RunFramesUntil(() => Record(server).RoleRecord.CurrentActiveHeroName == (int)HeroName.Priest);
+            Assert.Contains(Record(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)HeroName.Priest);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void AHeroIsNotHiredWithoutTheGoldAndNothingIsTaken()
+    {
+        GameServer server = Boot();
+        try
+        {
+            int cost = CharacterDefineData.Instance.Manager.AllHeroSettingsPropertyData.GetPropertyByKeyName(HeroName.Mage).HireCost;
+            // The storages one gold short of the hire.
+            Player.ResourceManager.AddGold(cost);
+            Player.ResourceManager.GoldCost(Player.ResourceManager.Gold - cost + 1, false, null);
+            int gold = Player.ResourceManager.Gold;
+
+            Player.GetHeroSummonManager().SummonHero(HeroName.Mage);
+
+            Assert.Equal(gold, Player.ResourceManager.Gold);
+            Assert.False(Player.heroSummonManager.ExistHero(HeroName.Mage));
+            Assert.NotEqual((int)HeroName.Mage, Player.currentActiveHeroName);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void HealingTheActiveHeroWithCrystalsFillsItsHpAndTheServerTakesTheCrystals()
+    {
+        GameServer server = Boot();
+        try
+        {
+            HeroBase hero = Player.CurActiveHero;
+            // Back hurt from a battle.
+            hero.HP = 1;
+            int crystal = Player.Crystal;
+            int cost = ResourceManager.NeedCostCrystal2Speed(hero.GetRestCureTime());
+
+            // The HUD's heal button, once its cost box is confirmed.
+            hero.SpeedUpCure(cost);
+
+            Assert.Equal(Mathf.FloorToInt(hero.CurrentMaxHP), hero.HP);
+            Assert.False(hero.CanSpeedUpCured());
+            Assert.Equal(crystal - cost, Player.Crystal);
+            TestGame.RunFramesUntil(() => Record(server).RoleRecord.Crystal == crystal - cost);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
