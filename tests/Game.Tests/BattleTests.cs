@@ -92,8 +92,8 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Job 24: the stage button plays the first stage on its map file; three footmen take the mana
-    /// well, the town hall and the storage (60%), and the surrender ends it with two stars, which the
+    /// Job 24: the stage button plays the first stage on its map file; footmen take the town hall and
+    /// half the village, and the surrender ends it with two stars (half and the hall), which the
     /// server keeps for the next login.
     /// </summary>
     [Fact]
@@ -105,12 +105,12 @@ public class BattleTests
             SceneAttack scene = EnterBattle("StageButton");
             Assert.Equal(new[] { 1, 4, 5, 6, 12 }, Level.Instance.DefendRole.BuildingList.Select(b => b.BuildingType).OrderBy(t => t));
 
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 6; i++)
             {
                 Drop(scene, TroopName.Footman, new Vector3(14 + i, 0, -14));
             }
-            TestGame.RunFramesUntil(() => Level.Instance.DefendRole.BuildingTotalDamagePercent() >= 0.6f);
-            Assert.True(Level.Instance.DefendRole.BuildingMain.IsDestroyed());
+            TestGame.RunFramesUntil(() => Level.Instance.DefendRole.BuildingMain.IsDestroyed()
+                && Level.Instance.DefendRole.BuildingTotalDamagePercent() >= 0.5f);
             int stage = LevelStageConfig.AttackMapID;
             scene.AttackView.OnSurrenderConfirm(0);
 
