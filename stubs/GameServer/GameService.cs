@@ -311,6 +311,14 @@ public class GameService
             // 用钻石回满血：扣掉钻石
             player.RoleRecord.Crystal -= ((CgBuyHeroHp)message).CostCrystal;
             break;
+        case MessageType.CG_HERO_ADD_EXP_COST:
+            {
+                // 用钻石买经验：钻石按经验算，和客户端一样
+                CgHeroAddExpCost msg = (CgHeroAddExpCost)message;
+                Array.Find(player.RoleRecord.HeroInfoList, h => h.HeroName == msg.HeroUid).CurrentExp += msg.AddExp;
+                player.RoleRecord.Crystal -= GameFuncTools.GetCrystalByExp(msg.AddExp);
+            }
+            break;
         case MessageType.CG_RECORD_STAGE_LEVEL_INFO:
             {
                 // 关卡进度：同一关换成新的，登录时随角色记录回给客户端
@@ -729,6 +737,10 @@ public class GameService
             reply.Add(new GcBuyChallengeCountResult(false, player.ChallengeCount, Now(), player.RoleRecord.Crystal));
             break;
         case MessageType.CG_BACKUP_COPY:
+            // 备份此刻的布局：拷贝一份，之后的移动不改它
+            player.CopyBuildings = player.Buildings.ConvertAll(b => new RecordBuildingInfoMacro(b.Uid, b.BuildingType, b.Level,
+                b.Position_x, b.Position_z, b.Hp, b.UpgradeStartTime, b.UpgradeEndTime, b.RuneIdEquiped)).ToArray();
+            player.CopyAdornings = player.Adornings.ConvertAll(a => new RecordAdorningMacro(a.Uid, a.AdorningType, a.Position_x, a.Position_z)).ToArray();
             reply.Add(new GcBackupCopyResult(true));
             break;
         case MessageType.CG_GET_PLAYER_COPY_INFO:
@@ -740,7 +752,8 @@ public class GameService
                     break;
                 }
                 reply.Add(new GcGetPlayerCopyInfo(target.PlayerId, target.NickName, target.Level, 0, target.Fame, 0, 0,
-                    string.Empty, 0, target.Buildings.ToArray(), target.Sundries.ToArray(), target.Adornings.ToArray()));
+                    string.Empty, 0, target.CopyBuildings ?? target.Buildings.ToArray(), target.Sundries.ToArray(),
+                    target.CopyAdornings ?? target.Adornings.ToArray()));
             }
             break;
         default:

@@ -23,6 +23,9 @@ public class PlayerVillage
     public List<RecordSundryMacro> Sundries = new List<RecordSundryMacro>();
     public List<RecordAdorningMacro> Adornings = new List<RecordAdorningMacro>();
     public List<RecordTrapInfoMacro> Traps = new List<RecordTrapInfoMacro>();
+    //备份的布局，没备份过是null
+    public RecordBuildingInfoMacro[] CopyBuildings;
+    public RecordAdorningMacro[] CopyAdornings;
     public AllianceTroopMacro[] AllianceTroop = new AllianceTroopMacro[0];
     //护盾到期的时间，Unix毫秒
     public long ShieldEndTime;

@@ -64,6 +64,28 @@ public class VillageTests
         PlayerLoop.RunFrame();
     }
 
+    // Drags the selected building from grab to the right, two build cells a frame, past its own
+    // place to the first spot where it may be put down, as a player looks for room (the village's
+    // obstacles are placed at random); returns where it was put down.
+    static Vector3 DragToFreeSpot(BuildingBase building, Vector3 grab)
+    {
+        Input.SetMousePosition(Camera.mainCamera.WorldToScreenPoint(grab));
+        Input.SetMouseButton(0, true);
+        PlayerLoop.RunFrame();
+        Vector3 at = grab;
+        do
+        {
+            at.x += 8;
+            Input.SetMousePosition(Camera.mainCamera.WorldToScreenPoint(at));
+            PlayerLoop.RunFrame();
+        }
+        while ((at.x - grab.x < 16 || !building.CanPutDown()) && at.x < 180);
+        Input.SetMouseButton(0, false);
+        PlayerLoop.RunFrame();
+        Assert.Equal(building.Position, building.curSelOriginalPos);
+        return building.Position;
+    }
+
     // Places a building of the type from the store and confirms it on the build menu.
     static BuildingBase Place(BuildingType type)
     {
@@ -129,23 +151,25 @@ public class VillageTests
         GameServer server = TestGame.Boot();
         try
         {
+            // Held by its corner that no other building covers: a tap selects it.
             BuildingBase barracks = First<BuildingBarracks>();
-            // Held by its corner that no other building covers: a tap selects it, a drag moves it
-            // by whole build cells.
-            Vector3 from = barracks.Position + new Vector3(1, 0, 4);
-            Vector3 to = barracks.Position + new Vector3(40, 0, 0);
-            Touch(from, from);
-            Touch(from, from + new Vector3(40, 0, 0));
-            Assert.Equal(to, barracks.Position);
+            Vector3 corner = new Vector3(1, 0, 4);
+            Touch(barracks.Position + corner, barracks.Position + corner);
+            Vector3 moved = DragToFreeSpot(barracks, barracks.Position + corner);
             Assert.True(Player.IsBuildLayoutChanged());
 
             Pass(91);
-            TestGame.RunFramesUntil(() => Record(server).FindBuilding(barracks.id).Position_x == to.x);
-            Assert.Equal(to.z, Record(server).FindBuilding(barracks.id).Position_z);
+            TestGame.RunFramesUntil(() => Record(server).FindBuilding(barracks.id).Position_x == moved.x);
+            Assert.Equal(moved.z, Record(server).FindBuilding(barracks.id).Position_z);
 
-            // The player saves the layout; the server's answer clears the changed mark.
+            // The player saves the layout; the server's answer clears the changed mark, and the
+            // server keeps that layout after a later move.
             Player.BackupBuildLayout();
             TestGame.RunFramesUntil(() => !Player.IsBuildLayoutChanged());
+            Vector3 later = DragToFreeSpot(barracks, moved + corner);
+            Pass(91);
+            TestGame.RunFramesUntil(() => Record(server).FindBuilding(barracks.id).Position_x == later.x);
+            Assert.Equal(moved.x, Array.Find(Record(server).CopyBuildings, b => b.Uid == barracks.id).Position_x);
         }
         finally
         {
