@@ -357,4 +357,38 @@ public class ArmyTests
             TestGame.Stop(server);
         }
     }
+
+    [Fact]
+    public void BuyingAHerosMissingExpWithCrystalsRaisesItsLevelAndTheServerKeepsTheExpAndCrystals()
+    {
+        GameServer server = Boot();
+        try
+        {
+            HeroBase hero = Player.CurActiveHero;
+            int level = hero.HeroLevel;
+            int exp = hero.Exp - hero.CurrentExp;
+            int cost = GameFuncTools.GetCrystalByExp(exp);
+            int crystal = Player.Crystal;
+            RecordHeroInfoMacro record = Array.Find(Record(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)hero.HeroName);
+            int recordExp = record.CurrentExp;
+            // The hero manage page's EXP store, its hero's row confirmed in the cost box.
+            GameObject row = (GameObject)Resources.Load("ui/AddExpRow");
+            row.GetComponent<ItemAddExpButton>();
+            PanelExpStore store = new GameObject("ExpStore").AddComponent<PanelExpStore>();
+            store.btnPrefabs = row;
+            store.RefreshItems(Player);
+
+            typeof(PanelExpStore).GetMethod("OnBought", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(store, new object[] { Player.GetHeroSummonManager().getHeroList().IndexOf(hero) });
+
+            Assert.Equal(level + 1, hero.HeroLevel);
+            Assert.Equal(crystal - cost, Player.Crystal);
+            TestGame.RunFramesUntil(() => Record(server).RoleRecord.Crystal == crystal - cost);
+            Assert.Equal(recordExp + exp, record.CurrentExp);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
