@@ -16,7 +16,7 @@ public class ReplayTests
 
     /// <summary>
     /// A replay as a battle writes it, with the player's own village as the defender: two troop
-    /// types, the hero and a few ops.
+    /// types dropped, the hero dropped and an attack.
     /// </summary>
     private static byte[] WriteReplay(float begin, float end)
     {
@@ -26,6 +26,7 @@ public class ReplayTests
         replay.endTime = end;
         replay.AddOp(new ReplayOp(OpType.DropSoldier, new Vector3(2.5f, 0f, 3f), begin + 1f, 1));
         replay.AddOp(new ReplayOp(OpType.DropSoldier, new Vector3(3f, 0f, 2.5f), begin + 2f, 2));
+        replay.AddOp(new ReplayOp(OpType.DropHero, new Vector3(2f, 0f, 4f), begin + 2.5f, village.CurActiveHeroInfo().HeroName));
         replay.AddOp(new ReplayOp(OpType.AttackTarget, new Vector3(20f, 0f, 20f), begin + 3f, 1, 2));
         BattleReport report = new BattleReport();
         report.dropedTroopInfo = new List<DropedTroopInfo> { new DropedTroopInfo(1, 5, 1), new DropedTroopInfo(2, 3, 1) };
@@ -65,12 +66,12 @@ public class ReplayTests
             Assert.Equal(village.CurActiveHeroInfo().HeroName, reader.troops.GetHeroInfo().HeroName);
             Assert.Equal(village.CurActiveHeroInfo().Level, reader.troops.GetHeroInfo().Level);
             ReplayOp[] ops = reader.opQueue.ToArray();
-            Assert.Equal(3, ops.Length);
-            Assert.Equal(OpType.AttackTarget, ops[2].op);
-            Assert.Equal(new Vector3(20f, 0f, 20f), ops[2].pos);
-            Assert.Equal(13f, ops[2].time);
-            Assert.Equal(1, ops[2].subType);
-            Assert.Equal(2, ops[2].param);
+            Assert.Equal(4, ops.Length);
+            Assert.Equal(OpType.AttackTarget, ops[3].op);
+            Assert.Equal(new Vector3(20f, 0f, 20f), ops[3].pos);
+            Assert.Equal(13f, ops[3].time);
+            Assert.Equal(1, ops[3].subType);
+            Assert.Equal(2, ops[3].param);
             // Written again from what was read, the record is the same to the byte: the defender's
             // layout came back whole.
             ConfigManager.Instance.NowScene = ConfigManager.TimeScene.Night;
@@ -128,6 +129,14 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => replay.IsPlay());
             TestGame.RunFramesUntil(() => !replay.IsPlay() && view.xType.text == Localization.instance.Get("REPLAY_PLAYAGAIN"));
             Assert.Equal(2, Level.Instance.AttackRole.Troops.dropedSoldiers.Count);
+            Assert.NotNull(Level.Instance.AttackRole.Troops.dropedHero);
+
+            // Play again loads the replay scene anew and plays the same battle.
+            UICamera.Click(view.btnX.gameObject);
+            TestGame.RunFramesUntil(() => Level.Instance != null && Level.Instance.gameScene is SceneReplay
+                && ((SceneReplay)Level.Instance.gameScene).Replay != null && ((SceneReplay)Level.Instance.gameScene).Replay != replay
+                && ((SceneReplay)Level.Instance.gameScene).Replay.IsPlay());
+            TestGame.RunFramesUntil(() => Level.Instance.AttackRole.Troops.dropedSoldiers.Count == 2);
         }
         finally
         {
