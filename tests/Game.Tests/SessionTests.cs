@@ -198,4 +198,39 @@ public class SessionTests
             TestGame.Stop(server);
         }
     }
+
+    /// <summary>
+    /// Job 39: a layout placed in the level editor is saved as a map file under the data folder's
+    /// Resources/MapData and opened again in place of the buildings then standing.
+    /// </summary>
+    [Fact]
+    public void ALayoutSavedInTheEditorOpensAgainFromItsMapFile()
+    {
+        Application.dataPath = Path.Combine(Path.GetTempPath(), "editor-" + Guid.NewGuid());
+        Scenes.RegisterAll();
+        Application.LoadLevel("ui_editor");
+        TestGame.RunFramesUntil(() => Level.Instance != null && Level.Instance.IsInited());
+        Role role = Level.Instance.PlayerRole;
+        Vector3 mine = Level.Instance.gameScene.BuildABuilding((int)AutoGenerate.Type.BuildingType.GoldMine, new Vector3(10f, 0f, 10f)).RootPostion;
+        Level.Instance.gameScene.BuildABuilding((int)AutoGenerate.Type.BuildingType.Barracks, new Vector3(-10f, 0f, 10f));
+
+        EditorViewSaveWindow save = (EditorViewSaveWindow)UIManager.Instance.GetViewByType(typeof(EditorViewSaveWindow));
+        UIManager.Instance.EnterView(typeof(EditorViewSaveWindow));
+        // The path field's caret is its last character.
+        save.filePath.text = "MapData|";
+        save.gameObject.SendMessage("OnSubmit");
+        save.fileName.text = "test.txt";
+        Click(save.btnSave.gameObject);
+        Assert.True(File.Exists(Application.dataPath + "/Resources/MapData/test.txt"));
+
+        role.RemoveAllBuilding();
+        EditorViewOpenWindow open = (EditorViewOpenWindow)UIManager.Instance.GetViewByType(typeof(EditorViewOpenWindow));
+        UIManager.Instance.EnterView(typeof(EditorViewOpenWindow));
+        open.filePath.text = "MapData|";
+        open.gameObject.SendMessage("OnSubmit");
+        open.fileName.text = "test.txt";
+        Click(open.btnOpen.gameObject);
+        Assert.Equal(2, role.BuildingList.Count);
+        Assert.Equal(mine, role.GetBuildingByType((int)AutoGenerate.Type.BuildingType.GoldMine).RootPostion);
+    }
 }
