@@ -49,17 +49,12 @@ public class VillageTests
         return record == null ? 0 : record.Gold;
     }
 
-    // A press on the ground at from, a move to to over a few frames, and the release there.
-    static void Touch(Vector3 from, Vector3 to)
+    // A press on the ground and its release at the same place.
+    static void Tap(Vector3 at)
     {
-        Input.SetMousePosition(Camera.mainCamera.WorldToScreenPoint(from));
+        Input.SetMousePosition(Camera.mainCamera.WorldToScreenPoint(at));
         Input.SetMouseButton(0, true);
         PlayerLoop.RunFrame();
-        for (int step = 1; step <= 5; step++)
-        {
-            Input.SetMousePosition(Camera.mainCamera.WorldToScreenPoint(Vector3.Lerp(from, to, step / 5f)));
-            PlayerLoop.RunFrame();
-        }
         Input.SetMouseButton(0, false);
         PlayerLoop.RunFrame();
     }
@@ -154,7 +149,7 @@ public class VillageTests
             // Held by its corner that no other building covers: a tap selects it.
             BuildingBase barracks = First<BuildingBarracks>();
             Vector3 corner = new Vector3(1, 0, 4);
-            Touch(barracks.Position + corner, barracks.Position + corner);
+            Tap(barracks.Position + corner);
             Vector3 moved = DragToFreeSpot(barracks, barracks.Position + corner);
             Assert.True(Player.IsBuildLayoutChanged());
 
