@@ -808,6 +808,7 @@ public class Troops
         }
 
         dropedHero = HeroFactory.CreateHero(_role, _heroInfo.HeroName, pos);
+        dropedHero.SetVisiable(true, false);
         // Copies the stored hero stats and skills onto the new unit before equipment is added.
         _heroInfo.CopyTo(dropedHero);
         if (_equipmentInfo != null)

@@ -126,4 +126,39 @@ public class BattleTests
             TestGame.Stop(server);
         }
     }
+
+    /// <summary>
+    /// A hired hunter dropped in the stage calls its boar with its first skill: the pet comes out by
+    /// its owner, strikes the building its owner shoots, and goes with its owner to the next one.
+    /// </summary>
+    [Fact]
+    public void HuntersPetAttacksItsOwnersTargetAndFollowsItToTheNext()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            Level.Instance.PlayerRole.GetHeroSummonManager().SummonHero(HeroName.Hunter);
+            SceneAttack scene = EnterBattle("StageButton");
+            scene.SetSelType(UnitManager.SelType.Hero, (int)HeroName.Hunter);
+            scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(14, 0, -14));
+            TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.Troops.dropedHero != null);
+            HeroBase hunter = Level.Instance.PlayerRole.Troops.dropedHero;
+            TestGame.RunFramesUntil(() => hunter.GetAttackBuildingTarget() != null);
+            BuildingBase first = hunter.GetAttackBuildingTarget();
+
+            scene.SetSelType(UnitManager.SelType.HeroSkill, (int)HeroSkill.SummonPet);
+            TestGame.RunFramesUntil(() => hunter.pet != null && hunter.pet.IsAttacking());
+            PetBase boar = hunter.pet;
+            Assert.Same(first, boar.controllerPet.GetBehaviorAttack().GetBuildingTarget());
+            Assert.False(boar.IsFarAwayFromOwner());
+            TestGame.RunFramesUntil(() => first.IsDestroyed());
+            TestGame.RunFramesUntil(() => boar.controllerPet.GetBehaviorAttack().GetBuildingTarget() != first);
+            Assert.Same(hunter.GetAttackBuildingTarget(), boar.controllerPet.GetBehaviorAttack().GetBuildingTarget());
+            Assert.False(boar.IsDead());
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
