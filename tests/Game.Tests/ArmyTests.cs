@@ -60,6 +60,18 @@ public class ArmyTests
         return 0;
     }
 
+    // Clicks the troop's button of the barracks' training page.
+    static void Train(BuildingBarracks barracks, TroopName troop)
+    {
+        GameObject row = (GameObject)Resources.Load("ui/TroopProduceRow");
+        row.GetComponent<ItemTroopProduceButton>();
+        PanelTroopProduceList list = new GameObject("TroopProduceList").AddComponent<PanelTroopProduceList>();
+        list.btnPrefabs = row;
+        list.RefreshItemsByData(Player, barracks);
+        typeof(PanelTroopProduceList).GetMethod("OnTraining", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(list, new object[] { (int)troop });
+    }
+
     [Fact]
     public void TrainedFootmanIsPaidGoesFromTheQueueIntoTheCampAndTheSyncTellsTheServer()
     {
@@ -72,7 +84,8 @@ public class ArmyTests
             Player.ResourceManager.AddMana(100);
             int mana = Player.ResourceManager.Mana;
 
-            Assert.True(barracks.AddSoldier((int)TroopName.Footman));
+            // The footman's button on the barracks' training page.
+            Train(barracks, TroopName.Footman);
             Assert.Equal(mana - Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).TrainingCost, Player.ResourceManager.Mana);
             Assert.Equal(new List<int> { (int)TroopName.Footman }, barracks.ProducingQueue);
             Assert.Equal((int)TroopName.Footman, barracks.ProducingSoldierType);
