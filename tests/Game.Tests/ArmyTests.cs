@@ -274,6 +274,31 @@ public class ArmyTests
     }
 
     [Fact]
+    public void ResearchLeftToItsTimeEndsByItselfAndCostsNoCrystals()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingResearchCenter lab = BuildLab();
+            int level = Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level;
+            Player.ResourceManager.AddMana(Player.ResourceManager.ManaCapacity);
+            lab.UpgradeTroop((int)TroopName.Footman);
+            int crystal = Player.Crystal;
+
+            Pass(lab.LeftTime);
+            TestGame.RunFramesUntil(() => TroopLevel(server, TroopName.Footman) == level + 1);
+            Assert.Equal(level + 1, Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level);
+            Assert.False(lab.IsUpgradingTroop());
+            Assert.Equal(crystal, Player.Crystal);
+            Assert.Equal(crystal, Record(server).RoleRecord.Crystal);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void TheLabRefusesASecondResearchWhileOneRunsAndTakesNoMana()
     {
         GameServer server = Boot();
