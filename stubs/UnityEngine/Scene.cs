@@ -301,6 +301,11 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(DeclaredInstance))
                 {
                     Type ft = f.FieldType;
+                    // A serialized array of the prefab is never null in Unity: it stays empty.
+                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()) && IsSerialized(f, false) && f.GetValue(mb) == null)
+                    {
+                        f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
+                    }
                     if (!typeof(Object).IsAssignableFrom(ft) || !IsSerialized(f, false) || (Object)f.GetValue(mb) != null) continue;
                     if (ft == typeof(GameObject)) f.SetValue(mb, mb.m_GameObject.m_Transform.Find(f.Name).m_GameObject);
                     else if (ft == typeof(Transform)) f.SetValue(mb, mb.m_GameObject.m_Transform.Find(f.Name));
