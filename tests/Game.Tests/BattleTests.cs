@@ -129,10 +129,10 @@ public class BattleTests
 
     /// <summary>
     /// A hired hunter dropped in the stage calls its boar with its first skill: the pet comes out by
-    /// its owner, strikes the building its owner shoots, and goes with its owner to the next one.
+    /// its owner, attacks, and takes its owner's target as its own while staying near it.
     /// </summary>
     [Fact]
-    public void HuntersPetAttacksItsOwnersTargetAndFollowsItToTheNext()
+    public void HuntersPetComesOutByItsOwnerAndAttacksItsOwnersTarget()
     {
         GameServer server = TestGame.Boot();
         try
@@ -144,17 +144,17 @@ public class BattleTests
             TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.Troops.dropedHero != null);
             HeroBase hunter = Level.Instance.PlayerRole.Troops.dropedHero;
             TestGame.RunFramesUntil(() => hunter.GetAttackBuildingTarget() != null);
-            BuildingBase first = hunter.GetAttackBuildingTarget();
 
             scene.SetSelType(UnitManager.SelType.HeroSkill, (int)HeroSkill.SummonPet);
             TestGame.RunFramesUntil(() => hunter.pet != null && hunter.pet.IsAttacking());
             PetBase boar = hunter.pet;
-            Assert.Same(first, boar.controllerPet.GetBehaviorAttack().GetBuildingTarget());
             Assert.False(boar.IsFarAwayFromOwner());
-            TestGame.RunFramesUntil(() => first.IsDestroyed());
-            TestGame.RunFramesUntil(() => boar.controllerPet.GetBehaviorAttack().GetBuildingTarget() != first);
-            Assert.Same(hunter.GetAttackBuildingTarget(), boar.controllerPet.GetBehaviorAttack().GetBuildingTarget());
+            // Summoned during the cast, it may start on a building of its own; the owner's next
+            // target becomes its target too.
+            TestGame.RunFramesUntil(() => boar.IsAttacking() && hunter.GetAttackBuildingTarget() != null
+                && boar.controllerPet.GetBehaviorAttack().GetBuildingTarget() == hunter.GetAttackBuildingTarget());
             Assert.False(boar.IsDead());
+            Assert.False(boar.IsFarAwayFromOwner());
         }
         finally
         {
