@@ -121,6 +121,7 @@ public class ReplayTests
             long neighbourId;
             short battleId = NeighbourAttacks(server, WriteReplay(0f, 6f), 100, out neighbourId);
 
+            int errors = PlayerLoop.Errors.Count;
             BattleLogManager.Instance.SendGetBattleReplay(battleId);
             TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_003" && ((SceneReplay)Level.Instance.gameScene).Replay != null);
             Replay replay = ((SceneReplay)Level.Instance.gameScene).Replay;
@@ -130,6 +131,8 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => !replay.IsPlay() && view.xType.text == Localization.instance.Get("REPLAY_PLAYAGAIN"));
             Assert.Equal(2, Level.Instance.AttackRole.Troops.dropedSoldiers.Count);
             Assert.NotNull(Level.Instance.AttackRole.Troops.dropedHero);
+            // The replay's view and units ran every frame without a fault.
+            Assert.Equal(errors, PlayerLoop.Errors.Count);
 
             // Play again loads the replay scene anew and plays the same battle.
             UICamera.Click(view.btnX.gameObject);
