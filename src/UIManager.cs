@@ -64,6 +64,20 @@ public class UIManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Runs each view's frame; a view updates only while it is shown.
+    /// </summary>
+    void Update()
+    {
+        foreach (ViewBase view in _views.ToArray())
+        {
+            if (view != null)
+            {
+                view.Run();
+            }
+        }
+    }
+
     public void AddView(ViewBase view)
     {
         if (!_views.Contains(view))
