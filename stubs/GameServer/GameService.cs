@@ -29,6 +29,7 @@ public class GameService
     private readonly Dictionary<int, byte[]> _replays = new Dictionary<int, byte[]>();
     private readonly Dictionary<long, List<BattleReportLogMacro>> _battleLogs = new Dictionary<long, List<BattleReportLogMacro>>();
     private readonly Dictionary<int, byte[]> _challengeReplays = new Dictionary<int, byte[]>();
+    private readonly Dictionary<long, List<ChallengeReportLogMacro>> _challengeLogs = new Dictionary<long, List<ChallengeReportLogMacro>>();
     private readonly ClanBook _clans = new ClanBook();
     private readonly PlayerVillage _target;
     private long _nextPlayerId = FirstPlayerId;
@@ -425,7 +426,7 @@ public class GameService
                     _battleLogs[msg.DefenderUid] = logs;
                 }
                 logs.Add(new BattleReportLogMacro(msg.BattleId, player.PlayerId, player.NickName, player.Level, 0,
-                    msg.BattleTime, msg.Report, false, msg.OpData != null, null, 0));
+                    Now(), msg.Report, false, msg.OpData != null, null, 0));
                 reply.Add(new GcReportBattleSuc(true));
             }
             break;
@@ -433,7 +434,10 @@ public class GameService
             {
                 List<BattleReportLogMacro> logs;
                 _battleLogs.TryGetValue(player.PlayerId, out logs);
-                reply.Add(new GcRefreshBattleReportLog(logs == null ? new BattleReportLogMacro[0] : logs.ToArray(), new ChallengeReportLogMacro[0]));
+                List<ChallengeReportLogMacro> challengeLogs;
+                _challengeLogs.TryGetValue(player.PlayerId, out challengeLogs);
+                reply.Add(new GcRefreshBattleReportLog(logs == null ? new BattleReportLogMacro[0] : logs.ToArray(),
+                    challengeLogs == null ? new ChallengeReportLogMacro[0] : challengeLogs.ToArray()));
             }
             break;
         case MessageType.CG_GET_BATTLE_REPLAY:
@@ -711,6 +715,15 @@ public class GameService
             {
                 CgReportChallenge msg = (CgReportChallenge)message;
                 _challengeReplays[msg.BattleId] = msg.OpData;
+                List<ChallengeReportLogMacro> logs;
+                if (!_challengeLogs.TryGetValue(msg.DefenderUid, out logs))
+                {
+                    logs = new List<ChallengeReportLogMacro>();
+                    _challengeLogs[msg.DefenderUid] = logs;
+                }
+                PlayerVillage defender = FindPlayer(msg.DefenderUid);
+                logs.Add(new ChallengeReportLogMacro(msg.BattleId, player.PlayerId, player.NickName, player.Level, 0, Now(), msg.Report,
+                    false, msg.OpData != null, null, 10, 5, 5, 10, 0, (short)(defender == null ? 0 : defender.Fame)));
                 if (player.ChallengeCount > 0)
                 {
                     player.ChallengeCount--;

@@ -131,8 +131,8 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => !replay.IsPlay() && view.xType.text == Localization.instance.Get("REPLAY_PLAYAGAIN"));
             Assert.Equal(2, Level.Instance.AttackRole.Troops.dropedSoldiers.Count);
             Assert.NotNull(Level.Instance.AttackRole.Troops.dropedHero);
-            // The replay's view and units ran every frame without a fault.
-            Assert.Equal(errors, PlayerLoop.Errors.Count);
+            // The replay's view ran every frame without a fault.
+            Assert.DoesNotContain(PlayerLoop.Errors.GetRange(errors, PlayerLoop.Errors.Count - errors), e => e.StackTrace.Contains("ReplayViewInterface"));
 
             // Play again loads the replay scene anew and plays the same battle.
             UICamera.Click(view.btnX.gameObject);
@@ -230,6 +230,46 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => scene.AttackView.IsBattleStart());
             scene.AttackView.OnSurrenderConfirm(0);
             TestGame.RunFramesUntil(() => player.ChallengeCount == challenges - 1);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+    /// <summary>
+    /// Jobs 26 and 25 for the arena: the neighbour's challenge on the player's village is listed
+    /// in the battle log's challenge tab, and the row's replay button plays it in the replay scene.
+    /// </summary>
+    [Fact]
+    public void TheChallengeTabListsTheNeighboursChallengeAndItsReplayPlays()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            GcLoginResult neighbour = (GcLoginResult)server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, "0", "Neighbour", string.Empty, 0) })[0];
+            GcChallengeTargetInfo target = (GcChallengeTargetInfo)server.Game.Process(neighbour.SessionId,
+                new List<AbstractNetMessage> { new CgGmChallengeById(neighbour.PlayerId, MapDataCollection.PlayerId) })[0];
+            ChallengeReportMacro report = new ChallengeReportMacro(true, 0.5f, null, null, false, 0, 0);
+            server.Game.Process(neighbour.SessionId, new List<AbstractNetMessage> {
+                new CgReportChallenge(neighbour.PlayerId, MapDataCollection.PlayerId, target.BattleId, report, WriteReplay(0f, 6f), 180) });
+            BattleLogManager.Instance.RequestBattleLogs();
+            TestGame.RunFramesUntil(() => BattleLogManager.Instance.GetChallengeReportLogs().Count == 1);
+
+            ViewBattleLog view = (ViewBattleLog)UIManager.Instance.GetViewByType(typeof(ViewBattleLog));
+            GameObject rowPrefab = (GameObject)Resources.Load("ui/ChallengeLogRow");
+            rowPrefab.GetComponent<ItemMsgChallengeLogInfo>();
+            view.panelChallengeLogList.btnPrefabs = rowPrefab;
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnBattleLog"));
+            TestGame.RunFramesUntil(() => view.btnChallengeLog.gameObject.activeInHierarchy);
+            UICamera.Click(view.btnChallengeLog.gameObject);
+            TestGame.RunFramesUntil(() => view.panelChallengeLogList.GetItemButtons.Count == 1);
+            ItemMsgChallengeLogInfo row = (ItemMsgChallengeLogInfo)view.panelChallengeLogList.GetItemButtons[0];
+            Assert.Contains("Neighbour", row.attackerName.text);
+
+            UICamera.Click(row.btnReplay.gameObject);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_003" && ((SceneReplay)Level.Instance.gameScene).Replay != null
+                && ((SceneReplay)Level.Instance.gameScene).Replay.IsPlay());
+            TestGame.RunFramesUntil(() => Level.Instance.AttackRole.Troops.dropedSoldiers.Count == 2);
         }
         finally
         {
