@@ -188,6 +188,10 @@ public class SessionTests
         {
             Role role = Level.Instance.PlayerRole;
             int crystal = role.Crystal;
+            // The roles of earlier boots in this process still listen, and each would pay the
+            // player's crystals again; a player's process has one.
+            MsgCenter.DebugCenter.ClearListener();
+            role.InitDebugCheat();
             Assert.True(DebugConsole.Execute("gm rich 500"));
             TestGame.RunFramesUntil(() => role.Crystal == crystal + 500);
             Assert.Equal(1500, role.ResourceManager.Gold);
