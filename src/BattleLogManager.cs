@@ -1246,9 +1246,9 @@ class BattleLogManager
         _battleOpInfo = msg.OpData;
         _battleOpEquipmentInfo = null;
 
-        if (_battleReportLogs != null)
+        if (_challengeReportLogs != null)
         {
-            foreach (BattleReportLog log in _battleReportLogs)
+            foreach (ChallengeReportLog log in _challengeReportLogs)
             {
                 if (log.battleId == msg.Uid)
                 {
