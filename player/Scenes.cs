@@ -103,7 +103,18 @@ public static class Scenes
         }
         foreach (Type view in views)
         {
-            MakeView(view, uiCamera);
+            if (view == typeof(ViewQuest))
+            {
+                // A quest row's time left stands in a frame of its own, hidden for quests without an end.
+                GameObject prefab = (GameObject)Resources.Load("Scenes/ViewQuest", typeof(GameObject));
+                ItemQuestItem row = prefab.transform.Find("CommonQuestPrefabs").GetComponent<PanelQuestItem>().btnPrefabs.GetComponent<ItemQuestItem>();
+                row.Timeleft.transform.parent = row.transform.Find("TimeFrame");
+            }
+            ViewQuest quest = MakeView(view, uiCamera) as ViewQuest;
+            if (quest != null)
+            {
+                quest.TabIndicators = new[] { quest.transform.Find("Indicator0"), quest.transform.Find("Indicator1"), quest.transform.Find("Indicator2") };
+            }
         }
     }
 

@@ -51,7 +51,11 @@ class PanelQuestItem : PanelGrid
     private void SetExpand(bool bExpand)
     {
         _expanded = bExpand;
-        NGUITools.SetActive(gridTrans.gameObject, bExpand);
+        // ListBase leaves gridTrans null when the panel has no UIGrid.
+        if (gridTrans != null)
+        {
+            NGUITools.SetActive(gridTrans.gameObject, bExpand);
+        }
         UITable table = NGUITools.FindInParents<UITable>(transform.parent != null ? transform.parent.gameObject : gameObject);
         if (table != null)
         {

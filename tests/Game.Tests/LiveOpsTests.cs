@@ -15,7 +15,7 @@ public class LiveOpsTests
     [Fact]
     public void AFinishedQuestClaimedInTheQuestViewLeavesTheServerAndItsGoldArrives()
     {
-        GameServer server = BootWithQuestView();
+        GameServer server = TestGame.Boot();
         try
         {
             PlayerVillage village = server.Game.FindPlayer(MapDataCollection.PlayerId);
@@ -42,7 +42,7 @@ public class LiveOpsTests
     [Fact]
     public void AQuestWhoseGoldWouldNotFitIsNotClaimedAndThePopupSaysWhy()
     {
-        GameServer server = BootWithQuestView();
+        GameServer server = TestGame.Boot();
         try
         {
             CommonQuest quest = QuestManager.Instance.GetCommonQuest(1);
@@ -215,18 +215,6 @@ public class LiveOpsTests
     /// Boots to the village with the quest view's group prefab carrying its panel and the view's
     /// tab markers wired, as the view's prefab has them.
     /// </summary>
-    private static GameServer BootWithQuestView()
-    {
-        GameObject prefab = (GameObject)Resources.Load("Scenes/ViewQuest", typeof(GameObject));
-        ItemQuestItem row = prefab.transform.Find("CommonQuestPrefabs").GetComponent<PanelQuestItem>().btnPrefabs.GetComponent<ItemQuestItem>();
-        // the time left stands in a frame of its own, hidden for quests without an end
-        row.Timeleft.transform.parent = row.transform.Find("TimeFrame");
-        GameServer server = TestGame.Boot();
-        ViewQuest view = (ViewQuest)UIManager.Instance.GetViewByType(typeof(ViewQuest));
-        view.TabIndicators = new[] { view.transform.Find("Indicator0"), view.transform.Find("Indicator1"), view.transform.Find("Indicator2") };
-        return server;
-    }
-
     private static int GoldStored(PlayerVillage village)
     {
         int uid = village.Buildings.Find(b => b.BuildingType == (int)AutoGenerate.Type.BuildingType.GoldStorage).Uid;
