@@ -4,6 +4,7 @@ using AutoGenerate.Type;
 using Message;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // Jobs 15-17 (train troops, research troop upgrades, hire and heal heroes) from the village the
 // server stand-in gives, through the client's own entries and the network.
@@ -15,41 +16,10 @@ public class ArmyTests
         UnityEngine.PlayerLoop.Reset();
     }
 
-    // The village once its loading has ended (a second after the HUD shows): only then does it
-    // save to the server.
-    static GameServer Boot()
-    {
-        GameServer server = TestGame.Boot();
-        TestGame.RunFramesUntil(() => Level.Instance.IsInited());
-        return server;
-    }
-
-    static Role Player
-    {
-        get { return Level.Instance.PlayerRole; }
-    }
-
-    static PlayerVillage Record(GameServer server)
-    {
-        return server.Game.FindPlayer(MapDataCollection.PlayerId);
-    }
-
-    static T First<T>() where T : BuildingBase
-    {
-        return (T)Player.BuildingList.Find(b => b is T);
-    }
-
-    // Lets the given seconds go by on the game's clock; past 90 s the batched sync is due.
-    static void Pass(int seconds)
-    {
-        TimerManager.DiffMillisecondWithServer += seconds * 1000L;
-        TimerManager.DiffSecondWithServer += seconds;
-    }
-
     // How many of the troop the server's record of the camp holds.
     static int CampCount(GameServer server, int campId, TroopName troop)
     {
-        RecordTroopProducedMacro camp = Array.Find(Record(server).TroopProduced, c => c.Uid == campId);
+        RecordTroopProducedMacro camp = Array.Find(PlayerRecord(server).TroopProduced, c => c.Uid == campId);
         for (int i = 0; i < camp.TroopTypeList.Length; i++)
         {
             if (camp.TroopTypeList[i].Value == (int)troop)
@@ -95,7 +65,7 @@ public class ArmyTests
             Assert.Equal(inCamp + 1, camp.GetSoldierNum((int)TroopName.Footman));
             Assert.Empty(barracks.ProducingQueue);
             Assert.Equal(-1, barracks.ProducingSoldierType);
-            Assert.Empty(Array.Find(Record(server).TroopProducing, b => b.Uid == barracks.id).ProducingQueue);
+            Assert.Empty(Array.Find(PlayerRecord(server).TroopProducing, b => b.Uid == barracks.id).ProducingQueue);
         }
         finally
         {
@@ -126,7 +96,7 @@ public class ArmyTests
             Assert.Equal(crystal - cost, Player.Crystal);
             Assert.Equal(inCamp + 3, camp.GetSoldierNum((int)TroopName.Footman));
             Assert.Empty(barracks.ProducingQueue);
-            TestGame.RunFramesUntil(() => Record(server).RoleRecord.Crystal == crystal - cost);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).RoleRecord.Crystal == crystal - cost);
             TestGame.RunFramesUntil(() => CampCount(server, camp.id, TroopName.Footman) == inCamp + 3);
         }
         finally
@@ -188,7 +158,7 @@ public class ArmyTests
             Assert.Equal(0, Player.CampManager.GetLeftHouseSpace());
             Assert.Equal(new List<int> { (int)TroopName.Footman }, barracks.ProducingQueue);
             Assert.Equal(1, barracks.ProducingNum[0]);
-            Assert.Equal(1, Array.Find(Record(server).TroopProducing, b => b.Uid == barracks.id).ProducingNum[0].Value);
+            Assert.Equal(1, Array.Find(PlayerRecord(server).TroopProducing, b => b.Uid == barracks.id).ProducingNum[0].Value);
         }
         finally
         {
@@ -233,7 +203,7 @@ public class ArmyTests
 
     static int TroopLevel(GameServer server, TroopName troop)
     {
-        return Array.Find(Record(server).TroopTechnology.TroopInfoList, t => t.TroopType == (int)troop).TroopLevel;
+        return Array.Find(PlayerRecord(server).TroopTechnology.TroopInfoList, t => t.TroopType == (int)troop).TroopLevel;
     }
 
     [Fact]
@@ -253,7 +223,7 @@ public class ArmyTests
             Assert.Equal(mana - next.ResearchCost, Player.ResourceManager.Mana);
             Assert.Equal((int)TroopName.Footman, lab.upgradingTroopType);
             Assert.Equal(next.ResearchTime, lab.LeftTime);
-            TestGame.RunFramesUntil(() => Record(server).TroopTechnology.UpgradingTroopType == (int)TroopName.Footman);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).TroopTechnology.UpgradingTroopType == (int)TroopName.Footman);
 
             // The finish-now button, priced from the time left.
             int crystal = Player.Crystal;
@@ -264,8 +234,8 @@ public class ArmyTests
             Assert.False(lab.IsUpgradingTroop());
             Assert.Equal(crystal - cost, Player.Crystal);
             TestGame.RunFramesUntil(() => TroopLevel(server, TroopName.Footman) == level + 1);
-            Assert.Equal(crystal - cost, Record(server).RoleRecord.Crystal);
-            Assert.Equal(0, Record(server).TroopTechnology.UpgradingTroopType);
+            Assert.Equal(crystal - cost, PlayerRecord(server).RoleRecord.Crystal);
+            Assert.Equal(0, PlayerRecord(server).TroopTechnology.UpgradingTroopType);
         }
         finally
         {
@@ -290,7 +260,7 @@ public class ArmyTests
             Assert.Equal(level + 1, Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level);
             Assert.False(lab.IsUpgradingTroop());
             Assert.Equal(crystal, Player.Crystal);
-            Assert.Equal(crystal, Record(server).RoleRecord.Crystal);
+            Assert.Equal(crystal, PlayerRecord(server).RoleRecord.Crystal);
         }
         finally
         {
@@ -337,8 +307,8 @@ public class ArmyTests
             Assert.Equal(gold - priest.HireCost, Player.ResourceManager.Gold);
             Assert.True(Player.heroSummonManager.ExistHero(HeroName.Priest));
             Assert.Equal((int)HeroName.Priest, Player.currentActiveHeroName);
-            TestGame.RunFramesUntil(() => Record(server).RoleRecord.CurrentActiveHeroName == (int)HeroName.Priest);
-            Assert.Contains(Record(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)HeroName.Priest);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).RoleRecord.CurrentActiveHeroName == (int)HeroName.Priest);
+            Assert.Contains(PlayerRecord(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)HeroName.Priest);
         }
         finally
         {
@@ -388,7 +358,7 @@ public class ArmyTests
             Assert.Equal(Mathf.FloorToInt(hero.CurrentMaxHP), hero.HP);
             Assert.False(hero.CanSpeedUpCured());
             Assert.Equal(crystal - cost, Player.Crystal);
-            TestGame.RunFramesUntil(() => Record(server).RoleRecord.Crystal == crystal - cost);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).RoleRecord.Crystal == crystal - cost);
         }
         finally
         {
@@ -407,7 +377,7 @@ public class ArmyTests
             int exp = hero.Exp - hero.CurrentExp;
             int cost = GameFuncTools.GetCrystalByExp(exp);
             int crystal = Player.Crystal;
-            RecordHeroInfoMacro record = Array.Find(Record(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)hero.HeroName);
+            RecordHeroInfoMacro record = Array.Find(PlayerRecord(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)hero.HeroName);
             int recordExp = record.CurrentExp;
             // The hero manage page's EXP store, its hero's row confirmed in the cost box.
             GameObject row = (GameObject)Resources.Load("ui/AddExpRow");
@@ -421,7 +391,7 @@ public class ArmyTests
 
             Assert.Equal(level + 1, hero.HeroLevel);
             Assert.Equal(crystal - cost, Player.Crystal);
-            TestGame.RunFramesUntil(() => Record(server).RoleRecord.Crystal == crystal - cost);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).RoleRecord.Crystal == crystal - cost);
             Assert.Equal(recordExp + exp, record.CurrentExp);
         }
         finally

@@ -56,7 +56,9 @@ public class CoreTests
         // Saved progress: this event, not begun.
         EventManage.Instance.LoadEventData(1, 901, 0, 0, 0);
 
-        using (var server = new RecordingServer())
+        TaskCompletionSource<List<AbstractNetMessage>> received = new TaskCompletionSource<List<AbstractNetMessage>>();
+        // The game server keeps the first batch it is sent and answers with nothing.
+        using (new RecordingServer(request => { received.TrySetResult(request); return null; }))
         {
             EventManage.Instance.InitiativeEvent();
             Assert.True(EventManage.Instance.GetEventRun);
@@ -79,8 +81,8 @@ public class CoreTests
             Assert.True(EventState.Instance.GetIsGetEquipment);
             Assert.Equal((EquipName)3, EventState.Instance.GetHaveEquipName);
             // The server keeps the progress: the saved action, then the finished tutorial.
-            Assert.True(server.Received.Wait(5000));
-            List<CgPlayerEventRecord> records = server.Received.Result.FindAll(m => m is CgPlayerEventRecord).ConvertAll(m => (CgPlayerEventRecord)m);
+            Assert.True(received.Task.Wait(5000));
+            List<CgPlayerEventRecord> records = received.Task.Result.FindAll(m => m is CgPlayerEventRecord).ConvertAll(m => (CgPlayerEventRecord)m);
             Assert.Equal(9011, records[0].CurrentEvent.ActionID);
             Assert.Equal(1, records[records.Count - 1].CurrentEvent.FinishEvent);
             // A finished tutorial does not start again.
@@ -143,47 +145,5 @@ public class CoreTests
         Assert.Equal(5, UidTool.UIDInfo.buildUid);
         Assert.Equal(7, UidTool.UIDInfo.sundryUid);
         Assert.Equal(9, UidTool.UIDInfo.adorningUid);
-    }
-
-    // The game server on this machine: keeps the first batch it is sent and answers with nothing.
-    private sealed class RecordingServer : IDisposable
-    {
-        private readonly HttpListener _listener = new HttpListener();
-        private readonly string _oldServer = Environment.GetEnvironmentVariable("GAME_SERVER");
-        private readonly TaskCompletionSource<List<AbstractNetMessage>> _received = new TaskCompletionSource<List<AbstractNetMessage>>();
-
-        public Task<List<AbstractNetMessage>> Received { get { return _received.Task; } }
-
-        public RecordingServer()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            _listener.Start();
-            Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + port);
-            Task.Run(() =>
-            {
-                while (_listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = _listener.GetContext(); } catch (HttpListenerException) { return; }
-                    MemoryStream body = new MemoryStream();
-                    context.Request.InputStream.CopyTo(body);
-                    int session;
-                    _received.TrySetResult(NetMessageBatch.Read(body.ToArray(), out session));
-                    byte[] reply = NetMessageBatch.Write(session, new List<AbstractNetMessage>());
-                    context.Response.OutputStream.Write(reply, 0, reply.Length);
-                    context.Response.Close();
-                }
-            });
-        }
-
-        public void Dispose()
-        {
-            _listener.Stop();
-            Environment.SetEnvironmentVariable("GAME_SERVER", _oldServer);
-        }
     }
 }

@@ -7,8 +7,8 @@ using System.Threading.Tasks;
 using Message;
 
 /// <summary>
-/// The game server's endpoint on this machine, answering each batch with one message; while it is
-/// up, GAME_SERVER points the client at it.
+/// The game server's endpoint on this machine, answering each batch with one message, or with none
+/// where the answer is null; while it is up, GAME_SERVER points the client at it.
 /// </summary>
 public sealed class RecordingServer : IDisposable
 {
@@ -34,7 +34,13 @@ public sealed class RecordingServer : IDisposable
                 context.Request.InputStream.CopyTo(body);
                 int session;
                 List<AbstractNetMessage> request = NetMessageBatch.Read(body.ToArray(), out session);
-                byte[] reply = NetMessageBatch.Write(session, new List<AbstractNetMessage> { answer(request) });
+                AbstractNetMessage answered = answer(request);
+                List<AbstractNetMessage> messages = new List<AbstractNetMessage>();
+                if (answered != null)
+                {
+                    messages.Add(answered);
+                }
+                byte[] reply = NetMessageBatch.Write(session, messages);
                 context.Response.OutputStream.Write(reply, 0, reply.Length);
                 context.Response.Close();
             }

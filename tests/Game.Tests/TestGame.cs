@@ -26,6 +26,13 @@ public static class TestGame
         Directory.CreateDirectory(data);
         Application.persistentDataPath = data;
         NetMessageCenter.Instance.CleanAndRestartNetwork();
+        // No builders and the true time: the send and idle clocks of a test before may have run on
+        // a clock moved ahead.
+        WorkerManage.Instance.Clean();
+        TimerManager.DiffMillisecondWithServer = 0;
+        TimerManager.DiffSecondWithServer = 0;
+        MapChangesetCollection.Instance().RecordStartRefeshAndAddMsgTime();
+        PlayerNetStateManager.getInstance().ResetNetState();
         // A new start of the player logs in again and makes its role and heroes anew.
         Level.bNeedLogin = true;
         // The loading scene goes on to the village, not to the scene an earlier test went to.
@@ -40,7 +47,36 @@ public static class TestGame
             return Application.loadedLevelName == "ui_001" && crystal != null && crystal.activeInHierarchy
                 && crystal.GetComponent<UILabel>().text == Level.Instance.PlayerRole.Crystal.ToString();
         });
+        // The village saves to the server only once its loading has ended, a second after the HUD shows.
+        RunFramesUntil(() => Level.Instance.IsInited());
         return server;
+    }
+
+    public static Role Player
+    {
+        get { return Level.Instance.PlayerRole; }
+    }
+
+    /// <summary>
+    /// The server stand-in's record of the player.
+    /// </summary>
+    public static PlayerVillage PlayerRecord(GameServer server)
+    {
+        return server.Game.FindPlayer(MapDataCollection.PlayerId);
+    }
+
+    public static T First<T>() where T : BuildingBase
+    {
+        return (T)Player.BuildingList.Find(b => b is T);
+    }
+
+    /// <summary>
+    /// Lets the given seconds go by on the game's clock; past 90 s the batched sync is due.
+    /// </summary>
+    public static void Pass(int seconds)
+    {
+        TimerManager.DiffMillisecondWithServer += seconds * 1000L;
+        TimerManager.DiffSecondWithServer += seconds;
     }
 
     public static void Stop(GameServer server)

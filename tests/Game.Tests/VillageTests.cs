@@ -3,49 +3,22 @@ using AutoGenerate.Type;
 using Message;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // Village building jobs from the village the game boots into, each through the client's own entry
 // and the batched sync to the server stand-in.
 public class VillageTests
 {
-    // Each test starts from no objects, no builders and the true time, as a new start of the
-    // player does: the send and idle clocks of the test before ran on a clock moved ahead.
+    // Each test starts from no objects, as a new start of the player does.
     public VillageTests()
     {
         UnityEngine.PlayerLoop.Reset();
-        WorkerManage.Instance.Clean();
-        TimerManager.DiffMillisecondWithServer = 0;
-        TimerManager.DiffSecondWithServer = 0;
-        MapChangesetCollection.Instance().RecordStartRefeshAndAddMsgTime();
-        PlayerNetStateManager.getInstance().ResetNetState();
-    }
-
-    static Role Player
-    {
-        get { return Level.Instance.PlayerRole; }
-    }
-
-    static PlayerVillage Record(GameServer server)
-    {
-        return server.Game.FindPlayer(MapDataCollection.PlayerId);
-    }
-
-    static T First<T>() where T : BuildingBase
-    {
-        return (T)Player.BuildingList.Find(b => b is T);
-    }
-
-    // Lets the given seconds go by on the game's clock; past 90 s the batched sync is due.
-    static void Pass(int seconds)
-    {
-        TimerManager.DiffMillisecondWithServer += seconds * 1000L;
-        TimerManager.DiffSecondWithServer += seconds;
     }
 
     // The gold the server's record keeps in the building.
     static float ServerGold(GameServer server, int uid)
     {
-        RecordResourceProducingMacro record = Record(server).ResourceProducing.Find(r => r.Uid == uid);
+        RecordResourceProducingMacro record = PlayerRecord(server).ResourceProducing.Find(r => r.Uid == uid);
         return record == null ? 0 : record.Gold;
     }
 
@@ -99,12 +72,12 @@ public class VillageTests
             float mana = Player.ResourceManager.Mana;
             BuildingBase mine = Place(BuildingType.GoldMine);
 
-            TestGame.RunFramesUntil(() => Record(server).FindBuilding(mine.id) != null);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(mine.id) != null);
             Assert.True(mine.IsCreated());
             Assert.True(mine.IsUpgrading());
             Assert.Equal(mana - mine.GetBuildingDefines().BuildingCost, Player.ResourceManager.Mana);
             Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
-            RecordBuildingInfoMacro record = Record(server).FindBuilding(mine.id);
+            RecordBuildingInfoMacro record = PlayerRecord(server).FindBuilding(mine.id);
             Assert.Equal((int)BuildingType.GoldMine, record.BuildingType);
             Assert.Equal(0, record.Level);
             Assert.Equal(mine.Position.x, record.Position_x);
@@ -129,10 +102,10 @@ public class VillageTests
             Assert.Equal(crystal - cost, Player.Crystal);
 
             Pass(91);
-            TestGame.RunFramesUntil(() => Record(server).FindBuilding(shack.id) != null && Record(server).FindBuilding(shack.id).Level == 1);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(shack.id) != null && PlayerRecord(server).FindBuilding(shack.id).Level == 1);
             Assert.Equal(1, shack.BuildingLevel);
             Assert.Equal(workers + 1, WorkerManage.Instance.GetWorkerTotal);
-            Assert.Equal(2, Record(server).Buildings.FindAll(b => b.BuildingType == (int)BuildingType.WorkerShack).Count);
+            Assert.Equal(2, PlayerRecord(server).Buildings.FindAll(b => b.BuildingType == (int)BuildingType.WorkerShack).Count);
         }
         finally
         {
@@ -154,8 +127,8 @@ public class VillageTests
             Assert.True(Player.IsBuildLayoutChanged());
 
             Pass(91);
-            TestGame.RunFramesUntil(() => Record(server).FindBuilding(barracks.id).Position_x == moved.x);
-            Assert.Equal(moved.z, Record(server).FindBuilding(barracks.id).Position_z);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(barracks.id).Position_x == moved.x);
+            Assert.Equal(moved.z, PlayerRecord(server).FindBuilding(barracks.id).Position_z);
 
             // The player saves the layout; the server's answer clears the changed mark, and the
             // server keeps that layout after a later move.
@@ -163,8 +136,8 @@ public class VillageTests
             TestGame.RunFramesUntil(() => !Player.IsBuildLayoutChanged());
             Vector3 later = DragToFreeSpot(barracks, moved + corner);
             Pass(91);
-            TestGame.RunFramesUntil(() => Record(server).FindBuilding(barracks.id).Position_x == later.x);
-            Assert.Equal(moved.x, Array.Find(Record(server).CopyBuildings, b => b.Uid == barracks.id).Position_x);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(barracks.id).Position_x == later.x);
+            Assert.Equal(moved.x, Array.Find(PlayerRecord(server).CopyBuildings, b => b.Uid == barracks.id).Position_x);
         }
         finally
         {
@@ -219,8 +192,8 @@ public class VillageTests
             Assert.Equal(trap.MaxFillCount, trap.TrapLeftCount);
             Assert.Equal(crystal - cost, Player.Crystal);
 
-            TestGame.RunFramesUntil(() => Record(server).Traps.Find(t => t.Uid == trap.id).Num == trap.MaxFillCount);
-            Assert.Equal(Player.Crystal, Record(server).RoleRecord.Crystal);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).Traps.Find(t => t.Uid == trap.id).Num == trap.MaxFillCount);
+            Assert.Equal(Player.Crystal, PlayerRecord(server).RoleRecord.Crystal);
         }
         finally
         {
@@ -234,13 +207,13 @@ public class VillageTests
         GameServer server = TestGame.Boot();
         try
         {
-            SundryBase obstacle = Player.SundriesManager.SundryList.Find(s => Record(server).Sundries.Exists(r => r.Uid == s.id));
+            SundryBase obstacle = Player.SundriesManager.SundryList.Find(s => PlayerRecord(server).Sundries.Exists(r => r.Uid == s.id));
             float gold = Player.ResourceManager.Gold;
             obstacle.StartRemove();
             Assert.Equal(gold - obstacle.RemoveCost, Player.ResourceManager.Gold);
 
             Pass(91);
-            TestGame.RunFramesUntil(() => !Record(server).Sundries.Exists(r => r.Uid == obstacle.id));
+            TestGame.RunFramesUntil(() => !PlayerRecord(server).Sundries.Exists(r => r.Uid == obstacle.id));
             Assert.DoesNotContain(obstacle, Player.SundriesManager.SundryList);
         }
         finally
