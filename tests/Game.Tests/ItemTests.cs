@@ -183,9 +183,8 @@ public class ItemTests
             int crystal = role.Crystal;
             Click(view, "Expand");
             Assert.Equal(21, inventory.CurrentSlot);
-            TestGame.RunFramesUntil(() => Record(server).RoleRecord.MaxEquipmentCount == 21);
             Assert.Equal(crystal - 10, role.Crystal);
-            Assert.Equal(role.Crystal, Record(server).RoleRecord.Crystal);
+            TestGame.RunFramesUntil(() => Record(server).RoleRecord.MaxEquipmentCount == 21 && Record(server).RoleRecord.Crystal == role.Crystal);
 
             // Selling the worn sword takes it off the hero too.
             Click(panel, "OnSellEquipConfirm", 1);

@@ -127,8 +127,8 @@ public class VillageTests
             Assert.True(Player.IsBuildLayoutChanged());
 
             Pass(91);
-            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(barracks.id).Position_x == moved.x);
-            Assert.Equal(moved.z, PlayerRecord(server).FindBuilding(barracks.id).Position_z);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(barracks.id).Position_x == moved.x
+                && PlayerRecord(server).FindBuilding(barracks.id).Position_z == moved.z);
 
             // The player saves the layout; the server's answer clears the changed mark, and the
             // server keeps that layout after a later move.
@@ -192,8 +192,9 @@ public class VillageTests
             Assert.Equal(trap.MaxFillCount, trap.TrapLeftCount);
             Assert.Equal(crystal - cost, Player.Crystal);
 
-            TestGame.RunFramesUntil(() => PlayerRecord(server).Traps.Find(t => t.Uid == trap.id).Num == trap.MaxFillCount);
-            Assert.Equal(Player.Crystal, PlayerRecord(server).RoleRecord.Crystal);
+            // The server thread applies the charges and the price one after the other.
+            TestGame.RunFramesUntil(() => PlayerRecord(server).Traps.Find(t => t.Uid == trap.id).Num == trap.MaxFillCount
+                && PlayerRecord(server).RoleRecord.Crystal == Player.Crystal);
         }
         finally
         {
