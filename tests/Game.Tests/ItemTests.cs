@@ -102,9 +102,9 @@ public class ItemTests
             Assert.True(view.RootSelectRune.activeSelf);
             Click(view, "OnOperateButtonClicked", (int)RuneMsg.RuneOperateType.EuiptHeroRune);
             TestGame.RunFramesUntil(() => hero.runeManager.GetSlotAtIdx(0).HasRuneInSlot());
-            Assert.Equal(1, hero.runeManager.GetSlotAtIdx(0).RuneId);
+            Assert.Equal(101, hero.runeManager.GetSlotAtIdx(0).RuneId);
             HeroSlotInfoMarco slot = HeroRecord(server, hero).HeroSlotList[0];
-            Assert.Equal(1, slot.RuneIdEquiped);
+            Assert.Equal(101, slot.RuneIdEquiped);
             Assert.Equal(2, bag.GetItemCountById(RuneItem));
             Assert.Equal(2, ServerCount(server, RuneItem));
 

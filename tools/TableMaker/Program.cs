@@ -127,7 +127,7 @@ static class Program
         foreach (BuildingType type in Enum.GetValues(typeof(BuildingType)))
         {
             BuildingSort sort = BuildingSort.Military;
-            if (type == BuildingType.Main || (type >= BuildingType.GoldMine && type <= BuildingType.ManaStorage))
+            if (type == BuildingType.Main || (type >= BuildingType.GoldMine && type <= BuildingType.ManaStorage) || type == BuildingType.WorkerShack)
             {
                 sort = BuildingSort.Resource;
             }
@@ -341,12 +341,16 @@ static class Program
         }
     }
 
+    /// <summary>
+    /// Two levels of a hero. CuringSpeed is the share of its life healed a second: a hurt hero
+    /// takes minutes to heal, so the paid heal can be offered meanwhile.
+    /// </summary>
     static void Hero<T>(List<T> list) where T : new()
     {
         for (int level = 1; level <= 2; level++)
         {
             list.Add(Row<T>("Level", level, "HeroTitle", level == 1 ? HeroTitle.Novice : HeroTitle.Veteran, "Life", 500 * level,
-                "DamagePerAttack", 30 * level, "AttackPerSecond", 1f, "Exp", 100 * level, "Speed", 20, "CuringSpeed", 1f));
+                "DamagePerAttack", 30 * level, "AttackPerSecond", 1f, "Exp", 100 * level, "Speed", 20, "CuringSpeed", 0.002f));
         }
     }
 
@@ -422,9 +426,18 @@ static class Program
                 "gem", 500 * pack, "title", "IAP_GEM_" + pack, "pp_money", 6 * pack, "item_type", (int)IAPChecker.IAP_ITEM_TYPE.GEM,
                 "item_param", string.Empty));
         }
+        // A rune's id is its kind*100+level (RuneManager.GetRuneProperty): a hero rune of two
+        // levels, so one can be upgraded, and a building rune.
+        for (int level = 1; level <= 2; level++)
+        {
+            m.RunePropertyData.RunePropertyList.Add(Row<RuneProperty>(
+                "Id", 100 + level, "RuneName", "DpsBuff", "Level", level, "UseTarget", RuneUseTargetType.Hero,
+                "EffectTarget", RuneEffectTargetType.Hero, "EffectType", RuneEffectType.DpsBuff, "Parameters", new[] { level == 1 ? "0.1" : "0.2" },
+                "Icon", "DpsBuff", "Description", "RUNE_DPSBUFF"));
+        }
         m.RunePropertyData.RunePropertyList.Add(Row<RuneProperty>(
-            "Id", 1, "RuneName", "DpsBuff", "Level", 1, "UseTarget", RuneUseTargetType.Hero, "EffectTarget", RuneEffectTargetType.Hero,
-            "EffectType", RuneEffectType.DpsBuff, "Parameters", new[] { "0.1" }, "Icon", "DpsBuff", "Description", "RUNE_DPSBUFF"));
+            "Id", 201, "RuneName", "HpBuff", "Level", 1, "UseTarget", RuneUseTargetType.Building, "EffectTarget", RuneEffectTargetType.Building,
+            "EffectType", RuneEffectType.HpBuff, "Parameters", new[] { "0.1" }, "Icon", "HpBuff", "Description", "RUNE_HPBUFF"));
         m.RuneMakeRuleData.RuneMakeRuleList.Add(Row<RuneMakeRule>(
             "BaseRuneLevel", 1, "NextRuneLevel", 2, "RemoveCoseMana", 100, "RemoveCoseSoul", 10, "UpgradeCostMana", 100,
             "UpgradeCoseSoul", 10, "MinUpgradeCount", 2, "MaxUpgradeCount", 5, "MinSuccessRateDisplay", 0.2f,
@@ -438,9 +451,15 @@ static class Program
         m.ItemPropertyData.ItemPropertyList.Add(Row<ItemProperty>(
             "Id", 1, "ItemName", "ITEM_HP_POTION", "Type", ItemType.Consumable, "Icon", "HpPotion", "OverlayLimit", 99,
             "RelevanceType", ItemRelevaceType.HP_Potion, "Parameters", "100", "Description", "ITEM_HP_POTION_DESC", "Sort", 1));
-        m.ItemPropertyData.ItemPropertyList.Add(Row<ItemProperty>(
-            "Id", 2, "ItemName", "ITEM_RUNE_DPSBUFF", "Type", ItemType.Material, "Icon", "DpsBuff", "OverlayLimit", 99,
-            "RelevanceType", ItemRelevaceType.Rune, "RelevanceId", 1, "Description", "ITEM_RUNE_DPSBUFF_DESC", "Sort", 2));
+        // Each rune is the item of the next id.
+        foreach (RuneProperty rune in m.RunePropertyData.RunePropertyList)
+        {
+            string name = "ITEM_RUNE_" + rune.RuneName.ToUpper() + "_" + rune.Level;
+            int id = m.ItemPropertyData.ItemPropertyList.Count + 1;
+            m.ItemPropertyData.ItemPropertyList.Add(Row<ItemProperty>(
+                "Id", id, "ItemName", name, "Type", ItemType.Material, "Icon", rune.Icon, "OverlayLimit", 99,
+                "RelevanceType", ItemRelevaceType.Rune, "RelevanceId", rune.Id, "Description", name + "_DESC", "Sort", id));
+        }
         // The bag starts at the first row's size and grows to the last; the inventory's one
         // expansion (RoleProperty InventoryMin to InventoryMax) is priced by the slot it adds.
         m.ItemBagExpandData.ItemBagExpandList.Add(Row<ItemBagExpand>("Slots", 20, "Price", 0));
