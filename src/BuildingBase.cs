@@ -980,12 +980,6 @@ public class BuildingBase : ActorBase, IActorMove
         _bCreated = true;
         id = ++UidTool.UIDInfo.buildUid;
 
-        SaveCurSelOriginalPos(true);
-        _buildingTile.SetMoved();
-        Level.Instance.gameScene.PutingTileOnNavMesh(_buildingTile);
-        Level.Instance.gameScene.PutingTileOnNavMesh(_blockTile);
-        UpdateWalkPolyList();
-
         if (buildItemId > 0)
         {
             BuildByItem();
@@ -1004,6 +998,13 @@ public class BuildingBase : ActorBase, IActorMove
                 NetMessageCenter.Instance.Flush();
             }
         }
+        // Put down only once under construction: the nav mesh selects it again, and the tool bar
+        // of a building that is not upgrading reads its level's row.
+        SaveCurSelOriginalPos(true);
+        _buildingTile.SetMoved();
+        Level.Instance.gameScene.PutingTileOnNavMesh(_buildingTile);
+        Level.Instance.gameScene.PutingTileOnNavMesh(_blockTile);
+        UpdateWalkPolyList();
 
         if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
         {
@@ -1071,6 +1072,8 @@ public class BuildingBase : ActorBase, IActorMove
         // Working only from here: the levels gone through must not write over the resource
         // records the building reads next.
         _bCreated = true;
+        // Role.CreateBuilding offered it to the build menu as if placed from the store.
+        Level.Instance.HideMenuBuild();
         SelAnimtion(_level == 0 ? BuildingState.Building : BuildingState.Puting);
 
         if (record.RuneIdEquiped > 0)
@@ -1517,6 +1520,7 @@ public class BuildingBase : ActorBase, IActorMove
         _hp -= damage;
         _accumulateDamage += damage;
         _totalAccumulationDamage += damage;
+        BattleLogManager.Instance.AddDamage(damage, source is HeroBase);
 
         if (!LevelStageConfig.Pvp)
         {

@@ -90,6 +90,26 @@ public class VillageTests
     }
 
     [Fact]
+    public void PlacingATrapPaysItsGoldAndTheServerKeepsIt()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            float gold = Player.ResourceManager.Gold;
+            BuildingTrap trap = (BuildingTrap)Place(BuildingType.Trap);
+
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(trap.id) != null);
+            Assert.True(trap.IsUpgrading());
+            Assert.Equal(gold - trap.GetBuildingDefines().BuildingCost, Player.ResourceManager.Gold);
+            Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void HiringABuilderBuildsAWorkerShackForCrystalsThatBringsOneMoreBuilder()
     {
         GameServer server = TestGame.Boot();
