@@ -269,9 +269,9 @@ public class AttackViewInterfaceChallenge : AttackViewInterfaceBase
 
     protected override void ShowBattleReport()
     {
-        // Guards against showing the report twice. Once the state has reached BattleEnd, later
+        // Guards against showing the report twice. Once the state has reached ShowReport, later
         // calls do nothing.
-        if (this._state >= StateType.BattleEnd)
+        if (this._state >= StateType.ShowReport)
             return;
 
         base.ShowBattleReport();
