@@ -119,4 +119,13 @@ internal class HeroSwordman : HeroBase
         }
         _commandBuilding = null;
     }
+
+    /// <summary>
+    /// select skill: both skills wait for the tap that aims them.
+    /// </summary>
+    public override bool OnSelectSkill(SkillInfo info, out string hintText)
+    {
+        base.OnSelectSkill(info, out hintText);
+        return true;
+    }
 }
