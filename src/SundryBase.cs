@@ -62,16 +62,14 @@ public class SundryBase : ActorBase
 	//创建tile
 	private void CreateTile( TileMap tilemap, Vector3 pos, string name, int buildSize, int blockSize )
 	{
-		// Called before the tiles exist; with a null tilemap no tiles are made and later tile
-		// calls would fail.
-		this.SaveCurSelOriginalPos( true );
-		
+		// With a null tilemap no tiles are made and later tile calls would fail.
 		if ( tilemap != null )
 		{
 		    _buildingTile = new Tile("Sundry_" + name, tilemap, this, TileType.Sundry, pos, buildSize, buildSize, "building", "sundryPlat");
 		    _blockTile = new Tile("block", null, this, TileType.Block, pos, blockSize, blockSize, BlockFlagName, string.Empty);
 		    _buildingTile.AddChild(_blockTile);
 		}
+		this.SaveCurSelOriginalPos( true );
 	}
 	
 	/// <summary>
