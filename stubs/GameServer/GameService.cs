@@ -30,7 +30,8 @@ public class GameService
     private readonly Dictionary<long, List<BattleReportLogMacro>> _battleLogs = new Dictionary<long, List<BattleReportLogMacro>>();
     private readonly Dictionary<int, byte[]> _challengeReplays = new Dictionary<int, byte[]>();
     private readonly Dictionary<long, List<ChallengeReportLogMacro>> _challengeLogs = new Dictionary<long, List<ChallengeReportLogMacro>>();
-    private readonly ClanBook _clans = new ClanBook();
+    private readonly ClanBook _clans;
+    private readonly LiveOpsBook _liveOps;
     private readonly PlayerVillage _target;
     private long _nextPlayerId = FirstPlayerId;
     private int _nextSessionId = 1;
@@ -38,9 +39,11 @@ public class GameService
 
     public GameService()
     {
+        _clans = new ClanBook(_playerById.Values);
         // 第二个玩家，给进攻用
         _target = NewPlayer("0", "Neighbour");
         _target.Level = 2;
+        _liveOps = new LiveOpsBook(_playerById.Values, _clans);
     }
 
     public static long Now()
@@ -89,6 +92,10 @@ public class GameService
                 Apply(player, message, reply);
             }
         }
+        if (player != null)
+        {
+            _clans.Deliver(player, reply);
+        }
         return reply;
     }
 
@@ -106,6 +113,8 @@ public class GameService
         reply.Add(player.ToAllInfo());
         reply.Add(new GcAllQuestList(new List<QuestMacro>(player.Quests.Values).ToArray()));
         reply.Add(new GcItemList(player.ItemBagSlotCount, new ItemListMacro(player.Items.ToArray()), player.UntreatedItems.ToArray()));
+        _clans.Login(player, reply);
+        _liveOps.Login(player, reply);
         return player;
     }
 
@@ -474,7 +483,7 @@ public class GameService
     }
 
     /// <summary>
-    /// Quests, props, shields, titles, the item bag, runes and rankings: each answered with its
+    /// Quests, props, shields, the item bag and runes: each answered with its
     /// result message, as its sender waits for it.
     /// </summary>
     private void ApplyStore(PlayerVillage player, AbstractNetMessage message, List<AbstractNetMessage> reply)
@@ -508,10 +517,11 @@ public class GameService
                     }
                 }
                 reply.Add(new GcClaimQuestResult(questId, claimed, claimed ? 0 : 1));
+                if (claimed)
+                {
+                    reply.Add(new GcQuestUpdatedList(new QuestMacro[0], new[] { questId }));
+                }
             }
-            break;
-        case MessageType.CG_CLAIM_ACTIVITY_QUEST:
-            reply.Add(new GcClaimActivityQuestResult(((CgClaimActivityQuest)message).InstId, true, 0));
             break;
         case MessageType.CG_BUY_PROPS:
             {
@@ -523,8 +533,10 @@ public class GameService
                 {
                     long now = Now();
                     player.RoleRecord.Crystal -= cost;
-                    reply.Add(new GcTimeBuffUpdatedList(new[] { new TimeBuffMacro((int)props.BuffType, new[] {
-                        new TimeBuffEffectorMacro((int)AffectReason.payTool, props.RateValue, props.FixedValue, now, now + props.LimitTime * 1000L) }) }, new int[0]));
+                    TimeBuffMacro buff = new TimeBuffMacro((int)props.BuffType, new[] {
+                        new TimeBuffEffectorMacro((int)AffectReason.payTool, props.RateValue, props.FixedValue, now, now + props.LimitTime * 1000L) });
+                    _liveOps.KeepTimeBuff(player, buff);
+                    reply.Add(new GcTimeBuffUpdatedList(new[] { buff }, new int[0]));
                 }
                 reply.Add(new GcBuyPropsResult(bought, ((CgBuyProps)message).PropsType));
             }
@@ -547,9 +559,6 @@ public class GameService
                 reply.Add(new GcBuyShieldResult(true, left, cdLeft));
                 reply.Add(new GcShiledUpdate(left, cdLeft));
             }
-            break;
-        case MessageType.CG_SET_CURRENT_TITLE:
-            reply.Add(new GcSetCurrentTitleResult(true, ((CgSetCurrentTitle)message).TitleId));
             break;
         case MessageType.CG_DEAL_WITH_ITEM:
             {
@@ -655,31 +664,8 @@ public class GameService
                 reply.Add(new GcDisboardRuneToBuildingResult(msg.BuildingId, msg.RuneId, 1));
             }
             break;
-        case MessageType.CG_GET_PLAYER_RANKINGS:
-            {
-                List<PlayerRankingsMacro> rankings = new List<PlayerRankingsMacro>();
-                PlayerRankingsMacro self = null;
-                foreach (PlayerVillage other in _playerById.Values)
-                {
-                    PlayerRankingsMacro ranking = new PlayerRankingsMacro(other.PlayerId, rankings.Count + 1, rankings.Count + 1,
-                        other.NickName, other.Level, other.Fame, string.Empty, 0, 0f, 0, 0);
-                    rankings.Add(ranking);
-                    if (other == player)
-                    {
-                        self = ranking;
-                    }
-                }
-                reply.Add(new GcPlayerRankings(((CgGetPlayerRankings)message).PageNum, rankings.ToArray(), self));
-            }
-            break;
-        case MessageType.CG_GET_ACTIVITY_PLAYER_RANKINGS:
-            reply.Add(new GcActivityPlayerRankings(0, ((CgGetActivityPlayerRankings)message).PageNum, new ActivityPlayerRankingsMacro[0], null));
-            break;
-        case MessageType.CG_GET_ALLIANCE_RANKINGS:
-            reply.Add(new GcAllianceRankings(((CgGetAllianceRankings)message).PageNum, new AllianceRankingsMacro[0], null));
-            break;
         default:
-            if (!_clans.Apply(player, message, FindPlayer, reply))
+            if (!_clans.Apply(player, message, FindPlayer, reply) && !_liveOps.Apply(player, message, reply))
             {
                 ApplyChallenge(player, message, reply);
             }
@@ -775,7 +761,7 @@ public class GameService
         }
     }
 
-    private static DataManager Tables()
+    public static DataManager Tables()
     {
         if (CharacterDefineData.Instance.Manager == null)
         {

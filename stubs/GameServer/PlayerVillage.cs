@@ -37,6 +37,9 @@ public class PlayerVillage
     public List<ItemMacro> Items = new List<ItemMacro>();
     public List<UntreatedItemListMacro> UntreatedItems = new List<UntreatedItemListMacro>();
     public Dictionary<int, QuestMacro> Quests = new Dictionary<int, QuestMacro>();
+    //成就：解锁和进度，计数
+    public List<AchievementMacro> Achievements = new List<AchievementMacro>();
+    public AchievementDataMacro AchievementData;
 
     public PlayerVillage(long playerId, string pgId, string nickName)
     {
@@ -131,7 +134,7 @@ public class PlayerVillage
         return new GcAllInfo(NickName, SecondsLeft(ShieldEndTime), SecondsLeft(ShieldBuyCdEndTime), RoleRecord, Buildings.ToArray(),
             MaxUid(Buildings.ConvertAll(b => b.Uid)), ResourceProducing.ToArray(), TroopProducing, TroopProduced,
             TroopTechnology, Sundries.ToArray(), 0, MaxUid(Sundries.ConvertAll(s => s.Uid)), AllianceTroop, null,
-            new AchievementMacro[0], null, Adornings.ToArray(), MaxUid(Adornings.ConvertAll(a => a.Uid)),
+            Achievements.ToArray(), AchievementData, Adornings.ToArray(), MaxUid(Adornings.ConvertAll(a => a.Uid)),
             Traps.ToArray(), false, ChallengeCount, Now(), BattleSoul, 0);
     }
 

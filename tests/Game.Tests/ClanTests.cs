@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Message;
 using UnityEngine;
 using Xunit;
 
@@ -10,8 +12,8 @@ public class ClanTests
     }
 
     /// <summary>
-    /// The create form of the alliance center's clan view sends the clan; the server's answer makes
-    /// the player its manager and only member.
+    /// The clan made with the create form has the player as its manager and only member, and the
+    /// next start finds it so.
     /// </summary>
     [Fact]
     public void ClanCreatedFromTheFormMakesThePlayerItsManager()
@@ -19,27 +21,150 @@ public class ClanTests
         GameServer server = TestGame.Boot();
         try
         {
-            ViewClanCreate view = UIManager.Instance.GetViewByType(typeof(ViewClanCreate)) as ViewClanCreate;
-            view.OpenView();
-            PanelClanCreate form = view.panelClanCreate;
-            form.Refresh();
-            form.inputName.text = " Night Watch ";
-            form.inputDescription.text = "North";
-            Click(form.btnJoinType);
-            Click(form.btnSubmit);
-            ClanManager clan = Level.Instance.PlayerRole.ClanManager;
-            TestGame.RunFramesUntil(() => clan.HasClan());
+            ClanManager clan = CreateClan();
 
             Assert.Equal("Night Watch", clan.ClanName);
             Assert.True(clan.ClanId > 0);
             Assert.True(clan.IsPlayerBeManager());
             Assert.Equal(MapDataCollection.PlayerId, Assert.Single(clan.Members).Uid);
             Assert.Equal((int)ClanManager.JoinInCondation.free % (int)ClanManager.JoinInCondation.closed + 1, clan.clanInfoData.JoinCondation);
+            // the next start finds the clan and its manager
+            GcSelfClanInfo kept = (GcSelfClanInfo)TestGame.Relogin(server).Find(m => m is GcSelfClanInfo);
+            Assert.Equal(clan.ClanId, kept.ClanInfo.ClanId);
+            Assert.Equal(1, Assert.Single(kept.PlayerList).IsManager);
         }
         finally
         {
             TestGame.Stop(server);
         }
+    }
+
+    /// <summary>
+    /// A second player joins the clan: the manager's client hears of it with its next request, with
+    /// the join's event, and the mate's chat line; the rankings name the clan.
+    /// </summary>
+    [Fact]
+    public void AMateWhoJoinsAndChatsIsHeardByTheManager()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            ClanManager clan = CreateClan();
+            GcLoginResult mate = Neighbour(server);
+            server.Game.Process(mate.SessionId, new List<AbstractNetMessage> {
+                new CgClanOperation(mate.PlayerId, clan.ClanId, (byte)ClanMailMessageType.JoinIn, string.Empty, 0),
+                new CgClanOperation(mate.PlayerId, clan.ClanId, 0, "Hello", 0) });
+
+            PlayerNetStateManager.ForceRefreshByHeartbeat();
+            MailBoxBase box = MailBoxManager.Instance.ClanEventBox;
+            TestGame.RunFramesUntil(() => clan.Members.Count == 2 && box.ChatList.Exists(c => c.ChatText == "Hello"));
+            Assert.Contains(box.EventList, e => e.SourcePlayerId == mate.PlayerId && e.OpertionType == (byte)ClanMailMessageType.JoinIn);
+            Assert.True(clan.IsPlayerBeManager());
+
+            RankManager.Instance.SendQueryRankPlayer(true);
+            RankManager.Instance.SendQueryRankClan(true);
+            TestGame.RunFramesUntil(() => RankManager.Instance.PlayerRankings.Count == 2 && RankManager.Instance.ClanRankings.Count == 1);
+            Assert.All(RankManager.Instance.PlayerRankings, r => Assert.Equal("Night Watch", r.AllianceName));
+            Assert.Equal(1, RankManager.Instance.GetRankPageByType(RankManager.RankType.RankTypePlayer).MaxPage);
+            Assert.Equal(2, RankManager.Instance.ClanRankings[0].PlayerCount);
+            Assert.Equal(1, RankManager.Instance.MyClanRank.Ranking);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// What the server refuses and what it hands on: no join to an invite-only clan without an
+    /// invitation; an invitation reaches the player and lets him in; only the manager fires; the
+    /// fired mate is told he has no clan; the edit reaches the mates; a troop request needs an
+    /// alliance centre and the troops given move from the giver's camps to it.
+    /// </summary>
+    [Fact]
+    public void JoinsInvitationsFiringEditsAndDonationsFollowTheRules()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            ClanManager clan = CreateClan();
+            PlayerVillage leader = TestGame.PlayerRecord(server);
+            GcLoginResult mate = Neighbour(server);
+            ClanInfoMacro edited = new ClanInfoMacro(clan.ClanId, clan.ClanName, 2, 1, (int)ClanManager.JoinInCondation.invite, 0, 0, 0, 0, "South");
+            NetMessageCenter.Instance.SendMessageImmediately(new CgModifyClan(leader.PlayerId, edited));
+            TestGame.RunFramesUntil(() => clan.clanInfoData.Description == "South");
+
+            List<AbstractNetMessage> refused = Send(server, mate, new CgClanOperation(mate.PlayerId, clan.ClanId, (byte)ClanMailMessageType.JoinIn, string.Empty, 0));
+            Assert.Equal(0, ((GcClanOperationResult)refused.Find(m => m is GcClanOperationResult)).Result);
+            MailBoxManager.Instance.InviteJoinClan(mate.PlayerId);
+            TestGame.RunFramesUntil(() => NetMessageCenter.Instance.IsAllMsgReceived());
+            List<AbstractNetMessage> invited = Send(server, mate, new CgHeartbeat());
+            Assert.Equal(clan.ClanId, Assert.Single(((GcInvitedMessageList)invited.Find(m => m is GcInvitedMessageList)).MessageList).ClanId);
+            List<AbstractNetMessage> joined = Send(server, mate, new CgClanOperation(mate.PlayerId, clan.ClanId, (byte)ClanMailMessageType.JoinInBeinvited, string.Empty, 0));
+            Assert.Equal(1, ((GcClanOperationResult)joined.Find(m => m is GcClanOperationResult)).Result);
+            Assert.Equal("South", ((GcSelfClanInfo)joined.Find(m => m is GcSelfClanInfo)).ClanInfo.Description);
+
+            // a mate can't fire the manager
+            List<AbstractNetMessage> fire = Send(server, mate, new CgClanOperation(mate.PlayerId, clan.ClanId, (byte)ClanMailMessageType.Fire, string.Empty, leader.PlayerId));
+            Assert.Equal(0, ((GcClanOperationResult)fire.Find(m => m is GcClanOperationResult)).Result);
+
+            // no alliance centre, no request; with one, the mate's footman goes to it
+            Assert.Equal(0, ((GcClanOperationResult)Send(server, TestGame.Relogin(server)[0] as GcLoginResult,
+                new CgClanOperation(leader.PlayerId, clan.ClanId, (byte)ClanMailMessageType.RequistHelp, string.Empty, 0)).Find(m => m is GcClanOperationResult)).Result);
+            leader.AddBuilding((byte)AutoGenerate.Type.BuildingType.AllianceCenter, 1, 34f, 34f);
+            GcLoginResult again = (GcLoginResult)TestGame.Relogin(server)[0];
+            Assert.Equal(1, ((GcClanOperationResult)Send(server, again,
+                new CgClanOperation(leader.PlayerId, clan.ClanId, (byte)ClanMailMessageType.RequistHelp, string.Empty, 0)).Find(m => m is GcClanOperationResult)).Result);
+            PlayerVillage giver = server.Game.FindPlayer(mate.PlayerId);
+            int footmen = giver.TroopProduced[0].TroopNumList[0].Value;
+            List<AbstractNetMessage> given = Send(server, mate, new CgDonate(mate.PlayerId, leader.PlayerId, new Dictionary<int, int> { { 1, 1 } }));
+            Assert.True(((GcDonateResult)given.Find(m => m is GcDonateResult)).Result);
+            Assert.Equal(footmen - 1, giver.TroopProduced[0].TroopNumList[0].Value);
+            Assert.Equal(1, Assert.Single(leader.AllianceTroop).Num);
+            GcBeDonated received = (GcBeDonated)Send(server, again, new CgHeartbeat()).Find(m => m is GcBeDonated);
+            Assert.Equal(mate.PlayerId, received.SourcePlayerId);
+
+            // the manager fires the mate, who is told at his next request
+            Send(server, again, new CgClanOperation(leader.PlayerId, clan.ClanId, (byte)ClanMailMessageType.Fire, string.Empty, mate.PlayerId));
+            GcSelfClanInfo none = (GcSelfClanInfo)Send(server, mate, new CgHeartbeat()).Find(m => m is GcSelfClanInfo);
+            Assert.Null(none.ClanInfo);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// The create form of the alliance center's clan view sends the clan; the server's answer makes
+    /// the player its manager and only member.
+    /// </summary>
+    private static ClanManager CreateClan()
+    {
+        ViewClanCreate view = UIManager.Instance.GetViewByType(typeof(ViewClanCreate)) as ViewClanCreate;
+        view.OpenView();
+        PanelClanCreate form = view.panelClanCreate;
+        form.Refresh();
+        form.inputName.text = " Night Watch ";
+        form.inputDescription.text = "North";
+        Click(form.btnJoinType);
+        Click(form.btnSubmit);
+        ClanManager clan = Level.Instance.PlayerRole.ClanManager;
+        TestGame.RunFramesUntil(() => clan.HasClan());
+        return clan;
+    }
+
+    /// <summary>
+    /// The neighbour logs in on the server stand-in, as a second device does.
+    /// </summary>
+    private static GcLoginResult Neighbour(GameServer server)
+    {
+        return (GcLoginResult)server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, "0", "Neighbour", string.Empty, 0) })[0];
+    }
+
+    private static List<AbstractNetMessage> Send(GameServer server, GcLoginResult login, AbstractNetMessage message)
+    {
+        return server.Game.Process(login.SessionId, new List<AbstractNetMessage> { message });
     }
 
     /// <summary>

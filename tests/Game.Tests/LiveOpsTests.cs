@@ -27,6 +27,8 @@ public class LiveOpsTests
 
             UICamera.Click(QuestRow().BtnClam.gameObject);
             TestGame.RunFramesUntil(() => quest.hasClaimed);
+            // the server's answer takes the row from the list
+            TestGame.RunFramesUntil(() => QuestManager.Instance.GetCommonQuest(1) == null);
 
             Assert.False(village.Quests.ContainsKey(1));
             Assert.Equal(storageGold + 100, GoldStored(village));
@@ -66,41 +68,29 @@ public class LiveOpsTests
         }
     }
 
+    /// <summary>
+    /// The notice view opens on the server's login streak; its reward is paid once, and the next
+    /// start finds it claimed.
+    /// </summary>
     [Fact]
-    public void TheDailyLoginRewardIsClaimedFromTheNoticeViewOnce()
+    public void TheDailyLoginRewardIsClaimedFromTheNoticeViewOnceAndStaysClaimed()
     {
         GameServer server = TestGame.Boot();
         try
         {
-            Dictionary<int, GcContinuousLogin.BonusLocal> bonus = new Dictionary<int, GcContinuousLogin.BonusLocal>();
-            for (int day = 1; day <= 7; day++)
-            {
-                bonus[day] = new GcContinuousLogin.BonusLocal(10 * day, 0);
-            }
-            List<AbstractNetMessage> sent = new List<AbstractNetMessage>();
-            using (new RecordingServer(request =>
-            {
-                lock (sent) sent.AddRange(request);
-                return request.Exists(m => m is CgClaimContinuousLogin)
-                    ? (AbstractNetMessage)new GcClaimContinuousLoginResult(true) : new GcContinuousLogin(bonus, 2, false, true);
-            }))
-            {
-                Heartbeat(() => NoticeDataManager.Instance.ContinuousLoginRecord != null);
-                UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnNotice"));
-                ItemButton claim = ((ViewNotice)UIManager.Instance.GetViewByType(typeof(ViewNotice))).PanelNoticeActivity.NoticeActiveButton;
-                TestGame.RunFramesUntil(() => claim.gameObject.activeInHierarchy);
-                UICamera.Click(claim.gameObject);
-                TestGame.RunFramesUntil(() => NoticeDataManager.Instance.ContinuousLoginRecord.Claimed);
-                // a claimed reward sends no second claim
-                UICamera.Click(claim.gameObject);
-                TestGame.RunFramesUntil(() => NetMessageCenter.Instance.IsAllMsgReceived());
-            }
+            int crystal = TestGame.Player.Crystal;
+            ItemButton claim = OpenNotice().PanelNoticeActivity.NoticeActiveButton;
+            TestGame.RunFramesUntil(() => claim.gameObject.activeInHierarchy);
+            UICamera.Click(claim.gameObject);
+            TestGame.RunFramesUntil(() => NoticeDataManager.Instance.ContinuousLoginRecord.Claimed && TestGame.Player.Crystal != crystal);
+            UICamera.Click(claim.gameObject);
 
-            lock (sent)
-            {
-                CgClaimContinuousLogin asked = (CgClaimContinuousLogin)Assert.Single(sent, m => m is CgClaimContinuousLogin);
-                Assert.Equal(MapDataCollection.PlayerId, asked.PlayerId);
-            }
+            int reward = NoticeDataManager.Instance.ContinuousLoginRecord.BonusMap[1].CommonCrystal;
+            GcContinuousLogin streak = (GcContinuousLogin)TestGame.Relogin(server).Find(m => m is GcContinuousLogin);
+            Assert.True(streak.Claimed);
+            Assert.Equal(1, streak.CurrentDay);
+            Assert.Equal(crystal + reward, TestGame.Player.Crystal);
+            Assert.Equal(crystal + reward, TestGame.PlayerRecord(server).RoleRecord.Crystal);
         }
         finally
         {
@@ -108,38 +98,30 @@ public class LiveOpsTests
         }
     }
 
+    /// <summary>
+    /// The server's daily gift shows on the HUD, is claimed in its view and is not offered again
+    /// at the next start.
+    /// </summary>
     [Fact]
-    public void TheSpecialActivityClaimedInItsViewIsSentAndEndsTheActivity()
+    public void TheSpecialActivityIsClaimedInItsViewOnceAndEnds()
     {
         GameServer server = TestGame.Boot();
         try
         {
-            long overTime = TimerManager.GetSecondFromTodayDateTime() + 3600;
-            List<AbstractNetMessage> sent = new List<AbstractNetMessage>();
-            using (new RecordingServer(request =>
-            {
-                lock (sent) sent.AddRange(request);
-                return request.Exists(m => m is CgClaimSpecialActivity1)
-                    ? (AbstractNetMessage)new GcClaimSpecialActivity1Result(true) : new GcUpdateSpecialActivity1(overTime, true, true, "Token card");
-            }))
-            {
-                // the HUD shows the activity's button once it has come
-                GameObject button = ((ViewInterface)Level.Instance.interfaceView).BtnActivity.gameObject;
-                Heartbeat(() => SpecialActivity.Instance.IsAvalible && button.activeInHierarchy);
-                UICamera.Click(button);
-                ViewSpecialActivity view = null;
-                TestGame.RunFramesUntil(() => (view = (ViewSpecialActivity)UnityEngine.Object.FindObjectOfType(typeof(ViewSpecialActivity))) != null
-                    && view.btnClaim.gameObject.activeInHierarchy);
-                Assert.Equal("Token card", view.Desc.text);
-                UICamera.Click(view.btnClaim.gameObject);
-                TestGame.RunFramesUntil(() => !SpecialActivity.Instance.IsAvalible);
-                TestGame.RunFramesUntil(() => !button.activeInHierarchy && !view.gameObject.activeSelf);
-            }
+            int crystal = TestGame.Player.Crystal;
+            GameObject button = ((ViewInterface)Level.Instance.interfaceView).BtnActivity.gameObject;
+            TestGame.RunFramesUntil(() => SpecialActivity.Instance.IsAvalible && button.activeInHierarchy);
+            UICamera.Click(button);
+            ViewSpecialActivity view = null;
+            TestGame.RunFramesUntil(() => (view = (ViewSpecialActivity)UnityEngine.Object.FindObjectOfType(typeof(ViewSpecialActivity))) != null
+                && view.btnClaim.gameObject.activeInHierarchy);
+            Assert.Contains("20 crystals", view.Desc.text);
+            UICamera.Click(view.btnClaim.gameObject);
+            TestGame.RunFramesUntil(() => !SpecialActivity.Instance.IsAvalible && TestGame.Player.Crystal == crystal + 20);
+            TestGame.RunFramesUntil(() => !button.activeInHierarchy && !view.gameObject.activeSelf);
 
-            lock (sent)
-            {
-                Assert.Equal(MapDataCollection.PlayerId, ((CgClaimSpecialActivity1)sent.Find(m => m is CgClaimSpecialActivity1)).PlayerId);
-            }
+            Assert.DoesNotContain(TestGame.Relogin(server), m => m is GcUpdateSpecialActivity1);
+            Assert.Equal(crystal + 20, TestGame.PlayerRecord(server).RoleRecord.Crystal);
         }
         finally
         {
@@ -175,31 +157,90 @@ public class LiveOpsTests
         }
     }
 
+    /// <summary>
+    /// The opening gift of the notice view's reward tab pays its crystals and gives title 1, which
+    /// the title view then sets; the next start has both and no gift.
+    /// </summary>
     [Fact]
-    public void ATitleChosenInTheTitleViewIsSetByTheServer()
+    public void TheOpeningGiftGivesATitleThatIsChosenInTheTitleViewAndKept()
     {
         GameServer server = TestGame.Boot();
         try
         {
-            using (new RecordingServer(request => new GcTitleInfo(0, new[] { 1 })))
-            {
-                Heartbeat(() => TitleManager.Instance.IsPlayerOwnedTitle(1));
-            }
+            int crystal = TestGame.Player.Crystal;
+            OpenNotice();
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewNotice/TabReward"));
+            GameObject claim = null;
+            TestGame.RunFramesUntil(() => (claim = GameObject.Find("UIRoot/Camera/ViewNotice/PanelNoticeReward/ButtonTablePanel/0/RewardButton")) != null);
+            UICamera.Click(claim);
+            TestGame.RunFramesUntil(() => TitleManager.Instance.IsPlayerOwnedTitle(1) && TestGame.Player.Crystal == crystal + 50);
+
             ViewTitleSelection view = (ViewTitleSelection)UIManager.Instance.GetViewByType(typeof(ViewTitleSelection));
             view.TitleList.btnPrefabs.GetComponent<ItemPlayerTitle>();
             view.OpenView();
             ItemPlayerTitle row = (ItemPlayerTitle)view.TitleList.GetItemButtons[1];
             Assert.False(row.selected.isChecked);
-
-            // the server stand-in answers CgSetCurrentTitle with the title it was sent
             UICamera.Click(row.btn.gameObject);
             TestGame.RunFramesUntil(() => TitleManager.Instance.CurrentPlayerTitleId == 1);
             Assert.False(view.gameObject.activeSelf);
+
+            List<AbstractNetMessage> login = TestGame.Relogin(server);
+            GcTitleInfo titles = (GcTitleInfo)login.Find(m => m is GcTitleInfo);
+            Assert.Equal(1, titles.CurrentTitle);
+            Assert.Equal(new[] { 1 }, titles.TitleList);
+            Assert.Empty(((GcAllActivityBonusList)login.Find(m => m is GcAllActivityBonusList)).BonusArray);
         }
         finally
         {
             TestGame.Stop(server);
         }
+    }
+
+    /// <summary>
+    /// What the server refuses: a title the player hasn't won, a second claim of the day's login
+    /// reward, of the opening gift and of the daily gift; and what it keeps: an achievement unlocked
+    /// in a battle, which the next start's village carries.
+    /// </summary>
+    [Fact]
+    public void TheServerRefusesSecondClaimsAndTitlesNotWonAndKeepsAchievements()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // as the end of a won battle counts it
+            AchievementManager.Instance.TriggerAchievement(AutoGenerate.Type.TriggerType.BattleWin, 1, "Multiplayer", false);
+            Level.Instance.LevelSave2Server();
+            NetMessageCenter.Instance.Flush();
+            GcLoginResult login = (GcLoginResult)TestGame.Relogin(server)[0];
+            List<AbstractNetMessage> reply = server.Game.Process(login.SessionId, new List<AbstractNetMessage> {
+                new CgSetCurrentTitle(login.PlayerId, 1), new CgClaimContinuousLogin(login.PlayerId), new CgClaimContinuousLogin(login.PlayerId),
+                new CgClaimActivityBonus(login.PlayerId, 1), new CgClaimActivityBonus(login.PlayerId, 1),
+                new CgClaimSpecialActivity1(login.PlayerId), new CgClaimSpecialActivity1(login.PlayerId), new CgRequestAllInfo() });
+
+            Assert.False(((GcSetCurrentTitleResult)reply.Find(m => m is GcSetCurrentTitleResult)).Result);
+            Assert.Equal(new[] { true, false }, reply.FindAll(m => m is GcClaimContinuousLoginResult).ConvertAll(m => ((GcClaimContinuousLoginResult)m).Succ));
+            Assert.Equal(new[] { true, false }, reply.FindAll(m => m is GcClaimActivityBonusResult).ConvertAll(m => ((GcClaimActivityBonusResult)m).Succ));
+            Assert.Equal(new[] { true, false }, reply.FindAll(m => m is GcClaimSpecialActivity1Result).ConvertAll(m => ((GcClaimSpecialActivity1Result)m).Succ));
+            AchievementMacro achievement = Assert.Single(((GcAllInfo)reply.Find(m => m is GcAllInfo)).AchievementRecords);
+            Assert.Equal((int)AutoGenerate.Type.AchievementType.FirstVictory, achievement.Uid);
+            Assert.True(achievement.Unlocked);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// Opens the notice view from the HUD once the login streak has come.
+    /// </summary>
+    private static ViewNotice OpenNotice()
+    {
+        TestGame.RunFramesUntil(() => NoticeDataManager.Instance.ContinuousLoginRecord != null);
+        UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnNotice"));
+        ViewNotice view = (ViewNotice)UIManager.Instance.GetViewByType(typeof(ViewNotice));
+        TestGame.RunFramesUntil(() => view.gameObject.activeSelf);
+        return view;
     }
 
     /// <summary>

@@ -216,6 +216,9 @@ public class StoreTests
             Assert.Equal(crystal - tool.Cost, Level.Instance.PlayerRole.Crystal);
             Assert.Equal(crystal - tool.Cost, village.RoleRecord.Crystal);
             Assert.InRange(PanelPayToolsStore.GetToolBuffLeftTime((int)tool.PayPropsType), tool.LimitTime - 5, tool.LimitTime);
+            // the next start gets the boost again
+            GcAllTimeBuffList kept = (GcAllTimeBuffList)TestGame.Relogin(server).Find(m => m is GcAllTimeBuffList);
+            Assert.Equal((int)tool.BuffType, Assert.Single(kept.TimeBuffArray).TimeBuffType);
         }
         finally
         {

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using Message;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +65,16 @@ public static class TestGame
     public static PlayerVillage PlayerRecord(GameServer server)
     {
         return server.Game.FindPlayer(MapDataCollection.PlayerId);
+    }
+
+    /// <summary>
+    /// Logs the player in again on the server stand-in, as his next start does, once the client has
+    /// no request out; returns the login's reply.
+    /// </summary>
+    public static List<AbstractNetMessage> Relogin(GameServer server)
+    {
+        RunFramesUntil(() => NetMessageCenter.Instance.IsAllMsgReceived());
+        return server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, PlayerRecord(server).PgId, string.Empty, string.Empty, 0) });
     }
 
     public static T First<T>() where T : BuildingBase
