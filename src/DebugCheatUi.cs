@@ -8,9 +8,25 @@ public class DebugCheatUi : MonoBehaviour
 
 	private bool inited;
 
+	private UIInput _input;
+
 	private void Start()
 	{
 		instance = this;
+	}
+
+	private void Update()
+	{
+		_input.gameObject.SetActive(DebugConsole.IsOpen);
+	}
+
+	/// <summary>
+	/// A line typed on the console runs, and the field is emptied for the next one.
+	/// </summary>
+	private void OnSubmit(string line)
+	{
+		DebugConsole.Execute(line);
+		_input.text = string.Empty;
 	}
 
 	private void OnGUI()
@@ -32,7 +48,24 @@ public class DebugCheatUi : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Puts the console under the UI root: a text field, shown while the console is open, whose
+	/// submitted line goes to DebugConsole.Execute.
+	/// </summary>
 	public static void init()
 	{
+		if (instance != null)
+		{
+			return;
+		}
+		GameObject go = new GameObject("DebugCheatUi");
+		go.transform.parent = UIManager.Instance.uiCamera.transform;
+		instance = go.AddComponent<DebugCheatUi>();
+		GameObject input = new GameObject("input");
+		input.transform.parent = go.transform;
+		input.AddComponent<UILabel>();
+		instance._input = input.AddComponent<UIInput>();
+		instance._input.eventReceiver = go;
+		input.SetActive(DebugConsole.IsOpen);
 	}
 }

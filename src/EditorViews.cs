@@ -25,6 +25,8 @@ class EditorViewOpenWindow : ViewBase
         btnOpen.SetBtnCallback(0, OnOpen);
 
         filePath.text = "MapData"; 
+        // The folder shown, until a path is submitted.
+        _filePath = Application.dataPath + "/Resources/" + filePath.text;
     }
 
     void OnSubmit()
@@ -44,11 +46,8 @@ class EditorViewOpenWindow : ViewBase
                     var btnData = new EditorItemListButtonData();
                     btnData.idx = i;
                     var fileName = fileNames[i];
-                    // LastIndexOf returns -1 when there is no backslash, so head is already 0 in
-                    // that case and the check below never triggers.
-                    int head = fileName.LastIndexOf('\\') + 1;
-                    // Only backslash-separated paths are split, so with forward slashes the whole
-                    // path becomes the button text.
+                    // The name after the last separator, whichever the machine uses.
+                    int head = fileName.LastIndexOfAny(new[] { '\\', '/' }) + 1;
                     if (head < 0)
                     {
                         head = 0;
@@ -144,6 +143,8 @@ class EditorViewSaveWindow : ViewBase
         btnSave.SetBtnCallback(0, OnSave);
 
         filePath.text = "MapData"; 
+        // The folder shown, until a path is submitted.
+        _filePath = Application.dataPath + "/Resources/" + filePath.text;
     }
 
     void OnSubmit()
@@ -163,7 +164,7 @@ class EditorViewSaveWindow : ViewBase
                     var btnData = new EditorItemListButtonData();
                     btnData.idx = i;
                     var fileName = fileNames[i];
-                    int head = fileName.LastIndexOf('\\') + 1;
+                    int head = fileName.LastIndexOfAny(new[] { '\\', '/' }) + 1;
                     if (head < 0)
                     {
                         head = 0;
@@ -185,8 +186,6 @@ class EditorViewSaveWindow : ViewBase
 
     void OnSave(int idx)
     {
-        // _filePath is only set in OnSubmit, so saving before the list is refreshed uses an unset
-        // folder path.
         _fileName = _filePath + "/" + fileName.text;
         if (!Directory.Exists(_filePath))
         {

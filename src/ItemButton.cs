@@ -520,6 +520,8 @@ public class ItemButton : ItemBase
         {
             mLastClick = Time.realtimeSinceStartup;
             mClicked = false;
+            PlayerNetStateManager.RecordTime();
+            PlayerNetStateManager.OnPlayerOperation();
 
             if (_delegateBtnPressed != null)
             {

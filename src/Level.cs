@@ -450,7 +450,8 @@ class Level : MonoBehaviour
         bool HasLocalRecord = false;
         if (Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
         {
-            HasLocalRecord = LoginHelper.Instance.HasLocalRecord();
+            // A new player who went to the tutorial first has a record by now, and is still new.
+            HasLocalRecord = LoginHelper.Instance.HasLocalRecord() && !RecordManager.IsNewPlayerData();
             if (gameScene.GameMode != SceneBase.GameModeType.Editor && !LoginHelper.Instance.HasLocalRecord())
             {
                 LoginHelper.Instance.RegisterNewPlatformAccount();
@@ -700,9 +701,11 @@ class Level : MonoBehaviour
     IEnumerator ShowServerMaintainNotice()
     {
         // 先获取下地址
+        // The server picked from the list (ConfigManager keeps it; GAME_SERVER where set): the list
+        // of a server in maintenance may be empty.
         string urlRes = string.Format("http://{0}:{1}/res/{2}/{3}",
-            ServerUrlHelp.Instance.lastLoginServerUrl.url,
-            ServerUrlHelp.Instance.lastLoginServerUrl.port,
+            ConfigManager.Instance.ServerIp,
+            ConfigManager.Instance.ServerPort,
             ConfigManager.VersionNumber,
             "server_notice.txt");
         Debug.Log("Get Server Notice from:" + urlRes);

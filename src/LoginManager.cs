@@ -115,6 +115,13 @@ internal class LoginManager
             return;
         }
 
+        // The first start: play on as a new player, or log in to an account played before.
+        if (!hasRecord)
+        {
+            OpenFirstEnterGameView();
+            return;
+        }
+
         // 手机乐谷，只有当前账号没有绑定到乐谷时，弹出绑定文字提示
         if (!LoginHelper.UserLoginData.BindToBraleriaAccount && ConfigManager.CanSwitchLeAccount)
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using AutoGenerate.Data;
+using AutoGenerate.Type;
 using Record;
 using UnityEngine;
 
@@ -33,7 +34,8 @@ class PanelAchievementList : PanelGrid
     }
 
     /// <summary>
-    /// The record is marked claimed; the record sync takes it to the server.
+    /// The record is marked claimed, the define's rewards are paid and the claim is sent to the
+    /// server (152, change type 2).
     /// </summary>
     private void OnClaimClicked(long id)
     {
@@ -44,8 +46,32 @@ class PanelAchievementList : PanelGrid
             return;
         }
         record.Claimed = 1;
+        AchievementDefine define = CharacterDefineData.Instance.Manager.AchievementDefineData.AchievementDefineList.Find(item => (long)item.Id == id);
+        GiveReward(define.RewardType1, define.RewardNum1);
+        GiveReward(define.RewardType2, define.RewardNum2);
+        NetMessageCenter.Instance.SendMessageImmediately(new Message.CgAchievementChange(MapDataCollection.PlayerId, (int)id, 2));
         MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onClaimAchievement));
         RefreshItemsByData();
+    }
+
+    private static void GiveReward(RewardType type, int number)
+    {
+        ResourceManager resource = Level.Instance.PlayerRole.ResourceManager;
+        switch (type)
+        {
+            case RewardType.Gold:
+                resource.AddGold(number);
+                break;
+            case RewardType.Mana:
+                resource.AddMana(number);
+                break;
+            case RewardType.Soul:
+                resource.AddSoul(number);
+                break;
+            case RewardType.Crystal:
+                resource.AddCrystal(number);
+                break;
+        }
     }
 
     protected override void FillDataByItemData(List<ItemDataBase> data)

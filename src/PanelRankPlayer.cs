@@ -6,13 +6,14 @@ using UnityEngine;
 
 /// <summary>
 /// Paged list of the player ranking; a row's click pops up the menu for visit, view alliance and
-/// invite.
+/// invite, and a button opens the arena's tiers.
 /// </summary>
 class PanelRankPlayer : PanelGrid
 {
     public UILabel LabelLoading;
     public ItemPageNum ItemPageNum;
     public GameObject LoadingAnim;
+    public ItemButton ButtonChallengeDetail;
 
     private PlayerRankingsMacro _player;
 
@@ -25,6 +26,7 @@ class PanelRankPlayer : PanelGrid
         gameObject.SetActive(true);
         LabelLoading.gameObject.SetActive(force);
 
+        ButtonChallengeDetail.SetBtnCallback(0, OnChallengeDetail);
         IsWaitForData = force;
         RankManager.Instance.SendQueryRankPlayer(force, 0);
         if (force)
@@ -32,6 +34,14 @@ class PanelRankPlayer : PanelGrid
             ItemPageNum.SetPageChangeCallback(OnPageChangedCallback);
             ItemPageNum.Hide();
         }
+    }
+
+    /// <summary>
+    /// The arena's tiers take the board's place until their Back button.
+    /// </summary>
+    private void OnChallengeDetail(int idx)
+    {
+        UIRankMsg.SendUIRankMsg(MsgUIRankDefine.OpenChallengeDetail);
     }
 
     private void OnPageChangedCallback(ItemPageNum.PageChangeEvent type, int curPage)

@@ -180,8 +180,8 @@ public class PlatformManager : MonoBehaviour
             case PlatformTypeDefine.MM:
                 return PlatformDefinedInServer.MM_ANDROID;
             case PlatformTypeDefine.BingXue:
-                // BingXue has no server code, so asking for one throws for that channel.
-                throw new ArgumentOutOfRangeException();
+                // BingXue logs in through the Qihoo account server (LoginHelper.Qihu360Login).
+                return PlatformDefinedInServer.QIHOO_ANDROID;
             case PlatformTypeDefine.GGMMAndroid:
                 return PlatformDefinedInServer.EVLEVEX_GGMM_ANDROID;
             case PlatformTypeDefine.KuaiYong:
@@ -231,6 +231,8 @@ public class PlatformManager : MonoBehaviour
                 case PlatformTypeDefine.BingXue:
                     return PlatformBase.Instance;
                 case PlatformTypeDefine.GGMMAndroid:
+                    return PlatformBase.Instance;
+                case PlatformTypeDefine.KuaiYong:
                     return PlatformBase.Instance;
                 case PlatformTypeDefine.LaohuIOS:
                 case PlatformTypeDefine.LaoHuJailbreak:

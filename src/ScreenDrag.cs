@@ -141,6 +141,9 @@ public class ScreenDrag : MonoBehaviour
             _touchBeginTime = Time.realtimeSinceStartup;
             _touchBeginPos = GetPickPos(Input.mousePosition);
             _lastPickPos = _touchBeginPos;
+            PlayerNetStateManager.RecordTime();
+            PlayerNetStateManager.OnPlayerOperation();
+            DebugCheatUi.OnPress(Input.mousePosition);
             if (touchBeginCallBack != null)
             {
                 touchBeginCallBack(_touchBeginPos);

@@ -323,7 +323,9 @@ class ServerUrlHelp
 
         var random = UnityEngine.Random.Range(0, 100000);
 
-        var requestUrl = string.Format("http://{0}:{1}/res/{2}/config.txt?token={3}", url.url, staticPort, version, random);
+        // GAME_SERVER, where set, serves the list in place of the fixed addresses.
+        var host = string.IsNullOrEmpty(ConfigManager.GameServer) ? url.url + ":" + staticPort : ConfigManager.GameServer;
+        var requestUrl = string.Format("http://{0}/res/{1}/config.txt?token={2}", host, version, random);
         Debug.LogWarning(requestUrl);
         var httpd = new WWW(requestUrl);
         yield return httpd;

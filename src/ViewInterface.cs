@@ -99,6 +99,7 @@ internal class ViewInterface : ViewBase
         buildingFuncToolBar.DeActive();
 
         btnRank.SetBtnCallback(0, OnFameInfo);
+        btnFameInfo.SetBtnCallback(0, OnPlayerInfo);
         btnStore.SetBtnCallback(0, OnStore);
         btnAttack.SetBtnCallback(0, OnAttack);
         btnAddWorker.SetBtnCallback(0, OnAddWorker);
@@ -218,6 +219,12 @@ internal class ViewInterface : ViewBase
     {
         ViewRank viewRank = UIManager.Instance.GetViewByType(typeof (ViewRank)) as ViewRank;
         viewRank.OpenView();
+    }
+
+    private void OnPlayerInfo(int idx)
+    {
+        ViewPlayerInfo viewPlayerInfo = UIManager.Instance.GetViewByType(typeof(ViewPlayerInfo)) as ViewPlayerInfo;
+        viewPlayerInfo.OpenView();
     }
 
     private void OnHeros(int idx)

@@ -220,9 +220,7 @@ public class SessionTests
 
         EditorViewSaveWindow save = (EditorViewSaveWindow)UIManager.Instance.GetViewByType(typeof(EditorViewSaveWindow));
         UIManager.Instance.EnterView(typeof(EditorViewSaveWindow));
-        // The path field's caret is its last character.
-        save.filePath.text = "MapData|";
-        save.gameObject.SendMessage("OnSubmit");
+        // Saved into the folder shown, before any path was submitted.
         save.fileName.text = "test.txt";
         Click(save.btnSave.gameObject);
         Assert.True(File.Exists(Application.dataPath + "/Resources/MapData/test.txt"));
@@ -230,6 +228,7 @@ public class SessionTests
         role.RemoveAllBuilding();
         EditorViewOpenWindow open = (EditorViewOpenWindow)UIManager.Instance.GetViewByType(typeof(EditorViewOpenWindow));
         UIManager.Instance.EnterView(typeof(EditorViewOpenWindow));
+        // The path field's caret is its last character.
         open.filePath.text = "MapData|";
         open.gameObject.SendMessage("OnSubmit");
         open.fileName.text = "test.txt";
