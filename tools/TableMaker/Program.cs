@@ -87,30 +87,31 @@ static class Program
     }
 
     /// <summary>
-    /// Levels 1 and 2 of a building: the upgrade cost goes to whichever resource the table names,
-    /// and both levels need only a level-1 town hall, so a new village can build and upgrade.
+    /// Levels 1 and 2 (or up to top) of a building: the upgrade cost goes to whichever resource
+    /// the table names, and every level needs only a level-1 town hall, so a new village can build
+    /// and upgrade.
     /// </summary>
-    static void Levels<T>(List<T> list, Func<int, object[]> columns) where T : new()
+    static void Levels<T>(List<T> list, Func<int, object[]> columns, int top = 2) where T : new()
     {
-        for (int level = 1; level <= 2; level++)
+        for (int level = 1; level <= top; level++)
         {
             T row = Row<T>(columns(level));
             Set(row, "Level", level);
             Set(row, "Hitpoints", 400 * level);
             foreach (string cost in new[] { "UpgradingCostGold", "UpgradingCostMana", "UpgradingCostCrystal" })
             {
-                Set(row, cost, level == 1 ? 100 : 500);
+                Set(row, cost, level == 1 ? 100 : 500 * (level - 1));
             }
-            Set(row, "UpgradingTime", level == 1 ? 10 : 60);
+            Set(row, "UpgradingTime", level == 1 ? 10 : 60 * (level - 1));
             Set(row, "MainBuildingLv", 1);
             Set(row, "Exp", 5 * level);
             list.Add(row);
         }
     }
 
-    static void Sizes<T>(List<T> list) where T : new()
+    static void Sizes<T>(List<T> list, int top = 2) where T : new()
     {
-        for (int level = 1; level <= 2; level++)
+        for (int level = 1; level <= top; level++)
         {
             list.Add(Row<T>("Level", level, "ScaleX", 1f, "ScaleY", 1f, "ShadowScaleX", 1f, "ShadowScaleY", 1f));
         }
@@ -165,7 +166,8 @@ static class Program
             "GoldCapacity", 500 * level, "ManaCapacity", 500 * level, "TroopCapacity", 10 * level });
         Levels(m.GoldMinePropertyData.GoldMinePropertyList, level => new object[] { "ResourcePerHour", 200 * level, "GoldCapacity", 500 * level });
         Levels(m.ManaSourcePropertyData.ManaSourcePropertyList, level => new object[] { "ResourcePerHour", 200 * level, "ManaCapacity", 500 * level });
-        Levels(m.GoldStoragePropertyData.GoldStoragePropertyList, level => new object[] { "GoldCapacity", 2000 * level });
+        // A gold storage's third level holds the Lucky House's gamble (ViewGamble.GambleCost, 50000).
+        Levels(m.GoldStoragePropertyData.GoldStoragePropertyList, level => new object[] { "GoldCapacity", level < 3 ? 2000 * level : 50000 }, 3);
         Levels(m.ManaStoragePropertyData.ManaStoragePropertyList, level => new object[] { "ManaCapacity", 2000 * level });
         Levels(m.BarracksPropertyData.BarracksPropertyList, level => new object[] { "QueueLength", 10 * level });
         Levels(m.CampPropertyData.CampPropertyList, level => new object[] { "TroopCapacity", 20 * level });
@@ -210,7 +212,7 @@ static class Program
         Sizes(m.AllianceCenterSizePropertyData.AllianceCenterSizePropertyList);
         Sizes(m.GoldMineSizePropertyData.GoldMineSizePropertyList);
         Sizes(m.ManaSourceSizePropertyData.ManaSourceSizePropertyList);
-        Sizes(m.GoldStorageSizePropertyData.GoldStorageSizePropertyList);
+        Sizes(m.GoldStorageSizePropertyData.GoldStorageSizePropertyList, 3);
         Sizes(m.ManaStorageSizePropertyData.ManaStorageSizePropertyList);
         Sizes(m.BarracksSizePropertyData.BarracksSizePropertyList);
         Sizes(m.CampSizePropertyData.CampSizePropertyList);
@@ -394,6 +396,13 @@ static class Program
             "TitleId", "QUEST_1_TITLE", "DescriptionId", "QUEST_1_DESC"));
         m.CommonQuestTargetDefineData.CommonQuestTargetDefineList.Add(Row<CommonQuestTargetDefine>(
             "Id", 1, "QuestTriggerType", QuestTriggerType.BuildBuilding, "Target", "GoldMine", "TargetNum", 1));
+        // A time-limited quest of a day (the server gives its start and end): collect gold.
+        m.ActivityQuestDefineData.ActivityQuestDefineList.Add(Row<ActivityQuestDefine>(
+            "Id", 1L, "Activation", true, "QuestSortType", QuestSortType.Grow, "StartTime", "", "PeriodTime", 24, "RepeatNum", 1,
+            "MainBuildingLvLimitMin", 1, "MainBuildingLvLimitMax", 2, "Targets", new[] { 1 }, "BonusGold", 100, "BonusItems", "",
+            "TitleId", "ACTIVITY_QUEST_1_TITLE", "DescriptionId", "ACTIVITY_QUEST_1_DESC"));
+        m.ActivityQuestTargetDefineData.ActivityQuestTargetDefineList.Add(Row<ActivityQuestTargetDefine>(
+            "Id", 1, "QuestTriggerType", QuestTriggerType.CollectResource, "Target", "Gold", "TargetNum", 100));
         m.OptionHelpData.OptionHelpList.Add(Row<OptionHelp>("id", 1, "title", "HELP_1_TITLE", "description", "HELP_1_DESC"));
     }
 
@@ -426,6 +435,11 @@ static class Program
                 "gem", 500 * pack, "title", "IAP_GEM_" + pack, "pp_money", 6 * pack, "item_type", (int)IAPChecker.IAP_ITEM_TYPE.GEM,
                 "item_param", string.Empty));
         }
+        // A VIP pack of the same store, for the VIP item of the first row: its crystals are the
+        // ones the item gives back over its period.
+        m.IAPConfigData.IAPConfigList.Add(Row<IAPConfig>(
+            "type_id", "Vip1", "product_platform", IAPChecker.DefaultIAPPlatform, "product_id", "vip_pack_1", "gem", 300,
+            "title", "IAP_VIP_1", "pp_money", 30, "item_type", (int)IAPChecker.IAP_ITEM_TYPE.VIP, "item_param", "1"));
         // A rune's id is its kind*100+level (RuneManager.GetRuneProperty): a hero rune of two
         // levels, so one can be upgraded, and a building rune.
         for (int level = 1; level <= 2; level++)
@@ -497,26 +511,33 @@ static class Program
     }
 
     /// <summary>
-    /// A tutorial of one event at login: a dialog, a pointer at the shop button, a gold reward.
+    /// A tutorial of one event at login: a dialog in the event scene, the teaching army, the
+    /// teaching battle (a free step of the battle, ended by the battle's end), then back in the
+    /// village a pointer at the shop button and a gold reward.
     /// </summary>
     static void Tutorial(DataManager m)
     {
         m.GameEventEditorEventData.GameEventEditorEventList.Add(Row<GameEventEditorEvent>(
             "EventID", 1, "EventStart", EventStartCondition.Login, "ConditionID", "", "EventStartActionID", 1));
-        for (int id = 1; id <= 3; id++)
+        for (int id = 1; id <= 5; id++)
         {
             m.GameEventEditorActionData.GameEventEditorActionList.Add(Row<GameEventEditorAction>(
-                "ActionID", id, "ActionType", id, "StartNextAction", id < 3 ? id + 1 : 0, "SaveActionID", id, "TipTextID", ""));
+                "ActionID", id, "ActionType", id, "StartNextAction", id < 5 ? id + 1 : 0, "SaveActionID", id, "TipTextID", ""));
         }
         m.GameEventEditorDialogActionData.GameEventEditorDialogActionList.Add(Row<GameEventEditorDialogAction>(
             "ActionType", 1, "DialogHead", DialogHeadType.Npc, "DialogHeadPostion", AnchorPoint.Left, "DialogTextBoxType", TextBoxType.Dialog,
             "DialogTextBoxSize", TextBoxSize.Large, "TextBoxPostion", AnchorPoint.Bottom, "DialogTextID", new[] { "TUTORIAL_WELCOME" },
             "ShowHeads", new[] { "Npc" }));
+        m.GameEventEditorInitTroopsData.GameEventEditorInitTroopsList.Add(Row<GameEventEditorInitTroops>(
+            "ActionType", 2, "TroopsType", new[] { TroopName.Footman.ToString() }, "TroopsLV", new[] { 1 }, "TroopsNumber", new[] { 10 },
+            "HeroType", HeroName.Swordman, "HeroLV", 1, "HeroSkillsNumber", new[] { 1, 1 }));
+        m.GameEventEditorLoosenActionData.GameEventEditorLoosenActionList.Add(Row<GameEventEditorLoosenAction>(
+            "ActionType", 3, "GameRuningState", GameRuningStateType.Attack, "FinishCondition", FinishConditionType.Win));
         m.GameEventEditorOperationActionData.GameEventEditorOperationActionList.Add(Row<GameEventEditorOperationAction>(
-            "ActionType", 2, "GameRuningState", GameRuningStateType.Building, "TipButton", TipButtonType.BtnShop,
+            "ActionType", 4, "GameRuningState", GameRuningStateType.Building, "TipButton", TipButtonType.BtnShop,
             "TipArrowType", ArrowType.Arrow1, "TipArrowPostion", AnchorPoint.Top, "CompleteConditions", CompleteConditionsType.Click));
         m.GameEventEditorRewardsActionData.GameEventEditorRewardsActionList.Add(Row<GameEventEditorRewardsAction>(
-            "ActionType", 3, "RewardActionType", RewardType.Gold, "RewardNumber", 100));
+            "ActionType", 5, "RewardActionType", RewardType.Gold, "RewardNumber", 100));
     }
 
     /// <summary>
