@@ -80,6 +80,9 @@ public class BattleTests
             Assert.Equal(MapDataCollection.PlayerId, log.AttackerId);
             DamagedBuildingMacro shackDamage = log.Report.BuildingList.Single(b => b.Uid == shack.id);
             Assert.Equal(0f, shackDamage.CurHp);
+            // The footman's blows, all the shack's hit points at least, are the report's damage; none is the hero's.
+            Assert.True(log.Report.TotalDamage >= shack.HpMax);
+            Assert.Equal(0f, log.Report.HeroDamage);
             Assert.Equal(1, log.Report.DropedTroopInfoList.Single(t => t.Type == (int)TroopName.Footman).Number);
             CgGetBattleReplay replay = (CgGetBattleReplay)MessageFactory.NewMessage(MessageType.CG_GET_BATTLE_REPLAY);
             replay.Uid = battleId;
@@ -131,6 +134,34 @@ public class BattleTests
     /// A hired hunter dropped in the stage calls its boar with its first skill: the pet comes out by
     /// its owner, attacks, and takes its owner's target as its own while staying near it.
     /// </summary>
+    /// <summary>
+    /// The swordman's skill button selects his energy wave, which the next tap aims and casts.
+    /// </summary>
+    [Fact]
+    public void SwordmansEnergyWaveIsSelectedThenCastWhereTheTapAimsIt()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            SceneAttack scene = EnterBattle("StageButton");
+            scene.SetSelType(UnitManager.SelType.Hero, (int)HeroName.Swordman);
+            scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(14, 0, -14));
+            TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.Troops.dropedHero != null);
+            HeroBase swordman = Level.Instance.PlayerRole.Troops.dropedHero;
+            SkillInfo wave = Level.Instance.PlayerRole.Troops.GetSkillInfo((int)HeroSkill.EnergyWave);
+            int count = wave.skillAvailableCount;
+
+            scene.SetSelType(UnitManager.SelType.HeroSkill, (int)HeroSkill.EnergyWave);
+            Assert.True(Level.Instance.unitManager.IsSelectOn(UnitManager.SelType.HeroSkill, (int)HeroSkill.EnergyWave));
+            scene.sceneMap.screenDrag.touchEndCallBack(Level.Instance.DefendRole.BuildingList.First().Position);
+            TestGame.RunFramesUntil(() => wave.skillAvailableCount == count - 1);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
     [Fact]
     public void HuntersPetComesOutByItsOwnerAndAttacksItsOwnersTarget()
     {

@@ -160,14 +160,18 @@ public class ItemTests
     }
 
     [Fact]
-    public void TheStoresSwordIsEquippedTheStoreExpandedAndTheSwordSold()
+    public void TheStoresSwordIsWornByThePriestTheStoreExpandedAndTheSwordSold()
     {
         GameServer server = TestGame.Boot();
         try
         {
             Role role = Level.Instance.PlayerRole;
             InventoryManager inventory = role.InvetoryManager;
-            HeroBase hero = ActiveHero();
+            // The sword is not the swordman's alone: the priest, hired, wears it.
+            role.ResourceManager.AddGold(CharacterDefineData.Instance.Manager.AllHeroSettingsPropertyData.GetPropertyByKeyName(AutoGenerate.Type.HeroName.Priest).HireCost);
+            role.GetHeroSummonManager().SummonHero(AutoGenerate.Type.HeroName.Priest);
+            TestGame.RunFramesUntil(() => role.CurActiveHero != null && role.CurActiveHero.HeroName == AutoGenerate.Type.HeroName.Priest);
+            HeroBase hero = role.CurActiveHero;
             PanelInventory panel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/Inventory"))).GetComponent<PanelInventory>();
             panel.btnPrefabs = (GameObject)Resources.Load("ui/InventoryButton");
             panel.btnPrefabs.GetComponent<ItemInventoryBtn>();

@@ -196,7 +196,7 @@ public class ReplayTests
     /// report, which spends one of the player's challenges on the server.
     /// </summary>
     [Fact]
-    public void AnArenaChallengeFightsTheServersTargetAndSpendsAChallenge()
+    public void AnArenaChallengeFightsTheServersTargetSpendsAChallengeAndOpensItsReport()
     {
         GameServer server = TestGame.Boot();
         try
@@ -230,6 +230,9 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => scene.AttackView.IsBattleStart());
             scene.AttackView.OnSurrenderConfirm(0);
             TestGame.RunFramesUntil(() => player.ChallengeCount == challenges - 1);
+            // The arena's own report opens over the battle.
+            ViewBase report = UIManager.Instance.GetViewByType(typeof(ViewBattleEndReportChallenge));
+            TestGame.RunFramesUntil(() => report.gameObject.activeInHierarchy);
         }
         finally
         {

@@ -90,6 +90,38 @@ public class VillageTests
     }
 
     [Fact]
+    public void TheUpgradeViewsButtonPaysTheUpgradeAndStartsItHereAndOnTheServer()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            BuildingMain main = First<BuildingMain>();
+            Tap(main.Position);
+            Assert.Same(main, ((SceneBuilding)Level.Instance.gameScene).GetCurSelActor());
+            Assert.Equal(CostType.Gold, main.CostType);
+            float gold = Player.ResourceManager.Gold;
+
+            // The tool bar's Update opens the upgrade view, whose button starts it.
+            PanelBuildingFuncToolBar toolBar = (PanelBuildingFuncToolBar)UnityEngine.Object.FindObjectOfType(typeof(PanelBuildingFuncToolBar));
+            typeof(PanelBuildingFuncToolBar).GetMethod("OnShowBuildingFunc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(toolBar, new object[] { (int)PanelBuildingFuncToolBar.FuncType.Update });
+            ViewBuildingUpgrade view = (ViewBuildingUpgrade)UIManager.Instance.GetViewByType(typeof(ViewBuildingUpgrade));
+            PlayerLoop.RunFrame();
+            UICamera.Click(view.mainBuildingUpgradeInfo.btnUpgrade.gameObject);
+            PlayerLoop.RunFrame();
+
+            Assert.True(main.IsUpgrading());
+            Assert.Equal(gold - main.UpgradingCostGold, Player.ResourceManager.Gold);
+            Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(main.id).UpgradeEndTime > 0);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void PlacingATrapPaysItsGoldAndTheServerKeepsIt()
     {
         GameServer server = TestGame.Boot();
