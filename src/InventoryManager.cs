@@ -606,7 +606,7 @@ public class InventoryManager
 
         // The UI is notified with the result even on IdNotExist and BagFull, so listeners must
         // check the result value themselves.
-        MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onDealWithUntreatedItemSuccess, result));
+        MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onDealWithEquipmentResult, result));
     }
 
     /// <summary>

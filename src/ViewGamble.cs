@@ -138,6 +138,8 @@ internal class ViewGamble : ViewBase {
         // still finds a pending equipment in _equipmentInfo.
         _equipmentInfo = EquipmentDropRule2nd.Instance.getNextDrop(playerLevel,
             Level.Instance.PlayerRole.InvetoryManager.TotalAdditionLuck, null);
+        // The server makes the rolled equipment pending (as a battle's drop) and answers with its id.
+        Level.Instance.PlayerRole.InvetoryManager.SendAddEquipmentByNameToServer(_equipmentInfo.EquipName, InventoryManager.CreateEquipmentByNameReason.PVE);
 
         // Bag, close and gamble buttons stay locked until the tween's onFinished calls
         // ShowEquipDetailInfo and unlocks them.
@@ -313,6 +315,12 @@ internal class ViewGamble : ViewBase {
 
     private void ShowEquipDetailInfo(UITweener tween)
     {
+        // A roll is taken or sold as the server's pending equipment, the last it made.
+        List<EquipmentInfo> pending = Level.Instance.PlayerRole.InvetoryManager.GetPendingEquipmentListByType(InventoryManager.InventorySourceType.Attack);
+        if (_openType == OpenType.Open4Gamble && tween != null && pending != null)
+        {
+            _equipmentInfo = pending[pending.Count - 1];
+        }
         ItemInventoryBtnData data = new ItemInventoryBtnData(
             _equipmentInfo, Level.Instance.PlayerRole.CurActiveHeroInfo(),
             null, SellEquipClick);
