@@ -319,6 +319,10 @@ public class ClanBook
         _helpTime[player.PlayerId] = now;
         DonateMacro request = new DonateMacro(player.PlayerId, player.NickName, player.Level, 0, now / 1000, 0, room);
         clan.Requests[player.PlayerId] = request;
+        AddEvent(clan, player, ClanMailMessageType.RequistHelp, null);
+        GcClanMessage asked = new GcClanMessage(new ClanMessageChatMacro[0], new[] { clan.Events[clan.Events.Count - 1] });
+        reply.Add(asked);
+        TellOthers(clan, player, asked);
         foreach (PlayerVillage member in clan.Members)
         {
             GcDonateState state = new GcDonateState(HelpCdLeft(member), new DonateMacro[] { request }, new long[0]);
