@@ -127,6 +127,31 @@ public class ItemTests
     }
 
     [Fact]
+    public void ARuneOfTheBagIsUpgradedToTheRuneOfTheNextLevel()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // Using the bag's rune opens the upgrade with the whole stack, the next level's rune below.
+            ViewRuneUpgrade view = (ViewRuneUpgrade)UIManager.Instance.GetViewByType(typeof(ViewRuneUpgrade));
+            view.OpenView(RuneItem);
+            Assert.Equal(101, view.runeId);
+            Assert.Equal(3, view.currCount);
+            Assert.Equal("2", view.upgradedRune.LabelLevel.text);
+
+            // The upgrade, once its mana and soul are paid: the server's result shows the level 2 rune.
+            view.GetType().GetMethod("UpgradeConfirm", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
+            ViewRuneUpgradeResult result = (ViewRuneUpgradeResult)UIManager.Instance.GetViewByType(typeof(ViewRuneUpgradeResult));
+            TestGame.RunFramesUntil(() => result.Title.text == "INFO_CRAFT_SUCCESS");
+            Assert.Equal("2", result.runeBtn.LabelLevel.text);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void ABoughtRuneIsPaidInCrystalsAndPutInTheBagFromTheDropList()
     {
         GameServer server = TestGame.Boot();
