@@ -12,7 +12,9 @@ using Message;
 /// rebuilt here. One HttpListener on 127.0.0.1 answers both: the platform's form posts under
 /// /platform/ in their plain-text form (SUCC:..., FAIL:...), and the game's batches on
 /// /rttds_gameserver/process, read and written by the client's own NetMessageBatch. Everything is
-/// kept in memory.
+/// kept in memory. It also serves the files the client reads under /res/: the server list of a
+/// version (config.txt, with the status that MaintenanceNotice sets), its server notice and the
+/// new version's download addresses.
 /// </summary>
 public class GameServer
 {
@@ -23,10 +25,17 @@ public class GameServer
     //平台账号：设备 -> pgid，用户名 -> 密码和pgid
     private readonly Dictionary<string, long> _pgidByDevice = new Dictionary<string, long>();
     private long _nextPgid = 10001;
+    private readonly int _port;
+
+    /// <summary>
+    /// Set: the server list says the servers are shut, and this is the notice of the maintenance.
+    /// </summary>
+    public string MaintenanceNotice;
 
     public GameServer(int port)
     {
         _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        _port = port;
     }
 
     public GameService Game
@@ -94,6 +103,11 @@ public class GameServer
                 reply = Encoding.UTF8.GetBytes(AnswerPlatform(path.Substring("/platform/".Length), form));
                 context.Response.ContentType = "text/plain; charset=utf-8";
             }
+            else if (path.StartsWith("/res/") && AnswerResource(path.Substring("/res/".Length)) != null)
+            {
+                reply = Encoding.UTF8.GetBytes(AnswerResource(path.Substring("/res/".Length)));
+                context.Response.ContentType = "text/plain; charset=utf-8";
+            }
             else
             {
                 context.Response.StatusCode = 404;
@@ -135,6 +149,13 @@ public class GameServer
             }
         case "ResetPassword":
             return _game.FindAccount(form["userName"]) == null ? "FAIL:USER_NOT_EXISTS" : "SUCC:";
+        case "QihooAndroidLogin":
+            // 360的登录：pgid、上次的服务器、发给这次登录的令牌和360的用户号
+            if (device.Length == 0)
+            {
+                return "FAIL:PARAM_ERROR";
+            }
+            return "SUCC:" + PgidOf(device) + ",-1," + Guid.NewGuid().ToString("N") + ",360" + PgidOf(device);
         default:
             // RegisterPGID (answered with the pgid alone) and every channel login (pgid and last
             // server): the device's pgid, made on its first call.
@@ -144,6 +165,33 @@ public class GameServer
             }
             return "SUCC:" + PgidOf(device) + (name.StartsWith("RegisterPGID") ? "" : ",-1");
         }
+    }
+
+    /// <summary>
+    /// The files under /res/: VERSION/config.txt (the server list: this server, and status 1 when
+    /// open, 0 under maintenance), VERSION/server_notice.txt (the maintenance notice) and
+    /// downloadurl.txt (where each platform gets the new version). Null for any other file.
+    /// </summary>
+    private string AnswerResource(string name)
+    {
+        if (name == "downloadurl.txt")
+        {
+            List<string> urls = new List<string>();
+            foreach (string platform in Enum.GetNames(typeof(PlatformManager.PlatformTypeDefine)))
+            {
+                urls.Add("\"" + platform + "\":\"http://127.0.0.1:" + _port + "/res/download/" + platform + "\"");
+            }
+            return "{\"urls\":[{" + string.Join(",", urls) + "}]}";
+        }
+        if (name.EndsWith("/config.txt"))
+        {
+            return "{\"port\":" + _port + ",\"status\":" + (MaintenanceNotice == null ? 1 : 0) + ",\"urlList\":[{\"url\":\"127.0.0.1\"}]}";
+        }
+        if (name.EndsWith("/server_notice.txt"))
+        {
+            return MaintenanceNotice;
+        }
+        return null;
     }
 
     private long PgidOf(string device)

@@ -21,9 +21,15 @@ public class GameService
 
     private const long FirstPlayerId = 100001;
 
+    /// <summary>
+    /// Set: every login is answered WrongVersion (the client then offers the new version).
+    /// </summary>
+    public bool WrongVersion;
+
     private readonly Dictionary<string, PlayerVillage> _playerByPgId = new Dictionary<string, PlayerVillage>();
     private readonly Dictionary<long, PlayerVillage> _playerById = new Dictionary<long, PlayerVillage>();
     private readonly Dictionary<int, PlayerVillage> _playerBySession = new Dictionary<int, PlayerVillage>();
+    private readonly HashSet<int> _kickedSessions = new HashSet<int>();
     private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
     //战斗：BattleId -> 录像，被攻击者 -> 战报
     private readonly Dictionary<int, byte[]> _replays = new Dictionary<int, byte[]>();
@@ -36,6 +42,7 @@ public class GameService
     private long _nextPlayerId = FirstPlayerId;
     private int _nextSessionId = 1;
     private short _nextBattleId = 1;
+    private readonly Random _random = new Random();
 
     public GameService()
     {
@@ -76,6 +83,12 @@ public class GameService
         List<AbstractNetMessage> reply = new List<AbstractNetMessage>();
         PlayerVillage player;
         _playerBySession.TryGetValue(sessionId, out player);
+        if (_kickedSessions.Remove(sessionId))
+        {
+            // 同一个账号在别处登录了：这个会话只收到踢出，它发来的不再算数
+            reply.Add(new GcKickOut(messages.Count > 0 ? messages[0].Type : (short)0));
+            return reply;
+        }
         foreach (AbstractNetMessage message in messages)
         {
             if (message is CgLoginByToken)
@@ -101,20 +114,44 @@ public class GameService
 
     private PlayerVillage Login(CgLoginByToken msg, List<AbstractNetMessage> reply)
     {
+        if (WrongVersion)
+        {
+            reply.Add(new GcLoginResult(false, (byte)GcLoginResultEnum.WrongVersion, string.Empty, 0, 0, false, string.Empty, new int[0], Now(), Now()));
+            return null;
+        }
         PlayerVillage player;
         if (string.IsNullOrEmpty(msg.PgId) || !_playerByPgId.TryGetValue(msg.PgId, out player))
         {
             player = NewPlayer(msg.PgId ?? string.Empty, string.IsNullOrEmpty(msg.Name) ? "Player" : msg.Name);
         }
+        // 之前的会话被踢出
+        foreach (KeyValuePair<int, PlayerVillage> session in new List<KeyValuePair<int, PlayerVillage>>(_playerBySession))
+        {
+            if (session.Value == player)
+            {
+                _playerBySession.Remove(session.Key);
+                _kickedSessions.Add(session.Key);
+            }
+        }
         int sessionId = _nextSessionId++;
         _playerBySession[sessionId] = player;
         long now = Now();
-        reply.Add(new GcLoginResult(true, 0, string.Empty, player.PlayerId, sessionId, false, string.Empty, new int[0], now, now));
+        // 绑定了账号的，回账号名
+        string bound = null;
+        foreach (KeyValuePair<string, Account> account in _accounts)
+        {
+            if (account.Value.Pgid.ToString() == player.PgId)
+            {
+                bound = account.Key;
+            }
+        }
+        reply.Add(new GcLoginResult(true, 0, string.Empty, player.PlayerId, sessionId, bound != null, bound ?? string.Empty, new int[0], now, now));
         reply.Add(player.ToAllInfo());
         reply.Add(new GcAllQuestList(new List<QuestMacro>(player.Quests.Values).ToArray()));
         reply.Add(new GcItemList(player.ItemBagSlotCount, new ItemListMacro(player.Items.ToArray()), player.UntreatedItems.ToArray()));
         _clans.Login(player, reply);
         _liveOps.Login(player, reply);
+        reply.Add(new GcGetEquipment(player.UntreatedEquips.ToArray()));
         return player;
     }
 
@@ -138,7 +175,23 @@ public class GameService
             }
             break;
         case MessageType.CG_CREATE_BUILDING:
-            player.Buildings.Add(((CgCreateBuilding)message).BuildingRecord);
+            {
+                // 建造的价钱在表里；工人小屋按已有的工人数收钻石，和客户端一样
+                RecordBuildingInfoMacro record = ((CgCreateBuilding)message).BuildingRecord;
+                BuildingDefines define = Tables().BuildingDefinesData.GetPropertyByKeyName((BuildingType)record.BuildingType);
+                if (record.BuildingType == (byte)BuildingType.WorkerShack)
+                {
+                    int workers = 0;
+                    player.Buildings.FindAll(b => b.BuildingType == record.BuildingType).ForEach(b => workers += b.Level);
+                    List<WorkerShackProperty> shacks = Tables().WorkerShackPropertyData.WorkerShackPropertyList;
+                    Pay(player, CostType.Crystal, Tables().WorkerShackPropertyData.GetPropertyByKeyName(Math.Min(workers + 1, shacks.Count)).UpgradingCostCrystal);
+                }
+                else if (define != null)
+                {
+                    Pay(player, define.CostType, define.BuildingCost);
+                }
+                player.Buildings.Add(record);
+            }
             break;
         case MessageType.CG_START_UPGRADE_BUILDING:
             {
@@ -146,6 +199,7 @@ public class GameService
                 building = player.FindBuilding(msg.Uid);
                 if (building != null)
                 {
+                    Pay(player, UpgradeCostType(building), UpgradeCost(building));
                     building.UpgradeStartTime = msg.UpgradeStartTime;
                     building.UpgradeEndTime = msg.UpgradeEndTime;
                 }
@@ -155,6 +209,15 @@ public class GameService
             building = player.FindBuilding(((CgCancelUpgradeBuilding)message).Uid);
             if (building != null)
             {
+                // 取消时退回价钱：建造中的退建造价（联盟城堡的废墟除外），否则退升级价
+                if (building.Level == 0 && building.BuildingType != (byte)BuildingType.AllianceCenter)
+                {
+                    Pay(player, UpgradeCostType(building), -Tables().BuildingDefinesData.GetPropertyByKeyName((BuildingType)building.BuildingType).BuildingCost);
+                }
+                else
+                {
+                    Pay(player, UpgradeCostType(building), -UpgradeCost(building));
+                }
                 building.UpgradeStartTime = 0;
                 building.UpgradeEndTime = 0;
             }
@@ -192,7 +255,15 @@ public class GameService
             }
             break;
         case MessageType.CG_CREATE_ADORNING:
-            player.Adornings.Add(((CgCreateAdorning)message).Adorning);
+            {
+                RecordAdorningMacro adorning = ((CgCreateAdorning)message).Adorning;
+                AdorningDefines define = Tables().AdorningDefinesData.GetPropertyByKeyName((AdorningType)adorning.AdorningType);
+                if (define != null)
+                {
+                    Pay(player, define.CostType, define.Cost);
+                }
+                player.Adornings.Add(adorning);
+            }
             break;
         case MessageType.CG_MOVE_ADORNING:
             foreach (MoveBuildingMacro move in ((CgMoveAdorning)message).MoveAdorning ?? new MoveBuildingMacro[0])
@@ -308,10 +379,32 @@ public class GameService
             break;
         case MessageType.CG_BUY_HERO:
             {
+                // 雇佣的价钱和货币在表里
+                RecordHeroInfoMacro hero = ((CgBuyHero)message).HeroInfo;
+                AllHeroSettingsProperty settings = Tables().AllHeroSettingsPropertyData.GetPropertyByKeyName((HeroName)hero.HeroName);
+                Pay(player, settings.HireCostType, settings.HireCost);
                 List<RecordHeroInfoMacro> heroes = new List<RecordHeroInfoMacro>(player.RoleRecord.HeroInfoList ?? new RecordHeroInfoMacro[0]);
-                heroes.Add(((CgBuyHero)message).HeroInfo);
+                heroes.Add(hero);
                 player.RoleRecord.HeroInfoList = heroes.ToArray();
                 player.RoleRecord.EquipmentInfoList = player.RoleRecord.EquipmentInfoList ?? new RecordEquipmentInfoMacro[0];
+            }
+            break;
+        case MessageType.CG_RECOVER_HERO_SKILL:
+            // 技能次数和冷却换成新的；用钻石充的扣钻石
+            foreach (RecoverHeroSkillMacro recover in ((CgRecoverHeroSkill)message).HeroSkillInfoArray ?? new RecoverHeroSkillMacro[0])
+            {
+                RecordHeroInfoMacro hero = Array.Find(player.RoleRecord.HeroInfoList ?? new RecordHeroInfoMacro[0], h => h.HeroName == recover.HeroName);
+                if (hero != null && recover.HeroSkillInfo != null)
+                {
+                    List<HeroSkillInfoMacro> skills = new List<HeroSkillInfoMacro>(hero.HeroSkillList ?? new HeroSkillInfoMacro[0]);
+                    skills.RemoveAll(x => x.SkillTypeId == recover.HeroSkillInfo.SkillTypeId);
+                    skills.Add(recover.HeroSkillInfo);
+                    hero.HeroSkillList = skills.ToArray();
+                }
+                if (recover.IsCostCrystal)
+                {
+                    Pay(player, CostType.Crystal, recover.CostCrystal);
+                }
             }
             break;
         case MessageType.CG_CHANGE_ACTIVE_HERO:
@@ -352,7 +445,68 @@ public class GameService
                 List<RecordEquipmentInfoMacro> equips = new List<RecordEquipmentInfoMacro>(player.RoleRecord.EquipmentInfoList);
                 bool sold = equips.RemoveAll(e => e.EquipId == equipId) > 0;
                 player.RoleRecord.EquipmentInfoList = equips.ToArray();
+                if (sold)
+                {
+                    // 卖价：金币和魔法各一份，和客户端一样
+                    Gain(player, true, InventoryManager.EquipmentPrice);
+                    Gain(player, false, InventoryManager.EquipmentPrice);
+                }
                 reply.Add(new GcDeleteEquipmentInBag(sold));
+            }
+            break;
+        case MessageType.CG_DEAL_WITH_NEW_EQUIPMENT:
+            {
+                // 待处理的装备：卖掉（金币和魔法各一份）或放进背包（背包满了不放）
+                CgDealWithNewEquipment msg = (CgDealWithNewEquipment)message;
+                List<RecordEquipmentInfoMacro> bag = new List<RecordEquipmentInfoMacro>(player.RoleRecord.EquipmentInfoList ?? new RecordEquipmentInfoMacro[0]);
+                List<RecordEquipmentInfoMacro> put = new List<RecordEquipmentInfoMacro>();
+                byte error = 0;
+                foreach (int equipId in msg.EquipIdList ?? new int[0])
+                {
+                    UntreatedEquipMacro pending = player.UntreatedEquips.Find(x => x.Equip.EquipId == equipId);
+                    if (pending == null)
+                    {
+                        error = (byte)InventoryManager.DealWithPendingEquipmentResult.IdNotExist;
+                    }
+                    else if (msg.OperationType == (byte)InventoryManager.PendingEquipmentOperation.Sell)
+                    {
+                        player.UntreatedEquips.Remove(pending);
+                        Gain(player, true, InventoryManager.EquipmentPrice);
+                        Gain(player, false, InventoryManager.EquipmentPrice);
+                    }
+                    else if (bag.Count >= player.RoleRecord.MaxEquipmentCount)
+                    {
+                        error = (byte)InventoryManager.DealWithPendingEquipmentResult.BagFull;
+                    }
+                    else
+                    {
+                        player.UntreatedEquips.Remove(pending);
+                        bag.Add(pending.Equip);
+                        put.Add(pending.Equip);
+                    }
+                }
+                player.RoleRecord.EquipmentInfoList = bag.ToArray();
+                if (put.Count > 0)
+                {
+                    reply.Add(new GcUpdateEquipmentInBag(put.ToArray()));
+                }
+                reply.Add(new GcDealWithNewEquipmentResult(error == 0, error));
+            }
+            break;
+        case MessageType.CG_CREATE_EQUIP_BY_NAME:
+            {
+                // 战斗（引导或关卡）得到的装备，先放在战斗得到的待处理里
+                const int Attack = (int)InventoryManager.InventorySourceType.Attack;
+                int equipId = 0;
+                foreach (RecordEquipmentInfoMacro equip in player.RoleRecord.EquipmentInfoList ?? new RecordEquipmentInfoMacro[0])
+                {
+                    equipId = Math.Max(equipId, equip.EquipId);
+                }
+                player.UntreatedEquips.ForEach(x => equipId = Math.Max(equipId, x.Equip.EquipId));
+                UntreatedEquipMacro created = new UntreatedEquipMacro(Attack,
+                    new RecordEquipmentInfoMacro(equipId + 1, ((CgCreateEquipByName)message).EquipName, new EquipmentPropertyMacro[0]));
+                player.UntreatedEquips.Add(created);
+                reply.Add(new GcUpdateUntreatedEquipmentByType((byte)Attack, new[] { created }));
             }
             break;
         case MessageType.CG_ROLEMAX_EQUIPMENT_COUNT:
@@ -419,6 +573,12 @@ public class GameService
                 {
                     target = FindPlayer(((CgRevenge)message).DefenceId) ?? _target;
                 }
+                else
+                {
+                    // 搜索：收搜索的金币（按大本营等级，和客户端一样），找一个别的玩家
+                    Pay(player, CostType.Gold, MatchCost(player));
+                    target = Opponent(player);
+                }
                 reply.Add(new GcAttackTargetInfo(_nextBattleId++, target.PlayerId, target.NickName, target.Level, 0,
                     10, 5, 5, 10, target.Buildings.ToArray(), target.ResourceProducing.ToArray(), target.Sundries.ToArray(),
                     target.Adornings.ToArray(), new RecordTrapInfoMacro[0], 0.2f, 0, string.Empty, 0, null));
@@ -427,6 +587,21 @@ public class GameService
         case MessageType.CG_REPORT_BATTLE:
             {
                 CgReportBattle msg = (CgReportBattle)message;
+                if (!_replays.ContainsKey(msg.BattleId) && msg.Report != null)
+                {
+                    // 战利品：进攻方得到带星级加成的（放不下的不要），防守方失去抢走的；进攻方用掉放下的兵
+                    DestroyStarBonusSetting bonus = Tables().DestroyStarBonusSettingData.GetPropertyByKeyName(msg.Report.Star);
+                    float rate = 1f + (bonus == null ? 0f : bonus.BounsPercent);
+                    Gain(player, true, (float)Math.Floor(msg.Report.LootGold * rate));
+                    Gain(player, false, (float)Math.Floor(msg.Report.LootEnergy * rate));
+                    PlayerVillage defender = FindPlayer(msg.DefenderUid);
+                    if (defender != null)
+                    {
+                        Pay(defender, CostType.Gold, Math.Min(msg.Report.LootGold, Held(defender, true)));
+                        Pay(defender, CostType.Mana, Math.Min(msg.Report.LootEnergy, Held(defender, false)));
+                    }
+                    SpendTroops(player, msg.Report.DropedTroopInfoList);
+                }
                 _replays[msg.BattleId] = msg.OpData;
                 List<BattleReportLogMacro> logs;
                 if (!_battleLogs.TryGetValue(msg.DefenderUid, out logs))
@@ -437,6 +612,15 @@ public class GameService
                 logs.Add(new BattleReportLogMacro(msg.BattleId, player.PlayerId, player.NickName, player.Level, 0,
                     Now(), msg.Report, false, msg.OpData != null, null, 0));
                 reply.Add(new GcReportBattleSuc(true));
+            }
+            break;
+        case MessageType.CG_CONSOLE_GAME_BATTLE:
+            {
+                // 关卡的结果：抢到的放进仓库，放下的兵用掉
+                CgConsoleGameBattle msg = (CgConsoleGameBattle)message;
+                Gain(player, true, msg.RobGold);
+                Gain(player, false, msg.RobMana);
+                SpendTroops(player, msg.DropedTroopInfoList);
             }
             break;
         case MessageType.CG_REQUEST_BATTLE_LOGS:
@@ -563,7 +747,15 @@ public class GameService
         case MessageType.CG_DEAL_WITH_ITEM:
             {
                 // 卖掉或用掉：从背包里扣，回剩下的数量
-                ItemMacro item = ((CgDealWithItem)message).Item;
+                CgDealWithItem msg = (CgDealWithItem)message;
+                ItemMacro item = msg.Item;
+                ItemMacro held = player.Items.Find(x => x.ItemId == item.ItemId);
+                if (msg.OperationType == (byte)ItemBagManager.InBagItemOperation.Sell && held != null && held.Count >= item.Count)
+                {
+                    // 卖价按个数，金币和魔法各一份
+                    Gain(player, true, ItemBagManager.ItemPrice * item.Count);
+                    Gain(player, false, ItemBagManager.ItemPrice * item.Count);
+                }
                 TakeItem(player, item.ItemId, item.Count, reply);
             }
             break;
@@ -576,9 +768,14 @@ public class GameService
                     if (idx >= 0)
                     {
                         player.UntreatedItems.RemoveAt(idx);
-                        if (msg.OperationType == 2)
+                        if (msg.OperationType == (byte)ItemBagManager.PendingItemOperation.PutToBag)
                         {
                             TakeItem(player, item.ItemId, -1, reply);
+                        }
+                        else
+                        {
+                            Gain(player, true, ItemBagManager.ItemPrice);
+                            Gain(player, false, ItemBagManager.ItemPrice);
                         }
                     }
                 }
@@ -616,8 +813,29 @@ public class GameService
             break;
         case MessageType.CG_UPGRADE_RUNE:
             {
+                // 成功率按个数在表里的两个使用值之间取；合成用掉所有放进去的符文，成功得到下一级的一个
                 CgUpgradeRune msg = (CgUpgradeRune)message;
-                reply.Add(new GcUpgradeRuneResult(msg.BaseRuneId, msg.BaseRuneId, 1));
+                RunePropertyData runes = Tables().RunePropertyData;
+                RuneMakeRule rule = runes.GetPropertyByKeyName(msg.BaseRuneId) == null ? null
+                    : Tables().RuneMakeRuleData.GetPropertyByKeyName(runes.GetPropertyByKeyName(msg.BaseRuneId).Level);
+                ItemMacro held = player.Items.Find(x => x.ItemId == RuneItemId(msg.BaseRuneId));
+                if (rule == null || held == null || held.Count < msg.Count || msg.Count < rule.MinUpgradeCount || msg.Count > rule.MaxUpgradeCount)
+                {
+                    reply.Add(new GcUpgradeRuneResult(msg.BaseRuneId, 0, (byte)RuneMsg.RuneOperateResult.Failed));
+                    break;
+                }
+                Pay(player, CostType.Mana, rule.UpgradeCostMana);
+                Pay(player, CostType.Soul, rule.UpgradeCoseSoul);
+                TakeItem(player, RuneItemId(msg.BaseRuneId), msg.Count, reply);
+                float rate = rule.MaxUpgradeCount == rule.MinUpgradeCount ? rule.MaxSuccessRateUse : rule.MinSuccessRateUse
+                    + (rule.MaxSuccessRateUse - rule.MinSuccessRateUse) * (msg.Count - rule.MinUpgradeCount) / (rule.MaxUpgradeCount - rule.MinUpgradeCount);
+                int next = RuneManager.GetRuneProperty(msg.BaseRuneId, rule.NextRuneLevel).Id;
+                bool success = _random.NextDouble() < rate;
+                if (success)
+                {
+                    TakeItem(player, RuneItemId(next), -1, reply);
+                }
+                reply.Add(new GcUpgradeRuneResult(msg.BaseRuneId, success ? next : 0, (byte)(success ? RuneMsg.RuneOperateResult.Success : RuneMsg.RuneOperateResult.Failed)));
             }
             break;
         case MessageType.CG_UNLOCK_HERO_RUNE_SLOT:
@@ -687,7 +905,7 @@ public class GameService
         case MessageType.CG_MARCH_CHALLENGE_TARGET_BY_ID:
         case MessageType.CG_GM_CHALLENGE_BY_ID:
             {
-                PlayerVillage target = _target;
+                PlayerVillage target = Opponent(player);
                 if (message is CgGmChallengeById)
                 {
                     target = FindPlayer(((CgGmChallengeById)message).DefencerId) ?? _target;
@@ -879,6 +1097,172 @@ public class GameService
         {
             storage.Energy += value;
         }
+    }
+
+    /// <summary>
+    /// The player a search finds: another player than the searcher, else the neighbour.
+    /// </summary>
+    private PlayerVillage Opponent(PlayerVillage player)
+    {
+        List<PlayerVillage> others = new List<PlayerVillage>(_playerById.Values);
+        others.RemoveAll(p => p == player || p == _target);
+        return others.Count > 0 ? others[_random.Next(others.Count)] : _target;
+    }
+
+    /// <summary>
+    /// A search's gold, as BattleLogManager.GetMatchCost reckons it from the town hall's level.
+    /// </summary>
+    private static int MatchCost(PlayerVillage player)
+    {
+        RoleProperty role = Tables().RolePropertyData.GetPropertyByKeyName(1);
+        RecordBuildingInfoMacro main = player.Buildings.Find(b => b.BuildingType == (byte)BuildingType.Main);
+        int level = main == null ? 1 : main.Level;
+        float cost = level == 1 ? role.PVPSearchCostInitial : (float)(role.PVPSearchCostDelta * Math.Pow(level - 1, 1.75)
+            - role.PVPSearchCostDelta * Math.Pow(level - 2, 0.5) + role.PVPSearchCostInitial);
+        float rest = cost % 10;
+        cost -= rest;
+        if (rest >= 5)
+        {
+            cost += 10;
+        }
+        return (int)Math.Round(cost);
+    }
+
+    /// <summary>
+    /// Takes the troops dropped in a battle out of the camps.
+    /// </summary>
+    private static void SpendTroops(PlayerVillage player, DropedTroopInfoMacro[] dropped)
+    {
+        foreach (DropedTroopInfoMacro troop in dropped ?? new DropedTroopInfoMacro[0])
+        {
+            int left = troop.Number;
+            foreach (RecordTroopProducedMacro camp in player.TroopProduced)
+            {
+                for (int i = 0; left > 0 && i < camp.TroopTypeList.Length && i < camp.TroopNumList.Length; i++)
+                {
+                    if (camp.TroopTypeList[i].Value == troop.Type)
+                    {
+                        int real = Math.Min(left, camp.TroopNumList[i].Value);
+                        camp.TroopNumList[i].Value -= real;
+                        left -= real;
+                    }
+                }
+            }
+        }
+    }
+
+    private static float Held(PlayerVillage player, bool gold)
+    {
+        float held = 0f;
+        Holders(player, gold).ForEach(h => held += gold ? h.Gold : h.Energy);
+        return held;
+    }
+
+    /// <summary>
+    /// Takes a price as the client's ResourceManager.Cost does: gold and mana from the town hall
+    /// first, then from each storage in turn; crystals and souls from the role. A negative price
+    /// gives it back.
+    /// </summary>
+    private static void Pay(PlayerVillage player, CostType costType, float cost)
+    {
+        if (costType == CostType.Crystal)
+        {
+            player.RoleRecord.Crystal -= (int)cost;
+            return;
+        }
+        if (costType == CostType.Soul)
+        {
+            player.BattleSoul -= (int)cost;
+            return;
+        }
+        if (cost < 0)
+        {
+            Gain(player, costType == CostType.Gold, -cost);
+            return;
+        }
+        foreach (RecordResourceProducingMacro held in Holders(player, costType == CostType.Gold))
+        {
+            float real = Math.Min(cost, costType == CostType.Gold ? held.Gold : held.Energy);
+            held.Gold -= costType == CostType.Gold ? real : 0f;
+            held.Energy -= costType == CostType.Gold ? 0f : real;
+            cost -= real;
+        }
+    }
+
+    /// <summary>
+    /// Puts gold or mana in as ResourceManager.AddGold does: the town hall first, then each storage
+    /// up to its capacity in the table. Returns what did not fit.
+    /// </summary>
+    private static float Gain(PlayerVillage player, bool gold, float value)
+    {
+        foreach (RecordResourceProducingMacro held in Holders(player, gold))
+        {
+            float real = Math.Max(0f, Math.Min(value, Capacity(player.FindBuilding(held.Uid), gold) - (gold ? held.Gold : held.Energy)));
+            held.Gold += gold ? real : 0f;
+            held.Energy += gold ? 0f : real;
+            value -= real;
+        }
+        return value;
+    }
+
+    /// <summary>
+    /// The records that hold gold (or mana): the town hall's, then each storage's.
+    /// </summary>
+    private static List<RecordResourceProducingMacro> Holders(PlayerVillage player, bool gold)
+    {
+        List<RecordResourceProducingMacro> holders = new List<RecordResourceProducingMacro>();
+        foreach (RecordBuildingInfoMacro building in player.Buildings)
+        {
+            if (building.BuildingType == (byte)BuildingType.Main || building.BuildingType == (byte)(gold ? BuildingType.GoldStorage : BuildingType.ManaStorage))
+            {
+                RecordResourceProducingMacro held = player.ResourceProducing.Find(r => r.Uid == building.Uid);
+                if (held == null)
+                {
+                    held = new RecordResourceProducingMacro(building.Uid, 0, 0f, 0f);
+                    player.ResourceProducing.Add(held);
+                }
+                if (building.BuildingType == (byte)BuildingType.Main)
+                {
+                    holders.Insert(0, held);
+                }
+                else
+                {
+                    holders.Add(held);
+                }
+            }
+        }
+        return holders;
+    }
+
+    private static float Capacity(RecordBuildingInfoMacro building, bool gold)
+    {
+        int level = Math.Max(1, (int)building.Level);
+        if (building.BuildingType == (byte)BuildingType.Main)
+        {
+            MainBuildingProperty main = Tables().MainBuildingPropertyData.GetPropertyByKeyName(level);
+            return gold ? main.GoldCapacity : main.ManaCapacity;
+        }
+        return gold ? Tables().GoldStoragePropertyData.GetPropertyByKeyName(level).GoldCapacity
+            : Tables().ManaStoragePropertyData.GetPropertyByKeyName(level).ManaCapacity;
+    }
+
+    /// <summary>
+    /// A building's upgrade is paid in its table currency, at the price of the next level's row
+    /// of its own property table (UpgradingCostGold or UpgradingCostMana), as its class reads it.
+    /// </summary>
+    private static CostType UpgradeCostType(RecordBuildingInfoMacro building)
+    {
+        return Tables().BuildingDefinesData.GetPropertyByKeyName((BuildingType)building.BuildingType).CostType;
+    }
+
+    private static int UpgradeCost(RecordBuildingInfoMacro building)
+    {
+        BuildingType type = (BuildingType)building.BuildingType;
+        object data = typeof(DataManager).GetField((type == BuildingType.Main ? "MainBuilding" : type.ToString()) + "PropertyData").GetValue(Tables());
+        object row = data.GetType().GetMethod("GetPropertyByKeyName").Invoke(data, new object[] { building.Level + 1 });
+        System.Reflection.FieldInfo cost = row == null ? null
+            : row.GetType().GetField(UpgradeCostType(building) == CostType.Gold ? "UpgradingCostGold" : "UpgradingCostMana");
+        return cost == null ? 0 : Convert.ToInt32(cost.GetValue(row));
     }
 
     private static RecordResourceProducingMacro Storage(PlayerVillage player, int storageType)

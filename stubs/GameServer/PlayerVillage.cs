@@ -36,6 +36,8 @@ public class PlayerVillage
     //背包里的物品和还没处理的物品（战利品、买来的符文）
     public List<ItemMacro> Items = new List<ItemMacro>();
     public List<UntreatedItemListMacro> UntreatedItems = new List<UntreatedItemListMacro>();
+    //还没处理的装备（战斗得到的）
+    public List<UntreatedEquipMacro> UntreatedEquips = new List<UntreatedEquipMacro>();
     public Dictionary<int, QuestMacro> Quests = new Dictionary<int, QuestMacro>();
     //成就：解锁和进度，计数
     public List<AchievementMacro> Achievements = new List<AchievementMacro>();

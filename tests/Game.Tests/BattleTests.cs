@@ -52,9 +52,26 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Job 22: a searched player's village is attacked; a footman dropped beside the worker shack
-    /// walks to it and knocks it down; the surrender ends the battle and its report, with the replay,
-    /// is kept by the server as the defender's log.
+    /// The footmen the server's record of the player's camps holds.
+    /// </summary>
+    static int Footmen(GameServer server)
+    {
+        int footmen = 0;
+        foreach (RecordTroopProducedMacro camp in TestGame.PlayerRecord(server).TroopProduced)
+        {
+            for (int i = 0; i < camp.TroopTypeList.Length; i++)
+            {
+                footmen += camp.TroopTypeList[i].Value == (int)TroopName.Footman ? camp.TroopNumList[i].Value : 0;
+            }
+        }
+        return footmen;
+    }
+
+    /// <summary>
+    /// Job 22: a searched player's village is attacked, the search paid on the server as on the
+    /// HUD; a footman dropped beside the worker shack walks to it and knocks it down; the surrender
+    /// ends the battle and its report, with the replay, is kept by the server as the defender's log,
+    /// and the footman has left the attacker's camp there.
     /// </summary>
     [Fact]
     public void DroppedSoldierDestroysABuildingAndTheReportReachesTheDefendersLog()
@@ -62,7 +79,11 @@ public class BattleTests
         GameServer server = TestGame.Boot();
         try
         {
+            int gold = TestGame.Player.ResourceManager.Gold;
+            int footmen = Footmen(server);
             SceneAttack scene = EnterBattle("FindButton");
+            Assert.Equal(gold - BattleLogManager.GetMatchCost(), Level.Instance.PlayerRole.ResourceManager.Gold);
+            Assert.Equal(gold - BattleLogManager.GetMatchCost(), TestGame.ServerResource(server, true));
             BuildingBase shack = Level.Instance.DefendRole.BuildingList.First(b => b.BuildingType == (int)BuildingType.WorkerShack);
 
             Soldier footman = Drop(scene, TroopName.Footman, shack.Position + new Vector3(14, 0, 14));
@@ -87,6 +108,7 @@ public class BattleTests
             CgGetBattleReplay replay = (CgGetBattleReplay)MessageFactory.NewMessage(MessageType.CG_GET_BATTLE_REPLAY);
             replay.Uid = battleId;
             Assert.NotEmpty(AskAsDefender(server, replay).OfType<GcBattleReplay>().Single().OpData);
+            Assert.Equal(footmen - 1, Footmen(server));
         }
         finally
         {
@@ -115,9 +137,15 @@ public class BattleTests
             TestGame.RunFramesUntil(() => Level.Instance.DefendRole.BuildingMain.IsDestroyed()
                 && Level.Instance.DefendRole.BuildingTotalDamagePercent() >= 0.5f);
             int stage = LevelStageConfig.AttackMapID;
+            int footmen = Footmen(server);
+            int gold = TestGame.ServerResource(server, true);
+            int looted = (int)Level.Instance.DefendRole.ResourceManager.LootedGold;
             scene.AttackView.OnSurrenderConfirm(0);
 
+            // The stage's result: its loot reaches the server's storages and the footmen leave the camps.
             PlayerVillage player = server.Game.FindPlayer(MapDataCollection.PlayerId);
+            TestGame.RunFramesUntil(() => Footmen(server) == footmen - 6);
+            Assert.Equal(gold + looted, TestGame.ServerResource(server, true));
             TestGame.RunFramesUntil(() => player.RoleRecord.StageLevelInfoList.Length > 0);
             RecordStageLevelInfoMacro record = player.RoleRecord.StageLevelInfoList.Single();
             Assert.Equal(stage, record.Uid);

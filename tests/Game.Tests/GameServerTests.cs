@@ -50,6 +50,72 @@ public class GameServerTests
         }
     }
 
+    /// <summary>
+    /// Job 2: the store's first building is placed and confirmed; its table price leaves the HUD
+    /// and the server's record alike, and the server keeps the new building.
+    /// </summary>
+    [Fact]
+    public void ABuildingFromTheStoreIsPaidOnTheServerAsOnTheHud()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            int gold = TestGame.Player.ResourceManager.Gold;
+            int mana = TestGame.Player.ResourceManager.Mana;
+            Assert.True(UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnStore")));
+            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/ViewStore/store/grid/btnPrefabs(Clone)") != null);
+            Assert.True(UICamera.Click(GameObject.Find("UIRoot/Camera/ViewStore/store/grid/btnPrefabs(Clone)")));
+            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/MenuBuild/btnOk") != null);
+            Assert.True(UICamera.Click(GameObject.Find("UIRoot/Camera/MenuBuild/btnOk")));
+            TestGame.RunFramesUntil(() => TestGame.Player.BuildingList.Exists(b => b.BuildingLevel == 0));
+            BuildingBase built = TestGame.Player.BuildingList.Find(b => b.BuildingLevel == 0);
+            AutoGenerate.Data.BuildingDefines define = CharacterDefineData.Instance.Manager.BuildingDefinesData.GetPropertyByKeyName((AutoGenerate.Type.BuildingType)built.BuildingType);
+
+            bool paidInGold = define.CostType == AutoGenerate.Type.CostType.Gold;
+            Assert.Equal(paidInGold ? gold - define.BuildingCost : gold, TestGame.Player.ResourceManager.Gold);
+            Assert.Equal(paidInGold ? mana : mana - define.BuildingCost, TestGame.Player.ResourceManager.Mana);
+            TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).FindBuilding(built.id) != null);
+            Assert.Equal(TestGame.Player.ResourceManager.Gold, TestGame.ServerResource(server, true));
+            Assert.Equal(TestGame.Player.ResourceManager.Mana, TestGame.ServerResource(server, false));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// Job 3: an upgrade paid as the building's tool bar pays it takes the next level's price on the
+    /// server too, and a cancel gives it back on both sides.
+    /// </summary>
+    [Fact]
+    public void AnUpgradeAndItsCancelMoveTheSameResourceOnTheServer()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            BuildingBase storage = TestGame.Player.BuildingList.Find(b => b.BuildingType == (int)AutoGenerate.Type.BuildingType.ManaStorage);
+            Assert.Equal(AutoGenerate.Type.CostType.Gold, storage.CostType);
+            int cost = storage.UpgradingCostGold;
+            Assert.True(cost > 0);
+            int gold = TestGame.Player.ResourceManager.Gold;
+            Assert.True(TestGame.Player.ResourceManager.Cost(storage.CostType, cost, true, storage.UpgradeLevelUnsafe));
+            Assert.Equal(gold - cost, TestGame.Player.ResourceManager.Gold);
+            TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).FindBuilding(storage.id).UpgradeEndTime > 0);
+            Assert.Equal(gold - cost, TestGame.ServerResource(server, true));
+
+            storage.UpgradeCancel();
+            NetMessageCenter.Instance.Flush();
+            TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).FindBuilding(storage.id).UpgradeEndTime == 0);
+            Assert.Equal(gold, TestGame.Player.ResourceManager.Gold);
+            Assert.Equal(gold, TestGame.ServerResource(server, true));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
     private static async Task Send(AbstractNetMessage msg)
     {
         NetMessageCenter.Instance.SendMessageImmediately(msg);

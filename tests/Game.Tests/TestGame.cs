@@ -77,6 +77,25 @@ public static class TestGame
         return server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, PlayerRecord(server).PgId, string.Empty, string.Empty, 0) });
     }
 
+    /// <summary>
+    /// The gold (or mana) the server's record holds, in the town hall and the storages, as the HUD
+    /// adds it up.
+    /// </summary>
+    public static int ServerResource(GameServer server, bool gold)
+    {
+        PlayerVillage record = PlayerRecord(server);
+        float held = 0f;
+        foreach (Message.RecordBuildingInfoMacro building in record.Buildings)
+        {
+            Message.RecordResourceProducingMacro producing = record.ResourceProducing.Find(r => r.Uid == building.Uid);
+            if (producing != null && (building.BuildingType == 1 || building.BuildingType == (gold ? 6 : 7)))
+            {
+                held += gold ? producing.Gold : producing.Energy;
+            }
+        }
+        return (int)held;
+    }
+
     public static T First<T>() where T : BuildingBase
     {
         return (T)Player.BuildingList.Find(b => b is T);
