@@ -51,32 +51,19 @@ public class GameServerTests
     }
 
     /// <summary>
-    /// Job 2: the store's first building is placed and confirmed; its table price leaves the HUD
-    /// and the server's record alike, and the server keeps the new building.
+    /// A second login of the player's pgid (another device) kicks the running client out: its next
+    /// request is answered GcKickOut, and it logs in again with a session of its own.
     /// </summary>
     [Fact]
-    public void ABuildingFromTheStoreIsPaidOnTheServerAsOnTheHud()
+    public void ASecondLoginKicksTheEarlierSessionWhichLogsInAgain()
     {
         GameServer server = TestGame.Boot();
         try
         {
-            int gold = TestGame.Player.ResourceManager.Gold;
-            int mana = TestGame.Player.ResourceManager.Mana;
-            Assert.True(UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnStore")));
-            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/ViewStore/store/grid/btnPrefabs(Clone)") != null);
-            Assert.True(UICamera.Click(GameObject.Find("UIRoot/Camera/ViewStore/store/grid/btnPrefabs(Clone)")));
-            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/MenuBuild/btnOk") != null);
-            Assert.True(UICamera.Click(GameObject.Find("UIRoot/Camera/MenuBuild/btnOk")));
-            TestGame.RunFramesUntil(() => TestGame.Player.BuildingList.Exists(b => b.BuildingLevel == 0));
-            BuildingBase built = TestGame.Player.BuildingList.Find(b => b.BuildingLevel == 0);
-            AutoGenerate.Data.BuildingDefines define = CharacterDefineData.Instance.Manager.BuildingDefinesData.GetPropertyByKeyName((AutoGenerate.Type.BuildingType)built.BuildingType);
-
-            bool paidInGold = define.CostType == AutoGenerate.Type.CostType.Gold;
-            Assert.Equal(paidInGold ? gold - define.BuildingCost : gold, TestGame.Player.ResourceManager.Gold);
-            Assert.Equal(paidInGold ? mana : mana - define.BuildingCost, TestGame.Player.ResourceManager.Mana);
-            TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).FindBuilding(built.id) != null);
-            Assert.Equal(TestGame.Player.ResourceManager.Gold, TestGame.ServerResource(server, true));
-            Assert.Equal(TestGame.Player.ResourceManager.Mana, TestGame.ServerResource(server, false));
+            int other = ((GcLoginResult)TestGame.Relogin(server)[0]).SessionId;
+            NetMessageCenter.Instance.SendMessageImmediately(new CgRequestAllInfo(MapDataCollection.PlayerId));
+            TestGame.RunFramesUntil(() => MapDataCollection.SessionId > other);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_001" && Level.Instance != null && Level.Instance.IsInited());
         }
         finally
         {

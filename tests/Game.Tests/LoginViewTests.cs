@@ -51,6 +51,10 @@ public class LoginViewTests
 
             Assert.Equal(LoginHelper.UserLoginData.Pgid, server.Game.FindAccount("owner@example.com").Pgid);
             Assert.True(LoginHelper.UserLoginData.IsUsingEvlevexAccount);
+            // The next start's login answers the account bound, with its address.
+            Message.GcLoginResult login = (Message.GcLoginResult)TestGame.Relogin(server)[0];
+            Assert.True(login.IsBindEvlevexPassport);
+            Assert.Equal("owner@example.com", login.EvlevexPassport);
         }
         finally
         {

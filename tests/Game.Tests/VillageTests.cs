@@ -76,6 +76,7 @@ public class VillageTests
             Assert.True(mine.IsCreated());
             Assert.True(mine.IsUpgrading());
             Assert.Equal(mana - mine.GetBuildingDefines().BuildingCost, Player.ResourceManager.Mana);
+            Assert.Equal(Player.ResourceManager.Mana, TestGame.ServerResource(server, false));
             Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
             RecordBuildingInfoMacro record = PlayerRecord(server).FindBuilding(mine.id);
             Assert.Equal((int)BuildingType.GoldMine, record.BuildingType);
