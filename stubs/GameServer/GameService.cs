@@ -813,7 +813,7 @@ public class GameService
             break;
         case MessageType.CG_UPGRADE_RUNE:
             {
-                // 成功率按个数在表里的两个使用值之间取；合成用掉所有放进去的符文，成功得到下一级的一个
+                // 合成用掉放进去的符文和表里的魔法、战魂，得到下一级的一个
                 CgUpgradeRune msg = (CgUpgradeRune)message;
                 RunePropertyData runes = Tables().RunePropertyData;
                 RuneMakeRule rule = runes.GetPropertyByKeyName(msg.BaseRuneId) == null ? null
@@ -827,15 +827,9 @@ public class GameService
                 Pay(player, CostType.Mana, rule.UpgradeCostMana);
                 Pay(player, CostType.Soul, rule.UpgradeCoseSoul);
                 TakeItem(player, RuneItemId(msg.BaseRuneId), msg.Count, reply);
-                float rate = rule.MaxUpgradeCount == rule.MinUpgradeCount ? rule.MaxSuccessRateUse : rule.MinSuccessRateUse
-                    + (rule.MaxSuccessRateUse - rule.MinSuccessRateUse) * (msg.Count - rule.MinUpgradeCount) / (rule.MaxUpgradeCount - rule.MinUpgradeCount);
                 int next = RuneManager.GetRuneProperty(msg.BaseRuneId, rule.NextRuneLevel).Id;
-                bool success = _random.NextDouble() < rate;
-                if (success)
-                {
-                    TakeItem(player, RuneItemId(next), -1, reply);
-                }
-                reply.Add(new GcUpgradeRuneResult(msg.BaseRuneId, success ? next : 0, (byte)(success ? RuneMsg.RuneOperateResult.Success : RuneMsg.RuneOperateResult.Failed)));
+                TakeItem(player, RuneItemId(next), -1, reply);
+                reply.Add(new GcUpgradeRuneResult(msg.BaseRuneId, next, (byte)RuneMsg.RuneOperateResult.Success));
             }
             break;
         case MessageType.CG_UNLOCK_HERO_RUNE_SLOT:
@@ -1172,7 +1166,7 @@ public class GameService
         }
         if (costType == CostType.Soul)
         {
-            player.BattleSoul -= (int)cost;
+            player.BattleSoul = Math.Max(0, player.BattleSoul - (int)cost);
             return;
         }
         if (cost < 0)
