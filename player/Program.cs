@@ -6,7 +6,10 @@ using UnityEngine;
 /// <summary>
 /// The start: does the Unity player's part. It points the game's folders at this machine, registers
 /// the scenes, loads the first one and runs frames, fed by typed lines (or a piped file):
-///   frames N | click PATH | type PATH TEXT | key NAME | touch X Y | drag X1 Y1 X2 Y2 | screen [PATH] | quit
+///   frames N | click PATH | type PATH TEXT | key NAME | touch X Y | drag X1 Y1 X2 Y2 | screen [PATH] |
+///   wait SECONDS | pause SECONDS | quit
+/// NAME#N in a path is the N-th active child of that name. An optional argument names the first scene
+/// (default ui_platform; the level editor's ui_editor is opened directly, as in the Unity Editor).
 /// The game server is the one GAME_SERVER=host:port names (read by the game where it picks its address).
 /// </summary>
 public static class Program
@@ -20,7 +23,7 @@ public static class Program
         Resources.RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         Scenes.RegisterAll();
-        Application.LoadLevel("ui_platform");
+        Application.LoadLevel(args.Length > 0 ? args[0] : "ui_platform");
         Frames(1);
 
         string line;
@@ -31,7 +34,21 @@ public static class Program
                 break;
             }
         }
+        Quit();
         return 0;
+    }
+
+    /// <summary>
+    /// Quits as the Unity player does (OnApplicationQuit), then runs frames until what that sent is answered.
+    /// </summary>
+    public static void Quit()
+    {
+        Application.Quit();
+        for (int i = 0; i < 300 && (Busy() || (s_NetInstance.GetValue(null) != null && !NetMessageCenter.Instance.IsAllMsgReceived() && NetMessageCenter.Instance.IsOK())); i++)
+        {
+            WaitForReplies();
+            PlayerLoop.RunFrame();
+        }
     }
 
     /// <summary>
@@ -74,6 +91,15 @@ public static class Program
             case "screen":
                 output.Write(Screen(words.Length > 1 ? Find(words[1]) : null));
                 break;
+            case "wait":
+                Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                break;
+            case "pause":
+                PlayerLoop.SendPause(true);
+                System.Threading.Thread.Sleep((int)(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) * 1000));
+                PlayerLoop.SendPause(false);
+                Frames(1);
+                break;
             case "quit":
                 return false;
             default:
@@ -90,22 +116,130 @@ public static class Program
     {
         for (int i = 0; i < n && !PlayerLoop.QuitRequested; i++)
         {
-            for (int wait = 0; PlayerLoop.PendingRequests > 0 && wait < 200; wait++)
-            {
-                System.Threading.Thread.Sleep(5);
-            }
+            WaitForReplies();
             PlayerLoop.RunFrame();
         }
     }
 
+    /// <summary>
+    /// Frames paced to real time for seconds: the game's timers read the machine clock.
+    /// </summary>
+    public static void Wait(float seconds)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 1; clock.Elapsed.TotalSeconds < seconds && !PlayerLoop.QuitRequested; i++)
+        {
+            Frames(1);
+            int ahead = (int)(i * PlayerLoop.FrameTime * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0)
+            {
+                System.Threading.Thread.Sleep(ahead);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Waits (up to 10 s) for the WWW requests and the game server's batch on their way.
+    /// </summary>
+    static void WaitForReplies()
+    {
+        for (int wait = 0; Busy() && wait < 2000; wait++)
+        {
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    static readonly System.Reflection.FieldInfo s_NetInstance = typeof(NetMessageCenter).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+    static readonly System.Reflection.FieldInfo s_NetRequest = typeof(NetMessageCenter).GetField("_request", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+    /// <summary>
+    /// A WWW request, or the game server's batch, sent and not yet answered.
+    /// </summary>
+    static bool Busy()
+    {
+        if (PlayerLoop.PendingRequests > 0)
+        {
+            return true;
+        }
+        object net = s_NetInstance.GetValue(null);
+        System.Threading.Tasks.Task request = net != null ? (System.Threading.Tasks.Task)s_NetRequest.GetValue(net) : null;
+        return request != null && !request.IsCompleted;
+    }
+
+    /// <summary>
+    /// The object at path, as GameObject.Find finds it; NAME#N is the N-th active child named NAME.
+    /// </summary>
     static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = path.Contains("#") ? FindNth(path) : GameObject.Find(path);
         if (go == null)
         {
             Console.Error.WriteLine("no object " + path);
         }
         return go;
+    }
+
+    static GameObject FindNth(string path)
+    {
+        string[] parts = path.TrimStart('/').Split('/');
+        string first;
+        int nth = Nth(parts[0], out first);
+        int seen = 0;
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+        {
+            if (go.name != first || !go.activeInHierarchy || (path.StartsWith("/") && go.transform.parent != null))
+            {
+                continue;
+            }
+            if (nth > 0 && ++seen != nth)
+            {
+                continue;
+            }
+            Transform current = go.transform;
+            for (int i = 1; i < parts.Length && current != null; i++)
+            {
+                current = Child(current, parts[i]);
+            }
+            if (current != null)
+            {
+                return current.gameObject;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The N-th active child of that name (the first without #N).
+    /// </summary>
+    static Transform Child(Transform parent, string part)
+    {
+        string name;
+        int nth = Math.Max(1, Nth(part, out name));
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            Transform child = parent.GetChild(i);
+            if (child.name == name && child.gameObject.activeInHierarchy && --nth == 0)
+            {
+                return child;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Splits NAME#N into NAME and N; 0 without #N.
+    /// </summary>
+    static int Nth(string part, out string name)
+    {
+        int mark = part.LastIndexOf('#');
+        int n;
+        if (mark > 0 && int.TryParse(part.Substring(mark + 1), out n))
+        {
+            name = part.Substring(0, mark);
+            return n;
+        }
+        name = part;
+        return 0;
     }
 
     static Vector3 Point(string[] words, int index)
@@ -164,6 +298,19 @@ public static class Program
             return;
         }
         text.Append(' ', depth * 2).Append(t.name);
+        // The second and later active children of one name are NAME#N, as paths take them.
+        int nth = 1;
+        for (int i = 0; t.parent != null && t.parent.GetChild(i) != t; i++)
+        {
+            if (t.parent.GetChild(i).name == t.name && t.parent.GetChild(i).gameObject.activeInHierarchy)
+            {
+                nth++;
+            }
+        }
+        if (nth > 1)
+        {
+            text.Append('#').Append(nth);
+        }
         // GetComponents, not GetComponent: asking a blank prefab for a label would grow one.
         foreach (UILabel label in t.GetComponents<UILabel>())
         {

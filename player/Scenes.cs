@@ -25,6 +25,112 @@ public static class Scenes
         // The two dialog prefabs whose scripts are not named after them.
         ((GameObject)Resources.Load("ui/Login/DebugLoginView")).AddComponent<ViewCreateID>();
         ((GameObject)Resources.Load("ui/MessageBox/MessageBoxServerMaintain")).AddComponent<MessageBoxServerMaintainNotice>();
+        RegisterPrefabs();
+    }
+
+    /// <summary>
+    /// Each list's row script, as its row prefab carries it: the one its fill code casts its rows to.
+    /// </summary>
+    static readonly Dictionary<Type, Type> ListRows = new Dictionary<Type, Type>
+    {
+        { typeof(PanelStore), typeof(ItemStoreMainBtn) },
+        { typeof(PanelBuildingStore), typeof(ItemBuildingButton) },
+        { typeof(PanelBuildingFuncToolBar), typeof(ItemFuncToolBtn) },
+        { typeof(PanelTreasureStore), typeof(ItemTreasureButton) },
+        { typeof(PanelPayToolsStore), typeof(ItemPayTool) },
+        { typeof(PanelShieldStore), typeof(ItemShieldStoreButton) },
+        { typeof(PanelRuneStore), typeof(ItemRuneStoreItem) },
+        { typeof(PanelExpStore), typeof(ItemAddExpButton) },
+        { typeof(PanelHeroButtons), typeof(ItemHeroButton) },
+        { typeof(PanelHeroRuneSlotList), typeof(ItemRuneButton) },
+        { typeof(PanelHeroSkillSlotList), typeof(ItemHeroSkillSlot) },
+        { typeof(PanelHeroLevelUpSkillSlotList), typeof(ItemHeroLevelUpSkillSlot) },
+        { typeof(PanelHeroSkillInfoList), typeof(PanelHeroSkillPropertyList) },
+        { typeof(PanelHeroSkillPropertyList), typeof(ItemHeroSkillProperty) },
+        { typeof(PanelTroopPropertyList), typeof(ItemHeroSkillProperty) },
+        { typeof(PanelInventoryPropertyList), typeof(ItemHeroSkillProperty) },
+        { typeof(PanelItemUseSkillPropertyList), typeof(ItemUseItemSkill) },
+        { typeof(PanelItemUseHeroPropertyList), typeof(ItemUseItemHeroProperty) },
+        { typeof(PanelAttributeList), typeof(ItemProgressBar) },
+        { typeof(PanelAttributeChangeList), typeof(ItemProgressBar) },
+        { typeof(PanelTroopAttributeList), typeof(ItemProgressBar) },
+        { typeof(PanelTroopAttributeChangeList), typeof(ItemProgressBar) },
+        { typeof(PanelTroopProduceList), typeof(ItemTroopProduceButton) },
+        { typeof(PanelTroopReserachList), typeof(ItemTroopResearchButton) },
+        { typeof(PanelTroopTrainingSlotList), typeof(ItemTroopTrainingQueueSlot) },
+        { typeof(PanelTroopTrainedSlotList), typeof(ItemTroopTrainedSlot) },
+        { typeof(PanelTroopDropedSlotList), typeof(ItemTroopTrainedSlot) },
+        { typeof(PanelTroopDonatedSlotList), typeof(ItemTroopTrainedSlot) },
+        { typeof(PanelSelDropTypeList), typeof(ItemDropTroopBtn) },
+        { typeof(PanelInventory), typeof(ItemInventoryBtn) },
+        { typeof(PanelInventoryClassBar), typeof(InventoryClassItemBtn) },
+        { typeof(PanelItemBagGrid), typeof(ItemBagGrid) },
+        { typeof(PanelItemBagCell), typeof(ItemBagCell) },
+        { typeof(PanelItemDropList), typeof(ItemDropItem) },
+        { typeof(PanelQuestItem), typeof(ItemQuestItem) },
+        { typeof(PanelQuestRewards), typeof(ItemQuestReward) },
+        { typeof(PanelAchievementList), typeof(ItemQuestItem) },
+        { typeof(PanelPlayerTitleSelection), typeof(ItemPlayerTitle) },
+        { typeof(PanelVipButton), typeof(ItemVipButton) },
+        { typeof(PanelRankPlayer), typeof(ItemRankPlayer) },
+        { typeof(PanelRankClan), typeof(ItemRankClan) },
+        { typeof(PanelRankActivity), typeof(ItemRankActivity) },
+        { typeof(PanelRankChallengeDetail), typeof(ItemChallengeSection) },
+        { typeof(PanelRankPlayerPopupMenu), typeof(ItemButton) },
+        { typeof(PanelClanList), typeof(ItemClanInfo) },
+        { typeof(PanelClanSearch), typeof(ItemClanInfo) },
+        { typeof(PanelClanInviteList), typeof(ItemPlayerInfo) },
+        { typeof(PanelPlayerSearchList), typeof(ItemPlayerInfo) },
+        { typeof(PanelInviteList), typeof(ItemMsgInvitation) },
+        { typeof(PanelMsgBattleLogInfo), typeof(ItemMsgBattleLogInfo) },
+        { typeof(PanelMsgChallengeLogInfo), typeof(ItemMsgChallengeLogInfo) },
+        { typeof(PanelEnemyRaidList), typeof(ItemEnemyRaidInfo) },
+        { typeof(EditorPanelFileList), typeof(ItemButton) },
+    };
+
+    /// <summary>
+    /// What the real prefabs hold that a blank one can't guess: each list's row template (a prefab of its
+    /// own, not a live child of the scene), the tables' UITable, frames of their own for widgets whose
+    /// parent the code hides, and the entries of the arrays the code indexes.
+    /// </summary>
+    static void RegisterPrefabs()
+    {
+        foreach (KeyValuePair<Type, Type> list in ListRows)
+        {
+            Type row = list.Value;
+            PlayerLoop.RegisterPrefab(list.Key, panel => ((PanelGrid)panel).btnPrefabs = Row(row));
+        }
+        PlayerLoop.RegisterPrefab(typeof(PanelToolBar), bar => ((PanelToolBar)bar).btnPrefabs = Row(typeof(ItemButton)));
+        PlayerLoop.RegisterPrefab(typeof(PanelClanChat), chat => ((PanelClanChat)chat).chatPrefab = Row(typeof(ItemClanChat)));
+        PlayerLoop.RegisterPrefab(typeof(PanelClanMsgTable), events => ((PanelClanMsgTable)events).eventPrefab = Row(typeof(ItemClanEvent)));
+        PlayerLoop.RegisterPrefab(typeof(ItemTable), table => table.transform.Find("Table").gameObject.GetComponent<UITable>());
+        // The quest view's lists are copies of one quest panel; a quest row's time left stands in a frame of
+        // its own, hidden for quests without an end; the tabs have their marks.
+        PlayerLoop.RegisterPrefab(typeof(ViewQuest), view =>
+        {
+            ViewQuest quest = (ViewQuest)view;
+            quest.CommonQuestPrefabs = Row(typeof(PanelQuestItem));
+            quest.TabIndicators = new[] { quest.transform.Find("Indicator0"), quest.transform.Find("Indicator1"), quest.transform.Find("Indicator2") };
+        });
+        PlayerLoop.RegisterPrefab(typeof(ItemQuestItem), row => ((ItemQuestItem)row).Timeleft = Framed<UILabel>(row, "Timeleft", "TimeFrame"));
+    }
+
+    /// <summary>
+    /// A row prefab of its own (Resources, not the scene), named after its script and carrying it.
+    /// </summary>
+    static GameObject Row(Type script)
+    {
+        GameObject row = (GameObject)Resources.Load("Rows/" + script.Name, typeof(GameObject));
+        row.GetComponent(script);
+        return row;
+    }
+
+    /// <summary>
+    /// The widget named name in a frame of its own under owner, which the code may hide.
+    /// </summary>
+    static T Framed<T>(Component owner, string name, string frame) where T : Component
+    {
+        return owner.transform.Find(frame + "/" + name).gameObject.GetComponent<T>();
     }
 
     /// <summary>
@@ -42,7 +148,7 @@ public static class Scenes
         typeof(ViewClanDetails), typeof(ViewClanEditor), typeof(ViewClanRebuild), typeof(ViewNotice),
         typeof(ViewAutoPopNotice), typeof(ViewEnemyRaid), typeof(ViewDropList), typeof(ViewRewards),
         typeof(ViewSpecialActivity), typeof(ViewVipDetail), typeof(ViewHelp), typeof(ViewCredit),
-        typeof(ViewOptionMyPlaytform), typeof(ViewAccountManageBraleria),
+        typeof(ViewOptionMyPlaytform), typeof(ViewOptionThirdPlatform), typeof(ViewLaohuIOSSettings), typeof(ViewAccountManageBraleria),
     };
 
     static void BuildPlatform()
@@ -94,27 +200,9 @@ public static class Scenes
         level.gameUIRoot = Prefab("GameUIRoot", null).AddComponent<LeUIRoot>();
         level.menuBuild = Prefab("MenuBuild", uiCamera.transform).AddComponent<MenuBuild>();
         level.interfaceView = MakeView(hud, uiCamera);
-        // The attack HUD's troop and skill rows are made of drop buttons.
-        AttackViewInterfaceBase attack = level.interfaceView as AttackViewInterfaceBase;
-        if (attack != null)
-        {
-            attack.dropTroopList.btnPrefabs.GetComponent<ItemDropTroopBtn>();
-            attack.dropHeroSkillList.btnPrefabs.GetComponent<ItemDropTroopBtn>();
-        }
         foreach (Type view in views)
         {
-            if (view == typeof(ViewQuest))
-            {
-                // A quest row's time left stands in a frame of its own, hidden for quests without an end.
-                GameObject prefab = (GameObject)Resources.Load("Scenes/ViewQuest", typeof(GameObject));
-                ItemQuestItem row = prefab.transform.Find("CommonQuestPrefabs").GetComponent<PanelQuestItem>().btnPrefabs.GetComponent<ItemQuestItem>();
-                row.Timeleft.transform.parent = row.transform.Find("TimeFrame");
-            }
-            ViewQuest quest = MakeView(view, uiCamera) as ViewQuest;
-            if (quest != null)
-            {
-                quest.TabIndicators = new[] { quest.transform.Find("Indicator0"), quest.transform.Find("Indicator1"), quest.transform.Find("Indicator2") };
-            }
+            MakeView(view, uiCamera);
         }
     }
 
@@ -128,7 +216,8 @@ public static class Scenes
         GameObject go = new GameObject("Main Camera");
         go.tag = "MainCamera";
         Camera camera = go.AddComponent<Camera>();
-        go.transform.position = new Vector3(96, 100, 96);
+        // Over the village, whose town hall stands about (20, 20): a new building is placed where it looks.
+        go.transform.position = new Vector3(20, 100, 20);
         go.transform.rotation = Quaternion.Euler(90, 0, 0);
     }
 

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine's player loop. Stand-in only: the player program calls RunFrame once a frame,
-// registers a builder for each scene, and reads QuitRequested.
+// registers a builder for each scene and what the real prefabs hold, reads QuitRequested, and sends the pause.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +11,7 @@ namespace UnityEngine
         public const float FrameTime = 1f / 30f;
 
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
+        static readonly Dictionary<Type, Action<MonoBehaviour>> s_Prefabs = new Dictionary<Type, Action<MonoBehaviour>>();
         static string s_PendingLevel;
         static AsyncOperation s_PendingOperation;
 
@@ -24,6 +25,28 @@ namespace UnityEngine
         public static int PendingRequests { get { return WWW.Pending; } }
 
         public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
+
+        // What the real prefab holds for a script that a blank placeholder grows, and that the placeholder can't
+        // guess (a list's row template, a frame of its own, an array's entries): shape runs when a placeholder gets
+        // the script (or a script derived from it, the nearest registered type winning), before its fields are
+        // filled and before Awake.
+        public static void RegisterPrefab(Type script, Action<MonoBehaviour> shape) { s_Prefabs[script] = shape; }
+
+        internal static void ShapePrefab(MonoBehaviour mb)
+        {
+            for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                Action<MonoBehaviour> shape;
+                if (s_Prefabs.TryGetValue(t, out shape))
+                {
+                    shape(mb);
+                    return;
+                }
+            }
+        }
+
+        // The phone sends the game to the background (true) and brings it back (false).
+        public static void SendPause(bool paused) { Scene.SendToAll("OnApplicationPause", paused); }
 
         // Stand-in only: no object, coroutine or pending scene is left, as at a new start of the player.
         public static void Reset()

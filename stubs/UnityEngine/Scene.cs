@@ -81,7 +81,11 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                if (go.m_Placeholder) FillPlaceholderFields(mb);
+                if (go.m_Placeholder)
+                {
+                    PlayerLoop.ShapePrefab(mb);
+                    FillPlaceholderFields(mb);
+                }
                 if (go.m_Live)
                 {
                     s_Behaviours.Add(mb);
