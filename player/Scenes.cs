@@ -216,8 +216,10 @@ public static class Scenes
         GameObject go = new GameObject("Main Camera");
         go.tag = "MainCamera";
         Camera camera = go.AddComponent<Camera>();
-        // Over the village, whose town hall stands about (20, 20): a new building is placed where it looks.
-        go.transform.position = new Vector3(20, 100, 20);
+        // Over the village (its buildings stand about x 14..40, z 13..26), all of it in view, the centre on
+        // free ground beside it: a building bought in the store is placed at the nearest free spot in view.
+        camera.orthographicSize = 16;
+        go.transform.position = new Vector3(32, 100, 20);
         go.transform.rotation = Quaternion.Euler(90, 0, 0);
     }
 
