@@ -317,7 +317,7 @@ public class ClanBook
         }
         long now = GameService.Now();
         _helpTime[player.PlayerId] = now;
-        DonateMacro request = new DonateMacro(player.PlayerId, player.NickName, player.Level, 0, now / 1000, 0, room);
+        DonateMacro request = new DonateMacro(player.PlayerId, player.NickName, player.Level, 0, now, 0, room);
         clan.Requests[player.PlayerId] = request;
         AddEvent(clan, player, ClanMailMessageType.RequistHelp, null);
         GcClanMessage asked = new GcClanMessage(new ClanMessageChatMacro[0], new[] { clan.Events[clan.Events.Count - 1] });
