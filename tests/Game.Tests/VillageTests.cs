@@ -151,6 +151,13 @@ public class VillageTests
             int workers = WorkerManage.Instance.GetWorkerTotal;
             int cost = WorkerManage.Instance.GetNextWorkerShackCost();
             int crystal = Player.Crystal;
+            // The HUD's "+ builder" opens the store's resource list, which offers the hut.
+            UICamera.Click(((ViewInterface)Level.Instance.interfaceView).btnAddWorker.gameObject);
+            ViewStoreBuilding store = (ViewStoreBuilding)UIManager.Instance.GetViewByType(typeof(ViewStoreBuilding));
+            var rows = (System.Collections.Generic.List<ItemDataBase>)typeof(PanelBuildingStore)
+                .GetField("_datas", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(store.buildingStore);
+            RunFramesUntil(() => rows.Count > 0);
+            Assert.Contains(rows, row => ((ItemBuildingData)row).buildingType == (int)BuildingType.WorkerShack);
             BuildingBase shack = Place(BuildingType.WorkerShack);
             Assert.Equal(crystal - cost, Player.Crystal);
 
