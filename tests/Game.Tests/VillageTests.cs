@@ -128,6 +128,8 @@ public class VillageTests
         GameServer server = TestGame.Boot();
         try
         {
+            // The loaded village leaves no build menu open (its OK would build the last trap again).
+            Assert.False(Level.Instance.menuBuild.gameObject.activeSelf);
             float gold = Player.ResourceManager.Gold;
             BuildingTrap trap = (BuildingTrap)Place(BuildingType.Trap);
 
