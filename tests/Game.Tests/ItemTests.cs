@@ -205,7 +205,7 @@ public class ItemTests
 
             Click(panel, "OnEquipClicked", 1);
             Assert.Equal(1, hero.EquipmentPackage.EquipmentIndex);
-            TestGame.RunFramesUntil(() => HeroRecord(server, hero).EquipmentIndex == 1);
+            TestGame.RunFramesUntil(() => HeroRecord(server, hero) != null && HeroRecord(server, hero).EquipmentIndex == 1);
 
             // The store's one paid slot, confirmed in its price box.
             ViewInventoryMain view = (ViewInventoryMain)UIManager.Instance.GetViewByType(typeof(ViewInventoryMain));
