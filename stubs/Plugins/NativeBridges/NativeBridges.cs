@@ -1,3 +1,4 @@
+// Stands in for the phone's native bridge (outside code), in the plugins' assembly.
 using System;
 using System.Collections.Generic;
 using System.Text;
