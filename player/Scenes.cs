@@ -113,6 +113,55 @@ public static class Scenes
             quest.TabIndicators = new[] { quest.transform.Find("Indicator0"), quest.transform.Find("Indicator1"), quest.transform.Find("Indicator2") };
         });
         PlayerLoop.RegisterPrefab(typeof(ItemQuestItem), row => ((ItemQuestItem)row).Timeleft = Framed<UILabel>(row, "Timeleft", "TimeFrame"));
+        // The attack HUDs show the damage in a frame that stays hidden until the first drop; the attack
+        // HUD's and the replay's stars, the end report's stars and their effects are three each.
+        PlayerLoop.RegisterPrefab(typeof(AttackViewInterfaceBase), hud => DamageFrame((AttackViewInterfaceBase)hud));
+        PlayerLoop.RegisterPrefab(typeof(AttackViewInterface), hud =>
+        {
+            DamageFrame((AttackViewInterfaceBase)hud);
+            ((AttackViewInterface)hud).damageStars = Entries<UISprite>(hud, "damageStar", 3);
+        });
+        PlayerLoop.RegisterPrefab(typeof(ReplayViewInterface), replay => ((ReplayViewInterface)replay).damageStars = Entries<UISprite>(replay, "damageStar", 3));
+        PlayerLoop.RegisterPrefab(typeof(ViewBattleEndReport), view =>
+        {
+            ViewBattleEndReport report = (ViewBattleEndReport)view;
+            report.iconDamageExtents = Entries<UISprite>(report, "iconDamageExtent", 3);
+            report.StarEffects = Entries<ParticleSystem>(report, "StarEffect", 3);
+        });
+        PlayerLoop.RegisterPrefab(typeof(ItemHeroEquipSlot), slot => ((ItemHeroEquipSlot)slot).equipName = Framed<UILabel>(slot, "equipName", "equipFrame"));
+        PlayerLoop.RegisterPrefab(typeof(ViewOtherPlayerInterface), hud => ((ViewOtherPlayerInterface)hud).HeroIcon = Framed<UISprite>(hud, "HeroIcon", "heroFrame"));
+        // The gamble's strip: an unknown piece, ten fillers and the result.
+        PlayerLoop.RegisterPrefab(typeof(ViewGamble), view =>
+        {
+            ViewGamble gamble = (ViewGamble)view;
+            gamble.itemGrid = gamble.transform.Find("itemGrid").gameObject.GetComponent<UIGrid>();
+            Entries<UISprite>(gamble.itemGrid, "item", 12);
+        });
+        PlayerLoop.RegisterPrefab(typeof(ItemTroopResearchButton), row =>
+        {
+            ItemTroopResearchButton button = (ItemTroopResearchButton)row;
+            button.cost = Framed<UILabel>(button, "cost", "costFrame");
+            button.costIcon = Framed<UISprite>(button, "costIcon", "costFrame");
+        });
+    }
+
+    static void DamageFrame(AttackViewInterfaceBase hud)
+    {
+        hud.overallDamage = Framed<UILabel>(hud, "overallDamage", "damageFrame");
+        hud.damageProgress = Framed<UISlider>(hud, "damageProgress", "damageFrame");
+    }
+
+    /// <summary>
+    /// count widgets named name0, name1, ... under owner, for an array the code indexes.
+    /// </summary>
+    static T[] Entries<T>(Component owner, string name, int count) where T : Component
+    {
+        T[] entries = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            entries[i] = owner.transform.Find(name + i).gameObject.GetComponent<T>();
+        }
+        return entries;
     }
 
     /// <summary>
