@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The jobs that a part of the game starts: the idle clock, the player info and its achievements,
-/// the first start, the debug console, the level editor, the tutorial's end and the server list.
+/// the debug console, the tutorial's end and the server list (the first start: FirstStartTests).
 /// </summary>
 public class PartsStartedTests
 {
@@ -35,27 +35,6 @@ public class PartsStartedTests
     }
 
     [Fact]
-    public void ANewPlayerIsAskedForANameAndTheServerKeepsIt()
-    {
-        GameServer server = TestGame.Boot();
-        try
-        {
-            ClickPath("UIRoot/Camera/ViewFirstEnterGame(Clone)/btnNewGame");
-            GameObject box = GameObject.Find("UIRoot/Camera/ViewFirstNickName(Clone)");
-            Assert.True(UICamera.Type(box.transform.Find("inputName").gameObject, "Walter"));
-            ClickPath("UIRoot/Camera/ViewFirstNickName(Clone)/btnOk");
-            TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).NickName == "Walter");
-
-            Assert.Equal("Walter", TestGame.Player.NickName);
-            Assert.False(box.activeSelf);
-        }
-        finally
-        {
-            TestGame.Stop(server);
-        }
-    }
-
-    [Fact]
     public void GmRichTypedOnTheConsoleAddsResources()
     {
         GameServer server = TestGame.Boot();
@@ -77,6 +56,28 @@ public class PartsStartedTests
         finally
         {
             DebugConsole.IsOpen = false;
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void AServerListInMaintenanceShowsItsNotice()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // The servers are shut; the next login asks the server list first.
+            server.MaintenanceNotice = "Back at noon";
+            ConfigManager.Instance.bUseServerList = true;
+            Level.OnBackHome(true);
+            MessageBoxServerMaintainNotice box = null;
+            TestGame.RunFramesUntil(() => (box = (MessageBoxServerMaintainNotice)Object.FindObjectOfType(typeof(MessageBoxServerMaintainNotice))) != null);
+
+            Assert.Equal("Back at noon", box.message.text);
+        }
+        finally
+        {
+            ConfigManager.Instance.bUseServerList = false;
             TestGame.Stop(server);
         }
     }

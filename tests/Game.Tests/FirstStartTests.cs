@@ -1,0 +1,43 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The first start of the game on a device: the game's account is kept in memory for the rest of
+/// the process, so this class boots once, in a process of its own.
+/// </summary>
+public class FirstStartTests
+{
+    [Fact]
+    public void ANewPlayerIsAskedForANameAndTheServerKeepsIt()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            ClickPath("UIRoot/Camera/ViewFirstEnterGame(Clone)/btnNewGame");
+            GameObject box = GameObject.Find("UIRoot/Camera/ViewFirstNickName(Clone)");
+            Assert.True(UICamera.Type(box.transform.Find("inputName").gameObject, "Walter"));
+            ClickPath("UIRoot/Camera/ViewFirstNickName(Clone)/btnOk");
+            TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).NickName == "Walter");
+
+            Assert.Equal("Walter", TestGame.Player.NickName);
+            Assert.False(box.activeSelf);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    private static void ClickPath(string path)
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            PlayerLoop.RunFrame();
+        }
+        Assert.True(UICamera.Click(GameObject.Find(path)));
+        for (int i = 0; i < 10; i++)
+        {
+            PlayerLoop.RunFrame();
+        }
+    }
+}
