@@ -175,7 +175,7 @@ static class Program
         Levels(m.WallPropertyData.WallPropertyList, None);
         Levels(m.WorkerShackPropertyData.WorkerShackPropertyList, None);
         Levels(m.LuckyHousePropertyData.LuckyHousePropertyList, None);
-        Levels(m.ArenaPropertyData.ArenaPropertyList, level => new object[] { "Capacity", 5 * level });
+        Levels(m.ArenaPropertyData.ArenaPropertyList, level => new object[] { "Capacity", 100 * level });
 
         Func<int, object[]> tower = level => new object[] {
             "TargetType", TargetType.Ground, "DamageType", DamageType.Single, "Dps", 20 * level, "Range", 28, "Radius", 0f,
