@@ -104,6 +104,10 @@ public static class Scenes
         PlayerLoop.RegisterPrefab(typeof(PanelClanChat), chat => ((PanelClanChat)chat).chatPrefab = Row(typeof(ItemClanChat)));
         PlayerLoop.RegisterPrefab(typeof(PanelClanMsgTable), events => ((PanelClanMsgTable)events).eventPrefab = Row(typeof(ItemClanEvent)));
         PlayerLoop.RegisterPrefab(typeof(ItemTable), table => table.transform.Find("Table").gameObject.GetComponent<UITable>());
+        // Parts a view makes from prefabs of their own.
+        PlayerLoop.RegisterPrefab(typeof(ViewTrainingTroops), view => ((ViewTrainingTroops)view).SubViewPrefeb = Row(typeof(SubViewTrainingTroops)));
+        PlayerLoop.RegisterPrefab(typeof(ViewItemBag), view => ((ViewItemBag)view).ItemInfoPrefab = Row(typeof(ItemInfoPad)));
+        PlayerLoop.RegisterPrefab(typeof(ViewInterface), view => ((ViewInterface)view).PrefabViewActivity = Row(typeof(ViewSpecialActivity)));
         // The quest view's lists are copies of one quest panel; a quest row's time left stands in a frame of
         // its own, hidden for quests without an end; the tabs have their marks.
         PlayerLoop.RegisterPrefab(typeof(ViewQuest), view =>
@@ -165,11 +169,11 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A row prefab of its own (Resources, not the scene), named after its script and carrying it.
+    /// A prefab of its own (Resources, not the scene), named after its script and carrying it.
     /// </summary>
     static GameObject Row(Type script)
     {
-        GameObject row = (GameObject)Resources.Load("Rows/" + script.Name, typeof(GameObject));
+        GameObject row = (GameObject)Resources.Load("Prefabs/" + script.Name, typeof(GameObject));
         row.GetComponent(script);
         return row;
     }

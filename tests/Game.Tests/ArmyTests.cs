@@ -33,11 +33,9 @@ public class ArmyTests
     // Clicks the troop's button of the barracks' training page.
     static void Train(BuildingBarracks barracks, TroopName troop)
     {
-        GameObject row = (GameObject)Resources.Load("ui/TroopProduceRow");
-        row.GetComponent<ItemTroopProduceButton>();
-        PanelTroopProduceList list = new GameObject("TroopProduceList").AddComponent<PanelTroopProduceList>();
-        list.btnPrefabs = row;
-        list.RefreshItemsByData(Player, barracks);
+        ViewTrainingTroops view = (ViewTrainingTroops)UIManager.Instance.GetViewByType(typeof(ViewTrainingTroops));
+        view.OpenView(barracks);
+        PanelTroopProduceList list = view.SubViewClipPanel.GetComponentInChildren<PanelTroopProduceList>();
         typeof(PanelTroopProduceList).GetMethod("OnTraining", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .Invoke(list, new object[] { (int)troop });
     }
@@ -380,11 +378,11 @@ public class ArmyTests
             RecordHeroInfoMacro record = Array.Find(PlayerRecord(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)hero.HeroName);
             int recordExp = record.CurrentExp;
             // The hero manage page's EXP store, its hero's row confirmed in the cost box.
-            GameObject row = (GameObject)Resources.Load("ui/AddExpRow");
-            row.GetComponent<ItemAddExpButton>();
-            PanelExpStore store = new GameObject("ExpStore").AddComponent<PanelExpStore>();
-            store.btnPrefabs = row;
-            store.RefreshItems(Player);
+            ViewStoreBuilding view = (ViewStoreBuilding)UIManager.Instance.GetViewByType(typeof(ViewStoreBuilding));
+            view.selHero = hero;
+            view.SetStoreType(ViewStore.StoreType.EXP);
+            view.ActiveAnim(true);
+            PanelExpStore store = view.expStore;
 
             typeof(PanelExpStore).GetMethod("OnBought", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(store, new object[] { Player.GetHeroSummonManager().getHeroList().IndexOf(hero) });

@@ -93,9 +93,6 @@ public class ItemTests
             HeroBase hero = ActiveHero();
             ItemBagManager bag = Level.Instance.PlayerRole.ItemBagManager;
             ViewRuneEquip view = (ViewRuneEquip)UIManager.Instance.GetViewByType(typeof(ViewRuneEquip));
-            // The rune grid's cell prefab, which the art would give.
-            view.PanelRuneCell.btnPrefabs = (GameObject)Resources.Load("ui/RuneCell");
-            view.PanelRuneCell.btnPrefabs.GetComponent<ItemBagCell>();
             view.OpenByHeroRune(hero, 0);
 
             // Slot 0 asks for level 1 and no soul, so it is open: the bag's rune is selected.
@@ -159,7 +156,11 @@ public class ItemTests
         {
             Role role = Level.Instance.PlayerRole;
             ItemBagManager bag = role.ItemBagManager;
-            PanelRuneStore store = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/RuneStore"))).GetComponent<PanelRuneStore>();
+            // The store's rune page.
+            ViewStoreBuilding view = (ViewStoreBuilding)UIManager.Instance.GetViewByType(typeof(ViewStoreBuilding));
+            view.SetStoreType(ViewStore.StoreType.Rune);
+            view.ActiveAnim(true);
+            PanelRuneStore store = view.RuneStore;
             int crystal = role.Crystal;
 
             // The store's one row: one level 1 rune for 50 crystals, confirmed in its price box.
@@ -197,9 +198,10 @@ public class ItemTests
             role.GetHeroSummonManager().SummonHero(AutoGenerate.Type.HeroName.Priest);
             TestGame.RunFramesUntil(() => role.CurActiveHero != null && role.CurActiveHero.HeroName == AutoGenerate.Type.HeroName.Priest);
             HeroBase hero = role.CurActiveHero;
-            PanelInventory panel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/Inventory"))).GetComponent<PanelInventory>();
-            panel.btnPrefabs = (GameObject)Resources.Load("ui/InventoryButton");
-            panel.btnPrefabs.GetComponent<ItemInventoryBtn>();
+            // The hero manage page's inventory.
+            ViewInventoryMain view = (ViewInventoryMain)UIManager.Instance.GetViewByType(typeof(ViewInventoryMain));
+            view.OpenView(hero.Info);
+            PanelInventory panel = view.inventoryMain;
             panel.RefreshItemsByData(null, InventoryFilterType.All);
             Assert.Equal(1, inventory.EquipmentCount);
 
@@ -208,7 +210,6 @@ public class ItemTests
             TestGame.RunFramesUntil(() => HeroRecord(server, hero) != null && HeroRecord(server, hero).EquipmentIndex == 1);
 
             // The store's one paid slot, confirmed in its price box.
-            ViewInventoryMain view = (ViewInventoryMain)UIManager.Instance.GetViewByType(typeof(ViewInventoryMain));
             int crystal = role.Crystal;
             Click(view, "Expand");
             Assert.Equal(21, inventory.CurrentSlot);

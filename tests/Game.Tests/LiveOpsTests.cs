@@ -176,7 +176,6 @@ public class LiveOpsTests
             TestGame.RunFramesUntil(() => TitleManager.Instance.IsPlayerOwnedTitle(1) && TestGame.Player.Crystal == crystal + 50);
 
             ViewTitleSelection view = (ViewTitleSelection)UIManager.Instance.GetViewByType(typeof(ViewTitleSelection));
-            view.TitleList.btnPrefabs.GetComponent<ItemPlayerTitle>();
             view.OpenView();
             ItemPlayerTitle row = (ItemPlayerTitle)view.TitleList.GetItemButtons[1];
             Assert.False(row.selected.isChecked);

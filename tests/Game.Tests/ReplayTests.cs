@@ -165,9 +165,6 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => BattleLogManager.Instance.GetBattleReportLogs().Count == 1);
 
             ViewBattleLog view = (ViewBattleLog)UIManager.Instance.GetViewByType(typeof(ViewBattleLog));
-            GameObject rowPrefab = (GameObject)Resources.Load("ui/BattleLogRow");
-            rowPrefab.GetComponent<ItemMsgBattleLogInfo>();
-            view.panelBattleLogList.btnPrefabs = rowPrefab;
             UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnBattleLog"));
             TestGame.RunFramesUntil(() => view.panelBattleLogList.GetItemButtons.Count == 1);
             ItemMsgBattleLogInfo row = (ItemMsgBattleLogInfo)view.panelBattleLogList.GetItemButtons[0];
@@ -209,9 +206,6 @@ public class ReplayTests
 
             // The arena tapped, its tool bar's challenge button.
             PanelBuildingFuncToolBar toolBar = ((ViewInterface)Level.Instance.interfaceView).buildingFuncToolBar;
-            GameObject buttonPrefab = (GameObject)Resources.Load("ui/FuncToolButton");
-            buttonPrefab.GetComponent<ItemFuncToolBtn>();
-            toolBar.btnPrefabs = buttonPrefab;
             arena.OnSelect();
             ItemFuncToolBtn challenge = null;
             TestGame.RunFramesUntil(() => (challenge = (ItemFuncToolBtn)toolBar.GetItemButtons.Find(b => b.gameObject.activeSelf
@@ -259,9 +253,6 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => BattleLogManager.Instance.GetChallengeReportLogs().Count == 1);
 
             ViewBattleLog view = (ViewBattleLog)UIManager.Instance.GetViewByType(typeof(ViewBattleLog));
-            GameObject rowPrefab = (GameObject)Resources.Load("ui/ChallengeLogRow");
-            rowPrefab.GetComponent<ItemMsgChallengeLogInfo>();
-            view.panelChallengeLogList.btnPrefabs = rowPrefab;
             UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnBattleLog"));
             TestGame.RunFramesUntil(() => view.btnChallengeLog.gameObject.activeInHierarchy);
             UICamera.Click(view.btnChallengeLog.gameObject);

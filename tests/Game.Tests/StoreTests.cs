@@ -19,10 +19,6 @@ public class StoreTests
         UnityEngine.PlayerLoop.Reset();
         // The boxes of an earlier test ended with its objects.
         MessageBoxManager.Instance.Reset();
-        // The scene's row prefabs are blank; they become the store's rows.
-        GameObject view = (GameObject)Resources.Load("Scenes/ViewStoreBuilding", typeof(GameObject));
-        view.transform.Find("treasureStore/btnPrefabs").GetComponent<ItemTreasureButton>();
-        view.transform.Find("payToolsStore/btnPrefabs").GetComponent<ItemPayTool>();
     }
 
     /// <summary>

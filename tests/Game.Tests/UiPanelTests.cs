@@ -9,10 +9,11 @@ using Xunit;
 
 public class UiPanelTests
 {
-    // Each test starts from no objects, as a new start of the player does.
+    // Each test starts from no objects, as a new start of the player does, with the prefabs its scenes hold.
     public UiPanelTests()
     {
         UnityEngine.PlayerLoop.Reset();
+        Scenes.RegisterAll();
     }
 
     [Fact]
@@ -31,11 +32,8 @@ public class UiPanelTests
         {
             // an earlier test may have left the network failed
             NetMessageCenter.Instance.CleanAndRestartNetwork();
-            GameObject rowPrefab = (GameObject)Resources.Load("ui/ClanRow");
-            rowPrefab.GetComponent<ItemClanInfo>();
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/ClanSearch"));
             PanelClanSearch panel = go.GetComponent<PanelClanSearch>();
-            panel.btnPrefabs = rowPrefab;
             panel.Refresh(true);
 
             RunFrames(10);
@@ -58,11 +56,8 @@ public class UiPanelTests
     [Fact]
     public void QuestGroupListsAQuestItsClaimButtonCallsBackWithTheQuestAndItsTitleFoldsTheRows()
     {
-        GameObject rowPrefab = (GameObject)Resources.Load("ui/QuestRow");
-        rowPrefab.GetComponent<ItemQuestItem>();
         GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/QuestGroup"));
         PanelQuestItem panel = go.GetComponent<PanelQuestItem>();
-        panel.btnPrefabs = rowPrefab;
         long claimed = -1;
         ItemQuestItemData quest = new ItemQuestItemData
         {
