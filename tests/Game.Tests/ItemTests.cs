@@ -229,6 +229,41 @@ public class ItemTests
     }
 
     [Fact]
+    public void AGambleTakenPutsTheRolledPieceInTheStoreHereAndOnTheServer()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // A gold storage that holds the gamble's price, and the gold in it.
+            Role role = Level.Instance.PlayerRole;
+            PlayerVillage player = Record(server);
+            player.AddBuilding((byte)AutoGenerate.Type.BuildingType.GoldStorage, 3, 32f, 20f);
+            Level.Instance.gameScene.BuildABuilding(player.Buildings[player.Buildings.Count - 1]);
+            role.ResourceManager.AddGold(ViewGamble.GambleCost);
+            int gold = role.ResourceManager.Gold;
+            int count = role.InvetoryManager.EquipmentCount;
+
+            // The Lucky House's tool bar opens the view; its gamble button rolls.
+            ViewGamble view = (ViewGamble)UIManager.Instance.GetViewByType(typeof(ViewGamble));
+            view.OpenView(null, ViewGamble.OpenType.Open4Gamble);
+            PlayerLoop.RunFrame();
+            Click(view, "OnGambleClick");
+            Assert.Equal(gold - ViewGamble.GambleCost, role.ResourceManager.Gold);
+            TestGame.RunFramesUntil(() => view.btnBag.gameObject.activeSelf);
+            EquipmentInfo rolled = ViewGamble._equipmentInfo;
+
+            Click(view, "OnPutEquipInStoreClick");
+            TestGame.RunFramesUntil(() => role.InvetoryManager.EquipmentCount == count + 1 && ViewGamble._equipmentInfo == null);
+            Assert.Contains(Record(server).RoleRecord.EquipmentInfoList, e => e.EquipId == rolled.EquipId && e.EquipName == rolled.EquipName);
+            Assert.Empty(Record(server).UntreatedEquips);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void TheGambleAsksMoreGoldThanTheStoragesHoldAndRollsNothing()
     {
         GameServer server = TestGame.Boot();
