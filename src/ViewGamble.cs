@@ -465,9 +465,12 @@ internal class ViewGamble : ViewBase {
                 else
                     DeActiveAnim();
                 break;
+            case OpenType.Open4Gamble:
+                // The roll, taken or sold, leaves the drop list too; the equipment's answer refreshes the view.
+                break;
             default:
-                // Only Open4AttackEquip is handled; an item result in any other mode throws,
-                // including the item open types.
+                // Only Open4AttackEquip and the gamble are handled; an item result in any other mode
+                // throws, including the item open types.
                 throw new ArgumentOutOfRangeException();
         }
     }
