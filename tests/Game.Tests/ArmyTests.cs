@@ -345,8 +345,12 @@ public class ArmyTests
         try
         {
             HeroBase hero = Player.CurActiveHero;
-            // Back hurt from a battle.
+            // Back hurt from a battle ten seconds ago: it heals over minutes, so the paid heal
+            // stays offered.
             hero.HP = 1;
+            hero.StartCureTime = TimerManager.GetMillisecondFromNow() - 10000;
+            PlayerLoop.RunFrame();
+            Assert.True(hero.CanSpeedUpCured());
             int crystal = Player.Crystal;
             int cost = ResourceManager.NeedCostCrystal2Speed(hero.GetRestCureTime());
 
