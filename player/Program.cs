@@ -9,7 +9,8 @@ using UnityEngine;
 ///   frames N | click PATH | type PATH TEXT | key NAME | touch X Y | drag X1 Y1 X2 Y2 | screen [PATH] |
 ///   wait SECONDS | pause SECONDS | quit
 /// NAME#N in a path is the N-th active child of that name. An optional argument names the first scene
-/// (default ui_platform; the level editor's ui_editor is opened directly, as in the Unity Editor).
+/// (default ui_platform; the level editor's ui_editor is opened directly, as in the Unity Editor);
+/// the argument server-list logs in through the server list.
 /// The game server is the one GAME_SERVER=host:port names (read by the game where it picks its address).
 /// </summary>
 public static class Program
@@ -23,7 +24,11 @@ public static class Program
         Resources.RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         Scenes.RegisterAll();
-        Application.LoadLevel(args.Length > 0 ? args[0] : "ui_platform");
+        // server-list: the scene's ConfigManager has its inspector switch bUseServerList on, so the login
+        // asks the server list (and shows its maintenance notice) first.
+        ConfigManager.Instance.bUseServerList = Array.IndexOf(args, "server-list") >= 0;
+        string first = Array.Find(args, arg => arg != "server-list");
+        Application.LoadLevel(first ?? "ui_platform");
         Frames(1);
 
         string line;
@@ -71,7 +76,8 @@ public static class Program
                 Frames(8);
                 break;
             case "type":
-                UICamera.Type(Find(words[1]), words.Length > 2 ? words[2] : string.Empty);
+                // \n in the text is the Enter key, which submits.
+                UICamera.Type(Find(words[1]), words.Length > 2 ? words[2].Replace("\\n", "\n") : string.Empty);
                 Frames(1);
                 break;
             case "key":

@@ -20,8 +20,10 @@ public static class Scenes
         PlayerLoop.RegisterScene("ui_003", () => BuildLevel<SceneReplay>(typeof(ReplayViewInterface)));
         PlayerLoop.RegisterScene("ui_005", () => BuildLevel<SceneViewPlayer>(typeof(ViewOtherPlayerInterface)));
         PlayerLoop.RegisterScene("ui_006_Event", () => BuildLevel<SceneEventCard>(typeof(ViewInterface)));
+        // The editor's building store is the game's store panel, whose rows name the game's store view
+        // (PanelBuildingStore.RegiestTipEvent): the scene holds that view too.
         PlayerLoop.RegisterScene("ui_editor", () => BuildLevel<SceneEdit>(typeof(EditorViewInterface), typeof(EditorViewOpenWindow),
-            typeof(EditorViewSaveWindow), typeof(EditorViewStore), typeof(EditorViewStoreBuilding)));
+            typeof(EditorViewSaveWindow), typeof(EditorViewStore), typeof(EditorViewStoreBuilding), typeof(ViewStoreBuilding)));
         // The two dialog prefabs whose scripts are not named after them.
         ((GameObject)Resources.Load("ui/Login/DebugLoginView")).AddComponent<ViewCreateID>();
         ((GameObject)Resources.Load("ui/MessageBox/MessageBoxServerMaintain")).AddComponent<MessageBoxServerMaintainNotice>();
@@ -141,12 +143,34 @@ public static class Scenes
             gamble.itemGrid = gamble.transform.Find("itemGrid").gameObject.GetComponent<UIGrid>();
             Entries<UISprite>(gamble.itemGrid, "item", 12);
         });
+        // The level editor's file windows: the path and the file name are typed in fields; the path's
+        // Enter submits to the window, which lists that folder.
+        PlayerLoop.RegisterPrefab(typeof(EditorViewSaveWindow), FileFields);
+        PlayerLoop.RegisterPrefab(typeof(EditorViewOpenWindow), FileFields);
         PlayerLoop.RegisterPrefab(typeof(ItemTroopResearchButton), row =>
         {
             ItemTroopResearchButton button = (ItemTroopResearchButton)row;
             button.cost = Framed<UILabel>(button, "cost", "costFrame");
             button.costIcon = Framed<UISprite>(button, "costIcon", "costFrame");
         });
+    }
+
+    static void FileFields(MonoBehaviour window)
+    {
+        UIInput path = Field(window, "filePath");
+        path.eventReceiver = window.gameObject;
+        Field(window, "fileName");
+    }
+
+    /// <summary>
+    /// The label named name under owner is the text of a field typed in.
+    /// </summary>
+    static UIInput Field(Component owner, string name)
+    {
+        GameObject go = owner.transform.Find(name).gameObject;
+        UIInput input = go.GetComponent<UIInput>();
+        input.label = go.GetComponent<UILabel>();
+        return input;
     }
 
     static void DamageFrame(AttackViewInterfaceBase hud)
