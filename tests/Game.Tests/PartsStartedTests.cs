@@ -35,6 +35,27 @@ public class PartsStartedTests
     }
 
     [Fact]
+    public void AnAchievementClaimedInThePlayerInfoPaysItsCrystals()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // The first victory, as a won battle unlocks it.
+            AchievementManager.Instance.TriggerAchievement(AutoGenerate.Type.TriggerType.BattleWin, 1, "Multiplayer");
+            int crystal = TestGame.Player.Crystal;
+            ClickPath("UIRoot/Camera/ViewInterface/btnFameInfo");
+            ClickPath("UIRoot/Camera/ViewPlayerInfo/panelAchievementList/grid/ItemQuestItem(Clone)/BtnClam");
+
+            Assert.Equal(crystal + 10, TestGame.Player.Crystal);
+            Assert.Equal(0, AchievementManager.Instance.NoClaimedAchievement);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void GmRichTypedOnTheConsoleAddsResources()
     {
         GameServer server = TestGame.Boot();
@@ -56,6 +77,47 @@ public class PartsStartedTests
         finally
         {
             DebugConsole.IsOpen = false;
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
+    public void TheTutorialEndsInTheVillageWithItsGold()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // A new player's login switches the tutorial on and sends him to the event scene.
+            ConfigManager.Instance.DebugGameEventHelp = true;
+            Level.OnEvent();
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_006_Event" && Level.Instance != null && Level.Instance.IsInited());
+            // The guide's word, then the step that takes the teaching army to its battle.
+            ClickPath("UIRoot/Camera/Dialog(Clone)");
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_002" && Level.Instance != null && Level.Instance.IsInited());
+            SceneAttack scene = (SceneAttack)Level.Instance.gameScene;
+            for (int i = 0; i < 10; i++)
+            {
+                int dropped = Level.Instance.PlayerRole.Troops.dropedSoldiers.Count;
+                scene.SetSelType(UnitManager.SelType.Troop, (int)AutoGenerate.Type.TroopName.Footman);
+                scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(14, 0, -14));
+                TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.Troops.dropedSoldiers.Count > dropped);
+            }
+            TestGame.RunFramesUntil(() => scene.AttackView.IsBattleEnd());
+            Frames(200);
+            ClickPath("UIRoot/Camera/ViewBattleEndReport/btnContinue");
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_001" && Level.Instance != null && Level.Instance.IsInited());
+            float gold = TestGame.Player.ResourceManager.Gold;
+            // The last step points at the shop; its reward ends the tutorial.
+            ClickPath("UIRoot/Camera/ViewInterface/btnStore");
+
+            Assert.False(EventManage.Instance.GetEventRun);
+            Assert.Equal("ui_001", Application.loadedLevelName);
+            Assert.Equal(gold + 100, TestGame.Player.ResourceManager.Gold);
+        }
+        finally
+        {
+            ConfigManager.Instance.DebugGameEventHelp = false;
+            EventManage.Clear();
             TestGame.Stop(server);
         }
     }
