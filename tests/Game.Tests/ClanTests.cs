@@ -63,7 +63,12 @@ public class ClanTests
 
             RankManager.Instance.SendQueryRankPlayer(true);
             RankManager.Instance.SendQueryRankClan(true);
-            TestGame.RunFramesUntil(() => RankManager.Instance.PlayerRankings.Count == 2 && RankManager.Instance.ClanRankings.Count == 1);
+            RankManager.Instance.SendQueryRankActivity(true);
+            TestGame.RunFramesUntil(() => RankManager.Instance.PlayerRankings.Count == 2 && RankManager.Instance.ClanRankings.Count == 1
+                && RankManager.Instance.ActivityPlayerRankings.Count == 2);
+            // the activity ranking and the arena season were announced at login
+            Assert.True(RankManager.Instance.HasDynamicRank);
+            Assert.False(RankManager.IsChallengeEnd);
             Assert.All(RankManager.Instance.PlayerRankings, r => Assert.Equal("Night Watch", r.AllianceName));
             Assert.Equal(1, RankManager.Instance.GetRankPageByType(RankManager.RankType.RankTypePlayer).MaxPage);
             Assert.Equal(2, RankManager.Instance.ClanRankings[0].PlayerCount);

@@ -197,7 +197,7 @@ public class LiveOpsTests
 
     /// <summary>
     /// What the server refuses: a title the player hasn't won, a second claim of the day's login
-    /// reward, of the opening gift and of the daily gift; and what it keeps: an achievement unlocked
+    /// reward, of the opening gift and of the daily gift, a time-limited quest not done; and what it keeps: an achievement unlocked
     /// in a battle, which the next start's village carries.
     /// </summary>
     [Fact]
@@ -214,12 +214,16 @@ public class LiveOpsTests
             List<AbstractNetMessage> reply = server.Game.Process(login.SessionId, new List<AbstractNetMessage> {
                 new CgSetCurrentTitle(login.PlayerId, 1), new CgClaimContinuousLogin(login.PlayerId), new CgClaimContinuousLogin(login.PlayerId),
                 new CgClaimActivityBonus(login.PlayerId, 1), new CgClaimActivityBonus(login.PlayerId, 1),
-                new CgClaimSpecialActivity1(login.PlayerId), new CgClaimSpecialActivity1(login.PlayerId), new CgRequestAllInfo() });
+                new CgClaimSpecialActivity1(login.PlayerId), new CgClaimSpecialActivity1(login.PlayerId),
+                new CgClaimActivityQuest(login.PlayerId, 1), new CgRequestAllInfo() });
 
             Assert.False(((GcSetCurrentTitleResult)reply.Find(m => m is GcSetCurrentTitleResult)).Result);
             Assert.Equal(new[] { true, false }, reply.FindAll(m => m is GcClaimContinuousLoginResult).ConvertAll(m => ((GcClaimContinuousLoginResult)m).Succ));
             Assert.Equal(new[] { true, false }, reply.FindAll(m => m is GcClaimActivityBonusResult).ConvertAll(m => ((GcClaimActivityBonusResult)m).Succ));
             Assert.Equal(new[] { true, false }, reply.FindAll(m => m is GcClaimSpecialActivity1Result).ConvertAll(m => ((GcClaimSpecialActivity1Result)m).Succ));
+            // the table's time-limited quest is offered and can't be claimed before it is done
+            Assert.Contains(QuestManager.Instance.TimeQuests, q => q.questId == 1);
+            Assert.False(((GcClaimActivityQuestResult)reply.Find(m => m is GcClaimActivityQuestResult)).Succ);
             AchievementMacro achievement = Assert.Single(((GcAllInfo)reply.Find(m => m is GcAllInfo)).AchievementRecords);
             Assert.Equal((int)AutoGenerate.Type.AchievementType.FirstVictory, achievement.Uid);
             Assert.True(achievement.Unlocked);
