@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using AutoGenerate.Data;
+using AutoGenerate.Type;
 using Message;
 
 /// <summary>
@@ -214,7 +215,25 @@ public class LiveOpsBook
             }
             break;
         case MessageType.CG_ACHIEVEMENT_CHANGE:
-            Achievement(player, ((CgAchievementChange)message).Uid).Unlocked = true;
+            {
+                // 2是领取：解锁了、没领过的才付表里的奖励，客户端自己已经加上了
+                CgAchievementChange msg = (CgAchievementChange)message;
+                AchievementMacro achievement = Achievement(player, msg.Uid);
+                if (msg.ChangeType != 2)
+                {
+                    achievement.Unlocked = true;
+                }
+                else if (achievement.Unlocked && !achievement.Claimed)
+                {
+                    achievement.Claimed = true;
+                    AchievementDefine define = GameService.Tables().AchievementDefineData.AchievementDefineList.Find(d => (int)d.Id == msg.Uid);
+                    if (define != null)
+                    {
+                        Reward(player, define.RewardType1, define.RewardNum1);
+                        Reward(player, define.RewardType2, define.RewardNum2);
+                    }
+                }
+            }
             break;
         case MessageType.CG_UPDATE_ACTIVITY_QUEST:
             {
@@ -325,6 +344,25 @@ public class LiveOpsBook
     {
         RecordBuildingInfoMacro storage = player.Buildings.Find(b => b.BuildingType == storageType);
         return storage == null ? null : player.ResourceProducing.Find(r => r.Uid == storage.Uid);
+    }
+
+    private static void Reward(PlayerVillage player, RewardType type, int number)
+    {
+        switch (type)
+        {
+        case RewardType.Gold:
+            AddToStorages(player, number, 0, new List<AbstractNetMessage>());
+            break;
+        case RewardType.Mana:
+            AddToStorages(player, 0, number, new List<AbstractNetMessage>());
+            break;
+        case RewardType.Crystal:
+            player.RoleRecord.Crystal += number;
+            break;
+        case RewardType.Soul:
+            player.BattleSoul += number;
+            break;
+        }
     }
 
     private static AchievementMacro Achievement(PlayerVillage player, int id)

@@ -197,8 +197,9 @@ public class LiveOpsTests
 
     /// <summary>
     /// What the server refuses: a title the player hasn't won, a second claim of the day's login
-    /// reward, of the opening gift and of the daily gift, a time-limited quest not done; and what it keeps: an achievement unlocked
-    /// in a battle, which the next start's village carries.
+    /// reward, of the opening gift, of the daily gift and of an achievement, a time-limited quest
+    /// not done; and what it keeps: an achievement unlocked in a battle and claimed, which the next
+    /// start's village carries.
     /// </summary>
     [Fact]
     public void TheServerRefusesSecondClaimsAndTitlesNotWonAndKeepsAchievements()
@@ -206,6 +207,7 @@ public class LiveOpsTests
         GameServer server = TestGame.Boot();
         try
         {
+            int crystal = TestGame.PlayerRecord(server).RoleRecord.Crystal;
             // as the end of a won battle counts it
             AchievementManager.Instance.TriggerAchievement(AutoGenerate.Type.TriggerType.BattleWin, 1, "Multiplayer", false);
             Level.Instance.LevelSave2Server();
@@ -215,7 +217,8 @@ public class LiveOpsTests
                 new CgSetCurrentTitle(login.PlayerId, 1), new CgClaimContinuousLogin(login.PlayerId), new CgClaimContinuousLogin(login.PlayerId),
                 new CgClaimActivityBonus(login.PlayerId, 1), new CgClaimActivityBonus(login.PlayerId, 1),
                 new CgClaimSpecialActivity1(login.PlayerId), new CgClaimSpecialActivity1(login.PlayerId),
-                new CgClaimActivityQuest(login.PlayerId, 1), new CgRequestAllInfo() });
+                new CgClaimActivityQuest(login.PlayerId, 1), new CgAchievementChange(login.PlayerId, 1, 2), new CgAchievementChange(login.PlayerId, 1, 2),
+                new CgRequestAllInfo() });
 
             Assert.False(((GcSetCurrentTitleResult)reply.Find(m => m is GcSetCurrentTitleResult)).Result);
             Assert.Equal(new[] { true, false }, reply.FindAll(m => m is GcClaimContinuousLoginResult).ConvertAll(m => ((GcClaimContinuousLoginResult)m).Succ));
@@ -227,6 +230,10 @@ public class LiveOpsTests
             AchievementMacro achievement = Assert.Single(((GcAllInfo)reply.Find(m => m is GcAllInfo)).AchievementRecords);
             Assert.Equal((int)AutoGenerate.Type.AchievementType.FirstVictory, achievement.Uid);
             Assert.True(achievement.Unlocked);
+            // its claim is paid once: the table's 10 crystals, with the login reward's and the two gifts'
+            Assert.True(achievement.Claimed);
+            NoticeDataManager notices = NoticeDataManager.Instance;
+            Assert.Equal(crystal + notices.ContinuousLoginRecord.BonusMap[1].CommonCrystal + 50 + 20 + 10, TestGame.PlayerRecord(server).RoleRecord.Crystal);
         }
         finally
         {
