@@ -146,7 +146,9 @@ public class GameService
             }
         }
         reply.Add(new GcLoginResult(true, 0, string.Empty, player.PlayerId, sessionId, bound != null, bound ?? string.Empty, new int[0], now, now));
+        player.GrowSundries();
         reply.Add(player.ToAllInfo());
+        player.SundryRefreshNum = 0;
         reply.Add(new GcAllQuestList(new List<QuestMacro>(player.Quests.Values).ToArray()));
         reply.Add(new GcItemList(player.ItemBagSlotCount, new ItemListMacro(player.Items.ToArray()), player.UntreatedItems.ToArray()));
         _clans.Login(player, reply);
@@ -406,6 +408,10 @@ public class GameService
                     Pay(player, CostType.Crystal, recover.CostCrystal);
                 }
             }
+            break;
+        case MessageType.CG_PLAYER_EVENT_RECORD:
+            // 新手引导的进度，登录时随全部信息回给客户端
+            player.CurrentEvent = ((CgPlayerEventRecord)message).CurrentEvent;
             break;
         case MessageType.CG_CHANGE_ACTIVE_HERO:
             player.RoleRecord.CurrentActiveHeroName = ((CgChangeActiveHero)message).CurrentActiveHeroName;
@@ -947,7 +953,11 @@ public class GameService
             // 价格不在这里：不卖
             reply.Add(new GcBuyChallengeCountResult(false, player.ChallengeCount, Now(), player.RoleRecord.Crystal));
             break;
+        case MessageType.CG_LAYOUT_CHANGED:
+            player.LayoutChanged = true;
+            break;
         case MessageType.CG_BACKUP_COPY:
+            player.LayoutChanged = false;
             // 备份此刻的布局：拷贝一份，之后的移动不改它
             player.CopyBuildings = player.Buildings.ConvertAll(b => new RecordBuildingInfoMacro(b.Uid, b.BuildingType, b.Level,
                 b.Position_x, b.Position_z, b.Hp, b.UpgradeStartTime, b.UpgradeEndTime, b.RuneIdEquiped)).ToArray();

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using AutoGenerate.Data;
+using AutoGenerate.DataParserHelper;
+using AutoGenerate.Type;
 using Message;
 
 /// <summary>
@@ -43,12 +46,24 @@ public class PlayerVillage
     public List<AchievementMacro> Achievements = new List<AchievementMacro>();
     public AchievementDataMacro AchievementData;
 
+    //布局改过还没备份
+    public bool LayoutChanged;
+    //新手引导的进度，没开始是null
+    public EventMacro CurrentEvent;
+    //障碍物：上次长出来的时间，下次登录要长出来的个数
+    public long SundryGrownTime;
+    public int SundryRefreshNum;
+    //一块地最多的障碍物（新村子的数目，SceneBuilding.Load），每8小时长一个
+    private const int MaxSundries = 25;
+    private const long SundryGrowTime = 8 * 3600 * 1000L;
+
     public PlayerVillage(long playerId, string pgId, string nickName)
     {
         PlayerId = playerId;
         PgId = pgId;
         NickName = nickName;
         long now = GameService.Now();
+        SundryGrownTime = now;
 
         // 装备栏从表里的最小格数开始，里面一把剑
         RoleRecord = new RoleRecordMacro((int)playerId, 500, 0, 0, 1, 0f, 0f, 1, 20,
@@ -58,17 +73,23 @@ public class PlayerVillage
         Items.Add(new ItemMacro(1, 2));
         Items.Add(new ItemMacro(2, 3));
 
-        // 大本营在中间，其他建筑围着它
+        // 大本营在中间，其他建筑围着它，各占各的地（表里的边长：大本营和兵营16，小屋8，陷阱4，其他12）
+        MainBuildingProperty main = GameService.Tables().MainBuildingPropertyData.GetPropertyByKeyName(1);
         AddBuilding(1, 1, 20f, 20f);    // Main
-        AddBuilding(4, 1, 14f, 20f);    // GoldMine
-        AddBuilding(5, 1, 26f, 20f);    // ManaSource
-        AddBuilding(6, 1, 14f, 14f);    // GoldStorage
-        AddBuilding(7, 1, 26f, 14f);    // ManaStorage
-        AddBuilding(8, 1, 20f, 26f);    // Barracks
-        AddBuilding(9, 1, 20f, 13f);    // Camp
-        AddBuilding(10, 1, 14f, 26f);   // Shrine
-        AddBuilding(21, 1, 26f, 26f);   // WorkerShack
-        AddBuilding(19, 1, 40f, 20f);   // Trap
+        AddBuilding(4, 1, 34f, 22f);    // GoldMine
+        AddBuilding(5, 1, 34f, 10f);    // ManaSource
+        AddBuilding(6, GoldStorageLevel(main), 6f, 22f);    // GoldStorage，和大本营一起装得下赌博的金币
+        AddBuilding(7, 1, 6f, 10f);     // ManaStorage
+        AddBuilding(8, 1, 18f, 34f);    // Barracks
+        AddBuilding(9, 1, 32f, 36f);    // Camp
+        AddBuilding(10, 1, 6f, 34f);    // Shrine
+        AddBuilding(21, 1, 6f, 46f);    // WorkerShack
+        AddBuilding(19, 1, 46f, 22f);   // Trap
+        AddBuilding(3, 0, 46f, 34f);    // AllianceCenter，废墟
+        if (main.LuckyHouseLimit > 0)
+        {
+            AddBuilding(22, 1, 16f, 8f);    // LuckyHouse
+        }
         foreach (RecordBuildingInfoMacro building in Buildings)
         {
             if (building.BuildingType >= 4 && building.BuildingType <= 7)
@@ -92,18 +113,45 @@ public class PlayerVillage
         }
         TroopTechnology = new RecordTroopTechnologyMacro(0, 0, now, troops.ToArray());
 
-        Sundries.Add(new RecordSundryMacro(1, 1, 8f, 8f, 0, 0, 0));
-        Sundries.Add(new RecordSundryMacro(2, 2, 32f, 32f, 0, 0, 0));
-        Adornings.Add(new RecordAdorningMacro(1, 1, 30f, 8f));
+        Sundries.Add(new RecordSundryMacro(1, 1, 48f, 8f, 0, 0, 0));
+        Sundries.Add(new RecordSundryMacro(2, 2, 56f, 56f, 0, 0, 0));
+        Adornings.Add(new RecordAdorningMacro(1, 1, 46f, 46f));
         // 陷阱在一次防守里用掉了
         Traps.Add(new RecordTrapInfoMacro(UidOf(19), 0));
         // 表里的第一个任务：造一座金矿
         Quests[1] = new QuestMacro(1, false, null);
     }
 
+    /// <summary>
+    /// A level 1 hero with the life of its table's first level.
+    /// </summary>
     public static RecordHeroInfoMacro NewHero(int heroName)
     {
-        return new RecordHeroInfoMacro(1000, 0, 1, 0, heroName, -1, new HeroSkillInfoMacro[0], new HeroSlotInfoMarco[0]);
+        object data = typeof(DataManager).GetField("Hero" + (HeroName)heroName + "PropertyData").GetValue(GameService.Tables());
+        object row = data.GetType().GetMethod("GetPropertyByKeyName").Invoke(data, new object[] { 1 });
+        int life = (int)row.GetType().GetProperty("Life").GetValue(row);
+        return new RecordHeroInfoMacro(life, 0, 1, 0, heroName, -1, new HeroSkillInfoMacro[0], new HeroSlotInfoMarco[0]);
+    }
+
+    /// <summary>
+    /// The lowest level of gold storage the town hall allows whose capacity, with the town hall's,
+    /// holds the Lucky House's gamble; the highest allowed if none does.
+    /// </summary>
+    private static short GoldStorageLevel(MainBuildingProperty main)
+    {
+        short level = 1;
+        foreach (GoldStorageProperty storage in GameService.Tables().GoldStoragePropertyData.GoldStoragePropertyList)
+        {
+            if (storage.MainBuildingLv <= main.Level)
+            {
+                level = (short)storage.Level;
+                if (storage.GoldCapacity + main.GoldCapacity >= ViewGamble.GambleCost)
+                {
+                    break;
+                }
+            }
+        }
+        return level;
     }
 
     public void AddBuilding(byte type, short level, float x, float z)
@@ -131,13 +179,24 @@ public class PlayerVillage
         return max;
     }
 
+    /// <summary>
+    /// At a login: the obstacles grown since the last one, one each SundryGrowTime up to
+    /// MaxSundries; the client places them (SceneBuilding.Load) and sends them back.
+    /// </summary>
+    public void GrowSundries()
+    {
+        long grown = (GameService.Now() - SundryGrownTime) / SundryGrowTime;
+        SundryRefreshNum = (int)Math.Max(0, Math.Min(grown, MaxSundries - Sundries.Count));
+        SundryGrownTime += grown * SundryGrowTime;
+    }
+
     public GcAllInfo ToAllInfo()
     {
         return new GcAllInfo(NickName, SecondsLeft(ShieldEndTime), SecondsLeft(ShieldBuyCdEndTime), RoleRecord, Buildings.ToArray(),
             MaxUid(Buildings.ConvertAll(b => b.Uid)), ResourceProducing.ToArray(), TroopProducing, TroopProduced,
-            TroopTechnology, Sundries.ToArray(), 0, MaxUid(Sundries.ConvertAll(s => s.Uid)), AllianceTroop, null,
+            TroopTechnology, Sundries.ToArray(), SundryRefreshNum, MaxUid(Sundries.ConvertAll(s => s.Uid)), AllianceTroop, CurrentEvent,
             Achievements.ToArray(), AchievementData, Adornings.ToArray(), MaxUid(Adornings.ConvertAll(a => a.Uid)),
-            Traps.ToArray(), false, ChallengeCount, Now(), BattleSoul, 0);
+            Traps.ToArray(), LayoutChanged, ChallengeCount, Now(), BattleSoul, 0);
     }
 
     public GcGetPlayerDetails ToPlayerDetails()

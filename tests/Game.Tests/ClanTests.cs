@@ -113,10 +113,10 @@ public class ClanTests
             List<AbstractNetMessage> fire = Send(server, mate, new CgClanOperation(mate.PlayerId, clan.ClanId, (byte)ClanMailMessageType.Fire, string.Empty, leader.PlayerId));
             Assert.Equal(0, ((GcClanOperationResult)fire.Find(m => m is GcClanOperationResult)).Result);
 
-            // no alliance centre, no request; with one, the mate's footman goes to it
+            // the alliance centre's ruin takes no request; rebuilt, the mate's footman goes to it
             Assert.Equal(0, ((GcClanOperationResult)Send(server, TestGame.Relogin(server)[0] as GcLoginResult,
                 new CgClanOperation(leader.PlayerId, clan.ClanId, (byte)ClanMailMessageType.RequistHelp, string.Empty, 0)).Find(m => m is GcClanOperationResult)).Result);
-            leader.AddBuilding((byte)AutoGenerate.Type.BuildingType.AllianceCenter, 1, 34f, 34f);
+            leader.Buildings.Find(b => b.BuildingType == (byte)AutoGenerate.Type.BuildingType.AllianceCenter).Level = 1;
             GcLoginResult again = (GcLoginResult)TestGame.Relogin(server)[0];
             Assert.Equal(1, ((GcClanOperationResult)Send(server, again,
                 new CgClanOperation(leader.PlayerId, clan.ClanId, (byte)ClanMailMessageType.RequistHelp, string.Empty, 0)).Find(m => m is GcClanOperationResult)).Result);

@@ -264,13 +264,13 @@ public class ItemTests
     }
 
     [Fact]
-    public void TheGambleAsksMoreGoldThanTheStoragesHoldAndRollsNothing()
+    public void TheGambleAsksMoreGoldThanThePlayerHasAndRollsNothing()
     {
         GameServer server = TestGame.Boot();
         try
         {
             ResourceManager resources = Level.Instance.PlayerRole.ResourceManager;
-            Assert.True(resources.GoldCapacity < ViewGamble.GambleCost);
+            Assert.True(resources.Gold < ViewGamble.GambleCost);
             int gold = resources.Gold;
             ViewGamble._equipmentInfo = null;
             ViewGamble view = (ViewGamble)UIManager.Instance.GetViewByType(typeof(ViewGamble));
