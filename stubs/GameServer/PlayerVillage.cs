@@ -73,22 +73,22 @@ public class PlayerVillage
         Items.Add(new ItemMacro(1, 2));
         Items.Add(new ItemMacro(2, 3));
 
-        // 大本营在中间，其他建筑围着它，各占各的地（表里的边长：大本营和兵营16，小屋8，陷阱4，其他12）
+        // 各占各的地（表里的边长：大本营和兵营16，小屋8，陷阱4，其他12），中间(32,20)一带空着放新建筑
         MainBuildingProperty main = GameService.Tables().MainBuildingPropertyData.GetPropertyByKeyName(1);
-        AddBuilding(1, 1, 20f, 20f);    // Main
-        AddBuilding(4, 1, 34f, 22f);    // GoldMine
-        AddBuilding(5, 1, 34f, 10f);    // ManaSource
-        AddBuilding(6, GoldStorageLevel(main), 6f, 22f);    // GoldStorage，和大本营一起装得下赌博的金币
-        AddBuilding(7, 1, 6f, 10f);     // ManaStorage
-        AddBuilding(8, 1, 18f, 34f);    // Barracks
-        AddBuilding(9, 1, 32f, 36f);    // Camp
-        AddBuilding(10, 1, 6f, 34f);    // Shrine
-        AddBuilding(21, 1, 6f, 46f);    // WorkerShack
-        AddBuilding(19, 1, 46f, 22f);   // Trap
-        AddBuilding(3, 0, 46f, 34f);    // AllianceCenter，废墟
+        AddBuilding(1, 1, 12f, 20f);    // Main
+        AddBuilding(4, 1, 34f, 6f);     // GoldMine
+        AddBuilding(5, 1, 22f, 6f);     // ManaSource
+        AddBuilding(6, GoldStorageLevel(main), 10f, 34f);    // GoldStorage，和大本营一起装得下赌博的金币
+        AddBuilding(7, 1, 22f, 34f);    // ManaStorage
+        AddBuilding(8, 1, 34f, 34f);    // Barracks
+        AddBuilding(9, 1, 52f, 20f);    // Camp
+        AddBuilding(10, 1, 46f, 34f);   // Shrine
+        AddBuilding(21, 1, 28f, 46f);   // WorkerShack
+        AddBuilding(19, 1, 52f, 6f);    // Trap
+        AddBuilding(3, 0, 58f, 34f);    // AllianceCenter，废墟
         if (main.LuckyHouseLimit > 0)
         {
-            AddBuilding(22, 1, 16f, 8f);    // LuckyHouse
+            AddBuilding(22, 1, 44f, 6f);    // LuckyHouse
         }
         foreach (RecordBuildingInfoMacro building in Buildings)
         {
@@ -113,9 +113,9 @@ public class PlayerVillage
         }
         TroopTechnology = new RecordTroopTechnologyMacro(0, 0, now, troops.ToArray());
 
-        Sundries.Add(new RecordSundryMacro(1, 1, 48f, 8f, 0, 0, 0));
-        Sundries.Add(new RecordSundryMacro(2, 2, 56f, 56f, 0, 0, 0));
-        Adornings.Add(new RecordAdorningMacro(1, 1, 46f, 46f));
+        Sundries.Add(new RecordSundryMacro(1, 1, 60f, 6f, 0, 0, 0));
+        Sundries.Add(new RecordSundryMacro(2, 2, 2f, 44f, 0, 0, 0));
+        Adornings.Add(new RecordAdorningMacro(1, 1, 58f, 46f));
         // 陷阱在一次防守里用掉了
         Traps.Add(new RecordTrapInfoMacro(UidOf(19), 0));
         // 表里的第一个任务：造一座金矿
