@@ -120,9 +120,12 @@ public class GameService
             return null;
         }
         PlayerVillage player;
+        // 新玩家：登录回2，客户端放上第一批障碍物，开始新手引导
+        byte errorCode = 0;
         if (string.IsNullOrEmpty(msg.PgId) || !_playerByPgId.TryGetValue(msg.PgId, out player))
         {
             player = NewPlayer(msg.PgId ?? string.Empty, string.IsNullOrEmpty(msg.Name) ? "Player" : msg.Name);
+            errorCode = 2;
         }
         // 之前的会话被踢出
         foreach (KeyValuePair<int, PlayerVillage> session in new List<KeyValuePair<int, PlayerVillage>>(_playerBySession))
@@ -145,7 +148,7 @@ public class GameService
                 bound = account.Key;
             }
         }
-        reply.Add(new GcLoginResult(true, 0, string.Empty, player.PlayerId, sessionId, bound != null, bound ?? string.Empty, new int[0], now, now));
+        reply.Add(new GcLoginResult(true, errorCode, string.Empty, player.PlayerId, sessionId, bound != null, bound ?? string.Empty, new int[0], now, now));
         player.GrowSundries();
         reply.Add(player.ToAllInfo());
         player.SundryRefreshNum = 0;
@@ -410,8 +413,34 @@ public class GameService
             }
             break;
         case MessageType.CG_PLAYER_EVENT_RECORD:
-            // 新手引导的进度，登录时随全部信息回给客户端
-            player.CurrentEvent = ((CgPlayerEventRecord)message).CurrentEvent;
+            {
+                // 新手引导的进度，登录时随全部信息回给客户端；刚做完的一步是奖励的，奖励进仓库（装备由客户端另外要）
+                EventMacro record = ((CgPlayerEventRecord)message).CurrentEvent;
+                EventMacro last = player.CurrentEvent;
+                GameEventEditorAction action = record == null ? null
+                    : Tables().GameEventEditorActionData.GameEventEditorActionList.Find(a => a.ActionID == record.ActionID);
+                GameEventEditorRewardsAction reward = action == null ? null
+                    : Tables().GameEventEditorRewardsActionData.GameEventEditorRewardsActionList.Find(r => r.ActionType == action.ActionType);
+                if (reward != null && (last == null || (last.EventID == record.EventID && last.ActionID != record.ActionID)))
+                {
+                    switch (reward.RewardActionType)
+                    {
+                    case RewardType.Gold:
+                        Gain(player, true, reward.RewardNumber);
+                        break;
+                    case RewardType.Mana:
+                        Gain(player, false, reward.RewardNumber);
+                        break;
+                    case RewardType.Soul:
+                        player.BattleSoul += reward.RewardNumber;
+                        break;
+                    case RewardType.Crystal:
+                        player.RoleRecord.Crystal += reward.RewardNumber;
+                        break;
+                    }
+                }
+                player.CurrentEvent = record ?? player.CurrentEvent;
+            }
             break;
         case MessageType.CG_CHANGE_ACTIVE_HERO:
             player.RoleRecord.CurrentActiveHeroName = ((CgChangeActiveHero)message).CurrentActiveHeroName;

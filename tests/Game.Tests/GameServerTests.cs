@@ -51,6 +51,29 @@ public class GameServerTests
     }
 
     /// <summary>
+    /// Job 1: a new player's login (error code 2) starts the tutorial, and the server keeps how far
+    /// it went for the next login.
+    /// </summary>
+    [Fact]
+    public void ANewPlayerStartsTheTutorialWhoseProgressTheServerKeeps()
+    {
+        GameServer server = TestGame.Boot(true);
+        try
+        {
+            // The welcome dialog read, the next steps run and the progress is sent.
+            TestGame.RunFramesUntil(() => { EventManage.Instance.OnDialogFinish(); return TestGame.PlayerRecord(server).CurrentEvent != null; });
+            EventMacro kept = TestGame.PlayerRecord(server).CurrentEvent;
+            Assert.True(kept.EventID > 0 && kept.ActionID > 0);
+            Assert.Equal(0, kept.FinishEvent);
+            Assert.Same(kept, ((GcAllInfo)TestGame.Relogin(server)[1]).CurrentEvent);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
     /// A second login of the player's pgid (another device) kicks the running client out: its next
     /// request is answered GcKickOut, and it logs in again with a session of its own.
     /// </summary>

@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public static class TestGame
 {
-    public static GameServer Boot()
+    public static GameServer Boot(bool newPlayer = false)
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -23,6 +23,12 @@ public static class TestGame
         probe.Stop();
         GameServer server = new GameServer(port);
         server.Start();
+        // Unless new, the player has played before: his village is on the server under the first pgid
+        // the platform gives, so the login isn't a new player's, who starts the tutorial.
+        if (!newPlayer)
+        {
+            server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, "10001", string.Empty, string.Empty, 0) });
+        }
         Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + port);
         string data = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid());
         Directory.CreateDirectory(data);
@@ -43,6 +49,11 @@ public static class TestGame
         typeof(Level).GetField("_playerRoleCopy", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Scenes.RegisterAll();
         Application.LoadLevel("ui_platform");
+        if (newPlayer)
+        {
+            RunFramesUntil(() => EventManage.Instance.GetEventRun);
+            return server;
+        }
         RunFramesUntil(() =>
         {
             GameObject crystal = GameObject.Find("UIRoot/Camera/ViewInterface/crystalLabel");
