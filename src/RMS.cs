@@ -49,11 +49,18 @@ public class RMS
     }
 
     /// <summary>
-    /// Reads the record again from the store, replacing the one in memory.
+    /// Makes sure the record is loaded: read from the store when it is not in memory yet. The one
+    /// in memory is the latest (the village loads the map record after the server's data, which
+    /// fills its achievements, has arrived).
     /// </summary>
     public IRecordData LoadRecord(RecordDataType type)
     {
-        IRecordData record = CreateRecord(type);
+        IRecordData record;
+        if (_records.TryGetValue(type, out record))
+        {
+            return record;
+        }
+        record = CreateRecord(type);
         if (record == null)
         {
             DebugLog.LogError("RMS: no record for " + type);

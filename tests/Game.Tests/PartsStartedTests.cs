@@ -40,8 +40,12 @@ public class PartsStartedTests
         GameServer server = TestGame.Boot();
         try
         {
-            // The first victory, as a won battle unlocks it.
+            // The first victory, as a won battle unlocks it, then the way home that loads the village
+            // (and its achievements from the server) again.
             AchievementManager.Instance.TriggerAchievement(AutoGenerate.Type.TriggerType.BattleWin, 1, "Multiplayer");
+            Level home = Level.Instance;
+            Level.OnBackHome(false);
+            TestGame.RunFramesUntil(() => Level.Instance != null && Level.Instance != home && Level.Instance.IsInited());
             int crystal = TestGame.Player.Crystal;
             ClickPath("UIRoot/Camera/ViewInterface/btnFameInfo");
             ClickPath("UIRoot/Camera/ViewPlayerInfo/panelAchievementList/grid/ItemQuestItem(Clone)/BtnClam");
