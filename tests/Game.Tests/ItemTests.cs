@@ -234,11 +234,8 @@ public class ItemTests
         GameServer server = TestGame.Boot();
         try
         {
-            // A gold storage that holds the gamble's price, and the gold in it.
+            // The seeded storages hold the gamble's price; the gold in them.
             Role role = Level.Instance.PlayerRole;
-            PlayerVillage player = Record(server);
-            player.AddBuilding((byte)AutoGenerate.Type.BuildingType.GoldStorage, 3, 32f, 20f);
-            Level.Instance.gameScene.BuildABuilding(player.Buildings[player.Buildings.Count - 1]);
             role.ResourceManager.AddGold(ViewGamble.GambleCost);
             int gold = role.ResourceManager.Gold;
             int count = role.InvetoryManager.EquipmentCount;
