@@ -52,6 +52,8 @@ public class PartsStartedTests
 
             Assert.Equal(crystal + 10, TestGame.Player.Crystal);
             Assert.Equal(0, AchievementManager.Instance.NoClaimedAchievement);
+            TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).Achievements.Exists(a => a.Claimed)
+                && TestGame.PlayerRecord(server).RoleRecord.Crystal == crystal + 10);
         }
         finally
         {
