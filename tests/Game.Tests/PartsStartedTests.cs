@@ -62,6 +62,25 @@ public class PartsStartedTests
     }
 
     [Fact]
+    public void TheRankBoardsButtonOpensTheArenasTiers()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            ClickPath("UIRoot/Camera/ViewInterface/btnRank");
+            ClickPath("UIRoot/Camera/ViewRank/PanelRankPlayer/ButtonChallengeDetail");
+
+            ViewRank rank = (ViewRank)UIManager.Instance.GetViewByType(typeof(ViewRank));
+            Assert.True(rank.PanelRankChallengeDetail.gameObject.activeInHierarchy);
+            Assert.False(rank.PanelRankPlayer.gameObject.activeSelf);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void GmRichTypedOnTheConsoleAddsResources()
     {
         GameServer server = TestGame.Boot();
