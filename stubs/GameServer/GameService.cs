@@ -479,13 +479,13 @@ public class GameService
                 int equipId = ((CgDealWithEquipmentInBag)message).EquipId;
                 List<RecordEquipmentInfoMacro> equips = new List<RecordEquipmentInfoMacro>(player.RoleRecord.EquipmentInfoList);
                 bool sold = equips.RemoveAll(e => e.EquipId == equipId) > 0;
-                player.RoleRecord.EquipmentInfoList = equips.ToArray();
                 if (sold)
                 {
                     // 卖价：金币和魔法各一份，和客户端一样
                     Gain(player, true, InventoryManager.EquipmentPrice);
                     Gain(player, false, InventoryManager.EquipmentPrice);
                 }
+                player.RoleRecord.EquipmentInfoList = equips.ToArray();
                 reply.Add(new GcDeleteEquipmentInBag(sold));
             }
             break;

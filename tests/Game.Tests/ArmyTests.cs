@@ -296,8 +296,8 @@ public class ArmyTests
         {
             AutoGenerate.Data.AllHeroSettingsProperty priest = CharacterDefineData.Instance.Manager.AllHeroSettingsPropertyData.GetPropertyByKeyName(HeroName.Priest);
             Assert.Equal(CostType.Gold, priest.HireCostType);
-            Player.ResourceManager.AddGold(priest.HireCost);
             int gold = Player.ResourceManager.Gold;
+            Assert.True(gold >= priest.HireCost);
 
             // The hire button of the shrine's hero page.
             Player.GetHeroSummonManager().SummonHero(HeroName.Priest);
@@ -307,6 +307,7 @@ public class ArmyTests
             Assert.Equal((int)HeroName.Priest, Player.currentActiveHeroName);
             TestGame.RunFramesUntil(() => PlayerRecord(server).RoleRecord.CurrentActiveHeroName == (int)HeroName.Priest);
             Assert.Contains(PlayerRecord(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)HeroName.Priest);
+            Assert.Equal(Player.ResourceManager.Gold, ServerResource(server, true));
         }
         finally
         {

@@ -62,6 +62,8 @@ public class ItemTests
             Assert.Equal(2, ServerCount(server, RuneItem));
             Assert.Equal(gold + ItemBagManager.ItemPrice, role.ResourceManager.Gold);
             Assert.Equal(mana + ItemBagManager.ItemPrice, role.ResourceManager.Mana);
+            Assert.Equal(role.ResourceManager.Gold, TestGame.ServerResource(server, true));
+            Assert.Equal(role.ResourceManager.Mana, TestGame.ServerResource(server, false));
 
             bag.UseItem(Potion);
             TestGame.RunFramesUntil(() => bag.GetItemCountById(Potion) == 1);
@@ -193,8 +195,7 @@ public class ItemTests
         {
             Role role = Level.Instance.PlayerRole;
             InventoryManager inventory = role.InvetoryManager;
-            // The sword is not the swordman's alone: the priest, hired, wears it.
-            role.ResourceManager.AddGold(CharacterDefineData.Instance.Manager.AllHeroSettingsPropertyData.GetPropertyByKeyName(AutoGenerate.Type.HeroName.Priest).HireCost);
+            // The sword is not the swordman's alone: the priest, hired with the village's gold, wears it.
             role.GetHeroSummonManager().SummonHero(AutoGenerate.Type.HeroName.Priest);
             TestGame.RunFramesUntil(() => role.CurActiveHero != null && role.CurActiveHero.HeroName == AutoGenerate.Type.HeroName.Priest);
             HeroBase hero = role.CurActiveHero;
@@ -221,6 +222,9 @@ public class ItemTests
             Assert.Equal(0, inventory.EquipmentCount);
             Assert.Equal(-1, hero.EquipmentPackage.EquipmentIndex);
             TestGame.RunFramesUntil(() => Record(server).RoleRecord.EquipmentInfoList.Length == 0 && HeroRecord(server, hero).EquipmentIndex == -1);
+            // Its price reaches the server's storages as the HUD's.
+            Assert.Equal(role.ResourceManager.Gold, TestGame.ServerResource(server, true));
+            Assert.Equal(role.ResourceManager.Mana, TestGame.ServerResource(server, false));
         }
         finally
         {
