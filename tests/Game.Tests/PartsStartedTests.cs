@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -109,12 +110,10 @@ public class PartsStartedTests
     [Fact]
     public void TheTutorialEndsInTheVillageWithItsGold()
     {
-        GameServer server = TestGame.Boot();
+        // A new player's login switches the tutorial on and sends him to the event scene.
+        GameServer server = TestGame.Boot(true);
         try
         {
-            // A new player's login switches the tutorial on and sends him to the event scene.
-            ConfigManager.Instance.DebugGameEventHelp = true;
-            Level.OnEvent();
             TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_006_Event" && Level.Instance != null && Level.Instance.IsInited());
             // The guide's word, then the step that takes the teaching army to its battle.
             ClickPath("UIRoot/Camera/Dialog(Clone)");
@@ -138,6 +137,8 @@ public class PartsStartedTests
             Assert.False(EventManage.Instance.GetEventRun);
             Assert.Equal("ui_001", Application.loadedLevelName);
             Assert.Equal(gold + 100, TestGame.Player.ResourceManager.Gold);
+            TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).ResourceProducing.FindAll(
+                r => TestGame.Player.BuildingList.Exists(b => b.id == r.Uid && (b is BuildingMain || b is BuildingGoldStorage))).Sum(r => r.Gold) == gold + 100);
         }
         finally
         {
