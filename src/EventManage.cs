@@ -602,6 +602,8 @@ public class EventManage
             GameEventViewManage.Instance.HideTipText();
         }
         SaveEventData(true);
+        // What the tutorial held back: a new player's first-start dialogs.
+        LoginManager.Instance.ShowFirstStart();
     }
 
     private StepType FindStep(int actionType, out object step)

@@ -5,6 +5,8 @@ internal class LoginManager
     private static volatile LoginManager _instance;
     private static readonly object Lock = new object();
 
+    private bool _firstStartWaiting;
+
     private LoginManager()
     {
     }
@@ -109,16 +111,17 @@ internal class LoginManager
 
     public void ShowLoginView(bool hasRecord)
     {
+        // A first start waits for a running event (the tutorial) to end: ShowFirstStart.
+        _firstStartWaiting = _firstStartWaiting || !hasRecord;
+
         // Nothing is shown while an event is running.
         if(EventManage.Instance.GetEventRun)
         {
             return;
         }
 
-        // The first start: play on as a new player, or log in to an account played before.
-        if (!hasRecord)
+        if (ShowFirstStart())
         {
-            OpenFirstEnterGameView();
             return;
         }
 
@@ -128,6 +131,21 @@ internal class LoginManager
             ShowBindText();
             return;
         }
+    }
+
+    /// <summary>
+    /// The first start (a start with no saved account) is shown once: play on as a new player, or
+    /// log in to an account played before. False when none waits.
+    /// </summary>
+    public bool ShowFirstStart()
+    {
+        if (!_firstStartWaiting)
+        {
+            return false;
+        }
+        _firstStartWaiting = false;
+        OpenFirstEnterGameView();
+        return true;
     }
 
     public void OpenChooseRestoreAccountView()

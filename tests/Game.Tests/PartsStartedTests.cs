@@ -137,6 +137,8 @@ public class PartsStartedTests
             Assert.False(EventManage.Instance.GetEventRun);
             Assert.Equal("ui_001", Application.loadedLevelName);
             Assert.Equal(gold + 100, TestGame.Player.ResourceManager.Gold);
+            // What the tutorial held back: the new player's first-start box.
+            Assert.NotNull(GameObject.Find("UIRoot/Camera/ViewFirstEnterGame(Clone)"));
             TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).ResourceProducing.FindAll(
                 r => TestGame.Player.BuildingList.Exists(b => b.id == r.Uid && (b is BuildingMain || b is BuildingGoldStorage))).Sum(r => r.Gold) == gold + 100);
         }
