@@ -636,6 +636,7 @@ public class GameService
                         Pay(defender, CostType.Mana, Math.Min(msg.Report.LootEnergy, Held(defender, false)));
                     }
                     SpendTroops(player, msg.Report.DropedTroopInfoList);
+                    KeepHero(player, msg.Report.DropedHeroInfo);
                 }
                 _replays[msg.BattleId] = msg.OpData;
                 List<BattleReportLogMacro> logs;
@@ -656,6 +657,7 @@ public class GameService
                 Gain(player, true, msg.RobGold);
                 Gain(player, false, msg.RobMana);
                 SpendTroops(player, msg.DropedTroopInfoList);
+                KeepHero(player, msg.DropedHeroInfo);
             }
             break;
         case MessageType.CG_REQUEST_BATTLE_LOGS:
@@ -1181,6 +1183,24 @@ public class GameService
                     }
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// The hero a battle dropped comes home as it left it: its level, experience, life (healing
+    /// from the time the report gives) and skills.
+    /// </summary>
+    private static void KeepHero(PlayerVillage player, DropedHeroInfoMacro dropped)
+    {
+        RecordHeroInfoMacro hero = dropped == null ? null
+            : Array.Find(player.RoleRecord.HeroInfoList ?? new RecordHeroInfoMacro[0], h => h.HeroName == dropped.Type);
+        if (hero != null)
+        {
+            hero.Level = dropped.Level;
+            hero.CurrentExp = dropped.Exp;
+            hero.Life = dropped.Life;
+            hero.StartCureTime = dropped.StartCureTime;
+            hero.HeroSkillList = dropped.HeroSkillArray ?? hero.HeroSkillList;
         }
     }
 
