@@ -131,8 +131,9 @@ public class CoreTests
     [Fact]
     public void RecordSavedInRmsReadsBackAfterTheStoreRestarts()
     {
-        UidTool.UIDInfo.SetUid(5, 7, 9);
+        // The record is read first (an earlier boot of the class may have saved one), then set.
         RMS.Instance.GetRecord(RecordDataType.Uid);
+        UidTool.UIDInfo.SetUid(5, 7, 9);
         RMS.Instance.SaveRecord(RecordDataType.Uid);
         RMS.Instance.SaveToDisk();
 
