@@ -164,6 +164,7 @@ public class PartsStartedTests
             TestGame.RunFramesUntil(() => (box = (MessageBoxServerMaintainNotice)Object.FindObjectOfType(typeof(MessageBoxServerMaintainNotice))) != null);
 
             Assert.Equal("Back at noon", box.message.text);
+            Assert.Equal("127.0.0.1", ServerUrlHelp.Instance.UrlList[0].url); // the stand-in's list was asked
         }
         finally
         {
