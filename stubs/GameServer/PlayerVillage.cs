@@ -65,13 +65,14 @@ public class PlayerVillage
         long now = GameService.Now();
         SundryGrownTime = now;
 
-        // 装备栏从表里的最小格数开始，里面一把剑
+        // 装备栏从表里的最小格数开始，里面一把剑，带表里的属性
         RoleRecord = new RoleRecordMacro((int)playerId, 500, 0, 0, 1, 0f, 0f, 1, 20,
-            new RecordHeroInfoMacro[] { NewHero(1) }, new RecordEquipmentInfoMacro[] { new RecordEquipmentInfoMacro(1, 1, new EquipmentPropertyMacro[0]) },
+            new RecordHeroInfoMacro[] { NewHero(1) }, new RecordEquipmentInfoMacro[] { new RecordEquipmentInfoMacro(1, 1, EquipProperties(1)) },
             new RecordStageLevelInfoMacro[0], null);
-        // 背包：表里的药水两瓶，符文三个
+        // 背包：表里的药水两瓶，符文三个，建筑符文一个
         Items.Add(new ItemMacro(1, 2));
         Items.Add(new ItemMacro(2, 3));
+        Items.Add(new ItemMacro(4, 1));
 
         // 各占各的地（表里的边长：大本营和兵营16，小屋8，陷阱4，其他12），中间(32,20)一带空着放新建筑
         MainBuildingProperty main = GameService.Tables().MainBuildingPropertyData.GetPropertyByKeyName(1);
@@ -125,6 +126,22 @@ public class PlayerVillage
     /// <summary>
     /// A level 1 hero with the life of its table's first level.
     /// </summary>
+    //表里这件装备不为0的属性（客户端的EquipmentInfo只从记录的属性里读数值），顺序同EquipAttribute
+    public static EquipmentPropertyMacro[] EquipProperties(int equipName)
+    {
+        EquipProperty row = GameService.Tables().EquipPropertyData.GetPropertyByKeyName((EquipName)equipName);
+        float[] values = { row.HeroLife, row.HeroLifeP, row.HeroDps, row.HeroDpsP, row.TroopLife, row.TroopLifeP, row.TroopDps, row.TroopDpsP };
+        List<EquipmentPropertyMacro> properties = new List<EquipmentPropertyMacro>();
+        for (int i = 0; i < values.Length; i++)
+        {
+            if (values[i] != 0f)
+            {
+                properties.Add(new EquipmentPropertyMacro((int)EquipAttribute.HeroLife + i, values[i]));
+            }
+        }
+        return properties.ToArray();
+    }
+
     public static RecordHeroInfoMacro NewHero(int heroName)
     {
         object data = typeof(DataManager).GetField("Hero" + (HeroName)heroName + "PropertyData").GetValue(GameService.Tables());

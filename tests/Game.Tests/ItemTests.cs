@@ -5,7 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // Runes, equipment, the item bag and the gamble, from the village the server stand-in seeds: a
-// hero, a sword in the equipment store, two potions (item 1) and three runes (item 2) in the bag.
+// hero, a sword in the equipment store, two potions (item 1), three hero runes (item 2) and a
+// building rune (item 4) in the bag.
 public class ItemTests
 {
     const int Potion = 1;
@@ -112,12 +113,15 @@ public class ItemTests
             Assert.True(hero.runeManager.IsSlotLock(1));
             Assert.False(view.ButtonOperate.gameObject.activeSelf);
 
-            // A building's slot is open to equip, but the hero rune is not offered there.
+            // A building's open slot offers the bag's building rune, not the hero rune, and takes it.
             BuildingBase shrine = Level.Instance.PlayerRole.GetBuildingByType((int)AutoGenerate.Type.BuildingType.Shrine);
             view.OpenByBuilding(shrine);
             Assert.True(view.ButtonOperate.gameObject.activeSelf);
-            Assert.True(view.LabelNoRuneEquip.gameObject.activeSelf);
-            Assert.False(view.RootSelectRune.activeSelf);
+            Assert.True(view.RootSelectRune.activeSelf);
+            Assert.Equal(new[] { 201 }, bag.GetCanUsedRuneItems(shrine).ConvertAll(rune => rune.id));
+            Click(view, "OnOperateButtonClicked", (int)RuneMsg.RuneOperateType.EuiptBuildingRune);
+            TestGame.RunFramesUntil(() => shrine.GetRuneEquipId() == 201);
+            TestGame.RunFramesUntil(() => Record(server).FindBuilding(shrine.id).RuneIdEquiped == 201);
         }
         finally
         {
@@ -206,8 +210,11 @@ public class ItemTests
             panel.RefreshItemsByData(null, InventoryFilterType.All);
             Assert.Equal(1, inventory.EquipmentCount);
 
+            float dps = hero.BuffedDps;
             Click(panel, "OnEquipClicked", 1);
             Assert.Equal(1, hero.EquipmentPackage.EquipmentIndex);
+            // The sword's DPS (its table row's, in the server's record) is the hero's.
+            Assert.Equal(dps + 10f, hero.BuffedDps);
             TestGame.RunFramesUntil(() => HeroRecord(server, hero) != null && HeroRecord(server, hero).EquipmentIndex == 1);
 
             // The store's one paid slot, confirmed in its price box.
