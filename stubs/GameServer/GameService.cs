@@ -284,6 +284,20 @@ public class GameService
         case MessageType.CG_REMOVE_ADORNING:
             {
                 int uid = ((CgRemoveAdorning)message).Uid;
+                RecordAdorningMacro adorning = player.Adornings.Find(a => a.Uid == uid);
+                if (adorning != null)
+                {
+                    // 退回表里价钱的一成，和客户端一样：钻石向上取整，别的货币不退
+                    AdorningDefines define = Tables().AdorningDefinesData.GetPropertyByKeyName((AdorningType)adorning.AdorningType);
+                    if (define.CostType == CostType.Gold || define.CostType == CostType.Mana)
+                    {
+                        Gain(player, define.CostType == CostType.Gold, define.Cost * 0.1f);
+                    }
+                    else if (define.CostType == CostType.Crystal)
+                    {
+                        player.RoleRecord.Crystal += (int)Math.Ceiling(define.Cost * 0.1f);
+                    }
+                }
                 player.Adornings.RemoveAll(a => a.Uid == uid);
             }
             break;
@@ -296,6 +310,12 @@ public class GameService
                 RecordSundryMacro sundry = player.Sundries.Find(x => x.Uid == msg.Uid);
                 if (sundry != null)
                 {
+                    // 开始清除时收表里的价钱，已经在清除的不再收
+                    if (sundry.RemoveStartTime == 0)
+                    {
+                        ObstacleDefines define = Tables().ObstacleDefinesData.GetPropertyByKeyName((ObstacleType)sundry.SundryType);
+                        Pay(player, define.CostType, define.Cost);
+                    }
                     sundry.RemoveNowTime = msg.RemoveNowTime;
                     sundry.RemoveStartTime = msg.RemoveStartTime;
                     sundry.RemoveEndTime = msg.RemoveEndTime;
@@ -308,6 +328,12 @@ public class GameService
                 RecordSundryMacro sundry = player.Sundries.Find(x => x.Uid == uid);
                 if (sundry != null)
                 {
+                    // 取消时全部退回，和客户端一样：金币的退金币，别的退魔法
+                    if (sundry.RemoveStartTime != 0)
+                    {
+                        ObstacleDefines define = Tables().ObstacleDefinesData.GetPropertyByKeyName((ObstacleType)sundry.SundryType);
+                        Gain(player, define.CostType == CostType.Gold, define.Cost);
+                    }
                     sundry.RemoveNowTime = 0;
                     sundry.RemoveStartTime = 0;
                     sundry.RemoveEndTime = 0;
@@ -350,6 +376,19 @@ public class GameService
         case MessageType.CG_SYNCHRONOUS_TRAIN:
             {
                 CgSynchronousTrain msg = (CgSynchronousTrain)message;
+                // 加进队列的按表里那一级的训练价钱收魔法，移出的退回；练完的不再收
+                foreach (TroopInfoMacro troop in msg.AddOrDeductList ?? new TroopInfoMacro[0])
+                {
+                    int cost = TroopRow(troop.Type, troop.Level).TrainingCost * troop.Number;
+                    if (troop.TroopType == (byte)TrainingEvent.TrainEventType.add)
+                    {
+                        Pay(player, CostType.Mana, cost);
+                    }
+                    else if (troop.TroopType == (byte)TrainingEvent.TrainEventType.remove)
+                    {
+                        Pay(player, CostType.Mana, -cost);
+                    }
+                }
                 player.TroopProducing = msg.TroopProducingRecords ?? player.TroopProducing;
                 player.TroopProduced = msg.TroopProducedRecords ?? player.TroopProduced;
                 player.RoleRecord.Crystal -= msg.CrystalCosted;
@@ -358,6 +397,8 @@ public class GameService
         case MessageType.CG_START_RESEACH:
             {
                 CgStartReseach msg = (CgStartReseach)message;
+                // 下一级的研究价钱，魔法
+                Pay(player, CostType.Mana, NextResearchCost(player, msg.UpgradingTroopType));
                 player.TroopTechnology.UpgradingTroopType = msg.UpgradingTroopType;
                 player.TroopTechnology.LeftTime = msg.LeftTime;
                 player.TroopTechnology.LastCheckedTime = msg.LastCheckedTime;
@@ -379,6 +420,11 @@ public class GameService
             }
             break;
         case MessageType.CG_CANCEL_RESEACH:
+            // 客户端把研究价钱退成金币
+            if (player.TroopTechnology.UpgradingTroopType > 0)
+            {
+                Gain(player, true, NextResearchCost(player, player.TroopTechnology.UpgradingTroopType));
+            }
             player.TroopTechnology.UpgradingTroopType = 0;
             player.TroopTechnology.LeftTime = 0;
             break;
@@ -446,8 +492,16 @@ public class GameService
             player.RoleRecord.CurrentActiveHeroName = ((CgChangeActiveHero)message).CurrentActiveHeroName;
             break;
         case MessageType.CG_BUY_HERO_HP:
-            // 用钻石回满血：扣掉钻石
-            player.RoleRecord.Crystal -= ((CgBuyHeroHp)message).CostCrystal;
+            {
+                // 用钻石回满血：扣掉钻石，血回到这一级表里的满血
+                CgBuyHeroHp msg = (CgBuyHeroHp)message;
+                RecordHeroInfoMacro hero = Array.Find(player.RoleRecord.HeroInfoList ?? new RecordHeroInfoMacro[0], h => h.HeroName == msg.HeroName);
+                if (hero != null)
+                {
+                    hero.Life = PlayerVillage.HeroLife(hero.HeroName, hero.Level);
+                }
+                player.RoleRecord.Crystal -= msg.CostCrystal;
+            }
             break;
         case MessageType.CG_HERO_ADD_EXP_COST:
             {
@@ -559,7 +613,12 @@ public class GameService
             {
                 CgBuyResource msg = (CgBuyResource)message;
                 RecordResourceProducingMacro storage = Storage(player, msg.BuyResourceType == 1 ? 6 : 7);
-                if (storage != null && msg.BuyResourceType == 1)
+                if (msg.BuyResourceType == 4)
+                {
+                    // 战魂
+                    player.BattleSoul += msg.BuyResourceValue;
+                }
+                else if (storage != null && msg.BuyResourceType == 1)
                 {
                     storage.Gold += msg.BuyResourceValue;
                 }
@@ -872,6 +931,8 @@ public class GameService
         case MessageType.CG_UNLOCK_HERO_RUNE_SLOT:
             {
                 CgUnlockHeroRuneSlot msg = (CgUnlockHeroRuneSlot)message;
+                // 解锁的战魂在表里
+                Pay(player, CostType.Soul, Tables().RuneHeroSlotUnlockData.GetPropertyByKeyName(msg.SlotId).UnlockCoseSoul);
                 SetHeroSlot(player, msg.HeroName, msg.SlotId, -1);
                 reply.Add(new GcUnlockHeroRuneSlotResult(msg.HeroName, msg.SlotId, 1));
             }
@@ -1316,6 +1377,23 @@ public class GameService
         System.Reflection.FieldInfo cost = row == null ? null
             : row.GetType().GetField(UpgradeCostType(building) == CostType.Gold ? "UpgradingCostGold" : "UpgradingCostMana");
         return cost == null ? 0 : Convert.ToInt32(cost.GetValue(row));
+    }
+
+    /// <summary>
+    /// A troop's row of its own table at a level, as the client's ResearchCenterManager reads it.
+    /// </summary>
+    private static TroopData TroopRow(int troopType, int level)
+    {
+        return new ResearchCenterManager(null).GetTroopData(troopType, level);
+    }
+
+    /// <summary>
+    /// The research cost of the troop's next level, as BuildingResearchCenter reads it.
+    /// </summary>
+    private static int NextResearchCost(PlayerVillage player, int troopType)
+    {
+        RecordTroopInfoMacro troop = Array.Find(player.TroopTechnology.TroopInfoList, t => t.TroopType == troopType);
+        return troop == null ? 0 : TroopRow(troopType, troop.TroopLevel + 1).ResearchCost;
     }
 
     private static RecordResourceProducingMacro Storage(PlayerVillage player, int storageType)

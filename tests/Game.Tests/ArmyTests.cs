@@ -51,6 +51,7 @@ public class ArmyTests
             int inCamp = camp.GetSoldierNum((int)TroopName.Footman);
             Player.ResourceManager.AddMana(100);
             int mana = Player.ResourceManager.Mana;
+            int serverMana = ServerResource(server, false);
 
             // The footman's button on the barracks' training page.
             Train(barracks, TroopName.Footman);
@@ -64,6 +65,8 @@ public class ArmyTests
             Assert.Empty(barracks.ProducingQueue);
             Assert.Equal(-1, barracks.ProducingSoldierType);
             Assert.Empty(Array.Find(PlayerRecord(server).TroopProducing, b => b.Uid == barracks.id).ProducingQueue);
+            // The server took the footman's cost once: its training ended at no more cost.
+            Assert.Equal(serverMana - Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).TrainingCost, ServerResource(server, false));
         }
         finally
         {
@@ -114,6 +117,7 @@ public class ArmyTests
             int footmen = camp.GetSoldierNum((int)TroopName.Footman);
             int snipers = camp.GetSoldierNum((int)TroopName.Sniper);
             Player.ResourceManager.AddMana(200);
+            int serverMana = ServerResource(server, false);
             barracks.AddSoldier((int)TroopName.Footman);
             barracks.AddSoldier((int)TroopName.Sniper);
             int mana = Player.ResourceManager.Mana;
@@ -127,6 +131,7 @@ public class ArmyTests
             TestGame.RunFramesUntil(() => CampCount(server, camp.id, TroopName.Footman) == footmen + 1);
             Assert.Equal(snipers, CampCount(server, camp.id, TroopName.Sniper));
             Assert.Equal(snipers, camp.GetSoldierNum((int)TroopName.Sniper));
+            Assert.Equal(serverMana - Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).TrainingCost, ServerResource(server, false));
         }
         finally
         {
@@ -215,6 +220,7 @@ public class ArmyTests
             TroopData next = Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman, level + 1);
             Player.ResourceManager.AddMana(next.ResearchCost);
             int mana = Player.ResourceManager.Mana;
+            int serverMana = ServerResource(server, false);
 
             lab.UpgradeTroop((int)TroopName.Footman);
 
@@ -222,6 +228,7 @@ public class ArmyTests
             Assert.Equal((int)TroopName.Footman, lab.upgradingTroopType);
             Assert.Equal(next.ResearchTime, lab.LeftTime);
             TestGame.RunFramesUntil(() => PlayerRecord(server).TroopTechnology.UpgradingTroopType == (int)TroopName.Footman);
+            Assert.Equal(serverMana - next.ResearchCost, ServerResource(server, false));
 
             // The finish-now button, priced from the time left.
             int crystal = Player.Crystal;
@@ -347,7 +354,9 @@ public class ArmyTests
         {
             HeroBase hero = Player.CurActiveHero;
             // Back hurt from a battle ten seconds ago: it heals over minutes, so the paid heal
-            // stays offered.
+            // stays offered. The server kept the life the battle left.
+            RecordHeroInfoMacro record = Array.Find(PlayerRecord(server).RoleRecord.HeroInfoList, h => h.HeroName == (int)hero.HeroName);
+            record.Life = 1;
             hero.HP = 1;
             hero.StartCureTime = TimerManager.GetMillisecondFromNow() - 10000;
             PlayerLoop.RunFrame();
@@ -362,6 +371,7 @@ public class ArmyTests
             Assert.False(hero.CanSpeedUpCured());
             Assert.Equal(crystal - cost, Player.Crystal);
             TestGame.RunFramesUntil(() => PlayerRecord(server).RoleRecord.Crystal == crystal - cost);
+            Assert.Equal(hero.Life, record.Life);
         }
         finally
         {

@@ -272,11 +272,13 @@ public class VillageTests
         {
             SundryBase obstacle = Player.SundriesManager.SundryList.Find(s => PlayerRecord(server).Sundries.Exists(r => r.Uid == s.id));
             float gold = Player.ResourceManager.Gold;
+            int serverGold = ServerResource(server, true);
             obstacle.StartRemove();
             Assert.Equal(gold - obstacle.RemoveCost, Player.ResourceManager.Gold);
 
             Pass(91);
             TestGame.RunFramesUntil(() => !PlayerRecord(server).Sundries.Exists(r => r.Uid == obstacle.id));
+            Assert.Equal(serverGold - obstacle.RemoveCost, ServerResource(server, true));
             Assert.DoesNotContain(obstacle, Player.SundriesManager.SundryList);
         }
         finally
