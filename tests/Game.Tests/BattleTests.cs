@@ -163,7 +163,8 @@ public class BattleTests
     /// its owner, attacks, and takes its owner's target as its own while staying near it.
     /// </summary>
     /// <summary>
-    /// The swordman's skill button selects his energy wave, which the next tap aims and casts.
+    /// The swordman's skill button selects his energy wave, which the next tap aims and casts; his
+    /// command is cast on the defence building tapped.
     /// </summary>
     [Fact]
     public void SwordmansEnergyWaveIsSelectedThenCastWhereTheTapAimsIt()
@@ -183,6 +184,13 @@ public class BattleTests
             Assert.True(Level.Instance.unitManager.IsSelectOn(UnitManager.SelType.HeroSkill, (int)HeroSkill.EnergyWave));
             scene.sceneMap.screenDrag.touchEndCallBack(Level.Instance.DefendRole.BuildingList.First().Position);
             TestGame.RunFramesUntil(() => wave.skillAvailableCount == count - 1);
+
+            // His command is aimed at a defence building of the stage, the tower.
+            SkillInfo command = Level.Instance.PlayerRole.Troops.GetSkillInfo((int)HeroSkill.Command);
+            count = command.skillAvailableCount;
+            scene.SetSelType(UnitManager.SelType.HeroSkill, (int)HeroSkill.Command);
+            scene.sceneMap.screenDrag.touchEndCallBack(Level.Instance.DefendRole.GetBuildingByType((int)BuildingType.Tower1).Position);
+            TestGame.RunFramesUntil(() => command.skillAvailableCount == count - 1);
         }
         finally
         {

@@ -149,7 +149,8 @@ static class Program
                   || type == BuildingType.ManaSource || type == BuildingType.ManaStorage ? CostType.Gold : CostType.Mana;
             m.BuildingDefinesData.BuildingDefinesList.Add(Row<BuildingDefines>(
                 "BuildingType", type, "Sort", sort, "BuildSize", size, "BlockSize", block, "AnimationBaseName", type.ToString(),
-                "RepairSpeed", 10, "Target", sort == BuildingSort.Defense ? Favorite.Any : Favorite.Empty,
+                "RepairSpeed", 10, "Target", type == BuildingType.Wall ? Favorite.Wall
+                  : sort == BuildingSort.Defense ? Favorite.Defense : sort == BuildingSort.Resource ? Favorite.Resource : Favorite.Empty,
                 "BulletName", type == BuildingType.Tower7 ? BulletName.Frost_fly : BulletName.Arrow,
                 "BuildingCost", 100, "CostType", cost, "BuildingTime", 10, "StoreOrder", ++order, "RuneSlotCount", 1));
         }
@@ -492,6 +493,8 @@ static class Program
     {
         m.BulletPropertyData.BulletPropertyList.Add(Row<BulletProperty>("BulletName", BulletName.Arrow, "BulletSpeed", 20f, "BulletType", BulletType.Line));
         m.BulletPropertyData.BulletPropertyList.Add(Row<BulletProperty>("BulletName", BulletName.Frost_fly, "BulletSpeed", 12f, "BulletType", BulletType.Parabola));
+        // The swordman's command flies as bullet 9 (SkillCommand.DoExec).
+        m.BulletPropertyData.BulletPropertyList.Add(Row<BulletProperty>("BulletName", (BulletName)9, "BulletSpeed", 20f, "BulletType", BulletType.Line));
         m.ChallengeBaseConfigPropertyData.ChallengeBaseConfigPropertyList.Add(Row<ChallengeBaseConfigProperty>(
             "ID", 1, "MaxCount", 5, "RecoverMinute", 60, "CrystalCost", 10, "AttackTime", 180));
         m.ChallengeFameSettingData.ChallengeFameSettingList.Add(Row<ChallengeFameSetting>(
