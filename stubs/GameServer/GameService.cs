@@ -198,6 +198,35 @@ public class GameService
                 player.Buildings.Add(record);
             }
             break;
+        case MessageType.CG_CREATE_TRAP_BUILDING:
+            {
+                // 用水晶买的陷阱是装满的：按1级表里的次数和每次的水晶价钱收，和客户端一样
+                RecordBuildingInfoMacro record = ((CgCreateTrapBuilding)message).BuildingRecord;
+                int fills = 0, price = 0;
+                switch ((BuildingType)record.BuildingType)
+                {
+                case BuildingType.Trap:
+                    fills = Tables().TrapPropertyData.GetPropertyByKeyName(1).AutoFillCountMax;
+                    price = Tables().TrapPropertyData.GetPropertyByKeyName(1).FillOneCost;
+                    break;
+                case BuildingType.HeavyTrap:
+                    fills = Tables().HeavyTrapPropertyData.GetPropertyByKeyName(1).AutoFillCountMax;
+                    price = Tables().HeavyTrapPropertyData.GetPropertyByKeyName(1).FillOneCost;
+                    break;
+                case BuildingType.FogTrap:
+                    fills = Tables().FogTrapPropertyData.GetPropertyByKeyName(1).AutoFillCountMax;
+                    price = Tables().FogTrapPropertyData.GetPropertyByKeyName(1).FillOneCost;
+                    break;
+                case BuildingType.FrostTrap:
+                    fills = Tables().FrostTrapPropertyData.GetPropertyByKeyName(1).AutoFillCountMax;
+                    price = Tables().FrostTrapPropertyData.GetPropertyByKeyName(1).FillOneCost;
+                    break;
+                }
+                Pay(player, CostType.Crystal, fills * price);
+                player.Buildings.Add(record);
+                player.Traps.Add(new RecordTrapInfoMacro(record.Uid, fills));
+            }
+            break;
         case MessageType.CG_START_UPGRADE_BUILDING:
             {
                 CgStartUpgradeBuilding msg = (CgStartUpgradeBuilding)message;

@@ -54,6 +54,16 @@ public class VillageTests
         return building.Position;
     }
 
+    // A button calls back in its next update, and takes a second click only 0.2 s later.
+    static void Click(GameObject button)
+    {
+        Assert.True(UICamera.Click(button));
+        for (int i = 0; i < 8; i++)
+        {
+            PlayerLoop.RunFrame();
+        }
+    }
+
     // Places a building of the type from the store and confirms it on the build menu.
     static BuildingBase Place(BuildingType type)
     {
@@ -137,6 +147,40 @@ public class VillageTests
             Assert.True(trap.IsUpgrading());
             Assert.Equal(gold - trap.GetBuildingDefines().BuildingCost, Player.ResourceManager.Gold);
             Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// Job 7: the store's Defence page lists each trap also filled for crystals; that row's trap is
+    /// placed, paid in crystals here and on the server, which keeps it with its charges full.
+    /// </summary>
+    [Fact]
+    public void TheDefencePagesCrystalFilledTrapIsPaidInCrystalsAndKeptFull()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            int crystal = Player.Crystal;
+            Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnStore"));
+            Click(Array.Find(GameObject.Find("UIRoot/Camera/ViewStore").GetComponentsInChildren<ItemStoreMainBtn>(),
+                b => b.storeName.text == "STORE_Defence").btn.gameObject);
+            ItemBuildingButton row = Array.Find(GameObject.Find("UIRoot/Camera/ViewStoreBuilding").GetComponentsInChildren<ItemBuildingButton>(),
+                r => r.buildingName.text == "HeavyTrap_Name" + Localization.instance.Get("TRAP_FILLED"));
+            Click(row.btnSelect.gameObject);
+            BuildingTrap trap = (BuildingTrap)((SceneBuilding)Level.Instance.gameScene).GetCurSelActor();
+            UICamera.Click(Level.Instance.menuBuild.btnOk.gameObject);
+            PlayerLoop.RunFrame();
+
+            Assert.Equal(crystal - int.Parse(row.cost.text), Player.Crystal);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).Traps.Exists(t => t.Uid == trap.id));
+            Assert.True(trap.TrapLeftCount > 0);
+            Assert.Equal(trap.TrapLeftCount, PlayerRecord(server).Traps.Find(t => t.Uid == trap.id).Num);
+            Assert.Equal(Player.Crystal, PlayerRecord(server).RoleRecord.Crystal);
+            Assert.NotNull(PlayerRecord(server).FindBuilding(trap.id));
         }
         finally
         {

@@ -4,6 +4,6 @@ namespace AutoGenerate.Type
 	{
 		Resource = 1,
 		Military = 2,
-		Defense = 3,
+		Defense = 5,
 	}
 }
