@@ -40,9 +40,10 @@ namespace UnityEngine
             set { s_TemporaryCachePath = value; }
         }
 
+        // As in the Unity Editor, the folder that holds Resources/.
         public static string dataPath
         {
-            get { return Folder(ref s_DataPath, "Data"); }
+            get { return s_DataPath ?? Path.GetDirectoryName(Resources.RootPath); }
             set { s_DataPath = value; }
         }
 
