@@ -7,6 +7,10 @@ using Xunit;
 /// </summary>
 public class FirstStartTests
 {
+    /// <summary>
+    /// Job 5: the first start's name box refuses a blank name and keeps the one typed, here and on
+    /// the server.
+    /// </summary>
     [Fact]
     public void ANewPlayerIsAskedForANameAndTheServerKeepsIt()
     {
@@ -15,7 +19,14 @@ public class FirstStartTests
         {
             ClickPath("UIRoot/Camera/ViewFirstEnterGame(Clone)/btnNewGame");
             GameObject box = GameObject.Find("UIRoot/Camera/ViewFirstNickName(Clone)");
-            Assert.True(UICamera.Type(box.transform.Find("inputName").gameObject, "Walter"));
+            string before = TestGame.Player.NickName;
+            // A blank name is refused: the box stays for another.
+            Assert.True(UICamera.Type(box.transform.Find("inputName").gameObject, "  "));
+            ClickPath("UIRoot/Camera/ViewFirstNickName(Clone)/btnOk");
+            Assert.True(box.activeSelf);
+            Assert.Equal(before, TestGame.Player.NickName);
+
+            Assert.True(UICamera.Type(box.transform.Find("inputName").gameObject, "\b\bWalter"));
             ClickPath("UIRoot/Camera/ViewFirstNickName(Clone)/btnOk");
             TestGame.RunFramesUntil(() => TestGame.PlayerRecord(server).NickName == "Walter");
 

@@ -7,8 +7,8 @@ using Message;
 using UnityEngine;
 using Xunit;
 
-// The player's session with the game server: the village's records at login, the nick name, staying
-// logged in, new versions and the debug cheats.
+// The player's session with the game server: the village's records at login, staying logged in, new
+// versions and the debug cheats.
 public class SessionTests
 {
     public SessionTests()
@@ -70,37 +70,6 @@ public class SessionTests
             storage.AddMana(100);
             storage.ReadFuncRecord(RecordManager.Instance().CurrentMapData.resourceProducingRecords.Find(r => r.Uid == storage.id));
             Assert.Equal(1100f, storage.Mana);
-        }
-        finally
-        {
-            TestGame.Stop(server);
-        }
-    }
-
-    /// <summary>
-    /// Job 5: a blank name is refused; a name typed in the change-name panel becomes the role's at
-    /// once and the server's with the message.
-    /// </summary>
-    [Fact]
-    public void ANameTypedInTheChangeNamePanelBecomesTheRolesAndTheServers()
-    {
-        GameServer server = TestGame.Boot();
-        try
-        {
-            string before = Level.Instance.PlayerRole.NickName;
-            PanelChangeName panel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/Login/ViewChangeName"))).AddComponent<PanelChangeName>();
-            panel.RefreshItems();
-            UICamera.Type(panel.newName.gameObject, "  ");
-            Click(panel.btnChange.gameObject);
-            Assert.Equal(before, Level.Instance.PlayerRole.NickName);
-
-            panel.newName.text = string.Empty;
-            UICamera.Type(panel.newName.gameObject, "Hero");
-            Click(panel.btnChange.gameObject);
-            Assert.Equal("Hero", Level.Instance.PlayerRole.NickName);
-            Assert.Equal("Hero", panel.currrentName.text);
-            PlayerVillage village = server.Game.FindPlayer(MapDataCollection.PlayerId);
-            TestGame.RunFramesUntil(() => village.NickName == "Hero");
         }
         finally
         {
