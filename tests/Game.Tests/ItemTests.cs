@@ -113,6 +113,45 @@ public class ItemTests
             Assert.True(hero.runeManager.IsSlotLock(1));
             Assert.False(view.ButtonOperate.gameObject.activeSelf);
 
+            // Level 2 from the store's EXP row, and an arena built from the store to hold souls.
+            Role role = Level.Instance.PlayerRole;
+            ViewStoreBuilding store = (ViewStoreBuilding)UIManager.Instance.GetViewByType(typeof(ViewStoreBuilding));
+            store.selHero = hero;
+            store.SetStoreType(ViewStore.StoreType.EXP);
+            store.ActiveAnim(true);
+            Click(store.expStore, "OnBought", role.GetHeroSummonManager().getHeroList().IndexOf(hero));
+            Assert.Equal(2, hero.HeroLevel);
+            BuildingBase arena = ((SceneBuilding)Level.Instance.gameScene).BuildABuilding((int)AutoGenerate.Type.BuildingType.Arena);
+            UICamera.Click(Level.Instance.menuBuild.btnOk.gameObject);
+            TestGame.RunFramesUntil(() => Record(server).FindBuilding(arena.id) != null);
+            TestGame.Pass(arena.GetBuildingDefines().BuildingTime + 1);
+            TestGame.RunFramesUntil(() => role.ResourceManager.SoulCapacity == 100);
+
+            // The treasure row's full souls, confirmed in its cost box: the server keeps them as
+            // souls, not as mana.
+            int mana = TestGame.ServerResource(server, false);
+            store.SetStoreType(ViewStore.StoreType.Treasure);
+            store.ActiveAnim(true);
+            ItemTreasureButton souls = null;
+            TestGame.RunFramesUntil(() => (souls = (ItemTreasureButton)store.treasureStore.GetItemButtons.Find(b => ((ItemTreasureButton)b).bg.spriteName.StartsWith("Soul_full"))) != null);
+            UICamera.Click(souls.btnSelect.gameObject);
+            PlayerLoop.RunFrame();
+            UICamera.Click(((MessageBoxCost)MessageBoxManager.Instance.GetMessageBox(MessageBoxManager.MessageBoxType.Cost)).btnOk.gameObject);
+            TestGame.RunFramesUntil(() => role.ResourceManager.Soul == 100 && !MsgTools.Instance.IsWait());
+            TestGame.RunFramesUntil(() => NetMessageCenter.Instance.IsAllMsgReceived());
+            Assert.Equal(100, Record(server).BattleSoul);
+            Assert.Equal(mana, TestGame.ServerResource(server, false));
+
+            // Slot 1 now offers its unlock; confirmed, it takes the slot's 100 souls here and there.
+            view.OpenByHeroRune(hero, 1);
+            Click(view, "OnOperateButtonClicked", (int)RuneMsg.RuneOperateType.UnlockHeroRuneSlot);
+            PlayerLoop.RunFrame();
+            UICamera.Click(((MessageBoxOkCancelPrice)MessageBoxManager.Instance.GetMessageBox(MessageBoxManager.MessageBoxType.OkCancelPrice)).btnOk.gameObject);
+            TestGame.RunFramesUntil(() => !hero.runeManager.IsSlotLock(1));
+            TestGame.RunFramesUntil(() => NetMessageCenter.Instance.IsAllMsgReceived());
+            Assert.Equal(0, role.ResourceManager.Soul);
+            Assert.Equal(0, Record(server).BattleSoul);
+
             // A building's open slot offers the bag's building rune, not the hero rune, and takes it.
             BuildingBase shrine = Level.Instance.PlayerRole.GetBuildingByType((int)AutoGenerate.Type.BuildingType.Shrine);
             view.OpenByBuilding(shrine);
