@@ -15,7 +15,7 @@ public static class Scenes
         PlayerLoop.RegisterScene("ui_platform", BuildPlatform);
         PlayerLoop.RegisterScene("ui_loading", BuildLoading);
         PlayerLoop.RegisterScene("ui_001", () => BuildLevel<SceneBuilding>(typeof(ViewInterface), HomeViews));
-        PlayerLoop.RegisterScene("ui_002", () => BuildLevel<SceneAttack>(typeof(AttackViewInterface), typeof(ViewBattleEndReport)));
+        PlayerLoop.RegisterScene("ui_002", () => BuildLevel<SceneAttack>(typeof(AttackViewInterface), typeof(ViewBattleEndReport), typeof(ViewDropList)));
         PlayerLoop.RegisterScene("ui_challenge", () => BuildLevel<SceneAttack>(typeof(AttackViewInterfaceChallenge), typeof(ViewBattleEndReportChallenge)));
         PlayerLoop.RegisterScene("ui_003", () => BuildLevel<SceneReplay>(typeof(ReplayViewInterface)));
         PlayerLoop.RegisterScene("ui_005", () => BuildLevel<SceneViewPlayer>(typeof(ViewOtherPlayerInterface)));

@@ -1626,7 +1626,7 @@ public class BuildingBase : ActorBase, IActorMove
 
     /// <summary>
     /// Puts the building in ruins: hit points 0, its walls unlinked, its place freed on the nav
-    /// mesh (which lets the battle count it).
+    /// mesh (which lets the battle count it); in an attack, what it may drop falls.
     /// </summary>
     public virtual void Destroy()
     {
@@ -1660,6 +1660,10 @@ public class BuildingBase : ActorBase, IActorMove
         if (_buildingTile != null)
         {
             Level.Instance.gameScene.RemoveTileOnNavMesh(_buildingTile);
+        }
+        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Attack)
+        {
+            BattleLogManager.Instance.battleDropedManager.CheckBattleDrop(this);
         }
         MsgCenter.GUICenter.SendMsg(new MsgBuilding(MsgBuildingDefine.Destroyed, this));
     }

@@ -36,6 +36,8 @@ public class GameService
     private readonly Dictionary<long, List<BattleReportLogMacro>> _battleLogs = new Dictionary<long, List<BattleReportLogMacro>>();
     private readonly Dictionary<int, byte[]> _challengeReplays = new Dictionary<int, byte[]>();
     private readonly Dictionary<long, List<ChallengeReportLogMacro>> _challengeLogs = new Dictionary<long, List<ChallengeReportLogMacro>>();
+    //战斗：BattleId -> 能掉的东西
+    private readonly Dictionary<int, DropEntityMacro[]> _battleDrops = new Dictionary<int, DropEntityMacro[]>();
     private readonly ClanBook _clans;
     private readonly LiveOpsBook _liveOps;
     private readonly PlayerVillage _target;
@@ -442,6 +444,13 @@ public class GameService
                 player.CurrentEvent = record ?? player.CurrentEvent;
             }
             break;
+        case MessageType.CG_SKIP_TUTORIAL:
+            {
+                // 调试台的TestSkip：新手引导记成做完了
+                EventMacro last = player.CurrentEvent ?? new EventMacro();
+                player.CurrentEvent = new EventMacro(last.FristPlayGame, last.EventID, last.ActionID, 1, last.RenameCount);
+            }
+            break;
         case MessageType.CG_CHANGE_ACTIVE_HERO:
             player.RoleRecord.CurrentActiveHeroName = ((CgChangeActiveHero)message).CurrentActiveHeroName;
             break;
@@ -530,18 +539,9 @@ public class GameService
             break;
         case MessageType.CG_CREATE_EQUIP_BY_NAME:
             {
-                // 战斗（引导或关卡）得到的装备，先放在战斗得到的待处理里
-                const int Attack = (int)InventoryManager.InventorySourceType.Attack;
-                int equipId = 0;
-                foreach (RecordEquipmentInfoMacro equip in player.RoleRecord.EquipmentInfoList ?? new RecordEquipmentInfoMacro[0])
-                {
-                    equipId = Math.Max(equipId, equip.EquipId);
-                }
-                player.UntreatedEquips.ForEach(x => equipId = Math.Max(equipId, x.Equip.EquipId));
-                UntreatedEquipMacro created = new UntreatedEquipMacro(Attack,
-                    new RecordEquipmentInfoMacro(equipId + 1, ((CgCreateEquipByName)message).EquipName, new EquipmentPropertyMacro[0]));
-                player.UntreatedEquips.Add(created);
-                reply.Add(new GcUpdateUntreatedEquipmentByType((byte)Attack, new[] { created }));
+                // 战斗（引导或关卡）得到的装备和赌到的装备，先放在战斗得到的待处理里
+                UntreatedEquipMacro created = AddUntreatedEquip(player, ((CgCreateEquipByName)message).EquipName);
+                reply.Add(new GcUpdateUntreatedEquipmentByType((byte)created.EquipGetType, new[] { created }));
             }
             break;
         case MessageType.CG_ROLEMAX_EQUIPMENT_COUNT:
@@ -614,9 +614,11 @@ public class GameService
                     Pay(player, CostType.Gold, MatchCost(player));
                     target = Opponent(player);
                 }
-                reply.Add(new GcAttackTargetInfo(_nextBattleId++, target.PlayerId, target.NickName, target.Level, 0,
+                short battleId = _nextBattleId++;
+                _battleDrops[battleId] = Drops(target);
+                reply.Add(new GcAttackTargetInfo(battleId, target.PlayerId, target.NickName, target.Level, 0,
                     10, 5, 5, 10, target.Buildings.ToArray(), target.ResourceProducing.ToArray(), target.Sundries.ToArray(),
-                    target.Adornings.ToArray(), new RecordTrapInfoMacro[0], 0.2f, 0, string.Empty, 0, null));
+                    target.Adornings.ToArray(), new RecordTrapInfoMacro[0], 0.2f, 0, string.Empty, 0, _battleDrops[battleId]));
             }
             break;
         case MessageType.CG_REPORT_BATTLE:
@@ -637,6 +639,11 @@ public class GameService
                     }
                     SpendTroops(player, msg.Report.DropedTroopInfoList);
                     KeepHero(player, msg.Report.DropedHeroInfo);
+                    DropEntityMacro[] drops;
+                    if (msg.Report.BVictory && _battleDrops.TryGetValue(msg.BattleId, out drops))
+                    {
+                        KeepDrops(player, drops, msg.Report.BuildingList, reply);
+                    }
                 }
                 _replays[msg.BattleId] = msg.OpData;
                 List<BattleReportLogMacro> logs;
@@ -793,6 +800,10 @@ public class GameService
                     Gain(player, true, ItemBagManager.ItemPrice * item.Count);
                     Gain(player, false, ItemBagManager.ItemPrice * item.Count);
                 }
+                else if (msg.OperationType == (byte)ItemBagManager.InBagItemOperation.Use && held != null && held.Count >= item.Count)
+                {
+                    UseOnHero(player, Tables().ItemPropertyData.GetPropertyByKeyName(item.ItemId), item.Count, reply);
+                }
                 TakeItem(player, item.ItemId, item.Count, reply);
             }
             break;
@@ -831,6 +842,10 @@ public class GameService
                 }
                 reply.Add(new GcItemBagSlotCount(player.ItemBagSlotCount));
             }
+            break;
+        case MessageType.CG_GM_CREATE_ITEM:
+            // 调试台的bagitem：一个放进背包
+            TakeItem(player, ((CgGmCreateItem)message).ItemId, -1, reply);
             break;
         case MessageType.CG_BUY_RUNE:
             {
@@ -1075,6 +1090,69 @@ public class GameService
         player.Items.RemoveAll(x => x.Count <= 0);
     }
 
+    /// <summary>
+    /// An item used on the active hero, as its table row says: a life potion heals that part of the
+    /// life of the hero's level, an EXP scroll adds that experience, a skill scroll ("skill#count")
+    /// that many uses of the skill. The hero's record goes back to the client, which waits for it.
+    /// </summary>
+    private static void UseOnHero(PlayerVillage player, ItemProperty row, int count, List<AbstractNetMessage> reply)
+    {
+        RecordHeroInfoMacro hero = Array.Find(player.RoleRecord.HeroInfoList ?? new RecordHeroInfoMacro[0],
+            h => h.HeroName == player.RoleRecord.CurrentActiveHeroName);
+        if (hero == null || row == null)
+        {
+            return;
+        }
+        switch (row.RelevanceType)
+        {
+        case ItemRelevaceType.HP_Potion:
+            {
+                int life = PlayerVillage.HeroLife(hero.HeroName, hero.Level);
+                hero.Life = Math.Min(life, hero.Life + (int)(life * float.Parse(row.Parameters) * count));
+            }
+            break;
+        case ItemRelevaceType.XP_Scroll:
+            hero.CurrentExp += int.Parse(row.Parameters) * count;
+            break;
+        case ItemRelevaceType.SkillScroll:
+            {
+                string[] parts = row.Parameters.Split('#');
+                int skill = (int)Enum.Parse(typeof(HeroSkill), parts[0]);
+                List<HeroSkillInfoMacro> skills = new List<HeroSkillInfoMacro>(hero.HeroSkillList ?? new HeroSkillInfoMacro[0]);
+                HeroSkillInfoMacro info = skills.Find(x => x.SkillTypeId == skill);
+                if (info == null)
+                {
+                    info = new HeroSkillInfoMacro(skill, 0, 0);
+                    skills.Add(info);
+                }
+                info.SkillCount += int.Parse(parts[1]) * count;
+                hero.HeroSkillList = skills.ToArray();
+            }
+            break;
+        default:
+            return;
+        }
+        reply.Add(new GcRecordHeroInfo(hero));
+    }
+
+    /// <summary>
+    /// A piece a battle gives or the gamble rolls, pending until taken: the next equipment id, with
+    /// its table row's properties (as the seeded sword has them).
+    /// </summary>
+    private static UntreatedEquipMacro AddUntreatedEquip(PlayerVillage player, int equipName)
+    {
+        int equipId = 0;
+        foreach (RecordEquipmentInfoMacro equip in player.RoleRecord.EquipmentInfoList ?? new RecordEquipmentInfoMacro[0])
+        {
+            equipId = Math.Max(equipId, equip.EquipId);
+        }
+        player.UntreatedEquips.ForEach(x => equipId = Math.Max(equipId, x.Equip.EquipId));
+        UntreatedEquipMacro created = new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack,
+            new RecordEquipmentInfoMacro(equipId + 1, equipName, PlayerVillage.EquipProperties(equipName)));
+        player.UntreatedEquips.Add(created);
+        return created;
+    }
+
     private static int RuneItemId(int runeId)
     {
         ItemProperty item = Tables().ItemPropertyData.ItemPropertyList.Find(x => x.RelevanceType == ItemRelevaceType.Rune && x.RelevanceId == runeId);
@@ -1142,6 +1220,50 @@ public class GameService
         List<PlayerVillage> others = new List<PlayerVillage>(_playerById.Values);
         others.RemoveAll(p => p == player || p == _target);
         return others.Count > 0 ? others[_random.Next(others.Count)] : _target;
+    }
+
+    /// <summary>
+    /// What a battle's target may drop: one rule of the table's drop rules, drawn by weight, on the
+    /// town hall (the rule's ID is what drops: an item, or an equipment name).
+    /// </summary>
+    private DropEntityMacro[] Drops(PlayerVillage target)
+    {
+        List<DropRules> rules = Tables().DropRulesData.DropRulesList;
+        RecordBuildingInfoMacro main = target.Buildings.Find(b => b.BuildingType == (byte)BuildingType.Main);
+        int roll = 0;
+        rules.ForEach(r => roll += r.Weight);
+        if (main == null || roll <= 0)
+        {
+            return new DropEntityMacro[0];
+        }
+        roll = _random.Next(roll);
+        DropRules rule = rules.Find(r => (roll -= r.Weight) < 0);
+        return new[] { new DropEntityMacro(main.Uid, (int)rule.Type, rule.ID) };
+    }
+
+    /// <summary>
+    /// After a won battle, the drops of the buildings it destroyed wait for the attacker as the
+    /// battle's: items in the drop list, equipment among the pending pieces.
+    /// </summary>
+    private static void KeepDrops(PlayerVillage player, DropEntityMacro[] drops, DamagedBuildingMacro[] damaged, List<AbstractNetMessage> reply)
+    {
+        const int Attack = (int)ItemBagManager.ItemSourceType.Attack;
+        foreach (DropEntityMacro drop in drops)
+        {
+            if (!Array.Exists(damaged ?? new DamagedBuildingMacro[0], b => b.Uid == drop.BuildingId && b.CurHp <= 0))
+            {
+                continue;
+            }
+            if (drop.DropType == (int)DropRuleType.Equip)
+            {
+                reply.Add(new GcUpdateUntreatedEquipmentByType((byte)Attack, new[] { AddUntreatedEquip(player, drop.DropId) }));
+            }
+            else
+            {
+                player.UntreatedItems.Add(new UntreatedItemListMacro(Attack, drop.DropId));
+                reply.Add(new GcUntreatedItemList(player.UntreatedItems.ToArray()));
+            }
+        }
     }
 
     /// <summary>

@@ -144,10 +144,17 @@ public class PlayerVillage
 
     public static RecordHeroInfoMacro NewHero(int heroName)
     {
+        return new RecordHeroInfoMacro(HeroLife(heroName, 1), 0, 1, 0, heroName, -1, new HeroSkillInfoMacro[0], new HeroSlotInfoMarco[0]);
+    }
+
+    /// <summary>
+    /// The life of the hero's table row for the level.
+    /// </summary>
+    public static int HeroLife(int heroName, int level)
+    {
         object data = typeof(DataManager).GetField("Hero" + (HeroName)heroName + "PropertyData").GetValue(GameService.Tables());
-        object row = data.GetType().GetMethod("GetPropertyByKeyName").Invoke(data, new object[] { 1 });
-        int life = (int)row.GetType().GetProperty("Life").GetValue(row);
-        return new RecordHeroInfoMacro(life, 0, 1, 0, heroName, -1, new HeroSkillInfoMacro[0], new HeroSlotInfoMarco[0]);
+        object row = data.GetType().GetMethod("GetPropertyByKeyName").Invoke(data, new object[] { level });
+        return (int)row.GetType().GetProperty("Life").GetValue(row);
     }
 
     /// <summary>

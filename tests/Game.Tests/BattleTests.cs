@@ -117,6 +117,47 @@ public class BattleTests
     }
 
     /// <summary>
+    /// Job 20: the searched village's town hall, knocked down, drops the potion its drop rule gives
+    /// into the attack HUD's bag; the battle won, the drop list shows it, and keeping it puts it in
+    /// the bag here and on the server.
+    /// </summary>
+    [Fact]
+    public void ATownHallKnockedDownInAWonBattleDropsItsPotionIntoTheBag()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            int potions = TestGame.Player.ItemBagManager.GetItemCountById(1);
+            SceneAttack scene = EnterBattle("FindButton");
+            BuildingBase hall = Level.Instance.DefendRole.BuildingMain;
+            for (int i = 0; i < 10; i++)
+            {
+                Drop(scene, TroopName.Footman, new Vector3(32, 0, 20));
+            }
+            TestGame.RunFramesUntil(() => hall.IsDestroyed());
+            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/AttackViewInterface/bagItemCount").GetComponent<UILabel>().text == "1");
+
+            scene.AttackView.OnSurrenderConfirm(0);
+            TestGame.RunFramesUntil(() => BattleLogManager.Instance.battleDropedManager.GetDropedItems().Count == 1);
+            for (int i = 0; i < 200; i++)
+            {
+                PlayerLoop.RunFrame();
+            }
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewBattleEndReport/btnContinue"));
+            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/ViewDropList/btnStorageAll") != null);
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewDropList/btnStorageAll"));
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_001" && Level.Instance.IsInited()
+                && TestGame.Player.ItemBagManager.GetItemCountById(1) == potions + 1);
+            Assert.Equal(potions + 1, TestGame.PlayerRecord(server).Items.Find(x => x.ItemId == 1).Count);
+            Assert.Empty(TestGame.PlayerRecord(server).UntreatedItems);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
     /// Job 24: the stage button plays the first stage on its map file; footmen take the town hall and
     /// half the village, and the surrender ends it with two stars (half and the hall), which the
     /// server keeps for the next login.

@@ -87,6 +87,51 @@ public class ItemTests
         }
     }
 
+    /// <summary>
+    /// A potion used from the hero's item view on the hero a stage battle left hurt heals half the
+    /// life of his level (its table row's part), here and in the server's record of him.
+    /// </summary>
+    [Fact]
+    public void APotionHealsTheHeroABattleHurtOnBothSides()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            HeroBase hero = ActiveHero();
+            int life = hero.Life;
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnAttack"));
+            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/ViewStageMenu/StageButton") != null);
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewStageMenu/StageButton"));
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_002" && Level.Instance != null && Level.Instance.IsInited());
+            SceneAttack scene = (SceneAttack)Level.Instance.gameScene;
+            scene.SetSelType(UnitManager.SelType.Hero, (int)hero.HeroName);
+            scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(10, 0, 20));
+            TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.Troops.dropedHero != null && Level.Instance.PlayerRole.Troops.dropedHero.HP < life / 2);
+            scene.AttackView.OnSurrenderConfirm(0);
+            TestGame.RunFramesUntil(() => Record(server).RoleRecord.HeroInfoList[0].Life < life / 2);
+            // The end report's stars play out before its continue leads home.
+            for (int i = 0; i < 200; i++)
+            {
+                PlayerLoop.RunFrame();
+            }
+            Assert.True(UICamera.Click(GameObject.Find("UIRoot/Camera/ViewBattleEndReport/btnContinue")));
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_001" && Level.Instance.IsInited());
+            hero = ActiveHero();
+            int hurt = HeroRecord(server, hero).Life;
+
+            ViewHeroItemUse view = (ViewHeroItemUse)UIManager.Instance.GetViewByType(typeof(ViewHeroItemUse));
+            view.OpenView(hero, Potion);
+            Click(view, "OnBtnUseClicked");
+            TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.ItemBagManager.GetItemCountById(Potion) == 1 && !MsgTools.Instance.IsWait());
+            Assert.Equal(hurt + life / 2, HeroRecord(server, hero).Life);
+            Assert.True(hero.HP >= hurt + life / 2);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
     [Fact]
     public void ARuneFromTheBagIsEquippedToAnOpenHeroSlotAndOnlyThere()
     {
@@ -264,6 +309,10 @@ public class ItemTests
             TestGame.RunFramesUntil(() => role.InvetoryManager.EquipmentCount == count + 1 && ViewGamble._equipmentInfo == null);
             Assert.Contains(Record(server).RoleRecord.EquipmentInfoList, e => e.EquipId == rolled.EquipId && e.EquipName == rolled.EquipName);
             Assert.Empty(Record(server).UntreatedEquips);
+            // The piece carries its table row's properties, as the server made it.
+            EquipmentInfo stored = role.InvetoryManager.GetEquipmentInfoList().Find(e => e.EquipId == rolled.EquipId);
+            Assert.Equal(CharacterDefineData.Instance.Manager.EquipPropertyData.GetPropertyByKeyName((AutoGenerate.Type.EquipName)rolled.EquipName).HeroDps, stored.HeroDps);
+            Assert.True(stored.HeroDps > 0f);
         }
         finally
         {

@@ -107,6 +107,42 @@ public class PartsStartedTests
         }
     }
 
+    /// <summary>
+    /// Job 40: "gm bagitem 1" on the console puts a potion in the bag here and on the server, and
+    /// "gm TestSkip" has the server keep the tutorial finished for the next login.
+    /// </summary>
+    [Fact]
+    public void GmBagitemAndTestSkipOnTheConsoleAreKeptByTheServer()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // Only this boot's role hears the cheats, as in a player's process.
+            MsgCenter.DebugCenter.ClearListener();
+            TestGame.Player.InitDebugCheat();
+            ItemBagManager bag = TestGame.Player.ItemBagManager;
+            int potions = bag.GetItemCountById(1);
+            Input.SetMousePosition(new Vector3(10, 630, 0));
+            Input.SetMouseButton(0, true);
+            Frames(2);
+            Input.SetMouseButton(0, false);
+            Frames(2);
+            GameObject input = GameObject.Find("UIRoot/Camera/DebugCheatUi/input");
+
+            Assert.True(UICamera.Type(input, "gm bagitem 1\n"));
+            Assert.True(UICamera.Type(input, "gm TestSkip\n"));
+            TestGame.RunFramesUntil(() => bag.GetItemCountById(1) == potions + 1);
+            PlayerVillage record = TestGame.PlayerRecord(server);
+            TestGame.RunFramesUntil(() => record.CurrentEvent != null && record.CurrentEvent.FinishEvent == 1);
+            Assert.Equal(potions + 1, record.Items.Find(x => x.ItemId == 1).Count);
+        }
+        finally
+        {
+            DebugConsole.IsOpen = false;
+            TestGame.Stop(server);
+        }
+    }
+
     [Fact]
     public void TheTutorialEndsInTheVillageWithItsGold()
     {

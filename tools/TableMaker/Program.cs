@@ -464,7 +464,9 @@ static class Program
         m.RuneStoreItemData.RuneStoreItemList.Add(Row<RuneStoreItem>("RuneStoreType", 1, "RuneLevel", 1, "RuneCount", 1, "GemCost", 50));
         m.ItemPropertyData.ItemPropertyList.Add(Row<ItemProperty>(
             "Id", 1, "ItemName", "ITEM_HP_POTION", "Type", ItemType.Consumable, "Icon", "HpPotion", "OverlayLimit", 99,
-            "RelevanceType", ItemRelevaceType.HP_Potion, "Parameters", "100", "Description", "ITEM_HP_POTION_DESC", "Sort", 1));
+            "RelevanceType", ItemRelevaceType.HP_Potion, "Parameters", "0.5", "Description", "ITEM_HP_POTION_DESC", "Sort", 1));
+        // What a battle's town hall drops (the server's drop rule, its ID the item): the potion.
+        m.DropRulesData.DropRulesList.Add(Row<DropRules>("ID", 1, "Type", DropRuleType.Item, "Weight", 1));
         // Each rune is the item of the next id.
         foreach (RuneProperty rune in m.RunePropertyData.RunePropertyList)
         {
