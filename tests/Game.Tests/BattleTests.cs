@@ -132,7 +132,7 @@ public class BattleTests
             BuildingBase hall = Level.Instance.DefendRole.BuildingMain;
             for (int i = 0; i < 10; i++)
             {
-                Drop(scene, TroopName.Footman, new Vector3(32, 0, 20));
+                Drop(scene, TroopName.Footman, hall.Position + new Vector3(14, 0, 0));
             }
             TestGame.RunFramesUntil(() => hall.IsDestroyed());
             TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/AttackViewInterface/bagItemCount").GetComponent<UILabel>().text == "1");
