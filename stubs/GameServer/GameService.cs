@@ -42,6 +42,13 @@ public class GameService
     private long _nextPlayerId = FirstPlayerId;
     private int _nextSessionId = 1;
     private short _nextBattleId = 1;
+    //竞技场：赢和输的荣誉（输的是负数），战魂
+    private const short FameAtkWin = 10;
+    private const short FameDefWin = 5;
+    private const short FameAtkLose = -5;
+    private const short FameDefLost = -10;
+    private const int WinBattleSoul = 10;
+    private const int LoseBattleSoul = 2;
     private readonly Random _random = new Random();
 
     public GameService()
@@ -172,6 +179,8 @@ public class GameService
             {
                 CgAllInfo msg = (CgAllInfo)message;
                 player.RoleRecord = msg.RoleRecord ?? player.RoleRecord;
+                // 荣誉是服务器算的（竞技场），客户端的记录里是旧的
+                player.RoleRecord.PlayerFame = player.Fame;
                 player.Buildings = new List<RecordBuildingInfoMacro>(msg.BuildingRecords ?? player.Buildings.ToArray());
                 player.ResourceProducing = new List<RecordResourceProducingMacro>(msg.ResourceProducingRecords ?? player.ResourceProducing.ToArray());
                 player.TroopProducing = msg.TroopProducingRecords ?? player.TroopProducing;
@@ -640,6 +649,16 @@ public class GameService
                 }
                 _replays[msg.BattleId] = msg.OpData;
                 List<BattleReportLogMacro> logs;
+                if (msg.RevengeBattleId > 0 && msg.Report != null)
+                {
+                    // 复仇：报了仇的那条战报和这次的都不能再复仇
+                    msg.Report.IsRevenge = true;
+                    BattleReportLogMacro avenged = _battleLogs.TryGetValue(player.PlayerId, out logs) ? logs.Find(l => l.BattleId == msg.RevengeBattleId) : null;
+                    if (avenged != null)
+                    {
+                        avenged.Report.IsRevenge = true;
+                    }
+                }
                 if (!_battleLogs.TryGetValue(msg.DefenderUid, out logs))
                 {
                     logs = new List<BattleReportLogMacro>();
@@ -668,6 +687,18 @@ public class GameService
                 _challengeLogs.TryGetValue(player.PlayerId, out challengeLogs);
                 reply.Add(new GcRefreshBattleReportLog(logs == null ? new BattleReportLogMacro[0] : logs.ToArray(),
                     challengeLogs == null ? new ChallengeReportLogMacro[0] : challengeLogs.ToArray()));
+                // 发出去的就读过了：存一份已读的，回复里的还是原来的
+                if (logs != null)
+                {
+                    _battleLogs[player.PlayerId] = logs.ConvertAll(l => new BattleReportLogMacro(l.BattleId, l.AttackerId, l.AttackerName,
+                        l.AttackerLevel, l.AttackerTitle, l.AttackTime, l.Report, true, l.HasOpData, l.HeroEquipment, l.Group));
+                }
+                if (challengeLogs != null)
+                {
+                    _challengeLogs[player.PlayerId] = challengeLogs.ConvertAll(l => new ChallengeReportLogMacro(l.BattleId, l.AttackerId,
+                        l.AttackerName, l.AttackerLevel, l.AttackerTitle, l.AttackTime, l.Report, true, l.HasOpData, l.HeroEquipment,
+                        l.Fame_atk_win, l.Fame_def_win, l.Fame_atk_lose, l.Fame_def_lost, l.Group, l.DefFame));
+                }
             }
             break;
         case MessageType.CG_GET_BATTLE_REPLAY:
@@ -942,8 +973,8 @@ public class GameService
                     target = FindPlayer(((CgGmChallengeById)message).DefencerId) ?? _target;
                 }
                 reply.Add(new GcChallengeTargetInfo(_nextBattleId++, target.PlayerId, target.NickName, target.Level, 0,
-                    10, 5, 5, 10, target.Buildings.ToArray(), target.Sundries.ToArray(), target.Adornings.ToArray(),
-                    new RecordTrapInfoMacro[0], 180, 10, 2, 0, player.ChallengeCount, Now(), 0, string.Empty, 0));
+                    FameAtkWin, FameDefWin, FameAtkLose, FameDefLost, target.Buildings.ToArray(), target.Sundries.ToArray(), target.Adornings.ToArray(),
+                    new RecordTrapInfoMacro[0], 180, WinBattleSoul, LoseBattleSoul, 0, player.ChallengeCount, Now(), 0, string.Empty, 0));
             }
             break;
         case MessageType.CG_REPORT_CHALLENGE:
@@ -957,8 +988,20 @@ public class GameService
                     _challengeLogs[msg.DefenderUid] = logs;
                 }
                 PlayerVillage defender = FindPlayer(msg.DefenderUid);
+                if (msg.Report != null)
+                {
+                    // 荣誉和战魂：赢了拿发出去的数，输了按破坏的百分比折算，和客户端的战报一样（BattleLogManager）
+                    int percent = Convert.ToInt32(msg.Report.DamagePercentage * 100);
+                    bool win = msg.Report.BVictory;
+                    AddFame(player, win ? FameAtkWin : BattleLogManager.AdjustAttackerFaildFame(FameAtkLose, percent));
+                    player.BattleSoul += win ? WinBattleSoul : BattleLogManager.AdjustFaildSoul(LoseBattleSoul, percent);
+                    if (defender != null)
+                    {
+                        AddFame(defender, win ? FameDefLost : BattleLogManager.AdjustDefenderWinFame(FameDefWin, percent));
+                    }
+                }
                 logs.Add(new ChallengeReportLogMacro(msg.BattleId, player.PlayerId, player.NickName, player.Level, 0, Now(), msg.Report,
-                    false, msg.OpData != null, null, 10, 5, 5, 10, 0, (short)(defender == null ? 0 : defender.Fame)));
+                    false, msg.OpData != null, null, FameAtkWin, FameDefWin, FameAtkLose, FameDefLost, 0, (short)(defender == null ? 0 : defender.Fame)));
                 if (player.ChallengeCount > 0)
                 {
                     player.ChallengeCount--;
@@ -1137,6 +1180,15 @@ public class GameService
     /// <summary>
     /// The player a search finds: another player than the searcher, else the neighbour.
     /// </summary>
+    /// <summary>
+    /// Fame, where the HUD and the rank boards read it; it does not go below 0.
+    /// </summary>
+    private static void AddFame(PlayerVillage player, int fame)
+    {
+        player.Fame = Math.Max(0, player.Fame + fame);
+        player.RoleRecord.PlayerFame = player.Fame;
+    }
+
     private PlayerVillage Opponent(PlayerVillage player)
     {
         List<PlayerVillage> others = new List<PlayerVillage>(_playerById.Values);

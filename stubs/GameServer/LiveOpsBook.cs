@@ -91,8 +91,9 @@ public class LiveOpsBook
         Record record = Of(player);
         long now = GameService.Now();
         long today = now / DayMs;
-        // 昨天登录过就接着数，否则从第一天算
-        if (record.LastLoginDay != today)
+        // 昨天登录过就接着数，否则从第一天算；当天第一次登录，奖励没领，弹出来
+        bool firstToday = record.LastLoginDay != today;
+        if (firstToday)
         {
             record.LoginDay = record.LastLoginDay == today - 1 ? record.LoginDay + 1 : 1;
             record.LoginClaimed = false;
@@ -106,7 +107,7 @@ public class LiveOpsBook
         // 没有商店确认过购买：没有VIP
         reply.Add(new GcVipInfo(0, 0, 0, 0, 0));
         reply.Add(new GcTitleInfo(record.CurrentTitle, record.Titles.ToArray()));
-        reply.Add(new GcContinuousLogin(bonusMap, record.LoginDay, record.LoginClaimed, false));
+        reply.Add(new GcContinuousLogin(bonusMap, record.LoginDay, record.LoginClaimed, firstToday && !record.LoginClaimed));
         reply.Add(new GcAllNoticeList(Array.ConvertAll(_notices, n => new NoticeMacro(n.Id, n.OrderWeight, n.ShortTitle, n.LongTitle,
             n.Content, record.ReadNotices.Contains(n.Id)))));
         reply.Add(new GcAllActivityNoticeList(Array.ConvertAll(_activityNotices, n => new ActivityNoticeMacro(n.Id, n.OrderWeight,
@@ -119,7 +120,7 @@ public class LiveOpsBook
         reply.Add(new GcChallengeRankInfo(SeasonEnd(now)));
         if (record.SpecialClaimedDay != today)
         {
-            reply.Add(new GcUpdateSpecialActivity1((today + 1) * DayMs / 1000, false, true,
+            reply.Add(new GcUpdateSpecialActivity1((today + 1) * DayMs / 1000, firstToday, true,
                 "Daily gift: " + SpecialActivityCrystals + " crystals, once a day."));
         }
         List<TimeBuffMacro> buffs = new List<TimeBuffMacro>();
@@ -237,10 +238,13 @@ public class LiveOpsBook
             break;
         case MessageType.CG_UPDATE_ACTIVITY_QUEST:
             {
+                // 客户端发来的时间是0：只拿它的进度，编号、时间和能不能领用自己的（完成了就能领）
                 ActivityQuestMacro quest = ((CgUpdateActivityQuest)message).Quest;
-                if (quest != null && ActivityQuests(record, now).ContainsKey(quest.InstId))
+                ActivityQuestMacro kept;
+                if (quest != null && ActivityQuests(record, now).TryGetValue(quest.InstId, out kept))
                 {
-                    record.ActivityQuests[quest.InstId] = quest;
+                    kept.Data = quest.Data;
+                    kept.CanClaim = kept.CanClaim || quest.CanClaim;
                 }
             }
             break;

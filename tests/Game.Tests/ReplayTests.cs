@@ -171,6 +171,10 @@ public class ReplayTests
             Assert.Equal("120", row.gold.text);
             Assert.Contains("Neighbour", row.attackerName.text);
             Assert.True(row.btnReplay.gameObject.activeSelf);
+            // Handed out once, the defence is read: the next listing counts it no more.
+            Assert.False(BattleLogManager.Instance.GetBattleReportLogs()[0].bRead);
+            BattleLogManager.Instance.RequestBattleLogs();
+            TestGame.RunFramesUntil(() => BattleLogManager.Instance.GetBattleReportLogs()[0].bRead);
 
             UICamera.Click(row.gameObject);
             TestGame.RunFramesUntil(() => view.panelBattleLogList.ButtonEye.gameObject.activeSelf);
@@ -225,8 +229,14 @@ public class ReplayTests
             scene.AttackView.OnSurrenderConfirm(0);
             TestGame.RunFramesUntil(() => player.ChallengeCount == challenges - 1);
             // The arena's own report opens over the battle.
-            ViewBase report = UIManager.Instance.GetViewByType(typeof(ViewBattleEndReportChallenge));
+            ViewBattleEndReportChallenge report = (ViewBattleEndReportChallenge)UIManager.Instance.GetViewByType(typeof(ViewBattleEndReportChallenge));
             TestGame.RunFramesUntil(() => report.gameObject.activeInHierarchy);
+            // Lost at 0%: the report shows the loss's fame, negative; the defender keeps the won
+            // defence's fame, where the HUD and the rank board read it.
+            Assert.Equal(Localization.instance.Get("CHALLENGE_RESULT_LOSE"), report.title.text);
+            TestGame.RunFramesUntil(() => report.fame.text == "-5");
+            Assert.Equal(BattleLogManager.AdjustDefenderWinFame(BattleLogManager.Instance.Fame_def_win, 0), target.Fame);
+            Assert.Equal(target.Fame, target.RoleRecord.PlayerFame);
         }
         finally
         {

@@ -495,7 +495,7 @@ static class Program
         m.ChallengeBaseConfigPropertyData.ChallengeBaseConfigPropertyList.Add(Row<ChallengeBaseConfigProperty>(
             "ID", 1, "MaxCount", 5, "RecoverMinute", 60, "CrystalCost", 10, "AttackTime", 180));
         m.ChallengeFameSettingData.ChallengeFameSettingList.Add(Row<ChallengeFameSetting>(
-            "ID", (int)FameType.attack, "DestoryTarget", 0.5f, "FameChangeMin", 1, "DestoryUpperLimit", 1f));
+            "ID", (int)FameType.attack, "DestoryTarget", 1f, "FameChangeMin", 1, "DestoryUpperLimit", 1f));
         m.ChallengeSectionRulePropertyData.ChallengeSectionRulePropertyList.Add(Row<ChallengeSectionRuleProperty>(
             "OrderId", (int)ChallengeSectionType.Bronze_1, "SectionType", ChallengeSectionType.Bronze_1, "LimitFameFloor", 0,
             "LimitFameCeiling", 999, "BonusSoulLose", 1, "BonusSoulWin", 5));
