@@ -1178,17 +1178,17 @@ public class GameService
     }
 
     /// <summary>
-    /// The player a search finds: another player than the searcher, else the neighbour.
-    /// </summary>
-    /// <summary>
-    /// Fame, where the HUD and the rank boards read it; it does not go below 0.
+    /// Fame, where the HUD and the rank boards read it.
     /// </summary>
     private static void AddFame(PlayerVillage player, int fame)
     {
-        player.Fame = Math.Max(0, player.Fame + fame);
+        player.Fame += fame;
         player.RoleRecord.PlayerFame = player.Fame;
     }
 
+    /// <summary>
+    /// The player a search finds: another player than the searcher, else the neighbour.
+    /// </summary>
     private PlayerVillage Opponent(PlayerVillage player)
     {
         List<PlayerVillage> others = new List<PlayerVillage>(_playerById.Values);

@@ -41,6 +41,60 @@ public class LiveOpsTests
         }
     }
 
+    /// <summary>
+    /// Job 33's time-limited quest: the gold collected from the mine is its progress, which the
+    /// server keeps with the quest's own times (the client sends them as 0) for the next start;
+    /// done, it is claimed from the time tab and its gold arrives.
+    /// </summary>
+    [Fact]
+    public void ATimeLimitedQuestsProgressIsKeptAndItIsClaimedInTheTimeTabWhenDone()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            BuildingGoldMine mine = TestGame.First<BuildingGoldMine>();
+            long overTime = QuestManager.Instance.GetActivityQuest(1).GetEndTimeSec();
+            // Ten minutes of the mine collected.
+            TestGame.Pass(600);
+            TestGame.RunFramesUntil(() => mine.Gold >= 30);
+            mine.OnCollect(0);
+            int collected = QuestManager.Instance.GetActivityQuest(1).QuestCompleteStep;
+            Assert.InRange(collected, 30, 99);
+            // saved as the village saves it, with the quests' progress
+            Level.Instance.LevelSave2Server();
+            NetMessageCenter.Instance.Flush();
+            int session = ((GcLoginResult)TestGame.Relogin(server)[0]).SessionId;
+            // The login elsewhere sends the game back through its own login: the progress is back.
+            NetMessageCenter.Instance.SendMessageImmediately(new CgRequestAllInfo(MapDataCollection.PlayerId));
+            TestGame.RunFramesUntil(() => MapDataCollection.SessionId > session);
+            TestGame.RunFramesUntil(() => Level.Instance != null && Level.Instance.IsInited() && TestGame.First<BuildingGoldMine>() != mine);
+            Assert.Equal(overTime, QuestManager.Instance.GetActivityQuest(1).GetEndTimeSec());
+            Assert.Equal(collected, QuestManager.Instance.GetActivityQuest(1).QuestCompleteStep);
+
+            // The rest of the hundred collected (the login set the clock back): the time tab's row claims it.
+            mine = TestGame.First<BuildingGoldMine>();
+            TestGame.Pass(2400);
+            TestGame.RunFramesUntil(() => mine.Gold >= 100 - collected);
+            mine.OnCollect(0);
+            ActivityQuest quest = QuestManager.Instance.GetActivityQuest(1);
+            TestGame.RunFramesUntil(() => quest.missionComplete);
+            int gold = Level.Instance.PlayerRole.ResourceManager.Gold;
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnQuest"));
+            ViewQuest view = (ViewQuest)UIManager.Instance.GetViewByType(typeof(ViewQuest));
+            TestGame.RunFramesUntil(() => view.gameObject.activeSelf);
+            Assert.True(UICamera.Click(view.TabTimeQuest.gameObject));
+            GameObject claim = null;
+            TestGame.RunFramesUntil(() => (claim = GameObject.Find("UIRoot/Camera/ViewQuest/_timeQuestListTable/PanelQuestItem(Clone)/grid/ItemQuestItem(Clone)/BtnClam")) != null);
+            UICamera.Click(claim);
+            TestGame.RunFramesUntil(() => QuestManager.Instance.GetActivityQuest(1) == null);
+            Assert.Equal(gold + 100, Level.Instance.PlayerRole.ResourceManager.Gold);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
     [Fact]
     public void AQuestWhoseGoldWouldNotFitIsNotClaimedAndThePopupSaysWhy()
     {

@@ -130,6 +130,9 @@ public class PartsStartedTests
             Frames(200);
             ClickPath("UIRoot/Camera/ViewBattleEndReport/btnContinue");
             TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_001" && Level.Instance != null && Level.Instance.IsInited());
+            // The day's first login: the login reward's notice view pops up over the village by itself.
+            ViewNotice notice = (ViewNotice)UIManager.Instance.GetViewByType(typeof(ViewNotice));
+            TestGame.RunFramesUntil(() => notice.gameObject.activeSelf);
             float gold = TestGame.Player.ResourceManager.Gold;
             // The last step points at the shop; its reward ends the tutorial.
             ClickPath("UIRoot/Camera/ViewInterface/btnStore");

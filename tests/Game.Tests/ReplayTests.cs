@@ -192,6 +192,45 @@ public class ReplayTests
         }
     }
     /// <summary>
+    /// Job 22's revenge: the revenge button of the neighbour's defence attacks the neighbour; once
+    /// its report is in, the defence, listed again as at the next start, offers revenge no more.
+    /// </summary>
+    [Fact]
+    public void ARevengeTakenIsNotOfferedAgain()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            long neighbourId;
+            NeighbourAttacks(server, WriteReplay(0f, 6f), 100, out neighbourId);
+            BattleLogManager.Instance.RequestBattleLogs();
+            TestGame.RunFramesUntil(() => BattleLogManager.Instance.GetBattleReportLogs().Count == 1);
+            ViewBattleLog view = (ViewBattleLog)UIManager.Instance.GetViewByType(typeof(ViewBattleLog));
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnBattleLog"));
+            TestGame.RunFramesUntil(() => view.panelBattleLogList.GetItemButtons.Count == 1);
+            ItemMsgBattleLogInfo row = (ItemMsgBattleLogInfo)view.panelBattleLogList.GetItemButtons[0];
+            Assert.True(row.btnRevenge.gameObject.activeSelf);
+
+            UICamera.Click(row.btnRevenge.gameObject);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_002" && Level.Instance != null && Level.Instance.IsInited());
+            Assert.Equal(neighbourId, BattleLogManager.Instance.DefenderUid);
+            SceneAttack scene = (SceneAttack)Level.Instance.gameScene;
+            scene.SetSelType(UnitManager.SelType.Troop, (int)AutoGenerate.Type.TroopName.Footman);
+            scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(2f, 0f, 2f));
+            TestGame.RunFramesUntil(() => scene.AttackView.IsBattleStart());
+            scene.AttackView.OnSurrenderConfirm(0);
+            TestGame.RunFramesUntil(() => UIManager.Instance.GetViewByType(typeof(ViewBattleEndReport)).gameObject.activeInHierarchy
+                && NetMessageCenter.Instance.IsAllMsgReceived());
+
+            BattleLogManager.Instance.RequestBattleLogs();
+            TestGame.RunFramesUntil(() => !BattleLogManager.Instance.GetBattleReportLogs()[0].bCanRevenge);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+    /// <summary>
     /// Job 23: the arena's challenge button finds a target on the server and the arena battle
     /// opens on the target's village; a footman dropped and the surrender send the challenge's
     /// report, which spends one of the player's challenges on the server.
@@ -237,6 +276,52 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => report.fame.text == "-5");
             Assert.Equal(BattleLogManager.AdjustDefenderWinFame(BattleLogManager.Instance.Fame_def_win, 0), target.Fame);
             Assert.Equal(target.Fame, target.RoleRecord.PlayerFame);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+    /// <summary>
+    /// Job 23: an arena challenge that destroys the whole village is a win (the table's destroy
+    /// target is all of it): the report says so, and the server keeps the won fame for the
+    /// attacker's next login and takes the lost defence's from the target.
+    /// </summary>
+    [Fact]
+    public void AnArenaWonAtAHundredPercentIsAWinWhoseFameIsKept()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            PlayerVillage player = server.Game.FindPlayer(MapDataCollection.PlayerId);
+            player.AddBuilding((byte)AutoGenerate.Type.BuildingType.Arena, 1, 32f, 20f);
+            BuildingBase arena = Level.Instance.gameScene.BuildABuilding(player.Buildings[player.Buildings.Count - 1]);
+            PanelBuildingFuncToolBar toolBar = ((ViewInterface)Level.Instance.interfaceView).buildingFuncToolBar;
+            arena.OnSelect();
+            ItemFuncToolBtn challenge = null;
+            TestGame.RunFramesUntil(() => (challenge = (ItemFuncToolBtn)toolBar.GetItemButtons.Find(b => b.gameObject.activeSelf
+                && ((ItemFuncToolBtn)b).funcName.text == Localization.instance.Get("CHALLENGE_START"))) != null);
+            UICamera.Click(challenge.btn.gameObject);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_challenge" && Level.Instance != null && Level.Instance.IsInited());
+            PlayerVillage target = server.Game.FindPlayer(BattleLogManager.Instance.DefenderUid);
+
+            // The camp's footmen and snipers dropped around the village knock all of it down.
+            SceneAttack scene = (SceneAttack)Level.Instance.gameScene;
+            Vector3[] around = { new Vector3(2f, 0f, 2f), new Vector3(62f, 0f, 2f), new Vector3(2f, 0f, 40f), new Vector3(62f, 0f, 40f), new Vector3(32f, 0f, 2f) };
+            for (int i = 0; i < 15; i++)
+            {
+                scene.SetSelType(UnitManager.SelType.Troop, (int)(i < 10 ? AutoGenerate.Type.TroopName.Footman : AutoGenerate.Type.TroopName.Sniper));
+                scene.sceneMap.screenDrag.touchEndCallBack(around[i % 5]);
+                PlayerLoop.RunFrame();
+            }
+            TestGame.RunFramesUntil(() => Level.Instance.DefendRole.BuildingTotalDamagePercent() >= 1f);
+            scene.AttackView.OnSurrenderConfirm(0);
+            ViewBattleEndReportChallenge report = (ViewBattleEndReportChallenge)UIManager.Instance.GetViewByType(typeof(ViewBattleEndReportChallenge));
+            TestGame.RunFramesUntil(() => report.gameObject.activeInHierarchy);
+            Assert.Equal(Localization.instance.Get("CHALLENGE_RESULT_WIN"), report.title.text);
+            TestGame.RunFramesUntil(() => player.Fame == BattleLogManager.Instance.Fame_atk_win);
+            Assert.Equal(BattleLogManager.Instance.Fame_def_lose, target.Fame);
+            Assert.Equal(player.Fame, ((GcAllInfo)TestGame.Relogin(server)[1]).RoleRecord.PlayerFame);
         }
         finally
         {
