@@ -88,13 +88,7 @@ public class PartsStartedTests
         try
         {
             int crystal = TestGame.Player.Crystal;
-            // A press in the top-left corner of the map opens the console.
-            Input.SetMousePosition(new Vector3(10, 630, 0));
-            Input.SetMouseButton(0, true);
-            Frames(2);
-            Input.SetMouseButton(0, false);
-            Frames(2);
-            GameObject input = GameObject.Find("UIRoot/Camera/DebugCheatUi/input");
+            GameObject input = OpenConsole();
 
             Assert.True(UICamera.Type(input, "gm rich\n"));
             // An earlier boot's role in this process hears the cheat as well.
@@ -122,12 +116,7 @@ public class PartsStartedTests
             TestGame.Player.InitDebugCheat();
             ItemBagManager bag = TestGame.Player.ItemBagManager;
             int potions = bag.GetItemCountById(1);
-            Input.SetMousePosition(new Vector3(10, 630, 0));
-            Input.SetMouseButton(0, true);
-            Frames(2);
-            Input.SetMouseButton(0, false);
-            Frames(2);
-            GameObject input = GameObject.Find("UIRoot/Camera/DebugCheatUi/input");
+            GameObject input = OpenConsole();
 
             Assert.True(UICamera.Type(input, "gm bagitem 1\n"));
             Assert.True(UICamera.Type(input, "gm TestSkip\n"));
@@ -217,6 +206,19 @@ public class PartsStartedTests
         Frames(10);
         Assert.True(UICamera.Click(GameObject.Find(path)));
         Frames(10);
+    }
+
+    /// <summary>
+    /// A press in the top-left corner of the map opens the console; its input line.
+    /// </summary>
+    private static GameObject OpenConsole()
+    {
+        Input.SetMousePosition(new Vector3(10, 630, 0));
+        Input.SetMouseButton(0, true);
+        Frames(2);
+        Input.SetMouseButton(0, false);
+        Frames(2);
+        return GameObject.Find("UIRoot/Camera/DebugCheatUi/input");
     }
 
     private static void Frames(int n)

@@ -191,6 +191,7 @@ public class ReplayTests
             TestGame.Stop(server);
         }
     }
+
     /// <summary>
     /// Job 22's revenge: the revenge button of the neighbour's defence attacks the neighbour; once
     /// its report is in, the defence, listed again as at the next start, offers revenge no more.
@@ -230,6 +231,26 @@ public class ReplayTests
             TestGame.Stop(server);
         }
     }
+
+    /// <summary>
+    /// The player's village gets an arena, on the server and on the screen; the arena tapped, its
+    /// tool bar's challenge button opens the arena battle on the target the server found.
+    /// </summary>
+    static PlayerVillage ChallengeFromTheArena(GameServer server)
+    {
+        PlayerVillage player = server.Game.FindPlayer(MapDataCollection.PlayerId);
+        player.AddBuilding((byte)AutoGenerate.Type.BuildingType.Arena, 1, 32f, 20f);
+        BuildingBase arena = Level.Instance.gameScene.BuildABuilding(player.Buildings[player.Buildings.Count - 1]);
+        PanelBuildingFuncToolBar toolBar = ((ViewInterface)Level.Instance.interfaceView).buildingFuncToolBar;
+        arena.OnSelect();
+        ItemFuncToolBtn challenge = null;
+        TestGame.RunFramesUntil(() => (challenge = (ItemFuncToolBtn)toolBar.GetItemButtons.Find(b => b.gameObject.activeSelf
+            && ((ItemFuncToolBtn)b).funcName.text == Localization.instance.Get("CHALLENGE_START"))) != null);
+        UICamera.Click(challenge.btn.gameObject);
+        TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_challenge" && Level.Instance != null && Level.Instance.IsInited());
+        return server.Game.FindPlayer(BattleLogManager.Instance.DefenderUid);
+    }
+
     /// <summary>
     /// Job 23: the arena's challenge button finds a target on the server and the arena battle
     /// opens on the target's village; a footman dropped and the surrender send the challenge's
@@ -241,29 +262,17 @@ public class ReplayTests
         GameServer server = TestGame.Boot();
         try
         {
-            // The player's village has an arena, on the server and on the screen.
             PlayerVillage player = server.Game.FindPlayer(MapDataCollection.PlayerId);
-            player.AddBuilding((byte)AutoGenerate.Type.BuildingType.Arena, 1, 32f, 20f);
-            BuildingBase arena = Level.Instance.gameScene.BuildABuilding(player.Buildings[player.Buildings.Count - 1]);
             int challenges = player.ChallengeCount;
-
-            // The arena tapped, its tool bar's challenge button.
-            PanelBuildingFuncToolBar toolBar = ((ViewInterface)Level.Instance.interfaceView).buildingFuncToolBar;
-            arena.OnSelect();
-            ItemFuncToolBtn challenge = null;
-            TestGame.RunFramesUntil(() => (challenge = (ItemFuncToolBtn)toolBar.GetItemButtons.Find(b => b.gameObject.activeSelf
-                && ((ItemFuncToolBtn)b).funcName.text == Localization.instance.Get("CHALLENGE_START"))) != null);
-            UICamera.Click(challenge.btn.gameObject);
-            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_challenge" && Level.Instance != null && Level.Instance.IsInited());
+            PlayerVillage target = ChallengeFromTheArena(server);
             Assert.Equal(LevelStageConfig.PvpMode.Challenge, LevelStageConfig.pvpMode);
-            PlayerVillage target = server.Game.FindPlayer(BattleLogManager.Instance.DefenderUid);
             Assert.NotEqual(MapDataCollection.PlayerId, target.PlayerId);
             Assert.Equal(target.Buildings.ConvertAll(b => b.Uid + ":" + b.BuildingType),
                 Level.Instance.DefendRole.BuildingList.ConvertAll(b => b.id + ":" + b.BuildingType));
 
             SceneAttack scene = (SceneAttack)Level.Instance.gameScene;
             scene.SetSelType(UnitManager.SelType.Troop, (int)AutoGenerate.Type.TroopName.Footman);
-            scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(40f, 0f, 40f));
+            scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(2f, 0f, 2f));
             TestGame.RunFramesUntil(() => scene.AttackView.IsBattleStart());
             scene.AttackView.OnSurrenderConfirm(0);
             TestGame.RunFramesUntil(() => player.ChallengeCount == challenges - 1);
@@ -282,6 +291,7 @@ public class ReplayTests
             TestGame.Stop(server);
         }
     }
+
     /// <summary>
     /// Job 23: an arena challenge that destroys the whole village is a win (the table's destroy
     /// target is all of it): the report says so, and the server keeps the won fame for the
@@ -294,16 +304,7 @@ public class ReplayTests
         try
         {
             PlayerVillage player = server.Game.FindPlayer(MapDataCollection.PlayerId);
-            player.AddBuilding((byte)AutoGenerate.Type.BuildingType.Arena, 1, 32f, 20f);
-            BuildingBase arena = Level.Instance.gameScene.BuildABuilding(player.Buildings[player.Buildings.Count - 1]);
-            PanelBuildingFuncToolBar toolBar = ((ViewInterface)Level.Instance.interfaceView).buildingFuncToolBar;
-            arena.OnSelect();
-            ItemFuncToolBtn challenge = null;
-            TestGame.RunFramesUntil(() => (challenge = (ItemFuncToolBtn)toolBar.GetItemButtons.Find(b => b.gameObject.activeSelf
-                && ((ItemFuncToolBtn)b).funcName.text == Localization.instance.Get("CHALLENGE_START"))) != null);
-            UICamera.Click(challenge.btn.gameObject);
-            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_challenge" && Level.Instance != null && Level.Instance.IsInited());
-            PlayerVillage target = server.Game.FindPlayer(BattleLogManager.Instance.DefenderUid);
+            PlayerVillage target = ChallengeFromTheArena(server);
 
             // The camp's footmen and snipers dropped around the village knock all of it down.
             SceneAttack scene = (SceneAttack)Level.Instance.gameScene;
@@ -328,6 +329,7 @@ public class ReplayTests
             TestGame.Stop(server);
         }
     }
+
     /// <summary>
     /// Jobs 26 and 25 for the arena: the neighbour's challenge on the player's village is listed
     /// in the battle log's challenge tab, and the row's replay button plays it in the replay scene.
