@@ -207,6 +207,11 @@ public class GameService
                     Pay(player, define.CostType, define.BuildingCost);
                 }
                 player.Buildings.Add(record);
+                // 金矿和魔法井从建好的时候开始产出，和客户端的FinishUpgrade一样（建造的时间是秒）
+                if (record.BuildingType == 4 || record.BuildingType == 5)
+                {
+                    player.ResourceProducing.Add(new RecordResourceProducingMacro(record.Uid, record.UpgradeEndTime * 1000L, 0f, 0f));
+                }
             }
             break;
         case MessageType.CG_CREATE_TRAP_BUILDING:

@@ -93,6 +93,13 @@ public class VillageTests
             Assert.Equal(0, record.Level);
             Assert.Equal(mine.Position.x, record.Position_x);
             Assert.Equal(mine.Position.z, record.Position_z);
+            // The next login gives the mine its production from the build's end (in seconds), where
+            // the client's FinishUpgrade starts it; without a record it would come back full.
+            GcAllInfo login = (GcAllInfo)TestGame.Relogin(server).Find(m => m is GcAllInfo);
+            RecordResourceProducingMacro produced = Array.Find(login.ResourceProducingRecords, r => r.Uid == mine.id);
+            Assert.NotNull(produced);
+            Assert.Equal(record.UpgradeEndTime * 1000L, produced.LastCheckedTime);
+            Assert.Equal(0, produced.Gold);
         }
         finally
         {
