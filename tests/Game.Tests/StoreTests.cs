@@ -22,26 +22,33 @@ public class StoreTests
     }
 
     /// <summary>
-    /// A gem pack bought from the crystal shop, with the store ready but not paying (it answers the
-    /// buy as cancelled): no receipt goes to the server and no gems are credited anywhere.
+    /// A gem pack and a VIP pack bought from the crystal shop, with the store ready (as it answers
+    /// the start) but not paying (it answers the buy as cancelled): the loading animation the buy
+    /// starts is stopped, no receipt goes to the server and no gems are credited anywhere.
     /// </summary>
     [Fact]
     public void GemPackTheStoreDoesNotPayForCreditsNoGems()
     {
         GameServer server = TestGame.Boot();
-        StoreKit.IsIAPReady = true;
         try
         {
             using (StoreCheck check = new StoreCheck(null))
             {
                 int crystal = Level.Instance.PlayerRole.Crystal;
-                ItemTreasureButton pack = TreasureRow(OpenStore().treasureStore, "Gem");
+                PanelTreasureStore store = OpenStore().treasureStore;
+                Assert.True(Store.Instance.IsStoreReady());
 
-                Click(pack.btnSelect.gameObject);
-                Assert.True(Store.IsWaitingBuyResultFromApple);
-                TestGame.RunFramesUntil(() => !Store.IsWaitingBuyResultFromApple);
-                RunFrames(20);
+                foreach (string icon in new[] { "Gem", "Vip" })
+                {
+                    System.Threading.Thread.Sleep(250);
+                    Click(TreasureRow(store, icon).btnSelect.gameObject);
+                    Assert.True(Store.IsWaitingBuyResultFromApple);
+                    Assert.True(LoadManager.Instance.LoadingAnim.activeSelf);
+                    TestGame.RunFramesUntil(() => !Store.IsWaitingBuyResultFromApple);
+                    RunFrames(20);
 
+                    Assert.False(LoadManager.Instance.LoadingAnim.activeSelf);
+                }
                 Assert.Empty(check.Sent.FindAll(m => m is CgCheckIap));
                 Assert.Equal(crystal, Level.Instance.PlayerRole.Crystal);
                 Assert.Equal(crystal, server.Game.FindPlayer(MapDataCollection.PlayerId).RoleRecord.Crystal);
@@ -49,7 +56,6 @@ public class StoreTests
         }
         finally
         {
-            StoreKit.IsIAPReady = false;
             TestGame.Stop(server);
         }
     }
@@ -64,7 +70,6 @@ public class StoreTests
     public void PaidGemPackIsCheckedByTheServerAndCreditsGemsOnlyOnItsSuccess()
     {
         GameServer server = TestGame.Boot();
-        StoreKit.IsIAPReady = true;
         try
         {
             PlayerVillage village = server.Game.FindPlayer(MapDataCollection.PlayerId);
@@ -109,7 +114,6 @@ public class StoreTests
         }
         finally
         {
-            StoreKit.IsIAPReady = false;
             TestGame.Stop(server);
         }
     }

@@ -5,11 +5,11 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Stands in for the native iOS StoreKit plugin. This machine has no App Store: the store start
-/// is answered "not ready", a buy is answered as cancelled, and there are no prices. The plugin
-/// keeps each paid receipt until the game removes it after the server's check. Answers reach the
-/// store object by message on a later frame, as the plugin's UnitySendMessage does. Only a test's
-/// own call to PayNextBuy makes the next buy answer paid.
+/// Stands in for the native iOS StoreKit plugin. The store start is answered "YES" (ready), as an
+/// App Store answers it, but there are no prices and nobody pays: a buy is answered as cancelled.
+/// The plugin keeps each paid receipt until the game removes it after the server's check. Answers
+/// reach the store object by message on a later frame, as the plugin's UnitySendMessage does. Only
+/// a test's own call to PayNextBuy makes the next buy answer paid.
 /// </summary>
 public class StoreKit
 {
@@ -23,7 +23,7 @@ public class StoreKit
     public static void InitWithObjectNameAndItems(GameObject storeObject, string items)
     {
         _storeObject = storeObject;
-        SendToStore("IAPReady_CallBack", "NO");
+        SendToStore("IAPReady_CallBack", "YES");
     }
 
     public static void Buy(string productId)
