@@ -707,7 +707,8 @@ public class InventoryManager
     public enum CreateEquipmentByNameReason
     {
         Tutorial = 0,
-        PVE
+        PVE,
+        Gamble
     }
 
     public void SendAddEquipmentByNameToServer(int equipmentNameId, CreateEquipmentByNameReason reason,

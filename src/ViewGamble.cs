@@ -138,8 +138,9 @@ internal class ViewGamble : ViewBase {
         // still finds a pending equipment in _equipmentInfo.
         _equipmentInfo = EquipmentDropRule2nd.Instance.getNextDrop(playerLevel,
             Level.Instance.PlayerRole.InvetoryManager.TotalAdditionLuck, null);
-        // The server makes the rolled equipment pending (as a battle's drop) and answers with its id.
-        Level.Instance.PlayerRole.InvetoryManager.SendAddEquipmentByNameToServer(_equipmentInfo.EquipName, InventoryManager.CreateEquipmentByNameReason.PVE);
+        // The server makes the rolled equipment pending (as a battle's drop), takes the gamble's gold
+        // and answers with its id.
+        Level.Instance.PlayerRole.InvetoryManager.SendAddEquipmentByNameToServer(_equipmentInfo.EquipName, InventoryManager.CreateEquipmentByNameReason.Gamble);
 
         // Bag, close and gamble buttons stay locked until the tween's onFinished calls
         // ShowEquipDetailInfo and unlocks them.

@@ -636,8 +636,13 @@ public class GameService
             break;
         case MessageType.CG_CREATE_EQUIP_BY_NAME:
             {
-                // 战斗（引导或关卡）得到的装备和赌到的装备，先放在战斗得到的待处理里
-                UntreatedEquipMacro created = AddUntreatedEquip(player, ((CgCreateEquipByName)message).EquipName);
+                // 战斗（引导或关卡）得到的装备和赌到的装备，先放在战斗得到的待处理里；赌的收赌博的金币
+                CgCreateEquipByName msg = (CgCreateEquipByName)message;
+                if (msg.CreateType == (byte)InventoryManager.CreateEquipmentByNameReason.Gamble)
+                {
+                    Pay(player, CostType.Gold, ViewGamble.GambleCost);
+                }
+                UntreatedEquipMacro created = AddUntreatedEquip(player, msg.EquipName);
                 reply.Add(new GcUpdateUntreatedEquipmentByType((byte)created.EquipGetType, new[] { created }));
             }
             break;

@@ -126,7 +126,7 @@ public class PlayerVillage
     /// <summary>
     /// A level 1 hero with the life of its table's first level.
     /// </summary>
-    //表里这件装备不为0的属性（客户端的EquipmentInfo只从记录的属性里读数值），顺序同EquipAttribute
+    //表里这件装备不为0的属性（客户端的EquipmentInfo只从记录的属性里读数值），顺序同EquipAttribute，运气取表里的最小值
     public static EquipmentPropertyMacro[] EquipProperties(int equipName)
     {
         EquipProperty row = GameService.Tables().EquipPropertyData.GetPropertyByKeyName((EquipName)equipName);
@@ -138,6 +138,10 @@ public class PlayerVillage
             {
                 properties.Add(new EquipmentPropertyMacro((int)EquipAttribute.HeroLife + i, values[i]));
             }
+        }
+        if (row.AddLuck.Length > 0)
+        {
+            properties.Add(new EquipmentPropertyMacro((int)EquipAttribute.AddLuck, row.AddLuck[0]));
         }
         return properties.ToArray();
     }

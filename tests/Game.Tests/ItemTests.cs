@@ -327,12 +327,18 @@ public class ItemTests
     public void AGambleTakenPutsTheRolledPieceInTheStoreHereAndOnTheServer()
     {
         GameServer server = TestGame.Boot();
+        // The sword weighs nothing: the roll is the Lucky Charm.
+        AutoGenerate.Data.EquipProperty sword = CharacterDefineData.Instance.Manager.EquipPropertyData.GetPropertyByKeyName(AutoGenerate.Type.EquipName.IronSword);
+        sword.Weight = 0;
         try
         {
-            // The seeded storages hold the gamble's price; the gold in them.
+            // The seeded storages hold the gamble's price; the gold in them, here and on the server.
             Role role = Level.Instance.PlayerRole;
             role.ResourceManager.AddGold(ViewGamble.GambleCost);
+            RecordBuildingInfoMacro storage = Record(server).Buildings.Find(b => b.BuildingType == (byte)AutoGenerate.Type.BuildingType.GoldStorage);
+            Record(server).ResourceProducing.Find(r => r.Uid == storage.Uid).Gold += ViewGamble.GambleCost;
             int gold = role.ResourceManager.Gold;
+            Assert.Equal(gold, TestGame.ServerResource(server, true));
             int count = role.InvetoryManager.EquipmentCount;
 
             // The Lucky House's tool bar opens the view; its gamble button rolls.
@@ -348,13 +354,19 @@ public class ItemTests
             TestGame.RunFramesUntil(() => role.InvetoryManager.EquipmentCount == count + 1 && ViewGamble._equipmentInfo == null);
             Assert.Contains(Record(server).RoleRecord.EquipmentInfoList, e => e.EquipId == rolled.EquipId && e.EquipName == rolled.EquipName);
             Assert.Empty(Record(server).UntreatedEquips);
-            // The piece carries its table row's properties, as the server made it.
+            // The server took the gamble's gold too, so a restart doesn't give it back.
+            Assert.Equal(gold - ViewGamble.GambleCost, TestGame.ServerResource(server, true));
+            // The charm carries its table row's luck, as the server made it, and the HUD's luck is its.
             EquipmentInfo stored = role.InvetoryManager.GetEquipmentInfoList().Find(e => e.EquipId == rolled.EquipId);
-            Assert.Equal(CharacterDefineData.Instance.Manager.EquipPropertyData.GetPropertyByKeyName((AutoGenerate.Type.EquipName)rolled.EquipName).HeroDps, stored.HeroDps);
-            Assert.True(stored.HeroDps > 0f);
+            int luck = CharacterDefineData.Instance.Manager.EquipPropertyData.GetPropertyByKeyName(AutoGenerate.Type.EquipName.LuckyCharm).AddLuck[0];
+            Assert.True(luck > 0);
+            Assert.Equal(luck, stored.AddLuck);
+            ViewInterface hud = (ViewInterface)UIManager.Instance.GetViewByType(typeof(ViewInterface));
+            TestGame.RunFramesUntil(() => hud.playerLuck.text == luck.ToString());
         }
         finally
         {
+            sword.Weight = 1;
             TestGame.Stop(server);
         }
     }

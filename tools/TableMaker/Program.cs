@@ -482,11 +482,13 @@ static class Program
         m.ItemBagExpandData.ItemBagExpandList.Add(Row<ItemBagExpand>("Slots", 20, "Price", 0));
         m.ItemBagExpandData.ItemBagExpandList.Add(Row<ItemBagExpand>("Slots", 25, "Price", 100));
         m.TokenExpandInventoryCapacityData.TokenExpandInventoryCapacityList.Add(Row<TokenExpandInventoryCapacity>("ID", 21, "ExpandTokenCost", 10));
+        // The Lucky Charm gives luck (InventoryManager.AddationLuck), the other pieces DPS.
         foreach (EquipName equip in Enum.GetValues(typeof(EquipName)))
         {
+            bool charm = equip == EquipName.LuckyCharm;
             m.EquipPropertyData.EquipPropertyList.Add(Row<EquipProperty>(
-                "EquipName", equip, "IconName", equip.ToString(), "EquipType", equip == EquipName.LuckyCharm ? EquipType.AddLuckType : EquipType.AddDpsType,
-                "HeroDps", 10f, "Weight", 1, "RequiredLevel", 1, "LevelMin", 1, "LevelMax", 2, "Quality", 1,
+                "EquipName", equip, "IconName", equip.ToString(), "EquipType", charm ? EquipType.AddLuckType : EquipType.AddDpsType,
+                "HeroDps", charm ? 0f : 10f, "AddLuck", charm ? new[] { 5 } : null, "Weight", 1, "RequiredLevel", 1, "LevelMin", 1, "LevelMax", 2, "Quality", 1,
                 "SkillPlusList", new EquipSkillPlus[0]));
         }
     }
