@@ -162,6 +162,7 @@ public class ClanBook
                 {
                     if (string.IsNullOrEmpty(name) || each.Info.ClanName.Contains(name))
                     {
+                        Count(each);
                         list.Add(each.Info);
                     }
                 }
@@ -187,6 +188,7 @@ public class ClanBook
             {
                 // 按成员功勋总和排
                 List<Clan> ranked = new List<Clan>(_clans.Values);
+                ranked.ForEach(Count);
                 ranked.Sort((a, b) => a.Info.TotalFame != b.Info.TotalFame ? b.Info.TotalFame.CompareTo(a.Info.TotalFame) : a.Info.ClanId.CompareTo(b.Info.ClanId));
                 int page = LiveOpsBook.Page(((CgGetAllianceRankings)message).PageNum, clan == null ? -1 : ranked.IndexOf(clan), ranked.Count);
                 List<AllianceRankingsMacro> rankings = new List<AllianceRankingsMacro>();

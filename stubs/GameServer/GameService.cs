@@ -1105,6 +1105,8 @@ public class GameService
                     bool win = msg.Report.BVictory;
                     AddFame(player, win ? FameAtkWin : BattleLogManager.AdjustAttackerFaildFame(FameAtkLose, percent));
                     player.BattleSoul += win ? WinBattleSoul : BattleLogManager.AdjustFaildSoul(LoseBattleSoul, percent);
+                    player.ChallengeBattles++;
+                    player.ChallengeWins += win ? 1 : 0;
                     if (defender != null)
                     {
                         AddFame(defender, win ? FameDefLost : BattleLogManager.AdjustDefenderWinFame(FameDefWin, percent));

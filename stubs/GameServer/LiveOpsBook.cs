@@ -277,7 +277,8 @@ public class LiveOpsBook
                 {
                     PlayerVillage other = ranked[i];
                     PlayerRankingsMacro ranking = new PlayerRankingsMacro(other.PlayerId, i + 1, i + 1, other.NickName, other.Level,
-                        other.Fame, _clans.ClanNameOf(other.PlayerId), 0, 0f, Of(other).CurrentTitle, 0);
+                        other.Fame, _clans.ClanNameOf(other.PlayerId), 0, other.ChallengeBattles == 0 ? 0f : (float)other.ChallengeWins / other.ChallengeBattles,
+                        Of(other).CurrentTitle, 0);
                     if ((i / PageSize) + 1 == page)
                     {
                         rankings.Add(ranking);

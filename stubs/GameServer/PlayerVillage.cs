@@ -36,6 +36,9 @@ public class PlayerVillage
     public int ItemBagSlotCount = 20;
     public int ChallengeCount = 5;
     public int BattleSoul;
+    //竞技场打过的和赢了的场数，排行榜的胜率
+    public int ChallengeBattles;
+    public int ChallengeWins;
     //背包里的物品和还没处理的物品（战利品、买来的符文）
     public List<ItemMacro> Items = new List<ItemMacro>();
     public List<UntreatedItemListMacro> UntreatedItems = new List<UntreatedItemListMacro>();

@@ -41,7 +41,8 @@ public class ClanTests
 
     /// <summary>
     /// A second player joins the clan: the manager's client hears of it with its next request, with
-    /// the join's event, and the mate's chat line; the rankings name the clan.
+    /// the join's event, and the mate's chat line; the rankings name the clan, and after a rival's
+    /// arena win they order the clans by their members' fame and show his win rate.
     /// </summary>
     [Fact]
     public void AMateWhoJoinsAndChatsIsHeardByTheManager()
@@ -73,6 +74,23 @@ public class ClanTests
             Assert.Equal(1, RankManager.Instance.GetRankPageByType(RankManager.RankType.RankTypePlayer).MaxPage);
             Assert.Equal(2, RankManager.Instance.ClanRankings[0].PlayerCount);
             Assert.Equal(1, RankManager.Instance.MyClanRank.Ranking);
+
+            // A rival's clan, then his arena win on the player: the rank board's clan tab puts the
+            // rival's clan first by its members' fame, and his row shows his win rate.
+            GcLoginResult rival = (GcLoginResult)server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, "R", "Rival", string.Empty, 0) })[0];
+            Send(server, rival, new CgCreateClan(rival.PlayerId, new ClanInfoMacro(0, "Riders", 1, 0, 0, 0, 0, 0, 0, string.Empty)));
+            GcChallengeTargetInfo target = (GcChallengeTargetInfo)Send(server, rival, new CgGmChallengeById(rival.PlayerId, MapDataCollection.PlayerId))[0];
+            Send(server, rival, new CgReportChallenge(rival.PlayerId, MapDataCollection.PlayerId, target.BattleId,
+                new ChallengeReportMacro(true, 1f, null, null, false, 0, 0), null, 180));
+            ViewRank rank = (ViewRank)UIManager.Instance.GetViewByType(typeof(ViewRank));
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnRank"));
+            ItemRankPlayer row = null;
+            TestGame.RunFramesUntil(() => (row = (ItemRankPlayer)rank.PanelRankPlayer.GetItemButtons.Find(r => ((ItemRankPlayer)r).PlayerName.text == "Rival")) != null);
+            Assert.EndsWith(":100.0%", row.LabelWinRato.text);
+            UICamera.Click(rank.TabRankClan.gameObject);
+            TestGame.RunFramesUntil(() => rank.PanelRankClan.GetItemButtons.FindAll(r => r.gameObject.activeSelf).Count == 2);
+            Assert.Equal("Riders", ((ItemRankClan)rank.PanelRankClan.GetItemButtons[0]).ClanName.text);
+            Assert.Equal(2, RankManager.Instance.MyClanRank.Ranking);
         }
         finally
         {
