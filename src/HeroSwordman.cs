@@ -102,6 +102,7 @@ internal class HeroSwordman : HeroBase
                 controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim2);
                 SkillCommand command = new SkillCommand(this, skillDestBuilding);
                 command.DoExec();
+                command.ForceAttack();
                 return command;
             }
         }

@@ -205,7 +205,7 @@ public class BattleTests
     /// </summary>
     /// <summary>
     /// The swordman's skill button selects his energy wave, which the next tap aims and casts; his
-    /// command is cast on the defence building tapped.
+    /// command is cast on the defence building tapped, and the footmen go for it.
     /// </summary>
     [Fact]
     public void SwordmansEnergyWaveIsSelectedThenCastWhereTheTapAimsIt()
@@ -226,12 +226,19 @@ public class BattleTests
             scene.sceneMap.screenDrag.touchEndCallBack(Level.Instance.DefendRole.BuildingList.First().Position);
             TestGame.RunFramesUntil(() => wave.skillAvailableCount == count - 1);
 
-            // His command is aimed at a defence building of the stage, the tower.
+            // His command is aimed at a defence building of the stage, the tower; the footmen dropped
+            // nearer the mana source, which they went for, go for the tower before it falls.
+            Soldier[] footmen = { Drop(scene, TroopName.Footman, new Vector3(18, 0, -14)), Drop(scene, TroopName.Footman, new Vector3(18, 0, -14)) };
+            BuildingBase source = Level.Instance.DefendRole.GetBuildingByType((int)BuildingType.ManaSource);
+            BuildingBase tower = Level.Instance.DefendRole.GetBuildingByType((int)BuildingType.Tower1);
+            TestGame.RunFramesUntil(() => footmen.All(f => f.IsAttackingTarget(source)));
             SkillInfo command = Level.Instance.PlayerRole.Troops.GetSkillInfo((int)HeroSkill.Command);
             count = command.skillAvailableCount;
             scene.SetSelType(UnitManager.SelType.HeroSkill, (int)HeroSkill.Command);
-            scene.sceneMap.screenDrag.touchEndCallBack(Level.Instance.DefendRole.GetBuildingByType((int)BuildingType.Tower1).Position);
+            scene.sceneMap.screenDrag.touchEndCallBack(tower.Position);
             TestGame.RunFramesUntil(() => command.skillAvailableCount == count - 1);
+            TestGame.RunFramesUntil(() => footmen.All(f => f.IsAttackingTarget(tower)));
+            Assert.False(source.IsDestroyed());
         }
         finally
         {
