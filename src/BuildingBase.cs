@@ -1665,7 +1665,7 @@ public class BuildingBase : ActorBase, IActorMove
         {
             BattleLogManager.Instance.battleDropedManager.CheckBattleDrop(this);
         }
-        MsgCenter.GUICenter.SendMsg(new MsgBuilding(MsgBuildingDefine.Destroyed, this));
+        MsgCenter.GamePlayCenter.SendMsg(new MsgBuilding(MsgBuildingDefine.Destroyed, this));
     }
 
     public void DestroyBuilding()

@@ -110,6 +110,19 @@ internal class HeroSwordman : HeroBase
     }
 
     /// <summary>
+    /// A building's fall orders the command's troops again; the fall of its own building ends it.
+    /// </summary>
+    public override void OnBuildingMsg(MsgBase note)
+    {
+        MsgBuilding msg = note as MsgBuilding;
+        SkillCommand command = skillUpdateManager.GetSkill(Type.HeroSkill.Command) as SkillCommand;
+        if (msg != null && msg.msgType == MsgBuildingDefine.Destroyed && command != null && command.IsRun())
+        {
+            command.ForceAttack();
+        }
+    }
+
+    /// <summary>
     /// Takes the command's mark off its building when the command ends.
     /// </summary>
     public void StopDestBuildingPs()

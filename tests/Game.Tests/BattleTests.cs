@@ -205,7 +205,7 @@ public class BattleTests
     /// </summary>
     /// <summary>
     /// The swordman's skill button selects his energy wave, which the next tap aims and casts; his
-    /// command is cast on the defence building tapped, and the footmen go for it.
+    /// command is cast on the defence building tapped, and the footmen go for it until it falls.
     /// </summary>
     [Fact]
     public void SwordmansEnergyWaveIsSelectedThenCastWhereTheTapAimsIt()
@@ -239,6 +239,9 @@ public class BattleTests
             TestGame.RunFramesUntil(() => command.skillAvailableCount == count - 1);
             TestGame.RunFramesUntil(() => footmen.All(f => f.IsAttackingTarget(tower)));
             Assert.False(source.IsDestroyed());
+            // The tower's fall ends the command: the footmen go for another building.
+            TestGame.RunFramesUntil(() => tower.IsDestroyed());
+            TestGame.RunFramesUntil(() => footmen.All(f => Level.Instance.DefendRole.BuildingList.Any(b => b != tower && f.IsAttackingTarget(b))));
         }
         finally
         {
