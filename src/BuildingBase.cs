@@ -1210,7 +1210,8 @@ public class BuildingBase : ActorBase, IActorMove
 
     /// <summary>
     /// Gives back what the work cost: the building price for a construction (which then goes
-    /// away, except the clan castle ruin), else the upgrade price, in the building's currency.
+    /// away, except the clan castle ruin; one bought with crystals gives its crystals back), else
+    /// the upgrade price, in the building's currency.
     /// </summary>
     public void UpgradeCancel()
     {
@@ -1230,7 +1231,11 @@ public class BuildingBase : ActorBase, IActorMove
         {
             cost = costType == CostType.Gold ? UpgradingCostGold : UpgradingCostMana;
         }
-        if (costType == CostType.Gold)
+        if (construction && bBoughtByCrystal)
+        {
+            _role.ResourceManager.AddCrystal(BuildByCrystalCost());
+        }
+        else if (costType == CostType.Gold)
         {
             _role.ResourceManager.AddGold(cost);
         }
@@ -1251,8 +1256,9 @@ public class BuildingBase : ActorBase, IActorMove
             NetMessageCenter.Instance.AddMessage(MapChangesetCollection.Instance().encoder.CreateAndFillCancleUpgradeBuildingMessage(this));
         }
         SyncRecord();
-        MsgCenter.GUICenter.SendMsg(new MsgBuilding(MsgBuildingDefine.CancelUpgrating, this));
 
+        // A construction goes away (its dismantling closes the tool bar, which has no level-0 row
+        // to show); an upgrade stays, its tool bar shown anew.
         if (construction)
         {
             if (send)
@@ -1261,6 +1267,10 @@ public class BuildingBase : ActorBase, IActorMove
                 RemoveRecord();
             }
             Dismantle();
+        }
+        else
+        {
+            MsgCenter.GUICenter.SendMsg(new MsgBuilding(MsgBuildingDefine.CancelUpgrating, this));
         }
         if (send)
         {

@@ -259,8 +259,12 @@ public class GameService
             building = player.FindBuilding(((CgCancelUpgradeBuilding)message).Uid);
             if (building != null)
             {
-                // 取消时退回价钱：建造中的退建造价（联盟城堡的废墟除外），否则退升级价
-                if (building.Level == 0 && building.BuildingType != (byte)BuildingType.AllianceCenter)
+                // 取消时退回价钱：建造中的退建造价（联盟城堡的废墟除外；用水晶买的陷阱退水晶），否则退升级价
+                if (building.Level == 0 && player.Traps.RemoveAll(t => t.Uid == building.Uid) > 0)
+                {
+                    Pay(player, CostType.Crystal, -TrapCrystals(building));
+                }
+                else if (building.Level == 0 && building.BuildingType != (byte)BuildingType.AllianceCenter)
                 {
                     Pay(player, UpgradeCostType(building), -Tables().BuildingDefinesData.GetPropertyByKeyName((BuildingType)building.BuildingType).BuildingCost);
                 }
@@ -1566,6 +1570,17 @@ public class GameService
         }
         return gold ? Tables().GoldStoragePropertyData.GetPropertyByKeyName(level).GoldCapacity
             : Tables().ManaStoragePropertyData.GetPropertyByKeyName(level).ManaCapacity;
+    }
+
+    /// <summary>
+    /// The crystals a trap bought filled costs, as BuildingTrap.BuildByCrystalCost reads them: its
+    /// level-1 row's fills at the price of one.
+    /// </summary>
+    private static int TrapCrystals(RecordBuildingInfoMacro trap)
+    {
+        object data = typeof(DataManager).GetField((BuildingType)trap.BuildingType + "PropertyData").GetValue(Tables());
+        object row = data.GetType().GetMethod("GetPropertyByKeyName").Invoke(data, new object[] { 1 });
+        return (int)row.GetType().GetProperty("AutoFillCountMax").GetValue(row) * (int)row.GetType().GetProperty("FillOneCost").GetValue(row);
     }
 
     /// <summary>

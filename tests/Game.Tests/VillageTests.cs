@@ -13,6 +13,9 @@ public class VillageTests
     public VillageTests()
     {
         UnityEngine.PlayerLoop.Reset();
+        // The boxes and the pooled bars of an earlier test ended with its objects.
+        MessageBoxManager.Instance.Reset();
+        ObjectPoolManager.Instance.Clear();
     }
 
     // The gold the server's record keeps in the building.
@@ -71,6 +74,13 @@ public class VillageTests
         UICamera.Click(Level.Instance.menuBuild.btnOk.gameObject);
         PlayerLoop.RunFrame();
         return building;
+    }
+
+    // The selected building's tool bar: Cancel, its first button while it is built, and the box's OK.
+    static void CancelTheSelectedWork()
+    {
+        Click(GameObject.Find("UIRoot/Camera/ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)/btn"));
+        Click(((MessageBoxOkCancel)MessageBoxManager.Instance.GetMessageBox(MessageBoxManager.MessageBoxType.OkCancel)).btnOk.gameObject);
     }
 
     [Fact]
@@ -154,6 +164,13 @@ public class VillageTests
             Assert.True(trap.IsUpgrading());
             Assert.Equal(gold - trap.GetBuildingDefines().BuildingCost, Player.ResourceManager.Gold);
             Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
+
+            // Cancelled while built (job 8), it goes away with its gold back, here and on the server.
+            CancelTheSelectedWork();
+            Assert.DoesNotContain(trap, Player.BuildingList);
+            Assert.Equal(gold, Player.ResourceManager.Gold);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(trap.id) == null);
+            Assert.Equal((int)gold, ServerResource(server, true));
         }
         finally
         {
@@ -188,6 +205,15 @@ public class VillageTests
             Assert.Equal(trap.TrapLeftCount, PlayerRecord(server).Traps.Find(t => t.Uid == trap.id).Num);
             Assert.Equal(Player.Crystal, PlayerRecord(server).RoleRecord.Crystal);
             Assert.NotNull(PlayerRecord(server).FindBuilding(trap.id));
+
+            // Cancelled while built (job 8), it goes away with its crystals back (not a gold price),
+            // here and on the server, which keeps neither it nor its charges.
+            CancelTheSelectedWork();
+            Assert.DoesNotContain(trap, Player.BuildingList);
+            Assert.Equal(crystal, Player.Crystal);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(trap.id) == null);
+            Assert.Equal(crystal, PlayerRecord(server).RoleRecord.Crystal);
+            Assert.False(PlayerRecord(server).Traps.Exists(t => t.Uid == trap.id));
         }
         finally
         {
