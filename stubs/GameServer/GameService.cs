@@ -252,6 +252,8 @@ public class GameService
                     Pay(player, UpgradeCostType(building), UpgradeCost(building));
                     building.UpgradeStartTime = msg.UpgradeStartTime;
                     building.UpgradeEndTime = msg.UpgradeEndTime;
+                    // 金矿和魔法井升级时不产出：旧等级产的先存起来，升级完了从结束的时候再产，和客户端一样
+                    Produce(player, building, msg.UpgradeStartTime * 1000L, msg.UpgradeEndTime * 1000L);
                 }
             }
             break;
@@ -274,6 +276,8 @@ public class GameService
                 }
                 building.UpgradeStartTime = 0;
                 building.UpgradeEndTime = 0;
+                // 金矿和魔法井从取消的时候再产出，和客户端一样
+                Produce(player, building, ((CgCancelUpgradeBuilding)message).CancelTime * 1000L, ((CgCancelUpgradeBuilding)message).CancelTime * 1000L);
             }
             break;
         case MessageType.CG_BUILD_OR_UPGRADE_FINISH:
@@ -286,6 +290,11 @@ public class GameService
                     building.Level++;
                     building.UpgradeStartTime = 0;
                     building.UpgradeEndTime = 0;
+                    // 用水晶完成的从这时候开始产出（按时间完成的本来就从结束的时候开始）
+                    if (msg.FinishType == (byte)RecordMessageEncoder.FinishBuildType.costCrystals)
+                    {
+                        Produce(player, building, msg.EndTime * 1000L, msg.EndTime * 1000L);
+                    }
                 }
                 player.RoleRecord.Crystal -= msg.CrystalCosted;
             }
@@ -1570,6 +1579,33 @@ public class GameService
         }
         return gold ? Tables().GoldStoragePropertyData.GetPropertyByKeyName(level).GoldCapacity
             : Tables().ManaStoragePropertyData.GetPropertyByKeyName(level).ManaCapacity;
+    }
+
+    /// <summary>
+    /// A gold mine's or mana source's record, as the client keeps it when its work starts or stops:
+    /// what its level produced up to now (whole seconds, up to its capacity) is added to what it
+    /// holds, and its clock set to from (milliseconds). During an upgrade its clock is the upgrade's
+    /// end, so nothing is added then.
+    /// </summary>
+    private static void Produce(PlayerVillage player, RecordBuildingInfoMacro building, long now, long from)
+    {
+        RecordResourceProducingMacro produced = player.ResourceProducing.Find(r => r.Uid == building.Uid);
+        if (produced == null || (building.BuildingType != (byte)BuildingType.GoldMine && building.BuildingType != (byte)BuildingType.ManaSource))
+        {
+            return;
+        }
+        long seconds = Math.Max(0L, (now - produced.LastCheckedTime) / 1000L);
+        if (building.BuildingType == (byte)BuildingType.GoldMine && building.Level > 0)
+        {
+            GoldMineProperty row = Tables().GoldMinePropertyData.GetPropertyByKeyName(building.Level);
+            produced.Gold = Math.Min(row.GoldCapacity, produced.Gold + row.ResourcePerHour / 3600f * seconds);
+        }
+        else if (building.Level > 0)
+        {
+            ManaSourceProperty row = Tables().ManaSourcePropertyData.GetPropertyByKeyName(building.Level);
+            produced.Energy = Math.Min(row.ManaCapacity, produced.Energy + row.ResourcePerHour / 3600f * seconds);
+        }
+        produced.LastCheckedTime = from;
     }
 
     /// <summary>

@@ -25,6 +25,12 @@ public class VillageTests
         return record == null ? 0 : record.Gold;
     }
 
+    // The server's production record of the building.
+    static RecordResourceProducingMacro Produced(GameServer server, int uid)
+    {
+        return PlayerRecord(server).ResourceProducing.Find(r => r.Uid == uid);
+    }
+
     // A press on the ground and its release at the same place.
     static void Tap(Vector3 at)
     {
@@ -310,6 +316,25 @@ public class VillageTests
             Assert.Equal(main.Gold, ServerGold(server, main.id));
             Assert.Equal(storage.Gold, ServerGold(server, storage.id));
             Assert.Equal(0, ServerGold(server, mine.id));
+
+            // An upgrade stops its work: the server keeps what it made at its level and its clock at
+            // the upgrade's end (a restart during it reads that), a cancel sets the clock to then and
+            // a finish with crystals too, so the next login gives what it produced and no more.
+            Assert.True(mine.Gold >= 1);
+            Assert.True(Player.ResourceManager.Cost(mine.CostType, mine.UpgradingCostMana, true, mine.UpgradeLevelUnsafe));
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(mine.id).UpgradeEndTime > 0);
+            Assert.InRange(ServerGold(server, mine.id), mine.Gold - 0.2f, mine.Gold + 0.2f);
+            Assert.Equal(mine.UpgradeEndTime * 1000L, Produced(server, mine.id).LastCheckedTime);
+            mine.UpgradeCancel();
+            NetMessageCenter.Instance.Flush();
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(mine.id).UpgradeEndTime == 0);
+            Assert.InRange(Produced(server, mine.id).LastCheckedTime, TimerManager.GetMillisecondFromNow() - 2000, TimerManager.GetMillisecondFromNow());
+            Assert.True(Player.ResourceManager.Cost(mine.CostType, mine.UpgradingCostMana, true, mine.UpgradeLevelUnsafe));
+            Assert.True(mine.SpeedUpgrade());
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(mine.id).Level == 2);
+            RecordResourceProducingMacro login = Array.Find(((GcAllInfo)TestGame.Relogin(server).Find(m => m is GcAllInfo)).ResourceProducingRecords, r => r.Uid == mine.id);
+            Assert.InRange(login.Gold, mine.Gold - 0.2f, mine.Gold + 0.2f);
+            Assert.InRange(login.LastCheckedTime, TimerManager.GetMillisecondFromNow() - 2000, TimerManager.GetMillisecondFromNow());
         }
         finally
         {
