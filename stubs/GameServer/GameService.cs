@@ -252,6 +252,8 @@ public class GameService
                     Pay(player, UpgradeCostType(building), UpgradeCost(building));
                     building.UpgradeStartTime = msg.UpgradeStartTime;
                     building.UpgradeEndTime = msg.UpgradeEndTime;
+                    // 金矿和魔法井升级时不产出：旧等级产的先存起来，升级完了从结束的时候再产，和客户端一样
+                    Produce(player, building, msg.UpgradeStartTime * 1000L, msg.UpgradeEndTime * 1000L);
                 }
             }
             break;
@@ -259,8 +261,12 @@ public class GameService
             building = player.FindBuilding(((CgCancelUpgradeBuilding)message).Uid);
             if (building != null)
             {
-                // 取消时退回价钱：建造中的退建造价（联盟城堡的废墟除外），否则退升级价
-                if (building.Level == 0 && building.BuildingType != (byte)BuildingType.AllianceCenter)
+                // 取消时退回价钱：建造中的退建造价（联盟城堡的废墟除外；用水晶买的陷阱退水晶），否则退升级价
+                if (building.Level == 0 && player.Traps.RemoveAll(t => t.Uid == building.Uid) > 0)
+                {
+                    Pay(player, CostType.Crystal, -TrapCrystals(building));
+                }
+                else if (building.Level == 0 && building.BuildingType != (byte)BuildingType.AllianceCenter)
                 {
                     Pay(player, UpgradeCostType(building), -Tables().BuildingDefinesData.GetPropertyByKeyName((BuildingType)building.BuildingType).BuildingCost);
                 }
@@ -270,6 +276,8 @@ public class GameService
                 }
                 building.UpgradeStartTime = 0;
                 building.UpgradeEndTime = 0;
+                // 金矿和魔法井从取消的时候再产出，和客户端一样
+                Produce(player, building, ((CgCancelUpgradeBuilding)message).CancelTime * 1000L, ((CgCancelUpgradeBuilding)message).CancelTime * 1000L);
             }
             break;
         case MessageType.CG_BUILD_OR_UPGRADE_FINISH:
@@ -282,6 +290,11 @@ public class GameService
                     building.Level++;
                     building.UpgradeStartTime = 0;
                     building.UpgradeEndTime = 0;
+                    // 用水晶完成的从这时候开始产出（按时间完成的本来就从结束的时候开始）
+                    if (msg.FinishType == (byte)RecordMessageEncoder.FinishBuildType.costCrystals)
+                    {
+                        Produce(player, building, msg.EndTime * 1000L, msg.EndTime * 1000L);
+                    }
                 }
                 player.RoleRecord.Crystal -= msg.CrystalCosted;
             }
@@ -1573,6 +1586,44 @@ public class GameService
         }
         return gold ? Tables().GoldStoragePropertyData.GetPropertyByKeyName(level).GoldCapacity
             : Tables().ManaStoragePropertyData.GetPropertyByKeyName(level).ManaCapacity;
+    }
+
+    /// <summary>
+    /// A gold mine's or mana source's record, as the client keeps it when its work starts or stops:
+    /// what its level produced up to now (whole seconds, up to its capacity) is added to what it
+    /// holds, and its clock set to from (milliseconds). During an upgrade its clock is the upgrade's
+    /// end, so nothing is added then.
+    /// </summary>
+    private static void Produce(PlayerVillage player, RecordBuildingInfoMacro building, long now, long from)
+    {
+        RecordResourceProducingMacro produced = player.ResourceProducing.Find(r => r.Uid == building.Uid);
+        if (produced == null || (building.BuildingType != (byte)BuildingType.GoldMine && building.BuildingType != (byte)BuildingType.ManaSource))
+        {
+            return;
+        }
+        long seconds = Math.Max(0L, (now - produced.LastCheckedTime) / 1000L);
+        if (building.BuildingType == (byte)BuildingType.GoldMine && building.Level > 0)
+        {
+            GoldMineProperty row = Tables().GoldMinePropertyData.GetPropertyByKeyName(building.Level);
+            produced.Gold = Math.Min(row.GoldCapacity, produced.Gold + row.ResourcePerHour / 3600f * seconds);
+        }
+        else if (building.Level > 0)
+        {
+            ManaSourceProperty row = Tables().ManaSourcePropertyData.GetPropertyByKeyName(building.Level);
+            produced.Energy = Math.Min(row.ManaCapacity, produced.Energy + row.ResourcePerHour / 3600f * seconds);
+        }
+        produced.LastCheckedTime = from;
+    }
+
+    /// <summary>
+    /// The crystals a trap bought filled costs, as BuildingTrap.BuildByCrystalCost reads them: its
+    /// level-1 row's fills at the price of one.
+    /// </summary>
+    private static int TrapCrystals(RecordBuildingInfoMacro trap)
+    {
+        object data = typeof(DataManager).GetField((BuildingType)trap.BuildingType + "PropertyData").GetValue(Tables());
+        object row = data.GetType().GetMethod("GetPropertyByKeyName").Invoke(data, new object[] { 1 });
+        return (int)row.GetType().GetProperty("AutoFillCountMax").GetValue(row) * (int)row.GetType().GetProperty("FillOneCost").GetValue(row);
     }
 
     /// <summary>

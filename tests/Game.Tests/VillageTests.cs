@@ -13,6 +13,9 @@ public class VillageTests
     public VillageTests()
     {
         UnityEngine.PlayerLoop.Reset();
+        // The boxes and the pooled bars of an earlier test ended with its objects.
+        MessageBoxManager.Instance.Reset();
+        ObjectPoolManager.Instance.Clear();
     }
 
     // The gold the server's record keeps in the building.
@@ -20,6 +23,12 @@ public class VillageTests
     {
         RecordResourceProducingMacro record = PlayerRecord(server).ResourceProducing.Find(r => r.Uid == uid);
         return record == null ? 0 : record.Gold;
+    }
+
+    // The server's production record of the building.
+    static RecordResourceProducingMacro Produced(GameServer server, int uid)
+    {
+        return PlayerRecord(server).ResourceProducing.Find(r => r.Uid == uid);
     }
 
     // A press on the ground and its release at the same place.
@@ -71,6 +80,13 @@ public class VillageTests
         UICamera.Click(Level.Instance.menuBuild.btnOk.gameObject);
         PlayerLoop.RunFrame();
         return building;
+    }
+
+    // The selected building's tool bar: Cancel, its first button while it is built, and the box's OK.
+    static void CancelTheSelectedWork()
+    {
+        Click(GameObject.Find("UIRoot/Camera/ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)/btn"));
+        Click(((MessageBoxOkCancel)MessageBoxManager.Instance.GetMessageBox(MessageBoxManager.MessageBoxType.OkCancel)).btnOk.gameObject);
     }
 
     [Fact]
@@ -154,6 +170,13 @@ public class VillageTests
             Assert.True(trap.IsUpgrading());
             Assert.Equal(gold - trap.GetBuildingDefines().BuildingCost, Player.ResourceManager.Gold);
             Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
+
+            // Cancelled while built (job 8), it goes away with its gold back, here and on the server.
+            CancelTheSelectedWork();
+            Assert.DoesNotContain(trap, Player.BuildingList);
+            Assert.Equal(gold, Player.ResourceManager.Gold);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(trap.id) == null);
+            Assert.Equal((int)gold, ServerResource(server, true));
         }
         finally
         {
@@ -188,6 +211,15 @@ public class VillageTests
             Assert.Equal(trap.TrapLeftCount, PlayerRecord(server).Traps.Find(t => t.Uid == trap.id).Num);
             Assert.Equal(Player.Crystal, PlayerRecord(server).RoleRecord.Crystal);
             Assert.NotNull(PlayerRecord(server).FindBuilding(trap.id));
+
+            // Cancelled while built (job 8), it goes away with its crystals back (not a gold price),
+            // here and on the server, which keeps neither it nor its charges.
+            CancelTheSelectedWork();
+            Assert.DoesNotContain(trap, Player.BuildingList);
+            Assert.Equal(crystal, Player.Crystal);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(trap.id) == null);
+            Assert.Equal(crystal, PlayerRecord(server).RoleRecord.Crystal);
+            Assert.False(PlayerRecord(server).Traps.Exists(t => t.Uid == trap.id));
         }
         finally
         {
@@ -284,6 +316,25 @@ public class VillageTests
             Assert.Equal(main.Gold, ServerGold(server, main.id));
             Assert.Equal(storage.Gold, ServerGold(server, storage.id));
             Assert.Equal(0, ServerGold(server, mine.id));
+
+            // An upgrade stops its work: the server keeps what it made at its level and its clock at
+            // the upgrade's end (a restart during it reads that), a cancel sets the clock to then and
+            // a finish with crystals too, so the next login gives what it produced and no more.
+            Assert.True(mine.Gold >= 1);
+            Assert.True(Player.ResourceManager.Cost(mine.CostType, mine.UpgradingCostMana, true, mine.UpgradeLevelUnsafe));
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(mine.id).UpgradeEndTime > 0);
+            Assert.InRange(ServerGold(server, mine.id), mine.Gold - 0.2f, mine.Gold + 0.2f);
+            Assert.Equal(mine.UpgradeEndTime * 1000L, Produced(server, mine.id).LastCheckedTime);
+            mine.UpgradeCancel();
+            NetMessageCenter.Instance.Flush();
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(mine.id).UpgradeEndTime == 0);
+            Assert.InRange(Produced(server, mine.id).LastCheckedTime, TimerManager.GetMillisecondFromNow() - 2000, TimerManager.GetMillisecondFromNow());
+            Assert.True(Player.ResourceManager.Cost(mine.CostType, mine.UpgradingCostMana, true, mine.UpgradeLevelUnsafe));
+            Assert.True(mine.SpeedUpgrade());
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(mine.id).Level == 2);
+            RecordResourceProducingMacro login = Array.Find(((GcAllInfo)TestGame.Relogin(server).Find(m => m is GcAllInfo)).ResourceProducingRecords, r => r.Uid == mine.id);
+            Assert.InRange(login.Gold, mine.Gold - 0.2f, mine.Gold + 0.2f);
+            Assert.InRange(login.LastCheckedTime, TimerManager.GetMillisecondFromNow() - 2000, TimerManager.GetMillisecondFromNow());
         }
         finally
         {
