@@ -726,8 +726,8 @@ public class Role
 	}
 	public void ReadFuncRecord(MapDataCollection dataCollection){
 		ReadResourceProducingRecord(dataCollection.resourceProducingRecords);
-		ReadTroopProducingRecord(dataCollection.troopProducingRecords);
 		ReadTroopProducedRecord(dataCollection.troopProducedRecords);
+		ReadTroopProducingRecord(dataCollection.troopProducingRecords);
 		ResearchCenterManager.ReadFuncRecord (dataCollection.troopTechnologyRecord);
 		ReadTrapInfoRecord(dataCollection.trapInfoRecords);
 	}

@@ -170,6 +170,38 @@ public class ArmyTests
     }
 
     [Fact]
+    public void ATroopFinishedWhileAwayJoinsTheCampsTroopsAtTheNextLoadHereAndOnTheServer()
+    {
+        GameServer server = Boot();
+        try
+        {
+            int footmen = First<BuildingCamp>().GetSoldierNum((int)TroopName.Footman);
+            int snipers = First<BuildingCamp>().GetSoldierNum((int)TroopName.Sniper);
+            Player.ResourceManager.AddMana(100);
+            Train(First<BuildingBarracks>(), TroopName.Footman);
+
+            // The way home saves the queue to the server and loads the village from it again, once
+            // the footman's training has ended.
+            Level home = Level.Instance;
+            Level.OnBackHome(false);
+            Pass(CharacterDefineData.Instance.Manager.AllTroopSettingsPropertyData.GetPropertyByKeyName(TroopName.Footman).TrainingTime + 1);
+            TestGame.RunFramesUntil(() => Level.Instance != null && Level.Instance != home && Level.Instance.IsInited());
+
+            BuildingCamp camp = First<BuildingCamp>();
+            Assert.Equal(footmen + 1, camp.GetSoldierNum((int)TroopName.Footman));
+            Assert.Equal(snipers, camp.GetSoldierNum((int)TroopName.Sniper));
+            Assert.Empty(First<BuildingBarracks>().ProducingQueue);
+            Pass(91);
+            TestGame.RunFramesUntil(() => CampCount(server, camp.id, TroopName.Footman) == footmen + 1);
+            Assert.Equal(snipers, CampCount(server, camp.id, TroopName.Sniper));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void TheBarracksRefusesATroopItsQueueHasNoRoomForAndTakesNoMana()
     {
         GameServer server = Boot();
