@@ -372,8 +372,10 @@ class BuildingTrap : BuildingDefenseBase
         base.ReadFuncRecord(record);
         Message.RecordTrapInfoMacro temprecord = record as Message.RecordTrapInfoMacro;
         if (temprecord == null) return;
-        // The saved number of uses replaces the count set at build time.
+        // The saved number of uses replaces the count set at build time; a trap still being built
+        // that holds uses was bought filled.
         _trapLeftCount = temprecord.Num;
+        if (_level == 0 && _trapLeftCount > 0) bBoughtByCrystal = true;
     }
 
     public override void StartWork()

@@ -89,6 +89,22 @@ public class VillageTests
         Click(((MessageBoxOkCancel)MessageBoxManager.Instance.GetMessageBox(MessageBoxManager.MessageBoxType.OkCancel)).btnOk.gameObject);
     }
 
+    // Places the Defence page's heavy trap filled for crystals from the store and confirms it on the
+    // build menu; row is its store row.
+    static BuildingTrap PlaceTheDefencePagesFilledHeavyTrap(out ItemBuildingButton row)
+    {
+        Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnStore"));
+        Click(Array.Find(GameObject.Find("UIRoot/Camera/ViewStore").GetComponentsInChildren<ItemStoreMainBtn>(),
+            b => b.storeName.text == "STORE_Defence").btn.gameObject);
+        row = Array.Find(GameObject.Find("UIRoot/Camera/ViewStoreBuilding").GetComponentsInChildren<ItemBuildingButton>(),
+            r => r.buildingName.text == "HeavyTrap_Name" + Localization.instance.Get("TRAP_FILLED"));
+        Click(row.btnSelect.gameObject);
+        BuildingTrap trap = (BuildingTrap)((SceneBuilding)Level.Instance.gameScene).GetCurSelActor();
+        UICamera.Click(Level.Instance.menuBuild.btnOk.gameObject);
+        PlayerLoop.RunFrame();
+        return trap;
+    }
+
     [Fact]
     public void PlacingAStoreBuildingPaysItsCostAndTheServerKeepsIt()
     {
@@ -195,15 +211,8 @@ public class VillageTests
         try
         {
             int crystal = Player.Crystal;
-            Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnStore"));
-            Click(Array.Find(GameObject.Find("UIRoot/Camera/ViewStore").GetComponentsInChildren<ItemStoreMainBtn>(),
-                b => b.storeName.text == "STORE_Defence").btn.gameObject);
-            ItemBuildingButton row = Array.Find(GameObject.Find("UIRoot/Camera/ViewStoreBuilding").GetComponentsInChildren<ItemBuildingButton>(),
-                r => r.buildingName.text == "HeavyTrap_Name" + Localization.instance.Get("TRAP_FILLED"));
-            Click(row.btnSelect.gameObject);
-            BuildingTrap trap = (BuildingTrap)((SceneBuilding)Level.Instance.gameScene).GetCurSelActor();
-            UICamera.Click(Level.Instance.menuBuild.btnOk.gameObject);
-            PlayerLoop.RunFrame();
+            ItemBuildingButton row;
+            BuildingTrap trap = PlaceTheDefencePagesFilledHeavyTrap(out row);
 
             Assert.Equal(crystal - int.Parse(row.cost.text), Player.Crystal);
             TestGame.RunFramesUntil(() => PlayerRecord(server).Traps.Exists(t => t.Uid == trap.id));
@@ -220,6 +229,43 @@ public class VillageTests
             TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(trap.id) == null);
             Assert.Equal(crystal, PlayerRecord(server).RoleRecord.Crystal);
             Assert.False(PlayerRecord(server).Traps.Exists(t => t.Uid == trap.id));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// Job 8: the filled trap, read back at a relogin while it is still being built, is cancelled
+    /// with its crystals back (not its gold price), here as on the server.
+    /// </summary>
+    [Fact]
+    public void TheFilledTrapCancelledAfterAReloginGivesItsCrystalsBack()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            int crystal = Player.Crystal;
+            float gold = Player.ResourceManager.Gold;
+            ItemBuildingButton row;
+            int uid = PlaceTheDefencePagesFilledHeavyTrap(out row).id;
+            TestGame.RunFramesUntil(() => PlayerRecord(server).Traps.Exists(t => t.Uid == uid));
+
+            Level before = Level.Instance;
+            Level.OnBackHome(true);
+            BuildingBase trap = null;
+            TestGame.RunFramesUntil(() => Level.Instance != null && Level.Instance != before && Level.Instance.IsInited()
+                && (trap = Player.BuildingList.Find(b => b.id == uid)) != null);
+            Assert.True(trap.IsUpgrading());
+            Tap(trap.Position);
+            CancelTheSelectedWork();
+
+            Assert.DoesNotContain(trap, Player.BuildingList);
+            Assert.Equal(crystal, Player.Crystal);
+            Assert.Equal(gold, Player.ResourceManager.Gold);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).FindBuilding(uid) == null);
+            Assert.Equal(crystal, PlayerRecord(server).RoleRecord.Crystal);
         }
         finally
         {
