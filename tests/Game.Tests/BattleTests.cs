@@ -135,9 +135,16 @@ public class BattleTests
                 Drop(scene, TroopName.Footman, hall.Position + new Vector3(14, 0, 0));
             }
             TestGame.RunFramesUntil(() => hall.IsDestroyed());
-            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/AttackViewInterface/bagItemCount").GetComponent<UILabel>().text == "1");
+            // The footmen may take the other buildings first: the hall, falling last, ends the battle
+            // at 100%, and the end report takes the attack HUD's place before its bag count is read.
+            TestGame.RunFramesUntil(() => scene.AttackView.IsBattleEnd()
+                || GameObject.Find("UIRoot/Camera/AttackViewInterface/bagItemCount").GetComponent<UILabel>().text == "1");
 
-            scene.AttackView.OnSurrenderConfirm(0);
+            Assert.Contains(BattleLogManager.Instance.battleDropedManager.GetBattleDropItems(), d => d.belongBuildingUid == hall.id);
+            if (!scene.AttackView.IsBattleEnd())
+            {
+                scene.AttackView.OnSurrenderConfirm(0);
+            }
             TestGame.RunFramesUntil(() => BattleLogManager.Instance.battleDropedManager.GetDropedItems().Count == 1);
             for (int i = 0; i < 200; i++)
             {
