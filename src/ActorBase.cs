@@ -418,7 +418,10 @@ public abstract class ActorBase : AnimationInterface, ITileOwner
 
         ShowName();
         // ShowName returns early without a hint manager, leaving the label null here.
-        _buildingUILableName.FillData(BuildingName);
+        if (_buildingUILableName != null)
+        {
+            _buildingUILableName.FillData(BuildingName);
+        }
 
         MsgCenter.GUICenter.SendMsg(new MsgBuilding(MsgBuildingDefine.Select, this));
     }
@@ -456,7 +459,10 @@ public abstract class ActorBase : AnimationInterface, ITileOwner
             {
                 SetFlash(false, 1.5f, false);
             }
-            _topHintManager.Hide(TopHintType.BuildingName);
+            if (_topHintManager != null)
+            {
+                _topHintManager.Hide(TopHintType.BuildingName);
+            }
         }
 
         // Position and tile release happen only at a placeable spot; otherwise the saved original
