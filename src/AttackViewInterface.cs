@@ -77,12 +77,13 @@ public class AttackViewInterface : AttackViewInterfaceBase
         btnNextPlayer.SetBtnCallback(0, OnNextPlayer);
 
         // Resets the drop animation so that a reused view starts with the bag hidden and an empty
-        // queue. currBagItemCount is not reset here, only the label.
+        // queue. currBagItemCount and its label are both reset to zero.
         animationState = BattleDropAnimationState.Stopped;
         bagIconPositionTween.gameObject.SetActive(false);
         putItemEff.Stop();
         putItemEff.Clear();
         effDropQueue.Clear();
+        currBagItemCount = 0;
         bagItemCount.text = "0";
     }
 
