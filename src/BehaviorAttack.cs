@@ -817,7 +817,7 @@ public class BehaviorAttack : BehaviorBase
             {
                 selTarget = _targetPoly;
                 Vector3 v1, v2;
-                // The spot stays at zero when the poly does not meet the range circle.
+                // No spot is found when the poly does not meet the range circle.
                 if (selTarget.GetIntersectCircularField(target.Position, range + target.BlockSize * 0.5f, out v1, out v2))
                 {
                     float d = Mathf.Min(1f, (v2.x - v1.x) * 0.5f);
@@ -825,8 +825,9 @@ public class BehaviorAttack : BehaviorBase
                     Vector3 c = (v1 + v2) * 0.5f;
                     selPos.x = MelnoRel.Replays.Random.Range(c.x - d, c.x + d);
                     selPos.z = MelnoRel.Replays.Random.Range(c.z - e, c.z + e);
+                    return true;
                 }
-                return true;
+                return false;
             }
             else
             {
