@@ -7,6 +7,7 @@ using UnityEngine;
 class BehaviorIdle : BehaviorBase
 {
     private float _idleTimer;
+    private float _idleTimerRaw;
     private bool _bCheckTimer;
 
     public BehaviorIdle(UnitObj unit)
@@ -31,6 +32,7 @@ class BehaviorIdle : BehaviorBase
     public void SetTimer(float times)
     {
         _idleTimer = times;
+        _idleTimerRaw = times;
         _bCheckTimer = _idleTimer > 0;
     }
 
@@ -45,9 +47,9 @@ class BehaviorIdle : BehaviorBase
 
         if (_idleTimer > 0)
         {
-            _idleTimer -= dt;
+            _idleTimerRaw -= dt;
             // Rounding to hundredths keeps the countdown the same across frames and replays.
-            _idleTimer = Mathf.Round(_idleTimer * 100) / 100;
+            _idleTimer = Mathf.Round(_idleTimerRaw * 100) / 100;
         }
 
         if (_idleTimer <= 0)
