@@ -31,8 +31,8 @@ public class BlackShadowConfig : MonoBehaviour
         float _ratio = _width / _height;
         float maxScaleX = 2139;
         float minScaleY = 0;
-        // Ranges are checked in order; a ratio matching none, such as 2.0, keeps x at 0 and the
-        // shadow collapses.
+        // Ranges are checked in order; a ratio matching none, such as 2.0, keeps the shadow's
+        // existing scale.
         if(_ratio > 1.45f && _ratio < 1.55){
             minScaleY = 2415.349f;
         }else if(_ratio > 1.3f && _ratio < 1.4f){
@@ -46,6 +46,11 @@ public class BlackShadowConfig : MonoBehaviour
             minScaleY = 2025.0f;
         }
         
+        if (minScaleY == 0)
+        {
+            return;
+        }
+
         // The first component is named minScaleY but goes to x, and maxScaleX goes to y.
         Vector3 _vector3 = new Vector3(minScaleY , maxScaleX, 1);
 
