@@ -625,6 +625,18 @@ public class BuildingCamp : BuildingBase
                 }
             }
         }
+        for (int i = 0; i < record.TroopTypeList.Length; i++)
+        {
+            int troopType = record.TroopTypeList[i].Value;
+            if (!_soldierType.Contains(troopType))
+            {
+                int troopNum = record.TroopNumList[i].Value;
+                for (int k = 0; k < troopNum; k++)
+                {
+                    AddSoldierUnsafe(troopType);
+                }
+            }
+        }
     }
 
     /*士兵更新到兵营*/
