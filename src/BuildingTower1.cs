@@ -369,7 +369,10 @@ internal class BuildingTower1 : BuildingDefenseBase
             _pauseTotalTime = time;
 
             ShowFrozenBar();
-            _frozenProgressBar.FillData(TimerManager.SecondFormatToString(UnityEngine.Mathf.CeilToInt(_towerUnit.GetPauseTime), 2, false));
+            if (_frozenProgressBar)
+            {
+                _frozenProgressBar.FillData(TimerManager.SecondFormatToString(UnityEngine.Mathf.CeilToInt(_towerUnit.GetPauseTime), 2, false));
+            }
 
             PlayShaderEffect(ShaderEffect.Frozen);
         }
