@@ -51,8 +51,8 @@ class BuildingTrap : BuildingDefenseBase
         }
 
         this.PlayClip(BuildingBase.BuidingAnimationState.Idle);
-        // animatedSprite is used here without a null check, unlike the block above.
-        if (animatedSprite.gameObject.transform.GetChildCount() > 0)
+        // animatedSprite is checked for null here, as in the block above.
+        if (animatedSprite != null && animatedSprite.gameObject.transform.GetChildCount() > 0)
         {
             Attachment = animatedSprite.gameObject.transform.Find(BuildingResourceName+"Attachment").gameObject;
             Attachment.transform.rotation = Quaternion.identity;
@@ -68,7 +68,7 @@ class BuildingTrap : BuildingDefenseBase
             if (!(Level.Instance.gameScene.GameMode == SceneBase.GameModeType.View
                 && LevelStageConfig.bIsViewLayout))
             {
-                animatedSprite.gameObject.SetActiveRecursively(false);
+                if (animatedSprite != null) animatedSprite.gameObject.SetActiveRecursively(false);
             }
         }
 
