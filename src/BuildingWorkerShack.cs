@@ -171,7 +171,7 @@ public class BuildingWorkerShack : BuildingBase
                 }
             }
         }
-        unitBuffManager.CheckOver(UnitBuff.BuffType.RecoverHp);
+        unitBuffManager.CheckOver(UnitBuff.BuffType.Repair);
 
     }
 }
