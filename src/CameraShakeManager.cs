@@ -18,7 +18,7 @@ public class CameraShakeManager  {
         {
             // Runs once when Instance is first used; the manager looks the component up again
             // later if the camera had none then.
-            cameraShake = Camera.mainCamera.GetComponent("CameraShake") as CameraShake;
+            cameraShake = Camera.mainCamera == null ? null : Camera.mainCamera.GetComponent("CameraShake") as CameraShake;
         }
         
     }
@@ -55,7 +55,7 @@ public class CameraShakeManager  {
         {
             cameraShake = Camera.mainCamera.GetComponent("CameraShake") as CameraShake;
         }
-        cameraShake.originPosition = pos;
+        if (cameraShake != null) cameraShake.originPosition = pos;
     }
 
 
