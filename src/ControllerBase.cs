@@ -163,6 +163,11 @@ public class ControllerBase
 		// Immunity also clears any freeze still running, not just the new one.
 		if(_unit.unitBuffManager.HasBuff(UnitBuff.BuffType.NoFrozen))
 		{
+			if(_isPause && _unit.IsPause())
+			{
+				_unit.ResumeAnimation();
+				_unit.ShowHideFreeze(false);
+			}
 			_isPause = false;
 			return false;
 		}
