@@ -610,9 +610,9 @@ public class ControllerHero : ControllerBase
             }
             return;
         }
-        // This replays the parked order while IsBuildingNvPoly() is still true. Command then sees
-        // the rebuild and parks it again, unless the hero is in a command by then.
-        if (nextCommandForBuildingNvPoly != CommandType.none && IsBuildingNvPoly())
+        // This replays the parked order once IsBuildingNvPoly() is false, so Command runs it
+        // instead of parking it again.
+        if (nextCommandForBuildingNvPoly != CommandType.none && !IsBuildingNvPoly())
         {
             // The parked parameters must be restored before Command runs, because every case reads
             // _currentCommandParam.
