@@ -172,7 +172,7 @@ public class ControllerPet : ControllerBase
 
         // A re-check happens when the timer runs out or when no behavior is running. During replay
         // no re-check is made, so the recorded operations drive the pet.
-        bool reCheck = (_reCheckTimer <= 0.0f || continueReCheck);
+        bool reCheck = (_reCheckTimer <= 0.0f || continueReCheck) && _state != StateType.Death;
         if (reCheck && !Level.Instance.IsReplay())
         {
             if (_pet.IsFarAwayFromOwner())
@@ -293,9 +293,8 @@ public class ControllerPet : ControllerBase
                         GotoState(StateType.AutoAttack);
                         return;
                     }
-                    // lastBehavior is dereferenced here without a null check, so it assumes an
-                    // earlier state has already set _runBehavior.
-                    if (lastBehavior.IsRun() && lastBehavior is BehaviorAttack)
+                    // lastBehavior is null when no earlier state has set _runBehavior yet.
+                    if (lastBehavior != null && lastBehavior.IsRun() && lastBehavior is BehaviorAttack)
                     {
                         var behaviorAttack = lastBehavior as BehaviorAttack;
                         if (behaviorAttack.IsAttackingBuilding(_targetBuilding))
@@ -338,7 +337,7 @@ public class ControllerPet : ControllerBase
             case StateType.AutoAttack:
                 // An attack that is still running is kept. The state does not change because of
                 // the early return.
-                if (lastBehavior.IsRun() && lastBehavior is BehaviorAttack)
+                if (lastBehavior != null && lastBehavior.IsRun() && lastBehavior is BehaviorAttack)
                 {
                     return;
                 }
