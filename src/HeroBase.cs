@@ -991,9 +991,9 @@ public abstract class HeroBase : Unit
             if (GetSkillAvailableCount(i) < GetBufferedSkillMaxvAilableCount(i))
             {
                 // Full periods for the missing charges beyond the current one, plus the seconds
-                // already elapsed on the running timer.
+                // still remaining on the running timer.
                 time += GetSkillRechargeTime(i) * (GetBufferedSkillMaxvAilableCount(i) - 1 - GetSkillAvailableCount(i));
-                time += (TimerManager.GetMillisecondFromNow() - GetSkillCollDownStartTimer(i)) / 1000;
+                time += GetSkillCollDownLeftTimes(i);
             }
         }
         return time;
