@@ -56,6 +56,7 @@ public class HeroEquipmentPackage  //装备的buff管理类，在这个类里面
                 return;
             }
 
+            int previousIndex = _equipmentIndex;
             _equipmentIndex = value;
 
             //clear equip
@@ -67,21 +68,22 @@ public class HeroEquipmentPackage  //装备的buff管理类，在这个类里面
             else//set a new one
             {
                 EquipmentInfo info = sourceHero.Role.InvetoryManager.GetEquipmentInfo(_equipmentIndex);
-                // If the inventory has no item at this index, the index goes back to -1 and the
-                // item already worn is kept.
+                // If the inventory has no item at this index, the index goes back to its previous
+                // value and the item already worn is kept.
                 if (info == null)
                 {
                     //if equipment info is null
-                    _equipmentIndex = -1;
+                    _equipmentIndex = previousIndex;
                     return;
                 }
 
-                // If the hero can't use the item, the index keeps the new value but the old item
-                // stays on.
+                // If the hero can't use the item, the index goes back to its previous value and the
+                // old item stays on.
                 if (!sourceHero.CanSetEquipment(info))
                 {
                     DebugLog.Assert(false, "warning , can't set " + sourceHero.Role.InvetoryManager.GetEquipmentInfo(_equipmentIndex).EquipName
                         + " to hero " + sourceHero.HeroName + " with level "+sourceHero.HeroLevel);
+                    _equipmentIndex = previousIndex;
                     return;
                 }
 
@@ -173,6 +175,12 @@ public class HeroEquipmentPackage  //装备的buff管理类，在这个类里面
             sourceHero.unitBuffManager.RemoveBuff(equipment.equipmentBuffToTroops);
             sourceHero.unitBuffManager.RemoveBuff(equipment.equipmentBuffToPets);
         }
+
+        if (Level.Instance.AttackRole != null && Level.Instance.AttackRole.Troops != null)
+        {
+            RemoveTroopsBuff();
+        }
+        RemovePetsBuff();
 
         InfoList.Clear();
         RefeshBuffByEquipment();
