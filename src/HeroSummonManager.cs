@@ -119,6 +119,10 @@ public class HeroSummonManager
 
     Vector3 pos = Vector3.zero;
     HeroBase hero = HeroFactory.CreateHero(role, (int)heroName, pos);
+    if (hero == null)
+    {
+      return;
+    }
     ContainHeroToShrine(hero);
 
     role.currentActiveHeroName = (int)hero.HeroName;
