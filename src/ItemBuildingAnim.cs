@@ -24,6 +24,7 @@ class ItemBuildingAnim : ItemBase
 	private GameObject _attachment;
 
 	string _buildingResourceName;
+	string _spriteAssetPath;
 	int _buildingType;
 
 	/// <summary>
@@ -47,7 +48,7 @@ class ItemBuildingAnim : ItemBase
 				// Detached before it goes back to the pool, so it is not destroyed along with this
 				// item.
 				_animatedSprite.gameObject.transform.parent = null;
-				ObjectPoolManager.Instance.RemoveObject(spriteAssetPath + _buildingResourceName, _animatedSprite.gameObject);
+				ObjectPoolManager.Instance.RemoveObject(_spriteAssetPath + _buildingResourceName, _animatedSprite.gameObject);
 			}
 			// Cleared before the new cell loads, so a failed load leaves no reference to the old
 			// attachment.
@@ -55,6 +56,7 @@ class ItemBuildingAnim : ItemBase
 			_attachment = null;
 			
 			_buildingResourceName = CharacterDefineData.Instance.Manager.BuildingDefinesData.GetPropertyByKeyName((BuildingType)buildingType).AnimationBaseName;
+			_spriteAssetPath = spriteAssetPath;
 			GameObject cell = ObjectPoolManager.Instance.CreateObject(spriteAssetPath +_buildingResourceName);
 			if (cell != null) 
 			{
@@ -129,20 +131,21 @@ class ItemBuildingAnim : ItemBase
 	}
 
 	/// <summary>
-	/// Rebuilds both materials every frame with the same shader and texture as RefreshData.
+	/// Rebuilds each material with the same shader and texture as RefreshData whenever the renderer
+	/// no longer uses that shader.
 	/// </summary>
 	void  Update()
 	{
-       if (_animatedSprite != null) {
+       if (_animatedSprite != null && _animatedSprite.renderer.sharedMaterial.shader != Shader.Find("Custom/PremulVertexColorInMenu")) {
 
 			Material mat = new Material (Shader.Find("Custom/PremulVertexColorInMenu"));
-			mat.SetTexture("_MainTex",_animatedSprite.renderer.material.GetTexture("_MainTex"));
+			mat.SetTexture("_MainTex",_animatedSprite.renderer.sharedMaterial.GetTexture("_MainTex"));
 			_animatedSprite.renderer.material = mat;
 		}
-		if (_attachedAnimatedSprite != null)
+		if (_attachedAnimatedSprite != null && _attachedAnimatedSprite.renderer.sharedMaterial.shader != Shader.Find("Custom/PremulVertexColorInMenu"))
 		{
 			Material mat = new Material (Shader.Find("Custom/PremulVertexColorInMenu"));
-			mat.SetTexture("_MainTex",_attachedAnimatedSprite.renderer.material.GetTexture("_MainTex"));
+			mat.SetTexture("_MainTex",_attachedAnimatedSprite.renderer.sharedMaterial.GetTexture("_MainTex"));
 			_attachedAnimatedSprite.renderer.material = mat;
 		}
 	}
