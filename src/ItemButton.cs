@@ -470,6 +470,10 @@ public class ItemButton : ItemBase
         else
         {
             _isPressed = false;
+            if (_isHold)
+            {
+                mLastClick = Time.realtimeSinceStartup;
+            }
             _isHold = false;
         }
     }
