@@ -86,7 +86,7 @@ class ItemHeroSkillSlot : ItemBase
 		rechargeTime.text = TimerManager.SecondFormatToString(data.rechargeLeftTotalTime);
 		
 		// Recharge is allowed only while quantity is below the boosted maximum.
-		bool bActive = (data.maxQuantity + data.maxQuantityAdd > data.quantity);
+		bool bActive = data.bUnLock && (data.maxQuantity + data.maxQuantityAdd > data.quantity);
 		
 		if(data.rechargeTime > 0)
 		{
