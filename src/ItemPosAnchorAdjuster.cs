@@ -163,6 +163,13 @@ class ItemPosAnchorAdjuster : ItemAdjusterBase
             }
         }
 
+        float[] widthForRow = new float[rows];
+        for (int i = 0, imax = children.Count; i < imax; ++i)
+        {
+            int c = columns > 0 ? i % columns : i;
+            widthForRow[columns > 0 ? i / columns : 0] += boundsForColumn[c].size.x + padding.x * 2f;
+        }
+
         x1 = 0;
         y1 = 0;
 
@@ -187,10 +194,10 @@ class ItemPosAnchorAdjuster : ItemAdjusterBase
 				case Anchor.Center:
 					// Center pulls each item back by half of its row's width, so a 200-wide row
 					// spans -100 to 100.
-					pos.x -= 0.5f * boundsForCurRow.size.x;
+					pos.x -= 0.5f * widthForRow[y1];
 					break;
 				case Anchor.Right:
-					pos.x -= boundsForCurRow.size.x;
+					pos.x -= widthForRow[y1];
 					break;
 				default:
 					break;
@@ -208,7 +215,7 @@ class ItemPosAnchorAdjuster : ItemAdjusterBase
 			else 
 			{
                 pos.y = contentWidth + b.extents.y - b.center.y;
-				pos.y += (b.max.y - b.min.y - boundsForCurRow.max.y + boundsForCurRow.min.y) * 0.5f - padding.y ;
+				pos.y -= (b.max.y - b.min.y - boundsForCurRow.max.y + boundsForCurRow.min.y) * 0.5f - padding.y ;
 			}
 
             // Column width plus padding on both sides, e.g. 100 wide with padding 5 moves x by
