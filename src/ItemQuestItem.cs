@@ -80,6 +80,7 @@ class ItemQuestItem : ItemBase
         
         if (data.EndTimeInSec > 0)
         {
+            Timeleft.transform.parent.gameObject.SetActive(true);
             // The millisecond value is divided by 1000 with long division, so both sides are in
             // seconds. Example: an end of 1000 and 400000 ms give 600 seconds left.
             Timeleft.text = TimerManager.GetTimeLeftBySecond(data.EndTimeInSec - TimerManager.GetMillisecondFromNow() / 1000, 2);
