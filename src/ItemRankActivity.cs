@@ -42,10 +42,10 @@ internal class ItemRankActivity : ItemBase
 
         Background.color = _data.PlayerId == MapDataCollection.PlayerId ? MyRankColor : Color.white;
 
-        // Only ranks 1 to 3 get a medal sprite named "Rank1" to "Rank3"; the hide in the else
-        // branch is never undone here, so a reused row keeps it hidden.
+        // Only ranks 1 to 3 get a medal sprite named "Rank1" to "Rank3"; other ranks hide it.
         if (_data.Ranking <= 3)
         {
+            NGUITools.SetActive(SpriteRankBg.gameObject, true);
             SpriteRankBg.spriteName = "Rank" + _data.Ranking;
         }
         else
