@@ -46,6 +46,7 @@ internal class ItemRankClan : ItemBase
 
         if (_data.Ranking <= 3)
         {
+            NGUITools.SetActive(SpriteRankBg.gameObject, true);
             SpriteRankBg.spriteName = "Rank" + _data.Ranking;
         }
         else
