@@ -49,6 +49,7 @@ internal class ItemRankPlayer : ItemBase
         // Rank 1 to 3 pick sprites "Rank1" to "Rank3"; lower ranks hide the badge.
         if (_data.Ranking <= 3)
         {
+            NGUITools.SetActive(SpriteRankBg.gameObject, true);
             SpriteRankBg.spriteName = "Rank" + _data.Ranking;
         }
         else
