@@ -347,7 +347,7 @@ public class MapDataCollection
 	public void ReadHeroDataFromNetMessage(Message.GcRecordHeroInfo msg)
 	{
 		//update server repos data
-		if (roleRecord.HeroInfoList != null )
+		if (roleRecord != null && roleRecord.HeroInfoList != null )
 		{
 			for(int i =0; i < roleRecord.HeroInfoList.Length;i++)
 			{
@@ -424,8 +424,7 @@ public class MapDataCollection
     }
 
 	/// <summary>
-	/// After this call roleRecord is null, so the hero merge would throw until a fill assigns it
-	/// again.
+	/// After this call roleRecord is null until a fill assigns it again.
 	/// </summary>
 	public void Clear()
 	{
