@@ -139,7 +139,17 @@ namespace Message
             {
             	return false;
             }
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals
+                && this.PlayerId == tmp.PlayerId
+                && this.Ranking == tmp.Ranking
+                && this.LastRanking == tmp.LastRanking
+                && string.Equals(this.Name, tmp.Name)
+                && this.Level == tmp.Level
+                && string.Equals(this.Value, tmp.Value)
+                && string.Equals(this.AllianceName, tmp.AllianceName)
+                && this.IconType == tmp.IconType
+                && this.CurrentTitle == tmp.CurrentTitle
+                && this.CurrentChallageSection == tmp.CurrentChallageSection;
             return isEquals;
         }
         
