@@ -127,7 +127,13 @@ namespace Message
             {
             	return false;
             }
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals
+                && this.InstId == tmp.InstId
+                && this.QuestId == tmp.QuestId
+                && this.CanClaim == tmp.CanClaim
+                && (this.Data == tmp.Data || (this.Data != null && tmp.Data != null && System.Linq.Enumerable.SequenceEqual(this.Data, tmp.Data)))
+                && this.StartTime == tmp.StartTime
+                && this.OverTime == tmp.OverTime;
             return isEquals;
         }
         
