@@ -75,7 +75,7 @@ namespace Message
             {
             	return false;
             }
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = this.AdType == tmp.AdType && string.Equals(this.Title, tmp.Title) && string.Equals(this.Content, tmp.Content);
             return isEquals;
         }
         
