@@ -182,8 +182,36 @@ namespace Message {
 				return false;
 			}
 			bool result = (new EqualsBuilder())
-				.IsEquals;
+				.IsEquals
+				&& BVictory == rhs.BVictory
+				&& DamagePercentage.Equals(rhs.DamagePercentage)
+				&& LootGold == rhs.LootGold
+				&& LootEnergy == rhs.LootEnergy
+				&& HeroGetExp == rhs.HeroGetExp
+				&& ElementsEqual(DropedTroopInfoList, rhs.DropedTroopInfoList)
+				&& object.Equals(DropedHeroInfo, rhs.DropedHeroInfo)
+				&& IsDropAllianceTroop == rhs.IsDropAllianceTroop
+				&& ElementsEqual(BuildingList, rhs.BuildingList)
+				&& Star == rhs.Star
+				&& IsRevenge == rhs.IsRevenge
+				&& HeroDamage.Equals(rhs.HeroDamage)
+				&& TotalDamage.Equals(rhs.TotalDamage);
 			return result;
+		}
+
+		private static bool ElementsEqual(object[] a, object[] b) {
+			if (a == null || b == null) {
+				return a == b;
+			}
+			if (a.Length != b.Length) {
+				return false;
+			}
+			for (int i = 0; i < a.Length; ++i) {
+				if (!object.Equals(a[i], b[i])) {
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/** 得到一个全局相对唯一的hash值。 */
