@@ -89,7 +89,12 @@ namespace Message {
 				return false;
 			}
 			bool result = (new EqualsBuilder())
-				.IsEquals;
+				.IsEquals
+				&& Reason == rhs.Reason
+				&& RateValue.Equals(rhs.RateValue)
+				&& FixedValue.Equals(rhs.FixedValue)
+				&& HasCountLimit == rhs.HasCountLimit
+				&& RemainCount == rhs.RemainCount;
 			return result;
 		}
 
