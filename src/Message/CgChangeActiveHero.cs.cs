@@ -71,7 +71,9 @@ namespace Message
             {
                 return false;
             }
-            bool eq = new EqualsBuilder().IsEquals;
+            bool eq = new EqualsBuilder().IsEquals
+                && PlayerId == o.PlayerId
+                && CurrentActiveHeroName == o.CurrentActiveHeroName;
             return eq;
         }
         public override int GetHashCode()
