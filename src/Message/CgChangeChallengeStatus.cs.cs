@@ -64,7 +64,7 @@ namespace Message
             {
                 return false;
             }
-            bool eq = new EqualsBuilder().IsEquals;
+            bool eq = PlayerId == o.PlayerId && new EqualsBuilder().IsEquals;
             return eq;
         }
         public override int GetHashCode()
