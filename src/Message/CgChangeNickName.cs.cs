@@ -69,7 +69,7 @@ namespace Message
             {
                 return false;
             }
-            bool eq = new EqualsBuilder().IsEquals;
+            bool eq = new EqualsBuilder().IsEquals && PlayerId == o.PlayerId && String.Equals(NickName, o.NickName);
             return eq;
         }
         public override int GetHashCode()
