@@ -68,7 +68,7 @@ namespace Message
             {
                 return false;
             }
-            bool eq = new EqualsBuilder().IsEquals;
+            bool eq = new EqualsBuilder().IsEquals && PlayerId == o.PlayerId && Id == o.Id;
             return eq;
         }
         public override int GetHashCode()
