@@ -97,8 +97,29 @@ namespace Message
             {
                 return false;
             }
-            bool eq = new EqualsBuilder().IsEquals;
+            bool eq = new EqualsBuilder().IsEquals
+                && PlayerId == o.PlayerId
+                && MacroArrayEquals(CollectEntitys, o.CollectEntitys);
             return eq;
+        }
+        private static bool MacroArrayEquals(CollectResourceMacro[] a, CollectResourceMacro[] b)
+        {
+            if (a == null || b == null)
+            {
+                return a == b;
+            }
+            if (a.Length != b.Length)
+            {
+                return false;
+            }
+            for (int i = 0; i < a.Length; i++)
+            {
+                if (!Object.Equals(a[i], b[i]))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
         public override int GetHashCode()
         {
