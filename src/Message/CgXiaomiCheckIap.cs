@@ -69,7 +69,10 @@ namespace Message {
 				return false;
 			} else {
 				return new EqualsBuilder()
-						.IsEquals;
+						.IsEquals
+						&& this.PlayerId == o.PlayerId
+						&& string.Equals(this.TypeId, o.TypeId)
+						&& string.Equals(this.OrderId, o.OrderId);
 			}
 		}
 
