@@ -172,7 +172,23 @@ namespace Message {
 				return false;
 			}
 			bool result = (new EqualsBuilder())
-				.IsEquals;
+				.IsEquals
+				&& BattleId == rhs.BattleId
+				&& AttackerId == rhs.AttackerId
+				&& AttackerName == rhs.AttackerName
+				&& AttackerLevel == rhs.AttackerLevel
+				&& AttackerTitle == rhs.AttackerTitle
+				&& AttackTime == rhs.AttackTime
+				&& object.Equals(Report, rhs.Report)
+				&& IsRead == rhs.IsRead
+				&& HasOpData == rhs.HasOpData
+				&& object.Equals(HeroEquipment, rhs.HeroEquipment)
+				&& Fame_atk_win == rhs.Fame_atk_win
+				&& Fame_def_win == rhs.Fame_def_win
+				&& Fame_atk_lose == rhs.Fame_atk_lose
+				&& Fame_def_lost == rhs.Fame_def_lost
+				&& Group == rhs.Group
+				&& DefFame == rhs.DefFame;
 			return result;
 		}
 
