@@ -118,8 +118,30 @@ namespace Message {
 				return false;
 			}
 			bool result = (new EqualsBuilder())
-				.IsEquals;
+				.IsEquals
+				&& BVictory == rhs.BVictory
+				&& DamagePercentage.Equals(rhs.DamagePercentage)
+				&& DropedTroopInfoListEquals(DropedTroopInfoList, rhs.DropedTroopInfoList)
+				&& object.Equals(DropedHeroInfo, rhs.DropedHeroInfo)
+				&& IsDropAllianceTroop == rhs.IsDropAllianceTroop
+				&& HeroDamage.Equals(rhs.HeroDamage)
+				&& TotalDamage.Equals(rhs.TotalDamage);
 			return result;
+		}
+
+		private static bool DropedTroopInfoListEquals(DropedTroopInfoMacro[] a, DropedTroopInfoMacro[] b) {
+			if (a == b) {
+				return true;
+			}
+			if (a == null || b == null || a.Length != b.Length) {
+				return false;
+			}
+			for (int i = 0; i < a.Length; ++i) {
+				if (!object.Equals(a[i], b[i])) {
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/** 得到一个全局相对唯一的hash值。 */
