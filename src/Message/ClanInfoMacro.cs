@@ -135,7 +135,17 @@ namespace Message {
 				return false;
 			}
 			bool result = (new EqualsBuilder())
-				.IsEquals;
+				.IsEquals
+				&& ClanId == rhs.ClanId
+				&& string.Equals(ClanName, rhs.ClanName)
+				&& ClanIconType == rhs.ClanIconType
+				&& PlayerCount == rhs.PlayerCount
+				&& JoinCondation == rhs.JoinCondation
+				&& FameToJoin == rhs.FameToJoin
+				&& TotalFame == rhs.TotalFame
+				&& LastRank == rhs.LastRank
+				&& CurrentRank == rhs.CurrentRank
+				&& string.Equals(Description, rhs.Description);
 			return result;
 		}
 
