@@ -295,6 +295,21 @@ namespace Message {
             Group = MessageUtil.ReadInt32(buffer);
         }   
     
+        private static bool ArraysEqual<T>(T[] a, T[] b) {
+            if (a == null || b == null) {
+                return a == b;
+            }
+            if (a.Length != b.Length) {
+                return false;
+            }
+            for (int i = 0; i < a.Length; i++) {
+                if (!object.Equals(a[i], b[i])) {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         public override bool Equals(object obj) {
             var other = obj as GcGetPlayerDetails;
             if (other == null)
@@ -303,7 +318,26 @@ namespace Message {
             }
     
     		var builder = new EqualsBuilder();
-            return builder.IsEquals;
+            return builder.IsEquals
+                && Uid == other.Uid
+                && string.Equals(PlayerName, other.PlayerName)
+                && PlayerLevel == other.PlayerLevel
+                && PlayerTitle == other.PlayerTitle
+                && PlayerFame == other.PlayerFame
+                && object.Equals(RoleRecord, other.RoleRecord)
+                && ArraysEqual(BuildingRecords, other.BuildingRecords)
+                && ArraysEqual(ResourceProducingRecords, other.ResourceProducingRecords)
+                && ArraysEqual(TroopProducingRecords, other.TroopProducingRecords)
+                && ArraysEqual(TroopProducedRecords, other.TroopProducedRecords)
+                && object.Equals(TroopTechnologyRecord, other.TroopTechnologyRecord)
+                && ArraysEqual(SundryRecord, other.SundryRecord)
+                && ArraysEqual(AllianceTroop, other.AllianceTroop)
+                && ArraysEqual(AdorningRecords, other.AdorningRecords)
+                && ArraysEqual(TrapRecords, other.TrapRecords)
+                && AllianceId == other.AllianceId
+                && string.Equals(AllianceName, other.AllianceName)
+                && AllianceIconType == other.AllianceIconType
+                && Group == other.Group;
         }
     
         public override int GetHashCode() {
