@@ -75,7 +75,12 @@ namespace Message
                 return false;
 
             EqualsBuilder builder = new EqualsBuilder();
-            return builder.IsEquals;
+            return builder.IsEquals
+                && PlayerId == other.PlayerId
+                && string.Equals(Name, other.Name)
+                && Level == other.Level
+                && Fame == other.Fame
+                && CurrentTitle == other.CurrentTitle;
         }
     
         public override int GetHashCode()
