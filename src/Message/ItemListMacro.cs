@@ -81,7 +81,21 @@ namespace Message
                 return false;
 
             EqualsBuilder builder = new EqualsBuilder();
-            return builder.IsEquals;
+            return builder.IsEquals && ItemListEquals(ItemList, other.ItemList);
+        }
+
+        private static bool ItemListEquals(ItemMacro[] a, ItemMacro[] b)
+        {
+            if (a == b)
+                return true;
+            if (a == null || b == null || a.Length != b.Length)
+                return false;
+            for (int i = 0; i < a.Length; i++)
+            {
+                if (!object.Equals(a[i], b[i]))
+                    return false;
+            }
+            return true;
         }
     
         public override int GetHashCode()
