@@ -59,7 +59,7 @@ namespace Message
                 return false;
 
             EqualsBuilder builder = new EqualsBuilder();
-            return builder.IsEquals;
+            return builder.IsEquals && ItemId == other.ItemId && Count == other.Count;
         }
     
         public override int GetHashCode()
