@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using Rudp;
 
@@ -81,7 +82,8 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals && EquipId == obj1.EquipId && EquipName == obj1.EquipName
+				&& (PropertyList == obj1.PropertyList || (PropertyList != null && obj1.PropertyList != null && PropertyList.SequenceEqual(obj1.PropertyList)));
 		}
 
 		public override int GetHashCode()
