@@ -127,7 +127,27 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals && Life == obj1.Life && CurrentExp == obj1.CurrentExp
+				&& Level == obj1.Level && StartCureTime == obj1.StartCureTime
+				&& HeroName == obj1.HeroName && EquipmentIndex == obj1.EquipmentIndex
+				&& ArrayEquals(HeroSkillList, obj1.HeroSkillList)
+				&& ArrayEquals(HeroSlotList, obj1.HeroSlotList);
+		}
+
+		private static bool ArrayEquals<T>(T[] a, T[] b)
+		{
+			if (a == null || b == null) {
+				return Object.ReferenceEquals(a, b);
+			}
+			if (a.Length != b.Length) {
+				return false;
+			}
+			for (int i = 0; i < a.Length; i++) {
+				if (!Object.Equals(a[i], b[i])) {
+					return false;
+				}
+			}
+			return true;
 		}
 
 		public override int GetHashCode()
