@@ -50,7 +50,7 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals && Value == obj1.Value;
 		}
 
 		public override int GetHashCode()
