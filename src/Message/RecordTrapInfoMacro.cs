@@ -54,13 +54,13 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals && Uid == obj1.Uid && Num == obj1.Num;
 		}
 
 		public override int GetHashCode()
 		{
 			HashCodeBuilder hashCodeBuilder = new HashCodeBuilder();
-			return hashCodeBuilder.HashCode;
+			return unchecked((hashCodeBuilder.HashCode * 31 + Uid) * 31 + Num);
 		}
 
 		public override String ToString()
