@@ -230,9 +230,38 @@ namespace Message{
 				return  false;
 			}
 			bool isEquals = new EqualsBuilder()
-					.IsEquals;
+					.IsEquals
+					&& this.Uid == temp.Uid
+					&& this.Crystal == temp.Crystal
+					&& this.PlayerFame == temp.PlayerFame
+					&& this.PlayerExp == temp.PlayerExp
+					&& this.PlayerLevel == temp.PlayerLevel
+					&& this.GoldAdditionProduction.Equals(temp.GoldAdditionProduction)
+					&& this.EnergyAdditionProduction.Equals(temp.EnergyAdditionProduction)
+					&& this.CurrentActiveHeroName == temp.CurrentActiveHeroName
+					&& this.MaxEquipmentCount == temp.MaxEquipmentCount
+					&& ArrayEquals(this.HeroInfoList, temp.HeroInfoList)
+					&& ArrayEquals(this.EquipmentInfoList, temp.EquipmentInfoList)
+					&& ArrayEquals(this.StageLevelInfoList, temp.StageLevelInfoList)
+					&& object.Equals(this.UntreatedEquipment, temp.UntreatedEquipment);
 			
 			return isEquals;
+		}
+		
+		private static bool ArrayEquals<T>(T[] a, T[] b)
+		{
+			if (a == b) {
+				return true;
+			}
+			if (a == null || b == null || a.Length != b.Length) {
+				return false;
+			}
+			for (int i = 0; i < a.Length; ++i) {
+				if (!object.Equals(a[i], b[i])) {
+					return false;
+				}
+			}
+			return true;
 		}
 		
 		public override int GetHashCode()
