@@ -2,7 +2,7 @@ public class MsgBuff : MsgInternal
 {
     public MsgBuffDefine msgType;
 
-    public MsgBuff(MsgBuffDefine type) : base(MsgInternalDefine.Unit)
+    public MsgBuff(MsgBuffDefine type) : base(MsgInternalDefine.Buff)
     {
         msgType = type;
     }
