@@ -493,7 +493,7 @@ public class NoticeDataManager : MonoBehaviour
                 var ad = adJson["urls"] as List<object>;
                 foreach (Dictionary<string, object> noticeA in ad)
                 {
-                    if (noticeA[_platformType.ToString()] != null)
+                    if (noticeA.ContainsKey(_platformType.ToString()) && noticeA[_platformType.ToString()] != null)
                     {
                         url = noticeA[_platformType.ToString()] as string;
                     }
