@@ -45,9 +45,11 @@ internal class PanelAttributeList : PanelGrid
 		var typedMsg = msg as UIClanMsg;
 		if(typedMsg != null && typedMsg.msgType == MsgUIClanDefine.ClanTroopsRefreshed)
 		{
-			// A clan troop refresh always rebuilds the panel for the player's alliance center,
-			// whatever building was shown before, and makes it the building Update follows.
-			RefreshItemsByData(Level.Instance.PlayerRole.AllianceCenter);
+			// A clan troop refresh rebuilds the panel only while it shows an alliance center.
+			if(_building is BuildingAllianceCenter)
+			{
+				RefreshItemsByData(_building);
+			}
 		}
 	}
 
@@ -69,8 +71,8 @@ internal class PanelAttributeList : PanelGrid
 		ld1.lableText = Localization.instance.Get("INFO_HP");
 		// Buffed maximum; each case splits it into base hit points plus bonus.
 		float maxHp = building.BuffedHpMax;
-		// Only tower type 1 reports a live Dps here; every other tower sees 0, so its bonus below
-		// becomes negative.
+		// Every tower type derives from BuildingTower1, so each reports its live buffed Dps here;
+		// the bonus below is that minus the level's Dps.
 		float maxDps = 0;
 		if(building is BuildingTower1)
 		{
@@ -352,8 +354,7 @@ internal class PanelAttributeList : PanelGrid
                 ld2.lableText = Localization.instance.Get("UNIT_DPS");
                 ld2.maxValue = propMax.Dps;
                 ld2.curValue = prop.Dps;
-                // maxDps is nonzero only for tower type 1, so for tower types 2 to 7 this bonus is
-                // minus the level's Dps.
+                // maxDps is the buffed Dps of every tower type, so this bonus is the buff's share.
                 ld2.plusValue = maxDps - prop.Dps;
 				ld2.textSuffix = ItemProgressBar.TextSuffixFormat.CurrentMaxCalcOnly;
                 data.Add(ld2);
