@@ -74,14 +74,14 @@ class PanelBuildingStore : PanelGrid
         }
         RefreshItemsByData(_datas, false);
 
-        // The jump index is taken from _buildingDefineList, not _datas. Skipped Tower6 entries and
-        // inserted pay-trap entries shift the two lists apart, so this index can point at a
-        // different row.
+        // The jump index is taken from _datas, so it matches the displayed rows even when Tower6
+        // entries are skipped or pay-trap entries are inserted.
         if(jumpedType > 0)
         {
-            for (int index = 0; index < _buildingDefineList.Count; ++index)
+            for (int index = 0; index < _datas.Count; ++index)
             {
-                if (jumpedType == (int)_buildingDefineList[index].BuildingType)
+                var itemData = _datas[index] as ItemBuildingData;
+                if (itemData != null && jumpedType == itemData.buildingType)
                 {
                     jumpToItemNow = index;
                     break;
