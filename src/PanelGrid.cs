@@ -579,7 +579,7 @@ public class PanelGrid : PanelBase
                 case Side.Center:
                 case Side.Left:
                 case Side.Right:
-                    y = -totalH * 0.5f + cellHeight * 0.5f;
+                    y = totalH * 0.5f - cellHeight * 0.5f;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
