@@ -271,7 +271,7 @@ internal class PanelHeroButtons : PanelGrid
     {
         // The button index is heroType minus one, so heroType 2 returns _buttons[1]. Zero or a
         // negative value returns null.
-        if (heroType <= 0 || heroType >= _buttons.Count)
+        if (heroType <= 0 || heroType > _buttons.Count)
         {
             return null;
         }
