@@ -113,6 +113,7 @@ class PanelHeroSkillPropertyList : PanelGrid
                     itemData = new ItemHeroSkillPropertyData();
                     itemData.title = Localization.instance.Get("RADIUS");
                     itemData.value = propertyReward.AttackDistance.ToString();
+                    listData.Add(itemData);
                 }
                 break;
             case HeroSkill.Command:
