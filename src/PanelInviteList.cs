@@ -15,11 +15,11 @@ class PanelInviteList : PanelGrid
         gameObject.SetActive(true);
         _mails.Clear();
 
-        // With no invitations, only the no-invite label is shown and the grid keeps its old
-        // buttons.
+        // With no invitations, only the no-invite label is shown and the grid is emptied.
         if (mailList.Count == 0)
         {
             LabelNoInvite.gameObject.SetActive(true);
+            RefreshItemsByData(new List<ItemDataBase>(), false);
             return;
         }
 
