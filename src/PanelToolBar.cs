@@ -102,6 +102,12 @@ class PanelToolBar : PanelBase
             return;           
         }
 
+        var activeCount = _buttons.FindAll(b => b.gameObject.activeSelf).Count;
+        if (activeCount <= 0)
+        {
+            return;
+        }
+
         if (autoCalcCellSize)
         {
             var bounds = NGUIMath.CalculateRelativeWidgetBounds(gridScript.transform.GetChild(0));
@@ -116,9 +122,8 @@ class PanelToolBar : PanelBase
         if (arrangement == UIGrid.Arrangement.Horizontal)
         {
                 
-            // The count includes inactive buttons, so hidden buttons still count toward the
-            // computed size.
-            var perLineCount = _buttons.Count;
+            // Only active buttons count toward the computed size.
+            var perLineCount = activeCount;
             if (gridScript.maxPerLine > 0)
             {
                 perLineCount = Mathf.Min(perLineCount, gridScript.maxPerLine);
@@ -126,38 +131,38 @@ class PanelToolBar : PanelBase
 
             // Rounds up. For example, 10 buttons at 4 per line gives 2 full lines plus 1, so 3
             // lines.
-            var lineCount = _buttons.Count / perLineCount;
+            var lineCount = activeCount / perLineCount;
 
-            if (_buttons.Count % perLineCount > 0)
+            if (activeCount % perLineCount > 0)
             {
                 lineCount ++;
             }
 
             var width = cellWidth * perLineCount + blankSize * (perLineCount - 1);
             var height = cellHeight * lineCount+ blankSize * (lineCount - 1);
-            // Shifts the grid left and down by half its size so the cells centre on this
+            // Shifts the grid left and up by half its size so the cells centre on this
             // transform. With 3 cells of 100 and a gap of 4, the width is 308 and the x offset is
             // -104.
-            gridTrans.localPosition = new Vector3(-width * 0.5f + cellWidth * 0.5f, -height * 0.5f + cellHeight * 0.5f, 0);
+            gridTrans.localPosition = new Vector3(-width * 0.5f + cellWidth * 0.5f, height * 0.5f - cellHeight * 0.5f, 0);
         }
         else
         {
-            var perLineCount = _buttons.Count;
+            var perLineCount = activeCount;
             if (gridScript.maxPerLine > 0)
             {
                 perLineCount = Mathf.Min(perLineCount, gridScript.maxPerLine);
             }
 
-            var lineCount = _buttons.Count / perLineCount;
+            var lineCount = activeCount / perLineCount;
 
-            if (_buttons.Count % perLineCount > 0)
+            if (activeCount % perLineCount > 0)
             {
                 lineCount ++;
             }
 
             var width = cellWidth * lineCount + blankSize*(lineCount - 1);
             var height = cellHeight * perLineCount + blankSize * (perLineCount - 1);
-            gridTrans.localPosition = new Vector3(-width * 0.5f + cellWidth * 0.5f, -height * 0.5f + cellHeight * 0.5f, 0);
+            gridTrans.localPosition = new Vector3(-width * 0.5f + cellWidth * 0.5f, height * 0.5f - cellHeight * 0.5f, 0);
         }
         gridScript.repositionNow = true;
     }
