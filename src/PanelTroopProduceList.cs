@@ -35,14 +35,13 @@ class PanelTroopProduceList : PanelGrid
             }
             ItemTroopTrainingData tData = new ItemTroopTrainingData();
             tData.troopType = (int)p.TroopName;
-            // This dereferences GetTroopData before the null check below, so a null there fails
-            // first.
-            tData.lv = role.ResearchCenterManager.GetTroopData(tData.troopType).Level;
             tData.delTraining = OnTraining;
             tData.delInfo = OnInfo;
             TroopData troopData = role.ResearchCenterManager.GetTroopData(tData.troopType);
             if (troopData != null)
             {
+                // Level and cost are read only when troop data exists.
+                tData.lv = troopData.Level;
                 tData.cost = troopData.TrainingCost;
             }
             //data A
