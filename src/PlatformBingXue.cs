@@ -132,6 +132,7 @@ public class PlatformBingXue : PlatformBase
             // against the previous _loginPGID.
             _qihuId = qihuUserId;
             _loginPGID = pgid;
+            _hasLogin = true;
             SetAccessToken(accessToken);
         }
         else
@@ -179,7 +180,8 @@ public class PlatformBingXue : PlatformBase
         int error = int.Parse(dict["error_code"].ToString());
         if (error == 0)
         {
-            BuyItemResultCallback(true);
+            if (BuyItemResultCallback != null)
+                BuyItemResultCallback(true);
         }
         else
         {
