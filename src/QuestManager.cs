@@ -219,12 +219,14 @@ public class QuestManager
                 else
                 {
                     DebugLog("add new common quest " + msg.AddedOrUpdatedList[i].QuestId);
-                    // Newly added quests do not take CanClaim or Data from the message, unlike
+                    // Newly added quests take CanClaim and Data from the message, like
                     // those built by FillCommonQuest.
                     quest = new CommonQuest(msg.AddedOrUpdatedList[i].QuestId, msg.AddedOrUpdatedList[i].QuestId);
                     quest.Init();
                     if (quest.IsValid())
                     {
+                        quest.missionComplete = msg.AddedOrUpdatedList[i].CanClaim;
+                        quest.ResetByData(msg.AddedOrUpdatedList[i].Data);
                         _commonQuests.Add(quest);
                     }
                 }
@@ -289,6 +291,8 @@ public class QuestManager
                     quest.Init();
                     if (quest.IsValid())
                     {
+                        quest.missionComplete = msg.AddedOrUpdatedList[i].CanClaim;
+                        quest.ResetByData(msg.AddedOrUpdatedList[i].Data);
                         _activityQuests.Add(quest);
                     }
                 }
