@@ -111,9 +111,12 @@ public class QuestTrigger_GainItem :QuestTrigger {
 				RuneProperty rp = RuneInfo.GetRunePropertyByItemId(data.itemId);
 				if(rp == null)
 					break;
-				// For a Rune target named "-1", any rune counts and the level is not checked.
+				// For a Rune target named "-1", any rune counts; -1 in _itemSubId accepts any level.
 				if(_itemName.Equals("-1"))
-					CompleteNum ++;
+				{
+					if(_itemSubId == -1 || _itemSubId == rp.Level)
+						CompleteNum ++;
+				}
 				else if(rp.RuneName == _itemName)
 				{
 					// -1 in _itemSubId accepts any level of the named rune.
