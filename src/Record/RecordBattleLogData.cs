@@ -1452,7 +1452,7 @@ namespace Record
 	//获取本data rms序列化需要的数据长度，不需要指定field id
 	public int GetLocalRmsDatLen()
 	{
-		// The total walks every FieldId value, including version and fieldCount, and each adds at
+		// The total walks every FieldId value except fieldCount, including version, and each adds at
 		// least the 5-byte header. With empty lists and null opDatas that is 39 entries of header
 		// plus payloads, which is the value Write puts in front of the record.
 		int len = 0;
@@ -1462,6 +1462,8 @@ namespace Record
 		Array fieldValues = Enum.GetValues(typeof(FieldId));
 		foreach (FieldId fieldId in fieldValues)
 		{
+			if (fieldId == FieldId.fieldCount)
+				continue;
 			len += this.GetFieldRmsDataLen(fieldId);
 		}
 
@@ -1513,8 +1515,8 @@ namespace Record
 		damagedBuildingList = 38,
 
 		/// <summary>
-		/// This is also summed in GetLocalRmsDatLen, adding a 5-byte header for a field that is
-		/// never written.
+		/// This is skipped in GetLocalRmsDatLen, since no field with this id is ever
+		/// written.
 		/// </summary>
 		fieldCount = 39,
 	}
