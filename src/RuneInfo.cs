@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
@@ -88,12 +89,12 @@ public abstract class RuneInfo
 		if (paramType == ParamType.float_n)
 		{
 			// float.Parse throws on text that is not a number; only the int branch has a fallback.
-			return float.Parse(runeProperty.Parameters[paramIdx]).ToString();
+			return float.Parse(runeProperty.Parameters[paramIdx], CultureInfo.InvariantCulture).ToString();
 		}
 		else if (paramType == ParamType.percentage)
 		{
 			// Stored as a fraction: "0.25" becomes "25%".
-			float a = float.Parse(runeProperty.Parameters[paramIdx])*100f;
+			float a = float.Parse(runeProperty.Parameters[paramIdx], CultureInfo.InvariantCulture)*100f;
 			return a + "%";
 		}
 		// Text parameters are treated as localization keys.
