@@ -40,7 +40,7 @@ public class RuneLasthitRecoverHp : RuneInfo
 
 		// The checker is registered before the buff so the manager can react to last hits.
 		buffManager.AddBuffChecker(new UnitBuffLastHitRecoverHpChecker(buffManager));
-		buffManager.AddBuff(buffSource, UnitBuff.BuffType.LastHitRecoverHp,0, float.Parse(runeProperty.Parameters[0]),0);
+		buffManager.AddBuff(buffSource, UnitBuff.BuffType.LastHitRecoverHp,0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture),0);
 	}
 	#endregion //内部方法
 }
