@@ -74,13 +74,12 @@ public class RuneManager
 	public static int GetRuneMaxLevel(int runeId)
 	{
 		int runeName = runeId/100;
-		// The level-one id of the next type; the entry just before it is this type's top level.
+		// The first entry of a higher type; the entry just before it is this type's top level.
 		// This relies on the list being sorted by id.
-		int nextRuneName = (runeName+1)*100 + 1;
 		List<RuneProperty> ls = CharacterDefineData.Instance.Manager.RunePropertyData.RunePropertyList;
 		for (int i = 0;i < ls.Count;i++)
 		{
-			if (ls[i].Id == nextRuneName)
+			if (ls[i].Id / 100 > runeName)
 			{
 				if(i == 0)
 					return 0;
