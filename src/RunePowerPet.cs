@@ -27,12 +27,12 @@ public class RunePowerPet : RuneInfo
 
 	#region 内部方法
 	/// <summary>
-	/// Requires three parameters although only the first is read, so a rune with fewer adds no
+	/// Requires one parameter, since only the first is read, so a rune with none adds no
 	/// buff.
 	/// </summary>
 	protected override void AddBuffs(UnitBuffManager buffManager)
 	{
-		if (runeProperty.Parameters == null || runeProperty.Parameters.Length <3)
+		if (runeProperty.Parameters == null || runeProperty.Parameters.Length <1)
 		{
 			return;
 		}
