@@ -85,11 +85,11 @@ public class SceneBase : MonoBehaviour{
 			Touch tc = Input.GetTouch(0);
 			if(TouchPhase.Began == tc.phase){
 				Vector3 screenPos = tc.position;
-				// ScreenToWorldPoint takes z as the depth from the camera. Here it is the z
-				// distance from the camera to this scene object, so the touch lands on the scene's
-				// plane.
-				screenPos.z = transform.position.z - Camera.mainCamera.transform.position.z;
-				Vector3 worldPos = Camera.mainCamera.ScreenToWorldPoint(screenPos);
+				// The touch ray is cut with the y = 0 ground plane, as on the mouse path, so the
+				// touch lands on the same plane the mouse picks on.
+				Ray uiRay = Camera.mainCamera.ScreenPointToRay(screenPos);
+				float t = -uiRay.origin.y / uiRay.direction.y;
+				Vector3 worldPos = uiRay.origin + uiRay.direction * t;
 				_pickPos = worldPos;
 				_navMesh.PickMesh(worldPos);
 			}
