@@ -232,6 +232,7 @@ class SkillCommand : SkillBase
 			// Counts dead and already-attacking entries too, so the pass ends after one sweep of
 			// the list. Example: 12 soldiers at 5 per frame finish in about 3 frames.
 			_hasProcessSoldierCount++;
+			_willProcessSoldierIdx = j + 1;
 			
 			Soldier sd = dropedSoldierList[j];
 			
