@@ -11,6 +11,7 @@ public class SkillUpdateManager
     private readonly List<SkillBase> newInsertList = new List<SkillBase>();
     private readonly List<SkillBase> newRemoveList = new List<SkillBase>();
     private readonly List<SkillBase> skillList = new List<SkillBase>();
+    private bool isUpdating;
 
     public SkillUpdateManager()
     {
@@ -50,6 +51,7 @@ public class SkillUpdateManager
 
     public void Update(float td)
     {
+        this.isUpdating = true;
         for (int i = 0; i < skillList.Count; ++i)
         {
             SkillBase skill = this.skillList[i];
@@ -58,6 +60,7 @@ public class SkillUpdateManager
                 skill.Update(td);
             }
         }
+        this.isUpdating = false;
 
         // Removals are applied before inserts, so a skill queued for both in one tick ends up in
         // the list.
@@ -98,9 +101,13 @@ public class SkillUpdateManager
     public void registInupdateManager(SkillBase skill)
     {
         this.newInsertList.Add(skill);
-        // An Update(0) commits the insert at once. It also ticks running skills with zero time and
-        // flushes any pending removals.
-        this.Update(0);
+        // Outside an Update, an Update(0) commits the insert at once. It also ticks running skills
+        // with zero time and flushes any pending removals. During an Update the insert is applied
+        // after the loop.
+        if (!this.isUpdating)
+        {
+            this.Update(0);
+        }
     }
 
     public void removeInupdateManager(SkillBase skill)
