@@ -286,8 +286,9 @@ namespace SolroVel.Agent
                     _currentTargetIdx = 1;
                 }
 
-                _findPathRequest.findPathCallBack(r);
+                var findPathCallBack = _findPathRequest.findPathCallBack;
                 _findPathRequest = null;
+                findPathCallBack(r);
             }
         }
 
