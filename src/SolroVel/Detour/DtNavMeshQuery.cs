@@ -351,7 +351,7 @@ namespace SolroVel.Detour
                         for (var linker = curPoly1.FirstLinker; linker != null; linker = linker.Next)
                         {
                             var linkPoly = linker.linkPoly;
-                            if (!linkPoly.IsFlag(flag))
+                            if (linkPoly == null || !linkPoly.IsFlag(flag))
                             {
                                 continue;
                             }
