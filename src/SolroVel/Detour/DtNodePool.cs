@@ -12,7 +12,7 @@ namespace SolroVel.Detour
         /// <summary>
         /// Marks an empty bucket or the end of a chain.
         /// </summary>
-        const uint DT_NULL_IDX = 255;
+        const uint DT_NULL_IDX = ushort.MaxValue;
 
         private readonly int _maxNodes;
         private readonly int _hashSize;
