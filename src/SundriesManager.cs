@@ -92,16 +92,15 @@ public class SundriesManager {
 
             bool isContinue = true;
             int rr = 0;
-            // Walks the block row by row. On reaching j == 15 it moves to the next row and sets j
-            // back to 0, so the last column of each row and column 0 after the first row are never
-            // tested.
-            for (int j = 0; j < _blankSize; j++) {
-                if (j == _blankSize - 1) {
+            // Walks the block row by row. On reaching j == 16 it moves to the next row and starts
+            // again at column 0, so every cell of the block is tested.
+            for (int j = 0; j <= _blankSize; j++) {
+                if (j == _blankSize) {
                     rr++;
                     if (rr == _blankSize) {
                         break;
                     }
-                    j = 0;
+                    j = -1;
                     continue;
                 }
                 int idx = (r + rr) * cols + c + j;
