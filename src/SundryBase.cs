@@ -333,9 +333,9 @@ public class SundryBase : ActorBase
 	// 获取行人的位置
 	public override Vector3 GetWorkerCanWalkPositonRandom()
 	{
-	    // Index 5 is the largest value in temp, so at least six pieces are required; with exactly
-	    // five this check passes and index 5 is out of range.
-	    if (_canWalkPolyList.Count <= 4)
+	    // Index 5 is the largest value in temp, so at least six pieces are required; with five or
+	    // fewer the obstacle's own position is used.
+	    if (_canWalkPolyList.Count <= 5)
 	    {
 	        return Position;
 	    }
