@@ -413,7 +413,7 @@ public class Tile
 		{
 			_grid.SetActive(false);
 		}
-		if (_hasArrow)
+		if (_hasArrow && _arrow != null)
 		{
 			_arrow.SetActive(false);
 		}
