@@ -91,11 +91,12 @@ class TowerAttackHelper
         {
             int clumpN = 0;
             Soldier st1 = rangedSoldierList[st];
-            // Each pair is counted once, so only later soldiers count toward a soldier's total;
-            // with three soldiers all close together, the first scores 2, the second 1 and the
-            // third 0.
-            for(int nd=st+1;nd<rangedSoldierList.Count;++nd)
+            // Every other soldier within the radius counts toward a soldier's total; with three
+            // soldiers all close together, each scores 2.
+            for(int nd=0;nd<rangedSoldierList.Count;++nd)
             {
+                if(nd == st)
+                    continue;
                 Soldier nd1 = rangedSoldierList[nd];
                 Vector3 diff = nd1.Position - st1.Position;
                 diff.y = 0;
