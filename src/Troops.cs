@@ -186,10 +186,11 @@ public class Troops
 
         for (int i = 0; i < _troopInfos.Count; i++)
         {
-            // Zero-count types are skipped here, which leaves _dropedSoldierNums shorter than
-            // _troopInfos whenever such an entry exists.
+            // Zero-count types are skipped here, but still get a count entry so _dropedSoldierNums
+            // stays parallel with _troopInfos.
             if (_troopInfos[i].number == 0)
             {
+                _dropedSoldierNums.Add(0);
                 continue;
             }
             TroopSoldiers info = new TroopSoldiers();
