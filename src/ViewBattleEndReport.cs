@@ -188,7 +188,7 @@ class ViewBattleEndReport : ViewBattleEndReportBase
 
     void OnHeroLevelUpClick(int idx)
     {
-        CheckOutEquipDrop();
+        StartCoroutine(StartCheckOutEquipmentDrop());
     }
 
     /// <summary>
