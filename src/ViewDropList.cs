@@ -194,8 +194,9 @@ class ViewDropList : ViewBase
                 {
                     case BattleDropedManager.DropedType.Equip:
                         EquipmentInfo equip = BattleLogManager.Instance.battleDropedManager.GetDropedEquipInfo( idx );
-                        Level.Instance.PlayerRole.InvetoryManager.OperationToPendingEquipmentByIdx(
-                                InventoryManager.PendingEquipmentOperation.PutToBag , new int[] { equip.EquipId } , true );
+                        if( equip != null )
+                            Level.Instance.PlayerRole.InvetoryManager.OperationToPendingEquipmentByIdx(
+                                    InventoryManager.PendingEquipmentOperation.PutToBag , new int[] { equip.EquipId } , true );
                         break;
                     case BattleDropedManager.DropedType.Item:
                     case BattleDropedManager.DropedType.Rune:
