@@ -95,12 +95,12 @@ internal class ViewHeroManage : ViewBase
 
     /// <summary>
     /// Recomputes the time and price while the box is open, so the shown cost follows the shrinking
-    /// cure time. It closes the box once speeding up is no longer possible. It reads the current
-    /// active hero, not the hero shown here.
+    /// cure time. It closes the box once speeding up is no longer possible. It reads the hero
+    /// shown here.
     /// </summary>
     private void AddHpMsgBoxRefreshFunc(MessageBoxCost msgbox)
     {
-        HeroBase hero = Level.Instance.PlayerRole.CurActiveHero;
+        HeroBase hero = _selHero;
         if(hero != null && hero.CanSpeedUpCured())
         {
             float seconds = hero.GetRestCureTime();//总秒数
@@ -120,7 +120,7 @@ internal class ViewHeroManage : ViewBase
     /// </summary>
     private void OnAddHeroHpConfirm(int idx)
     {
-        HeroBase hero = Level.Instance.PlayerRole.CurActiveHero;
+        HeroBase hero = _selHero;
         if(hero != null && hero.CanSpeedUpCured())
         {
             float seconds = hero.GetRestCureTime();//总秒数
