@@ -353,7 +353,7 @@ class ViewItemBag : ViewBase
 
         base.UnRegisterLister();
 
-        MsgCenter.GUICenter.AddListener(OnMessage, MsgInternalDefine.UI);
+        MsgCenter.GUICenter.RemoveListener(OnMessage, MsgInternalDefine.UI);
 
     }
     #endregion
