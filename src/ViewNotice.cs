@@ -82,6 +82,7 @@ class ViewNotice : ViewBase
         if (_isJumpToActivity)
         {
             _isJumpToActivity = false;
+            _currentTab = TabType.Activity;
             SetTabSelected(TabType.Activity);
             PanelNoticeNotification.gameObject.SetActive(false);
             PanelNoticeReward.gameObject.SetActive(false);
