@@ -144,10 +144,10 @@ class ViewQuest:ViewBase
             // it falls through to the normal handling.
             if (TimeQuestDetailRoot.gameObject.activeSelf && _currTimeQuest != null)
             {
-                _currTimeQuest = QuestManager.Instance.GetActivityQuest(_currTimeQuest.questId);
+                _currTimeQuest = QuestManager.Instance.GetActivityQuest(_currTimeQuest.runId);
                 if (_currTimeQuest != null)
                 {
-                    ShowTimeQuestDetail(_currTimeQuest.questId, true);
+                    ShowTimeQuestDetail(_currTimeQuest.runId, true);
                     return;
                 }
             }
@@ -801,7 +801,7 @@ class ViewQuest:ViewBase
                     if (item.GetQuestID() == questID && tipButtonType != AutoGenerate.Type.TipButtonType.BtnQuestMenuClose)
                     {
                         item.BtnGoto.SetClickEnable(!enable);
-                        item.BtnClam.SetClickEnable(enable);
+                        item.BtnClam.SetClickEnable(tipButtonType == AutoGenerate.Type.TipButtonType.BtnQuestReceive);
                         if (tipButtonType == AutoGenerate.Type.TipButtonType.BtnQuestMenuBaseGoTo )
                         {
                            button = item.BtnGoto;
