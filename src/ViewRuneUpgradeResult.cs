@@ -60,7 +60,8 @@ class ViewRuneUpgradeResult : ViewBase
         else
         {
             // notify upgrade here
-            MsgCenter.GUICenter.SendMsg(new MsgQuest(MsgQuestDefine.RuneEnhance, rune.id));
+            if (!justShowInfo)
+                MsgCenter.GUICenter.SendMsg(new MsgQuest(MsgQuestDefine.RuneEnhance, rune.id));
             if (justShowInfo)
             {
                 faildRoot.gameObject.SetActive(false);
