@@ -51,6 +51,10 @@ internal class ViewVipDetail : ViewBase
 	private void OnVipButtonClick(int level)
 	{
 		SelectedLevel = level;
+		if (VipBtnDatas == null)
+		{
+			return;
+		}
 		foreach (ItemDataBase vipBtnData in VipBtnDatas)
 		{
 			ItemVipButtonData itemVipButtonData = vipBtnData as ItemVipButtonData;
