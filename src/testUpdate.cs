@@ -39,7 +39,7 @@ public class testUpdate : MonoBehaviour
 		        List<object> ad = adJson["urls"] as List<object>;
 		        foreach (Dictionary<string, object> noticeA in ad)
 		        {
-		            if (noticeA[_platformType.ToString()] != null)
+		            if (noticeA.ContainsKey(_platformType.ToString()) && noticeA[_platformType.ToString()] != null)
 		            {
 		                url = noticeA[_platformType.ToString()] as string;
 		            }
