@@ -207,6 +207,35 @@ public class BattleTests
     }
 
     /// <summary>
+    /// The hero ordered to walk while the nav mesh is rebuilt after a wall fell walks there once the
+    /// rebuild is over.
+    /// </summary>
+    [Fact]
+    public void AHeroOrderGivenWhileTheNavMeshIsRebuiltIsCarriedOutAfterIt()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            SceneAttack scene = EnterBattle("StageButton");
+            scene.SetSelType(UnitManager.SelType.Hero, (int)HeroName.Swordman);
+            scene.sceneMap.screenDrag.touchEndCallBack(new Vector3(14, 0, -14));
+            TestGame.RunFramesUntil(() => Level.Instance.PlayerRole.Troops.dropedHero != null);
+            HeroBase swordman = Level.Instance.PlayerRole.Troops.dropedHero;
+
+            Vector3 dest = new Vector3(14, 0, -8);
+            // A wall's fall starts the rebuild; the ground tap's order, as the scene gives it.
+            scene.bUpdateWallLinkedBuilding = true;
+            swordman.controllerHero.CurrentCommandParm.destPoint = dest;
+            swordman.controller.Command((int)ControllerHero.CommandType.MoveTo);
+            TestGame.RunFramesUntil(() => (swordman.Position - dest).magnitude < 1f);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
     /// A hired hunter dropped in the stage calls its boar with its first skill: the pet comes out by
     /// its owner, attacks, and takes its owner's target as its own while staying near it.
     /// </summary>
