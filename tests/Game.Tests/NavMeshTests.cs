@@ -162,4 +162,22 @@ public class NavMeshTests
         Assert.True(navMesh.IsValidBuildingField(center, 12, 12, flag));
         Assert.Equal(12f, Mathf.Max(Mathf.Abs(center.x - 2), Mathf.Abs(center.z + 2)), 3);
     }
+
+    // A search past 255 nodes, in the pool DtNavMeshQuery makes: every claimed node is found again.
+    [Fact]
+    public void NodePoolFindsNodesPastIndex255()
+    {
+        var pool = new DtNodePool(1024, 256);
+        var polys = new List<NavPoly>();
+        for (var i = 0; i < 300; ++i)
+        {
+            polys.Add(NavPoly.CreateNavPoly());
+            pool.GetNode(polys[i]);
+        }
+
+        foreach (var poly in polys)
+        {
+            Assert.NotNull(pool.FindNode(poly));
+        }
+    }
 }
