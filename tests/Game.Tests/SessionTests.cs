@@ -205,4 +205,28 @@ public class SessionTests
         Assert.Equal(2, role.BuildingList.Count);
         Assert.Equal(mine, role.GetBuildingByType((int)AutoGenerate.Type.BuildingType.GoldMine).RootPostion);
     }
+
+    /// <summary>
+    /// A hero's info that arrives after a new login cleared the village's records, before their
+    /// fill, still reaches the player's hero.
+    /// </summary>
+    [Fact]
+    public void HeroInfoBetweenALoginsClearAndItsFillReachesTheHero()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            HeroInfo hero = Level.Instance.PlayerRole.HeroInfoList[0];
+            RecordHeroInfoMacro macro = new RecordHeroInfoMacro();
+            hero.CopyTo(macro);
+            macro.CurrentExp = hero.CurrentExp + 1;
+            RecordManager.Instance().CurrentMapData.Clear();
+            RecordManager.Instance().OnReceiveHeroInfo(new GcRecordHeroInfo(macro));
+            Assert.Equal(macro.CurrentExp, hero.CurrentExp);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
 }
