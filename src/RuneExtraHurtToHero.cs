@@ -27,6 +27,6 @@ public class RuneExtraHurtToHero : RuneInfo
             return;
         }
         buffManager.AddBuffChecker(new UnitBuffExtraHurtToHeroChecker(buffManager));
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.ExtraHurtToHero, 0, float.Parse(runeProperty.Parameters[0]), 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.ExtraHurtToHero, 0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0);
     }
 }
