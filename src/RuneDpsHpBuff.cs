@@ -28,7 +28,7 @@ public class RuneDpsHpBuff : RuneInfo
         {
             return;
         }
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddDamage, 0, float.Parse(runeProperty.Parameters[0]), 0);
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddHp, 0, float.Parse(runeProperty.Parameters[1]), 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddDamage, 0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddHp, 0, float.Parse(runeProperty.Parameters[1], System.Globalization.CultureInfo.InvariantCulture), 0);
     }
 }
