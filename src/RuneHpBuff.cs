@@ -26,6 +26,6 @@ public class RuneHpBuff : RuneInfo
         {
             return;
         }
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddHp, 0, float.Parse(runeProperty.Parameters[0]), 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddHp, 0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0);
     }
 }
