@@ -31,8 +31,8 @@ public class RuneAdjustAttack : RuneInfo
         }
         // Range goes in the first value slot, while speed and damage go in the second, matching
         // how each buff type reads them.
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddAttackRange, float.Parse(runeProperty.Parameters[0]), 0, 0);
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddAttackSpeed, 0, float.Parse(runeProperty.Parameters[1]), 0);
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddDamage, 0, float.Parse(runeProperty.Parameters[2]), 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddAttackRange, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0, 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddAttackSpeed, 0, float.Parse(runeProperty.Parameters[1], System.Globalization.CultureInfo.InvariantCulture), 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddDamage, 0, float.Parse(runeProperty.Parameters[2], System.Globalization.CultureInfo.InvariantCulture), 0);
     }
 }
