@@ -40,7 +40,7 @@ public class RunePowerPet : RuneInfo
 		// Adds health by the fraction in the first parameter, shown as a percentage in the
 		// description.
 		buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddHp, 
-		                    0, float.Parse(runeProperty.Parameters[0]),
+		                    0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture),
 		                    0);
 	}
 	#endregion //内部方法
