@@ -42,17 +42,17 @@ public class RuneReflectHurt : RuneInfo
 		if (runeProperty.Parameters.Length == 1 || runeProperty.Parameters[1].Equals(c_type_all))
 		{
 			buffManager.AddBuffChecker(new UnitBuffReflectHurtChecker(buffManager));
-			buffManager.AddBuff(buffSource, UnitBuff.BuffType.ReflectHurt,0, float.Parse(runeProperty.Parameters[0]),0);
+			buffManager.AddBuff(buffSource, UnitBuff.BuffType.ReflectHurt,0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture),0);
 		}
 		else if (runeProperty.Parameters[1].Equals(c_type_melee))
 		{
 			buffManager.AddBuffChecker(new UnitBuffReflectMeleeHurtChecker(buffManager));
-			buffManager.AddBuff(buffSource, UnitBuff.BuffType.ReflectMeleeHurt,0, float.Parse(runeProperty.Parameters[0]),0);
+			buffManager.AddBuff(buffSource, UnitBuff.BuffType.ReflectMeleeHurt,0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture),0);
 		}
 		else
 		{
 			buffManager.AddBuffChecker(new UnitBuffReflectRangeHurtChecker(buffManager));
-			buffManager.AddBuff(buffSource, UnitBuff.BuffType.ReflectRangeHurt,0, float.Parse(runeProperty.Parameters[0]),0);
+			buffManager.AddBuff(buffSource, UnitBuff.BuffType.ReflectRangeHurt,0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture),0);
 		}
 	}
 	#endregion //内部方法
