@@ -27,6 +27,6 @@ public class RuneExtraHurtToSoldier : RuneInfo
             return;
         }
         buffManager.AddBuffChecker(new UnitBuffExtraHurtToSoldierChecker(buffManager));
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.ExtraHurtToSoldier, 0, float.Parse(runeProperty.Parameters[0]), 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.ExtraHurtToSoldier, 0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0);
     }
 }
