@@ -32,17 +32,17 @@ public class RuneDecreaseHurt : RuneInfo
         if (runeProperty.Parameters.Length == 1 || runeProperty.Parameters[1].Equals(c_type_all))
         {
             buffManager.AddBuffChecker(new UnitBuffDecreaseHurtChecker(buffManager));
-            buffManager.AddBuff(buffSource, UnitBuff.BuffType.DecreaseHurt,  0, float.Parse(runeProperty.Parameters[0]), 0);
+            buffManager.AddBuff(buffSource, UnitBuff.BuffType.DecreaseHurt,  0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0);
         }
         else if (runeProperty.Parameters[1].Equals(c_type_melee))
         {
             buffManager.AddBuffChecker(new UnitBuffDecreaseMeleeHurtChecker(buffManager));
-            buffManager.AddBuff(buffSource, UnitBuff.BuffType.DecreaseMeleeHurt, 0, float.Parse(runeProperty.Parameters[0]), 0);
+            buffManager.AddBuff(buffSource, UnitBuff.BuffType.DecreaseMeleeHurt, 0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0);
         }
         else
         {
             buffManager.AddBuffChecker(new UnitBuffDecreaseRangeHurtChecker(buffManager));
-            buffManager.AddBuff(buffSource, UnitBuff.BuffType.DecreaseRangeHurt, 0, float.Parse(runeProperty.Parameters[0]), 0);
+            buffManager.AddBuff(buffSource, UnitBuff.BuffType.DecreaseRangeHurt, 0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0);
         }
     }
 }
