@@ -39,7 +39,7 @@ public class RuneResistSilence : RuneInfo
 
 		// The checker goes in ahead of the buff it handles.
 		buffManager.AddBuffChecker(new UnitBuffResistSilenceChecker(buffManager));
-		buffManager.AddBuff(buffSource, UnitBuff.BuffType.ResistSilence,0, float.Parse(runeProperty.Parameters[0]),0);
+		buffManager.AddBuff(buffSource, UnitBuff.BuffType.ResistSilence,0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture),0);
 	}
 	#endregion //内部方法
 }
