@@ -26,6 +26,6 @@ public class RuneDpsBuff : RuneInfo
         {
             return;
         }
-        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddDamage, 0, float.Parse(runeProperty.Parameters[0]), 0);
+        buffManager.AddBuff(buffSource, UnitBuff.BuffType.AddDamage, 0, float.Parse(runeProperty.Parameters[0], System.Globalization.CultureInfo.InvariantCulture), 0);
     }
 }
