@@ -324,6 +324,30 @@ public class ItemTests
     }
 
     [Fact]
+    public void AWornSwordIsTakenOffAfterAnIndexWithNoItemWasAsked()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            HeroBase hero = ActiveHero();
+            float dps = hero.BuffedDps;
+            hero.EquipmentPackage.ChangeEquip((int)hero.HeroName, 1, true);
+            Assert.Equal(dps + 10f, hero.BuffedDps);
+
+            // An index the store has no item at keeps the sword on, and -1 then takes it off.
+            hero.EquipmentPackage.ChangeEquip((int)hero.HeroName, 5, true);
+            Assert.Equal(dps + 10f, hero.BuffedDps);
+            hero.EquipmentPackage.ChangeEquip((int)hero.HeroName, -1, true);
+            Assert.Equal(-1, hero.EquipmentPackage.EquipmentIndex);
+            Assert.Equal(dps, hero.BuffedDps);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void AGambleTakenPutsTheRolledPieceInTheStoreHereAndOnTheServer()
     {
         GameServer server = TestGame.Boot();
