@@ -41,6 +41,25 @@ public class LiveOpsTests
         }
     }
 
+    [Fact]
+    public void AQuestTheServerAddsAsClaimableIsClaimableHere()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // A quest view of an earlier test would still hear the update.
+            MsgCenter.GUICenter.ClearListener();
+            // quest 1 taken away and given again, claimable, in one update
+            QuestMacro added = new QuestMacro(1, true, null);
+            MsgCenter.NetworkCenter.SendMsg(new MsgNetwork(6, new GcQuestUpdatedList(new[] { added }, new[] { 1 })));
+            Assert.True(QuestManager.Instance.GetCommonQuest(1).missionComplete);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
     /// <summary>
     /// Job 33's time-limited quest: the gold collected from the mine is its progress, which the
     /// server keeps with the quest's own times (the client sends them as 0) for the next start;
