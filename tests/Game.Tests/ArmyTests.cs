@@ -412,6 +412,32 @@ public class ArmyTests
     }
 
     [Fact]
+    public void HealingAHeroThatIsNotActiveFromItsManagePageHealsThatHero()
+    {
+        GameServer server = Boot();
+        try
+        {
+            HeroBase hero = Player.CurActiveHero;
+            Player.GetHeroSummonManager().SummonHero(HeroName.Priest);
+            TestGame.RunFramesUntil(() => Player.CurActiveHero.HeroName == HeroName.Priest);
+            hero.HP = 1;
+            hero.StartCureTime = TimerManager.GetMillisecondFromNow() - 10000;
+            PlayerLoop.RunFrame();
+
+            // The swordman's manage page, its heal cost box confirmed.
+            ViewHeroManage view = (ViewHeroManage)UIManager.Instance.GetViewByType(typeof(ViewHeroManage));
+            view.OpenView(hero);
+            view.GetType().GetMethod("OnAddHeroHpConfirm", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(view, new object[] { 0 });
+
+            Assert.Equal(Mathf.FloorToInt(hero.CurrentMaxHP), hero.HP);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void BuyingAHerosMissingExpWithCrystalsRaisesItsLevelAndTheServerKeepsTheExpAndCrystals()
     {
         GameServer server = Boot();
