@@ -114,6 +114,25 @@ public class UiPanelTests
         }
     }
 
+    [Fact]
+    public void HoldButtonRepeatsWhileHeldAndItsReleaseIsNoExtraClick()
+    {
+        GameObject go = new GameObject("Hold");
+        ItemButton button = go.AddComponent<ItemButton>();
+        int calls = 0;
+        button.SetBtnCallback(0, idx => calls++);
+        button.EnableHold(true);
+
+        go.SendMessage("OnPress", true);
+        RunFrames(45);
+        int held = calls;
+        Assert.True(held > 0);
+        go.SendMessage("OnPress", false);
+        go.SendMessage("OnClick");
+        RunFrames(2);
+        Assert.Equal(held, calls);
+    }
+
     private static void RunFrames(int count)
     {
         for (int i = 0; i < count; i++)
