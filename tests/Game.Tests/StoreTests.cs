@@ -227,6 +227,33 @@ public class StoreTests
     }
 
     /// <summary>
+    /// The defence list asked to jump to its last building: the jump lands on that building's row,
+    /// though the pay-trap rows inserted after the traps shift the rows against the table's list.
+    /// </summary>
+    [Fact]
+    public void DefenceListJumpsToTheRowOfTheAskedBuilding()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            PanelBuildingStore store = OpenStore().buildingStore;
+            var rows = (List<ItemDataBase>)typeof(PanelBuildingStore)
+                .GetField("_datas", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(store);
+            store.RefreshItemsByData((int)BuildingSort.Defense);
+            int last = rows.FindLastIndex(row => ((ItemBuildingData)row).IsNormalBuilding);
+            int type = ((ItemBuildingData)rows[last]).buildingType;
+
+            store.RefreshItemsByData((int)BuildingSort.Defense, type);
+
+            Assert.Equal(last, store.jumpToItemNow);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
     /// Opens the store from the HUD's crystal button, or its shield button for the pay-tools tab.
     /// </summary>
     private static ViewStoreBuilding OpenStore(bool payTools = false)
