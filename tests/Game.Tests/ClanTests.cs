@@ -159,6 +159,31 @@ public class ClanTests
     }
 
     /// <summary>
+    /// A clan troop refresh while the info view shows a gold mine leaves the view on the gold mine.
+    /// </summary>
+    [Fact]
+    public void ClanTroopRefreshLeavesTheShownBuildingsInfo()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            BuildingGoldMine mine = TestGame.First<BuildingGoldMine>();
+            ViewBuildingInfo view = (ViewBuildingInfo)UIManager.Instance.GetViewByType(typeof(ViewBuildingInfo));
+            view.OpenView(mine);
+            TestGame.RunFramesUntil(() => view.attributeList.gameObject.activeInHierarchy);
+
+            TestGame.Player.ClanManager.RefreshDonatCount();
+
+            Assert.Same(mine, typeof(PanelAttributeList)
+                .GetField("_building", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view.attributeList));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
     /// The create form of the alliance center's clan view sends the clan; the server's answer makes
     /// the player its manager and only member.
     /// </summary>
