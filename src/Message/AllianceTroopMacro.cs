@@ -81,7 +81,10 @@ namespace Message
             {
             	return false;
             }
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals
+                && Type == tmp.Type
+                && Num == tmp.Num
+                && Level == tmp.Level;
             return isEquals;
         }
         
