@@ -67,7 +67,10 @@ namespace Message
 				return false;
 			}
 			bool _is = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& Uid == mCollectResourceMacro.Uid
+				&& ResourceValue == mCollectResourceMacro.ResourceValue
+				&& CollectTime == mCollectResourceMacro.CollectTime;
 			return _is;
 		}
 
