@@ -72,7 +72,11 @@ namespace Message
 				return false;
 			}
 			bool _is = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& Uid == mDamagedBuildingMacro.Uid
+				&& CurHp.Equals(mDamagedBuildingMacro.CurHp)
+				&& Damage.Equals(mDamagedBuildingMacro.Damage)
+				&& MaxHp.Equals(mDamagedBuildingMacro.MaxHp);
 			return _is;
 		}
 
