@@ -125,7 +125,14 @@ namespace Message
 				return false;
 			}
 			bool _is = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& Type == mDropedHeroInfoMacro.Type
+				&& Level == mDropedHeroInfoMacro.Level
+				&& Exp == mDropedHeroInfoMacro.Exp
+				&& Life == mDropedHeroInfoMacro.Life
+				&& (HeroSkillArray == mDropedHeroInfoMacro.HeroSkillArray || (HeroSkillArray != null && mDropedHeroInfoMacro.HeroSkillArray != null && System.Linq.Enumerable.SequenceEqual(HeroSkillArray, mDropedHeroInfoMacro.HeroSkillArray)))
+				&& StartCureTime == mDropedHeroInfoMacro.StartCureTime
+				&& (HeroSlotList == mDropedHeroInfoMacro.HeroSlotList || (HeroSlotList != null && mDropedHeroInfoMacro.HeroSlotList != null && System.Linq.Enumerable.SequenceEqual(HeroSlotList, mDropedHeroInfoMacro.HeroSlotList)));
 			return _is;
 		}
 
