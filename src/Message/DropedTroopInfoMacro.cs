@@ -69,7 +69,10 @@ namespace Message
 				return false;
 			}
 			bool _is = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& Type == mDropedTroopInfoMacro.Type
+				&& Number == mDropedTroopInfoMacro.Number
+				&& Level == mDropedTroopInfoMacro.Level;
 			return _is;
 		}
 
