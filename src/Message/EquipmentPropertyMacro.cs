@@ -62,7 +62,9 @@ namespace Message
 				return false;
 			}
 			bool _is = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& PropertyId == mEquipmentPropertyMacro.PropertyId
+				&& PropertyValue.Equals(mEquipmentPropertyMacro.PropertyValue);
 			return _is;
 		}
 
