@@ -68,7 +68,10 @@ namespace Message
 				return false;
 			}
 			bool _is = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& SkillTypeId == mHeroSkillInfoMacro.SkillTypeId
+				&& SkillCount == mHeroSkillInfoMacro.SkillCount
+				&& SkillCollDownTimer == mHeroSkillInfoMacro.SkillCollDownTimer;
 			return _is;
 		}
 
