@@ -68,7 +68,10 @@ namespace Message
 				return false;
 			}
 			bool _is = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& SlotId == mHeroSlotInfoMarco.SlotId
+				&& Unlocked == mHeroSlotInfoMarco.Unlocked
+				&& RuneIdEquiped == mHeroSlotInfoMarco.RuneIdEquiped;
 			return _is;
 		}
 
