@@ -67,7 +67,11 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals
+				&& Uid == obj1.Uid
+				&& AdorningType == obj1.AdorningType
+				&& Position_x.Equals(obj1.Position_x)
+				&& Position_z.Equals(obj1.Position_z);
 		}
 
 		public override int GetHashCode()
