@@ -95,7 +95,16 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals
+				&& Uid == obj1.Uid
+				&& BuildingType == obj1.BuildingType
+				&& Level == obj1.Level
+				&& Position_x.Equals(obj1.Position_x)
+				&& Position_z.Equals(obj1.Position_z)
+				&& Hp == obj1.Hp
+				&& UpgradeStartTime == obj1.UpgradeStartTime
+				&& UpgradeEndTime == obj1.UpgradeEndTime
+				&& RuneIdEquiped == obj1.RuneIdEquiped;
 		}
 
 		public override int GetHashCode()
