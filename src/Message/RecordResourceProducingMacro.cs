@@ -67,7 +67,11 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals
+				&& Uid == obj1.Uid
+				&& LastCheckedTime == obj1.LastCheckedTime
+				&& Gold.Equals(obj1.Gold)
+				&& Energy.Equals(obj1.Energy);
 		}
 
 		public override int GetHashCode()
