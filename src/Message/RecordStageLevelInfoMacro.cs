@@ -85,7 +85,14 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals
+				&& Uid == obj1.Uid
+				&& StarNumber == obj1.StarNumber
+				&& IsFinish == obj1.IsFinish
+				&& Gold.Equals(obj1.Gold)
+				&& Mana.Equals(obj1.Mana)
+				&& IsPlay == obj1.IsPlay
+				&& IsGetEquip == obj1.IsGetEquip;
 		}
 
 		public override int GetHashCode()
