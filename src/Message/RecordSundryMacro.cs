@@ -82,7 +82,14 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals
+				&& Uid == obj1.Uid
+				&& SundryType == obj1.SundryType
+				&& Position_x.Equals(obj1.Position_x)
+				&& Position_z.Equals(obj1.Position_z)
+				&& RemoveNowTime == obj1.RemoveNowTime
+				&& RemoveStartTime == obj1.RemoveStartTime
+				&& RemoveEndTime == obj1.RemoveEndTime;
 		}
 
 		public override int GetHashCode()
