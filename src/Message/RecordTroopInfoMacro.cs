@@ -58,7 +58,10 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder equalsBuilder = new EqualsBuilder();
-			return equalsBuilder.IsEquals;
+			return equalsBuilder.IsEquals
+				&& Uid == obj1.Uid
+				&& TroopType == obj1.TroopType
+				&& TroopLevel == obj1.TroopLevel;
 		}
 
 		public override int GetHashCode()
