@@ -105,7 +105,10 @@ namespace Message{
 				return  false;
 			}
 			bool isEquals = new EqualsBuilder()
-					.IsEquals;
+					.IsEquals
+					&& Uid == temp.Uid
+					&& (TroopTypeList == temp.TroopTypeList || (TroopTypeList != null && temp.TroopTypeList != null && System.Linq.Enumerable.SequenceEqual(TroopTypeList, temp.TroopTypeList)))
+					&& (TroopNumList == temp.TroopNumList || (TroopNumList != null && temp.TroopNumList != null && System.Linq.Enumerable.SequenceEqual(TroopNumList, temp.TroopNumList)));
 			
 			return isEquals;
 		}
