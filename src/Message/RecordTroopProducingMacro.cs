@@ -149,7 +149,14 @@ namespace Message{
 				return  false;
 			}
 			bool isEquals = new EqualsBuilder()
-					.IsEquals;
+					.IsEquals
+					&& Uid == temp.Uid
+					&& (ProducingQueue == temp.ProducingQueue || (ProducingQueue != null && temp.ProducingQueue != null && System.Linq.Enumerable.SequenceEqual(ProducingQueue, temp.ProducingQueue)))
+					&& (ProducingNum == temp.ProducingNum || (ProducingNum != null && temp.ProducingNum != null && System.Linq.Enumerable.SequenceEqual(ProducingNum, temp.ProducingNum)))
+					&& IsProducing == temp.IsProducing
+					&& LeftTime == temp.LeftTime
+					&& LastCheckedTime == temp.LastCheckedTime
+					&& ProducingSoldierType == temp.ProducingSoldierType;
 			
 			return isEquals;
 		}
