@@ -101,7 +101,11 @@ namespace Message{
 				return  false;
 			}
 			bool isEquals = new EqualsBuilder()
-					.IsEquals;
+					.IsEquals
+					&& UpgradingTroopType == temp.UpgradingTroopType
+					&& LeftTime == temp.LeftTime
+					&& LastCheckedTime == temp.LastCheckedTime
+					&& (TroopInfoList == temp.TroopInfoList || (TroopInfoList != null && temp.TroopInfoList != null && System.Linq.Enumerable.SequenceEqual(TroopInfoList, temp.TroopInfoList)));
 			
 			return isEquals;
 		}
