@@ -59,7 +59,9 @@ public class UntreatedEquipMacro : AbstractMacro
         {
             return false;
         }
-        bool result = new EqualsBuilder().IsEquals;
+        bool result = new EqualsBuilder().IsEquals
+            && EquipGetType == o.EquipGetType
+            && object.Equals(Equip, o.Equip);
         return result;
     }
 
