@@ -396,6 +396,32 @@ public class ItemTests
     }
 
     [Fact]
+    public void PuttingTheSecondOfTwoPendingPiecesInTheBagLeavesTheFirstPending()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            // Two pieces from battles wait on the server; the second is put in the bag.
+            long player = MapDataCollection.PlayerId;
+            var create = new System.Collections.Generic.List<AbstractNetMessage> {
+                new CgCreateEquipByName(player, (int)AutoGenerate.Type.EquipName.IronSword, (byte)InventoryManager.CreateEquipmentByNameReason.PVE),
+                new CgCreateEquipByName(player, (int)AutoGenerate.Type.EquipName.IronSword, (byte)InventoryManager.CreateEquipmentByNameReason.PVE) };
+            server.Game.Process(MapDataCollection.SessionId, create);
+            int first = Record(server).UntreatedEquips[0].Equip.EquipId;
+            int second = Record(server).UntreatedEquips[1].Equip.EquipId;
+            server.Game.Process(MapDataCollection.SessionId, new System.Collections.Generic.List<AbstractNetMessage> {
+                new CgDealWithNewEquipment(player, new[] { second }, (byte)InventoryManager.PendingEquipmentOperation.PutToBag) });
+
+            Assert.Equal(first, Assert.Single(Record(server).UntreatedEquips).Equip.EquipId);
+            Assert.Contains(Record(server).RoleRecord.EquipmentInfoList, e => e.EquipId == second);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void TheGambleAsksMoreGoldThanThePlayerHasAndRollsNothing()
     {
         GameServer server = TestGame.Boot();
