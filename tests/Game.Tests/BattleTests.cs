@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using AutoGenerate.Type;
 using Message;
 using UnityEngine;
@@ -314,5 +315,30 @@ public class BattleTests
         {
             TestGame.Stop(server);
         }
+    }
+
+    /// <summary>
+    /// The last battle's log, kept in the local store as the battle saves it, reads back on the
+    /// next start, and so does the account record stored after it.
+    /// </summary>
+    [Fact]
+    public void TheLastBattleLogKeptLocallyReadsBackWithTheAccountAfterIt()
+    {
+        LocalDataMap map = (LocalDataMap)RMS.Instance.GetRecord(RecordDataType.MapLocalData);
+        map.lastBattleLogData.BattleId = 7;
+        map.lastBattleLogData.OpDatas = new byte[] { 1, 2, 3 };
+        LocalDataMap.recordAccount.Pgid = 10001;
+        RMS.Instance.SaveRecord(RecordDataType.MapLocalData);
+        RMS.Instance.SaveToDisk();
+
+        // Restart: a new store over the file, and the account forgotten.
+        typeof(RMS).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(WelmeRa.PlayerPrefabEx).GetField("_prefabFile", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        LocalDataMap.recordAccount.Pgid = 0;
+
+        map = (LocalDataMap)RMS.Instance.LoadRecord(RecordDataType.MapLocalData);
+        Assert.Equal(7, map.lastBattleLogData.BattleId);
+        Assert.Equal(new byte[] { 1, 2, 3 }, map.lastBattleLogData.OpDatas);
+        Assert.Equal(10001, LocalDataMap.recordAccount.Pgid);
     }
 }
