@@ -269,6 +269,39 @@ public class LiveOpsTests
     }
 
     /// <summary>
+    /// The notice view left on its reward tab, then opened by an ad onto the activity tab: the
+    /// reward tab's click shows the reward panel again.
+    /// </summary>
+    [Fact]
+    public void TheNoticeViewOpenedOntoTheActivityTabGoesBackToTheRewardTabOnItsClick()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            ViewNotice view = OpenNotice();
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewNotice/TabReward"));
+            TestGame.RunFramesUntil(() => view.PanelNoticeReward.gameObject.activeSelf);
+            float shown = Time.realtimeSinceStartup;
+            UICamera.Click(view.btnClose.gameObject);
+            TestGame.RunFramesUntil(() => !view.gameObject.activeSelf);
+
+            // What the ad's button does.
+            view.OpenView(true);
+            TestGame.RunFramesUntil(() => view.gameObject.activeSelf && view.PanelNoticeActivity.gameObject.activeSelf);
+            Assert.False(view.PanelNoticeReward.gameObject.activeSelf);
+            // A button's second tap within 0.2 s counts as none.
+            TestGame.RunFramesUntil(() => Time.realtimeSinceStartup - shown > 1f);
+            UICamera.Click(GameObject.Find("UIRoot/Camera/ViewNotice/TabReward"));
+            TestGame.RunFramesUntil(() => view.PanelNoticeReward.gameObject.activeSelf);
+            Assert.False(view.PanelNoticeActivity.gameObject.activeSelf);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
     /// What the server refuses: a title the player hasn't won, a second claim of the day's login
     /// reward, of the opening gift, of the daily gift and of an achievement, a time-limited quest
     /// not done; and what it keeps: an achievement unlocked in a battle and claimed, which the next
