@@ -196,7 +196,8 @@ public class PlatformQihu360 : PlatformBase
         int rescode = int.Parse(jsonData["error_code"].ToString());
         if (rescode == 0)
         {
-            BuyItemResultCallback(true);
+            if (BuyItemResultCallback != null)
+                BuyItemResultCallback(true);
         }
         else
         {
