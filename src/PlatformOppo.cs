@@ -270,7 +270,8 @@ public class PlatformOppo : PlatformBase
         if (IsShowDebugLog)
             Debug.Log("NCPBuyResultSuccessed success:" + param);
 
-        BuyItemResultCallback(true);
+        if (BuyItemResultCallback != null)
+            BuyItemResultCallback(true);
         TryToBuyItemCallback = null;
         BuyItemResultCallback = null;
 
