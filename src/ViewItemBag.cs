@@ -1852,7 +1852,7 @@ class ViewItemBag : ViewBase
                 ItemHeroSkillPropertyData data1 = new ItemHeroSkillPropertyData();
                 // The parameter is a fraction that "P0" shows as a percentage, for example 0.5
                 // shows as 50 %.
-                float hp = float.Parse(item.Parameters);
+                float hp = float.Parse(item.Parameters, System.Globalization.CultureInfo.InvariantCulture);
                 data1.title = string.Format(Localization.instance.Get("ITEMEFFECT_HP_POTION"), hp.ToString("P0"));
                 ret.Add(data1);
                 break;
