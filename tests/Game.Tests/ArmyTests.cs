@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// Jobs 15-17 (train troops, research troop upgrades, hire and heal heroes) from the village the
+// Training troops, researching troop upgrades, hiring and healing heroes, from the village the
 // server stand-in gives, through the client's own entries and the network.
 public class ArmyTests
 {

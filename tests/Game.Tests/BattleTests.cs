@@ -69,7 +69,7 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Job 22: a searched player's village is attacked, the search paid on the server as on the
+    /// A searched player's village is attacked, the search paid on the server as on the
     /// HUD; a footman dropped beside the worker shack walks to it and knocks it down; the surrender
     /// ends the battle and its report, with the replay, is kept by the server as the defender's log,
     /// and the footman has left the attacker's camp there.
@@ -118,7 +118,7 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Job 20: the searched village's town hall, knocked down, drops the potion its drop rule gives
+    /// The searched village's town hall, knocked down, drops the potion its drop rule gives
     /// into the attack HUD's bag; the battle won, the drop list shows it, and keeping it puts it in
     /// the bag here and on the server.
     /// </summary>
@@ -166,7 +166,7 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Job 24: the stage button plays the first stage on its map file; footmen take the town hall and
+    /// The stage button plays the first stage on its map file; footmen take the town hall and
     /// half the village, and the surrender ends it with two stars (half and the hall), which the
     /// server keeps for the next login.
     /// </summary>

@@ -8,7 +8,7 @@ using Xunit;
 public class FirstStartTests
 {
     /// <summary>
-    /// Job 5: the first start's name box refuses a blank name and keeps the one typed, here and on
+    /// The first start's name box refuses a blank name and keeps the one typed, here and on
     /// the server.
     /// </summary>
     [Fact]

@@ -51,7 +51,7 @@ public class GameServerTests
     }
 
     /// <summary>
-    /// Job 1: a new player's login (error code 2) starts the tutorial, and the server keeps how far
+    /// A new player's login (error code 2) starts the tutorial, and the server keeps how far
     /// it went for the next login.
     /// </summary>
     [Fact]
@@ -95,7 +95,7 @@ public class GameServerTests
     }
 
     /// <summary>
-    /// Job 3: an upgrade paid as the building's tool bar pays it takes the next level's price on the
+    /// An upgrade paid as the building's tool bar pays it takes the next level's price on the
     /// server too, and a cancel gives it back on both sides.
     /// </summary>
     [Fact]

@@ -61,7 +61,7 @@ public class LiveOpsTests
     }
 
     /// <summary>
-    /// Job 33's time-limited quest: the gold collected from the mine is its progress, which the
+    /// The time-limited quest: the gold collected from the mine is its progress, which the
     /// server keeps with the quest's own times (the client sends them as 0) for the next start;
     /// done, it is claimed from the time tab and its gold arrives.
     /// </summary>

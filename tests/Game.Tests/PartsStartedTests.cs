@@ -102,7 +102,7 @@ public class PartsStartedTests
     }
 
     /// <summary>
-    /// Job 40: "gm bagitem 1" on the console puts a potion in the bag here and on the server, and
+    /// "gm bagitem 1" on the console puts a potion in the bag here and on the server, and
     /// "gm TestSkip" has the server keep the tutorial finished for the next login.
     /// </summary>
     [Fact]

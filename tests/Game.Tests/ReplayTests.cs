@@ -5,7 +5,7 @@ using Message;
 using UnityEngine;
 using Xunit;
 
-// Replays, battle logs, visits and the arena (jobs 23, 25, 26), from the booted village.
+// Replays, battle logs, visits and the arena, from the booted village.
 public class ReplayTests
 {
     // Each test starts from no objects, as a new start of the player does.
@@ -107,7 +107,7 @@ public class ReplayTests
     }
 
     /// <summary>
-    /// Job 25: the replay button of a defence log fetches the battle's replay from the server; the
+    /// The replay button of a defence log fetches the battle's replay from the server; the
     /// replay scene builds the village it was fought on, drops the recorded troops and plays to
     /// the end, where its button offers to play again.
     /// </summary>
@@ -147,7 +147,7 @@ public class ReplayTests
         }
     }
     /// <summary>
-    /// Job 26: the battle log lists the defence the server holds for the player, and the visit
+    /// The battle log lists the defence the server holds for the player, and the visit
     /// button of its row shows the attacker's village, as the server keeps it.
     /// </summary>
     [Fact]
@@ -193,7 +193,7 @@ public class ReplayTests
     }
 
     /// <summary>
-    /// Job 22's revenge: the revenge button of the neighbour's defence attacks the neighbour; once
+    /// Revenge: the revenge button of the neighbour's defence attacks the neighbour; once
     /// its report is in, the defence, listed again as at the next start, offers revenge no more.
     /// </summary>
     [Fact]
@@ -252,7 +252,7 @@ public class ReplayTests
     }
 
     /// <summary>
-    /// Job 23: the arena's challenge button finds a target on the server and the arena battle
+    /// The arena's challenge button finds a target on the server and the arena battle
     /// opens on the target's village; a footman dropped and the surrender send the challenge's
     /// report, which spends one of the player's challenges on the server.
     /// </summary>
@@ -293,7 +293,7 @@ public class ReplayTests
     }
 
     /// <summary>
-    /// Job 23: an arena challenge that destroys the whole village is a win (the table's destroy
+    /// An arena challenge that destroys the whole village is a win (the table's destroy
     /// target is all of it): the report says so, and the server keeps the won fame for the
     /// attacker's next login and takes the lost defence's from the target.
     /// </summary>
@@ -331,7 +331,7 @@ public class ReplayTests
     }
 
     /// <summary>
-    /// Jobs 26 and 25 for the arena: the neighbour's challenge on the player's village is listed
+    /// The battle log and the replay for the arena: the neighbour's challenge on the player's village is listed
     /// in the battle log's challenge tab, and the row's replay button plays it in the replay scene.
     /// </summary>
     [Fact]

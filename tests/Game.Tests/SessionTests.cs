@@ -78,7 +78,7 @@ public class SessionTests
     }
 
     /// <summary>
-    /// Job 6: five minutes without an operation bring up the AFK box, whose OK logs in again to the
+    /// Five minutes without an operation bring up the AFK box, whose OK logs in again to the
     /// village; a GcKickOut from the server logs in again as well.
     /// </summary>
     [Fact]
@@ -107,7 +107,7 @@ public class SessionTests
     }
 
     /// <summary>
-    /// Job 41: a login answered WrongVersion shows the new-version box; its OK reads the platform's
+    /// A login answered WrongVersion shows the new-version box; its OK reads the platform's
     /// download page from the resource files of the server's address, opens it and quits.
     /// </summary>
     [Fact]
@@ -147,7 +147,7 @@ public class SessionTests
     }
 
     /// <summary>
-    /// Job 40: "gm rich 500" typed on the debug console gives the player 500 gold, mana and crystals.
+    /// "gm rich 500" typed on the debug console gives the player 500 gold, mana and crystals.
     /// </summary>
     [Fact]
     public void TheRichCheatOfTheDebugConsoleAddsGoldManaAndCrystals()
@@ -173,7 +173,7 @@ public class SessionTests
     }
 
     /// <summary>
-    /// Job 39: a layout placed in the level editor is saved as a map file under the data folder's
+    /// A layout placed in the level editor is saved as a map file under the data folder's
     /// Resources/MapData and opened again in place of the buildings then standing.
     /// </summary>
     [Fact]

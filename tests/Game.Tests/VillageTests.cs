@@ -187,7 +187,7 @@ public class VillageTests
             Assert.Equal(gold - trap.GetBuildingDefines().BuildingCost, Player.ResourceManager.Gold);
             Assert.False(WorkerManage.Instance.IsHaveLeisureWorker);
 
-            // Cancelled while built (job 8), it goes away with its gold back, here and on the server.
+            // Cancelled while built, it goes away with its gold back, here and on the server.
             CancelTheSelectedWork();
             Assert.DoesNotContain(trap, Player.BuildingList);
             Assert.Equal(gold, Player.ResourceManager.Gold);
@@ -201,7 +201,7 @@ public class VillageTests
     }
 
     /// <summary>
-    /// Job 7: the store's Defence page lists each trap also filled for crystals; that row's trap is
+    /// The store's Defence page lists each trap also filled for crystals; that row's trap is
     /// placed, paid in crystals here and on the server, which keeps it with its charges full.
     /// </summary>
     [Fact]
@@ -221,7 +221,7 @@ public class VillageTests
             Assert.Equal(Player.Crystal, PlayerRecord(server).RoleRecord.Crystal);
             Assert.NotNull(PlayerRecord(server).FindBuilding(trap.id));
 
-            // Cancelled while built (job 8), it goes away with its crystals back (not a gold price),
+            // Cancelled while built, it goes away with its crystals back (not a gold price),
             // here and on the server, which keeps neither it nor its charges.
             CancelTheSelectedWork();
             Assert.DoesNotContain(trap, Player.BuildingList);
@@ -237,7 +237,7 @@ public class VillageTests
     }
 
     /// <summary>
-    /// Job 8: the filled trap, read back at a relogin while it is still being built, is cancelled
+    /// The filled trap, read back at a relogin while it is still being built, is cancelled
     /// with its crystals back (not its gold price), here as on the server.
     /// </summary>
     [Fact]
