@@ -629,15 +629,15 @@ class BuildingTowerUnit : Soldier
     private Vector3 GetBaseTriggerPos()
     {
         Vector4 corner = animatedSprite.GetPositionCorner();
-        Vector2 tripos = animatedSprite.triggerPos;
+        Vector2 triggerPos = animatedSprite.triggerPos;
         if (_isFlip)
         {
-            return animatedSprite.flipped ? Position + (corner.x - corner.y) * tripos.y * _animatedSpriteTransformCatch.up - (corner.z - corner.w) * tripos.x * _animatedSpriteTransformCatch.right
-                : Position + (corner.w - corner.z) * tripos.y * _animatedSpriteTransformCatch.up - (corner.y - corner.x) * tripos.x * _animatedSpriteTransformCatch.right;
+            return animatedSprite.flipped ? Position + (corner.x - corner.y) * triggerPos.y * _animatedSpriteTransformCatch.up - (corner.z - corner.w) * triggerPos.x * _animatedSpriteTransformCatch.right
+                : Position + (corner.w - corner.z) * triggerPos.y * _animatedSpriteTransformCatch.up - (corner.y - corner.x) * triggerPos.x * _animatedSpriteTransformCatch.right;
         }
 
-        return animatedSprite.flipped ? Position + (corner.x - corner.y) * tripos.y * _animatedSpriteTransformCatch.up + (corner.z - corner.w) * tripos.x * _animatedSpriteTransformCatch.right
-            : Position + (corner.w - corner.z) * tripos.y * _animatedSpriteTransformCatch.up + (corner.y - corner.x) * tripos.x * _animatedSpriteTransformCatch.right;
+        return animatedSprite.flipped ? Position + (corner.x - corner.y) * triggerPos.y * _animatedSpriteTransformCatch.up + (corner.z - corner.w) * triggerPos.x * _animatedSpriteTransformCatch.right
+            : Position + (corner.w - corner.z) * triggerPos.y * _animatedSpriteTransformCatch.up + (corner.y - corner.x) * triggerPos.x * _animatedSpriteTransformCatch.right;
     }
 
     /// <summary>
@@ -650,15 +650,15 @@ class BuildingTowerUnit : Soldier
         {
             Vector3 basePos = GetBaseTriggerPos();
             Vector4 corner = _towerBuilding.attachedAnimatedSprite.GetPositionCorner();
-            Vector2 tripos = _towerBuilding.attachedAnimatedSprite.triggerPos;
+            Vector2 triggerPos = _towerBuilding.attachedAnimatedSprite.triggerPos;
             if (_isFlip)
             {
-                return _towerBuilding.attachedAnimatedSprite.flipped ? basePos + (corner.x - corner.y) * tripos.y * _towerBuilding.attachedAnimatedSprite.transform.up - (corner.z - corner.w) * tripos.x * _towerBuilding.attachedAnimatedSprite.transform.right
-                    : basePos + (corner.w - corner.z) * tripos.y * _towerBuilding.attachedAnimatedSprite.transform.up - (corner.y - corner.x) * tripos.x * _towerBuilding.attachedAnimatedSprite.transform.right;
+                return _towerBuilding.attachedAnimatedSprite.flipped ? basePos + (corner.x - corner.y) * triggerPos.y * _towerBuilding.attachedAnimatedSprite.transform.up - (corner.z - corner.w) * triggerPos.x * _towerBuilding.attachedAnimatedSprite.transform.right
+                    : basePos + (corner.w - corner.z) * triggerPos.y * _towerBuilding.attachedAnimatedSprite.transform.up - (corner.y - corner.x) * triggerPos.x * _towerBuilding.attachedAnimatedSprite.transform.right;
             }
 
-            return _towerBuilding.attachedAnimatedSprite.flipped ? basePos + (corner.x - corner.y) * tripos.y * _towerBuilding.attachedAnimatedSprite.transform.up + (corner.z - corner.w) * tripos.x * _towerBuilding.attachedAnimatedSprite.transform.right
-                : basePos + (corner.w - corner.z) * tripos.y * _towerBuilding.attachedAnimatedSprite.transform.up + (corner.y - corner.x) * tripos.x * _towerBuilding.attachedAnimatedSprite.transform.right;
+            return _towerBuilding.attachedAnimatedSprite.flipped ? basePos + (corner.x - corner.y) * triggerPos.y * _towerBuilding.attachedAnimatedSprite.transform.up + (corner.z - corner.w) * triggerPos.x * _towerBuilding.attachedAnimatedSprite.transform.right
+                : basePos + (corner.w - corner.z) * triggerPos.y * _towerBuilding.attachedAnimatedSprite.transform.up + (corner.y - corner.x) * triggerPos.x * _towerBuilding.attachedAnimatedSprite.transform.right;
         }
 
         return GetBaseTriggerPos();

@@ -107,14 +107,14 @@ internal class HeroMage : HeroBase
             {
                 // Frost starts through the animation event callback. Blizzard, below, clears the
                 // callback and runs at once through DoExec.
-                SkillFrost kfs = new SkillFrost(this, skillDestBuilding);
+                SkillFrost frost = new SkillFrost(this, skillDestBuilding);
                 SetFaceDir(skillDestPoint - Position);
-                animatedSprite.animationEventDelegate = kfs.DoExecCallback;
+                animatedSprite.animationEventDelegate = frost.DoExecCallback;
                 _controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim);
 
                 PlayPreLoadFx(FxPool.PreLoadFxName.Frost_start, 2, null, -1f, -1f, false);
                 AudioManager.Instance.PlayClip("vfx_mage_skill_1", AudioManager.AudioType.vfx, false, true);
-                return kfs;
+                return frost;
             }
 
             case (int)SillTypeList.blizzard:

@@ -371,16 +371,16 @@ public class ItemButton : ItemBase
             _collider = GetComponent<BoxCollider>();
         }
 
-        UIButtonOffset ubos = gameObject.GetComponent<UIButtonOffset>();
-        if (ubos != null)
+        UIButtonOffset buttonOffset = gameObject.GetComponent<UIButtonOffset>();
+        if (buttonOffset != null)
         {
-            ubos.enabled = enable;
+            buttonOffset.enabled = enable;
         }
 
-        UIButtonScale uBos = gameObject.GetComponent<UIButtonScale>();
-        if (uBos != null)
+        UIButtonScale buttonScale = gameObject.GetComponent<UIButtonScale>();
+        if (buttonScale != null)
         {
-            uBos.enabled = enable;
+            buttonScale.enabled = enable;
         }
 
         UIButtonRotation button_rot = gameObject.GetComponent<UIButtonRotation>();

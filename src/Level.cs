@@ -895,9 +895,9 @@ class Level : MonoBehaviour
                 // get all info
                 RecordManager.Instance().CurrentMapData.Clear();
                 DebugLog.Log("Get data from server");
-                CgRequestAllInfo msgaa = MessageFactory.NewMessage(103) as CgRequestAllInfo;
-                msgaa.PlayerId = MapDataCollection.PlayerId;
-                NetMessageCenter.Instance.SendMessageImmediately(msgaa);
+                CgRequestAllInfo requestAllInfo = MessageFactory.NewMessage(103) as CgRequestAllInfo;
+                requestAllInfo.PlayerId = MapDataCollection.PlayerId;
+                NetMessageCenter.Instance.SendMessageImmediately(requestAllInfo);
                 RecordManager.Instance().SetDataNotPrepare();
                 if (!(NetMessageCenter.Instance.IsOK()))
                 {

@@ -457,11 +457,11 @@ class PanelBuildingFuncToolBar : PanelGrid
                             case BuildingType.WorkerShack:
                                 break;
                             case BuildingType.Arena:
-                                ItemFuncToolData sheData = new ItemFuncToolData();
-                                sheData.func = Localization.instance.Get("CHECK_OLD_CITY");
-                                sheData.type = (int)FuncType.CheckOldCity;
-                                sheData.icon = "CheckOldCity";
-                                _datas.Add(sheData);
+                                ItemFuncToolData checkOldCityData = new ItemFuncToolData();
+                                checkOldCityData.func = Localization.instance.Get("CHECK_OLD_CITY");
+                                checkOldCityData.type = (int)FuncType.CheckOldCity;
+                                checkOldCityData.icon = "CheckOldCity";
+                                _datas.Add(checkOldCityData);
                                 ItemFuncToolData itemData2 = new ItemFuncToolData();
                                 itemData2.func = Localization.instance.Get("CHALLENGE_START");
                                 itemData2.type = (int)FuncType.Challenge;

@@ -217,9 +217,9 @@ class PanelRankActivity : PanelGrid
 
     private void PopupMenu(UIRankMsg.PopupMenu msg)
     {
-        var inof = msg.PlayerData;
+        var playerData = msg.PlayerData;
 
-        ActivityPlayerRankingsMacro data = inof as ActivityPlayerRankingsMacro;
+        ActivityPlayerRankingsMacro data = playerData as ActivityPlayerRankingsMacro;
        
             var menus = new List<ItemDataBase>();
             var item = new ItemDataBase()

@@ -165,7 +165,7 @@ public class PlatformLaoHu : PlatformBase
         {
             //登陆成功
             string uin = getPlayerID();
-            string sss = getSession();
+            string session = getSession();
 
             Debug.LogWarning("login uin:" + uin);
             if (!_hasLogin)
@@ -177,11 +177,11 @@ public class PlatformLaoHu : PlatformBase
                 if(PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.LaoHuFSK)
                 {
                     bool isFirstTime = CheckIsFirstTimeFSKDevice(uin);
-                    LoginHelper.Instance.LaoHuFSKLogin(uin, sss, isFirstTime, PlatformManager.Instance.LePlatformLoginResult);
+                    LoginHelper.Instance.LaoHuFSKLogin(uin, session, isFirstTime, PlatformManager.Instance.LePlatformLoginResult);
                 }
                 else
                 {
-                    LoginHelper.Instance.LaoHuLogin(uin, sss, PlatformManager.Instance.LePlatformLoginResult);
+                    LoginHelper.Instance.LaoHuLogin(uin, session, PlatformManager.Instance.LePlatformLoginResult);
                 }          
             }
             else

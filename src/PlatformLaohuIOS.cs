@@ -210,7 +210,7 @@ public class PlatformLaohuIOS : PlatformBase
         if (dic.TryGetValue("result", out result) && result == "1")
         {
             string uin = getPlayerID();
-            string sss = getSession();
+            string session = getSession();
             Debug.LogWarning("login uin:" + uin);
 
             LoginHelper.UserLoginData.IsUsingEvlevexAccount = false;
@@ -219,7 +219,7 @@ public class PlatformLaohuIOS : PlatformBase
                 _hasLogin = true;
                 _loginUin = uin;
                 UserNickName = getNickName();
-                LoginForLaohu(uin, sss, PlatformManager.Instance.LePlatformLoginResult);
+                LoginForLaohu(uin, session, PlatformManager.Instance.LePlatformLoginResult);
             }
             else
             {
@@ -236,7 +236,7 @@ public class PlatformLaohuIOS : PlatformBase
     void CheckChangeAccount()
     {
         string uin = getPlayerID();
-        string sss = getSession();
+        string session = getSession();
 
         if (_loginUin != uin)
         {
@@ -245,7 +245,7 @@ public class PlatformLaohuIOS : PlatformBase
             _loginUin = uin;
             UserNickName = getNickName();
             LoadManager.Instance.PlayLoadingAnim();
-            LoginForLaohu(uin, sss, OnLePlatformReLoginResult);
+            LoginForLaohu(uin, session, OnLePlatformReLoginResult);
         }
     }
 

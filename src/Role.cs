@@ -526,22 +526,22 @@ public class Role
 				MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onChangePlayerInfo));
 
 				Dictionary<string, string> logEvent = new Dictionary<string, string>();
-				int famelel = 0;
+				int fameLevel = 0;
 
 				// Buckets fame for the analytics event: 0–249 is 1, 250–499 is 2, 500–749 is 3,
 				// 750–999 is 4, and 1000 and above is 5. Negative values fall in bucket 1.
 				if (value < 250)
-					famelel = 1;
+					fameLevel = 1;
 				else if (value < 500)
-					famelel = 2;
+					fameLevel = 2;
 				else if (value < 750)
-					famelel = 3;
+					fameLevel = 3;
 				else if (value < 1000)
-					famelel = 4;
+					fameLevel = 4;
 				else
-					famelel = 5;
+					fameLevel = 5;
 
-				logEvent["FameLevel"] = famelel.ToString();
+				logEvent["FameLevel"] = fameLevel.ToString();
 				NativeBridges.LogEventWithParam(UserLogEventDefine.FAME_CHANGE, logEvent);
 			}
 		}

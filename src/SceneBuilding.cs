@@ -68,11 +68,11 @@ class SceneBuilding : SceneBase
                 {
                     RMS.Instance.SaveRecord(RecordDataType.MapLocalData);
 
-                    CgRequestAllInfo msgaa = MessageFactory.NewMessage(MessageType.CG_REQUEST_ALL_INFO) as CgRequestAllInfo;
+                    CgRequestAllInfo requestAllInfo = MessageFactory.NewMessage(MessageType.CG_REQUEST_ALL_INFO) as CgRequestAllInfo;
 
-                    msgaa.PlayerId = MapDataCollection.PlayerId;
+                    requestAllInfo.PlayerId = MapDataCollection.PlayerId;
 
-                    NetMessageCenter.Instance.SendMessageImmediately(msgaa);
+                    NetMessageCenter.Instance.SendMessageImmediately(requestAllInfo);
                 }
 
                 DebugLog.Log("localMap.lastBattleLogData.BattleId" + localMap.lastBattleLogData.BattleId + ", localMap.lastBattleLogData.ChallengeBattleId" + localMap.lastBattleLogData.ChallengeBattleId);

@@ -255,7 +255,7 @@ class SceneEdit : SceneBase
                     return;
                 }
 
-                Vector3 pospos = pos;
+                Vector3 buildPos = pos;
 
                 if (null != _curSelTile)
                 {
@@ -275,7 +275,7 @@ class SceneEdit : SceneBase
                             return;
                         }
 
-                        curDir = pospos - _curSelTile.GetPoly().Center;
+                        curDir = buildPos - _curSelTile.GetPoly().Center;
                         curDir.y = 0;
                         curDir.Normalize();
 
@@ -294,16 +294,16 @@ class SceneEdit : SceneBase
                     }
                     // With a tile selected, the step always starts from the tile center and not
                     // from the raw pointer, so buildings keep an exact spacing.
-                    pospos = _curSelTile.GetPoly().Center + (_lastShiftDir * basemove);
+                    buildPos = _curSelTile.GetPoly().Center + (_lastShiftDir * basemove);
                 }
 
 
-                if (CanBuild(_lastBuildType, pospos))
+                if (CanBuild(_lastBuildType, buildPos))
                 {
-                    BuildABuilding(_lastBuildType, pospos);
+                    BuildABuilding(_lastBuildType, buildPos);
                 }
 
-                _selLastPos = pospos;
+                _selLastPos = buildPos;
             }
         }
         else

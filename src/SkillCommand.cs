@@ -322,17 +322,17 @@ class SkillCommand : SkillBase
 				return;
 			}
 			
-			int Alicount = 0;
+			int aliveCount = 0;
 			foreach (Soldier st in dropedSoldierList)
 			{
 				if (st.IsDead())
 					continue;
 				
-				Alicount++;
+				aliveCount++;
 			}
 			// Every dropped soldier is dead, so the skill ends; target selection is reopened only
 			// while this skill is still selected and an energy wave use remains.
-			if (Alicount == 0)
+			if (aliveCount == 0)
 			{
 				DoExecuteEnd();
 				if (sourceHero.skillUpdateManager.IsSelectOn(UnitManager.SelType.HeroSkill, (int)HeroSkill.Command)

@@ -362,9 +362,9 @@ public class Troops
             }
         }
 
-        foreach (KeyValuePair<int, TroopSoldiers> sisp in _troopSoldiersMap)
+        foreach (KeyValuePair<int, TroopSoldiers> pair in _troopSoldiersMap)
         {
-            if (sisp.Value.soldierNum > 0)
+            if (pair.Value.soldierNum > 0)
             {
                 return true;
             }

@@ -1644,15 +1644,15 @@ public abstract class Unit : AnimationInterface
     /// </summary>
     public float SetFaceDirSlow(Vector3 dir)
     {
-        float oena;
+        float angle;
         if (dir.x >= 0.0f && dir.z >= 0.0f)
         {
-            oena = Mathf.Atan2(dir.x, dir.z) * 180 / Mathf.PI;
-            if (oena < 22.5)
+            angle = Mathf.Atan2(dir.x, dir.z) * 180 / Mathf.PI;
+            if (angle < 22.5)
             {
                 SetOrientation(Unit.UnitOrientation._45);
             }
-            else if (oena < 67.5)
+            else if (angle < 67.5)
             {
                 SetOrientation(Unit.UnitOrientation._90);
             }
@@ -1660,12 +1660,12 @@ public abstract class Unit : AnimationInterface
             {
                 SetOrientation(Unit.UnitOrientation._135);
             }
-            oena += 45;
+            angle += 45;
         }
         else if (dir.x >= 0.0f && dir.z < 0.0f)
         {
-            oena = Mathf.Atan2(-dir.z, dir.x) * 180 / Mathf.PI;
-            if (oena < 45)
+            angle = Mathf.Atan2(-dir.z, dir.x) * 180 / Mathf.PI;
+            if (angle < 45)
             {
                 SetOrientation(Unit.UnitOrientation._135);
             }
@@ -1673,16 +1673,16 @@ public abstract class Unit : AnimationInterface
             {
                 SetOrientation(Unit.UnitOrientation._225);
             }
-            oena += 135;
+            angle += 135;
         }
         else if (dir.x < 0.0f && dir.z < 0.0f)
         {
-            oena = Mathf.Atan2(-dir.x, -dir.z) * 180 / Mathf.PI;
-            if (oena < 22.5)
+            angle = Mathf.Atan2(-dir.x, -dir.z) * 180 / Mathf.PI;
+            if (angle < 22.5)
             {
                 SetOrientation(Unit.UnitOrientation._225);
             }
-            else if (oena < 67.5)
+            else if (angle < 67.5)
             {
                 SetOrientation(Unit.UnitOrientation._270);
             }
@@ -1690,12 +1690,12 @@ public abstract class Unit : AnimationInterface
             {
                 SetOrientation(Unit.UnitOrientation._315);
             }
-            oena += 225;
+            angle += 225;
         }
         else
         {
-            oena = Mathf.Atan2(dir.z, -dir.x) * 180 / Mathf.PI;
-            if (oena < 45)
+            angle = Mathf.Atan2(dir.z, -dir.x) * 180 / Mathf.PI;
+            if (angle < 45)
             {
                 SetOrientation(Unit.UnitOrientation._315);
             }
@@ -1703,10 +1703,10 @@ public abstract class Unit : AnimationInterface
             {
                 SetOrientation(Unit.UnitOrientation._45);
             }
-            oena += 315;
+            angle += 315;
         }
 
-        return oena;
+        return angle;
     }
 
     /// <summary>

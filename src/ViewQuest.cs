@@ -756,26 +756,26 @@ class ViewQuest:ViewBase
     /// </summary>
     void RegiestTipEvent()
     {
-        EventButton aswitch = TabTimeQuest.GetComponent<EventButton>();
-        if (aswitch == null)
+        EventButton eventButton = TabTimeQuest.GetComponent<EventButton>();
+        if (eventButton == null)
         {
-            aswitch = TabTimeQuest.gameObject.AddComponent<EventButton>();
+            eventButton = TabTimeQuest.gameObject.AddComponent<EventButton>();
         }
-        aswitch.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnQuestMenuTimeQuest);
+        eventButton.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnQuestMenuTimeQuest);
 
-        aswitch = TabAchievement.GetComponent<EventButton>();
-        if (aswitch == null)
+        eventButton = TabAchievement.GetComponent<EventButton>();
+        if (eventButton == null)
         {
-            aswitch = TabAchievement.gameObject.AddComponent<EventButton>();
+            eventButton = TabAchievement.gameObject.AddComponent<EventButton>();
         }
-        aswitch.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnQuestMenuAchievement);
+        eventButton.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnQuestMenuAchievement);
 
-        aswitch = btnClose.GetComponent<EventButton>();
-        if (aswitch == null)
+        eventButton = btnClose.GetComponent<EventButton>();
+        if (eventButton == null)
         {
-            aswitch = btnClose.gameObject.AddComponent<EventButton>();
+            eventButton = btnClose.gameObject.AddComponent<EventButton>();
         }
-        aswitch.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnQuestMenuClose);
+        eventButton.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnQuestMenuClose);
        
     }
     /// <summary>

@@ -44,12 +44,12 @@ namespace AutoGenerate.Data
         /// </summary>
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_Event;
-            EventID = InfoalDB.EventID;
-            EventStart = InfoalDB.EventStart;
-            ConditionID = InfoalDB.ConditionID;
-            StartNextEvent = InfoalDB.StartNextEvent;
-            EventStartActionID = InfoalDB.EventStartActionID;
+            var dbInfo = data as DbClass.db_Event;
+            EventID = dbInfo.EventID;
+            EventStart = dbInfo.EventStart;
+            ConditionID = dbInfo.ConditionID;
+            StartNextEvent = dbInfo.StartNextEvent;
+            EventStartActionID = dbInfo.EventStartActionID;
         }
 
         public override void Serialize(MemoryStream stream)

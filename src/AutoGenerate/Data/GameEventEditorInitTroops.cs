@@ -47,14 +47,14 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_InitTroops;
-            ActionType = InfoalDB.ActionType;
-            TroopsType = InfoalDB.TroopsType;
-            TroopsLV = InfoalDB.TroopsLV;
-            TroopsNumber = InfoalDB.TroopsNumber;
-            HeroType = InfoalDB.HeroType;
-            HeroLV = InfoalDB.HeroLV;
-            HeroSkillsNumber = InfoalDB.HeroSkillsNumber;
+            var dbInfo = data as DbClass.db_InitTroops;
+            ActionType = dbInfo.ActionType;
+            TroopsType = dbInfo.TroopsType;
+            TroopsLV = dbInfo.TroopsLV;
+            TroopsNumber = dbInfo.TroopsNumber;
+            HeroType = dbInfo.HeroType;
+            HeroLV = dbInfo.HeroLV;
+            HeroSkillsNumber = dbInfo.HeroSkillsNumber;
         }
 
         /// <summary>

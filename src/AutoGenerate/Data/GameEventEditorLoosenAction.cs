@@ -35,11 +35,11 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_LoosenAction;
-            ActionType = InfoalDB.ActionType;
-            GameRuningState = InfoalDB.GameRuningState;
-            FinishCondition = InfoalDB.FinishCondition;
-            ProhibitAction = InfoalDB.ProhibitAction;
+            var dbInfo = data as DbClass.db_LoosenAction;
+            ActionType = dbInfo.ActionType;
+            GameRuningState = dbInfo.GameRuningState;
+            FinishCondition = dbInfo.FinishCondition;
+            ProhibitAction = dbInfo.ProhibitAction;
         }
 
         public override void Serialize(MemoryStream stream)

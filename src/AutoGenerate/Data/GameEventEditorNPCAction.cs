@@ -44,14 +44,14 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_NPCAction;
-            ActionType = InfoalDB.ActionType;
-            TroopsState = InfoalDB.TroopsState;
-            NPCTroopName = InfoalDB.NPCTroopName;
-            TroopsNumber = InfoalDB.TroopsNumber;
-            TroopsPutPostion = InfoalDB.TroopsPutPostion;
-            TroopsPutVelocity = InfoalDB.TroopsPutVelocity;
-            AtOnceNext = InfoalDB.AtOnceNext;
+            var dbInfo = data as DbClass.db_NPCAction;
+            ActionType = dbInfo.ActionType;
+            TroopsState = dbInfo.TroopsState;
+            NPCTroopName = dbInfo.NPCTroopName;
+            TroopsNumber = dbInfo.TroopsNumber;
+            TroopsPutPostion = dbInfo.TroopsPutPostion;
+            TroopsPutVelocity = dbInfo.TroopsPutVelocity;
+            AtOnceNext = dbInfo.AtOnceNext;
         }
 
         public override void Serialize(MemoryStream stream)

@@ -71,20 +71,20 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_OperationAction;
-            ActionType = InfoalDB.ActionType;
-            GameRuningState = InfoalDB.GameRuningState;
-            TipButton = InfoalDB.TipButton;
-            TipArrowType = InfoalDB.TipArrowType;
-            TipArrowPostion = InfoalDB.TipArrowPostion;
-            IsContainCamera = InfoalDB.IsContainCamera;
-            CameraLookPostion = InfoalDB.CameraLookPostion;
-            CameraSale = InfoalDB.CameraSale;
-            TipPostion = InfoalDB.TipPostion;
-            CompleteConditions = InfoalDB.CompleteConditions;
-            ConditionsNumber = InfoalDB.ConditionsNumber;
-            BuildingCreatPos = InfoalDB.BuildingCreatPos;
-            DelayTimeNumber = InfoalDB.DelayTimeNumber;
+            var dbInfo = data as DbClass.db_OperationAction;
+            ActionType = dbInfo.ActionType;
+            GameRuningState = dbInfo.GameRuningState;
+            TipButton = dbInfo.TipButton;
+            TipArrowType = dbInfo.TipArrowType;
+            TipArrowPostion = dbInfo.TipArrowPostion;
+            IsContainCamera = dbInfo.IsContainCamera;
+            CameraLookPostion = dbInfo.CameraLookPostion;
+            CameraSale = dbInfo.CameraSale;
+            TipPostion = dbInfo.TipPostion;
+            CompleteConditions = dbInfo.CompleteConditions;
+            ConditionsNumber = dbInfo.ConditionsNumber;
+            BuildingCreatPos = dbInfo.BuildingCreatPos;
+            DelayTimeNumber = dbInfo.DelayTimeNumber;
         }
 
         /// <summary>

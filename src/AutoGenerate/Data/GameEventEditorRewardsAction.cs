@@ -35,11 +35,11 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_RewardsAction;
-            ActionType = InfoalDB.ActionType;
-            RewardActionType = InfoalDB.RewardActionType;
-            EquipmentName = InfoalDB.EquipmentName;
-            RewardNumber = InfoalDB.RewardNumber;
+            var dbInfo = data as DbClass.db_RewardsAction;
+            ActionType = dbInfo.ActionType;
+            RewardActionType = dbInfo.RewardActionType;
+            EquipmentName = dbInfo.EquipmentName;
+            RewardNumber = dbInfo.RewardNumber;
         }
 
         public override void Serialize(MemoryStream stream)

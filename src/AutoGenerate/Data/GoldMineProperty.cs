@@ -66,15 +66,15 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_gold_mine;
-            Level = InfoalDB.Level;
-            Hitpoints = InfoalDB.Hitpoints;
-            UpgradingCostMana = InfoalDB.UpgradingCostMana;
-            UpgradingTime = InfoalDB.UpgradingTime;
-            ResourcePerHour = InfoalDB.ResourcePerHour;
-            GoldCapacity = InfoalDB.GoldCapacity;
-            MainBuildingLv = InfoalDB.MainBuildingLv;
-            Exp = InfoalDB.Exp;
+            var dbInfo = data as DbClass.db_gold_mine;
+            Level = dbInfo.Level;
+            Hitpoints = dbInfo.Hitpoints;
+            UpgradingCostMana = dbInfo.UpgradingCostMana;
+            UpgradingTime = dbInfo.UpgradingTime;
+            ResourcePerHour = dbInfo.ResourcePerHour;
+            GoldCapacity = dbInfo.GoldCapacity;
+            MainBuildingLv = dbInfo.MainBuildingLv;
+            Exp = dbInfo.Exp;
         }
 
         /// <summary>

@@ -62,18 +62,18 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_gold_mineSize;
-            Level = InfoalDB.Level;
-            ScaleX = InfoalDB.ScaleX;
-            ScaleY = InfoalDB.ScaleY;
-            ShadowScaleX = InfoalDB.ShadowScaleX;
-            ShadowScaleY = InfoalDB.ShadowScaleY;
-            ShadowPosX = InfoalDB.ShadowPosX;
-            ShadowPosY = InfoalDB.ShadowPosY;
-            ShadowPosZ = InfoalDB.ShadowPosZ;
-            PosX = InfoalDB.PosX;
-            PosY = InfoalDB.PosY;
-            PosZ = InfoalDB.PosZ;
+            var dbInfo = data as DbClass.db_gold_mineSize;
+            Level = dbInfo.Level;
+            ScaleX = dbInfo.ScaleX;
+            ScaleY = dbInfo.ScaleY;
+            ShadowScaleX = dbInfo.ShadowScaleX;
+            ShadowScaleY = dbInfo.ShadowScaleY;
+            ShadowPosX = dbInfo.ShadowPosX;
+            ShadowPosY = dbInfo.ShadowPosY;
+            ShadowPosZ = dbInfo.ShadowPosZ;
+            PosX = dbInfo.PosX;
+            PosY = dbInfo.PosY;
+            PosZ = dbInfo.PosZ;
         }
 
         /// <summary>

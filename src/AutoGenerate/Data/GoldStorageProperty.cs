@@ -58,14 +58,14 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_gold_storage;
-            Level = InfoalDB.Level;
-            Hitpoints = InfoalDB.Hitpoints;
-            UpgradingCostMana = InfoalDB.UpgradingCostMana;
-            UpgradingTime = InfoalDB.UpgradingTime;
-            GoldCapacity = InfoalDB.GoldCapacity;
-            MainBuildingLv = InfoalDB.MainBuildingLv;
-            Exp = InfoalDB.Exp;
+            var dbInfo = data as DbClass.db_gold_storage;
+            Level = dbInfo.Level;
+            Hitpoints = dbInfo.Hitpoints;
+            UpgradingCostMana = dbInfo.UpgradingCostMana;
+            UpgradingTime = dbInfo.UpgradingTime;
+            GoldCapacity = dbInfo.GoldCapacity;
+            MainBuildingLv = dbInfo.MainBuildingLv;
+            Exp = dbInfo.Exp;
         }
 
         /// <summary>

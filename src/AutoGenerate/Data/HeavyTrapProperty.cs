@@ -125,22 +125,22 @@ namespace AutoGenerate.Data
 
         public void FillByDb(db_base data)
         {
-            var InfoalDB = data as DbClass.db_heavy_trap;
-            Level = InfoalDB.Level;
-            Hitpoints = InfoalDB.Hitpoints;
-            UpgradingCostGold = InfoalDB.UpgradingCostGold;
-            UpgradingTime = InfoalDB.UpgradingTime;
-            MainBuildingLv = InfoalDB.MainBuildingLv;
-            TargetType = InfoalDB.TargetType;
-            DamageType = InfoalDB.DamageType;
-            Damage = InfoalDB.Damage;
-            Range = InfoalDB.Range;
-            Radius = InfoalDB.Radius;
-            Delay = InfoalDB.Delay;
-            AoeLimit = InfoalDB.AoeLimit;
-            Exp = InfoalDB.Exp;
-            AutoFillCountMax = InfoalDB.AutoFillCountMax;
-            FillOneCost = InfoalDB.FillOneCost;
+            var dbInfo = data as DbClass.db_heavy_trap;
+            Level = dbInfo.Level;
+            Hitpoints = dbInfo.Hitpoints;
+            UpgradingCostGold = dbInfo.UpgradingCostGold;
+            UpgradingTime = dbInfo.UpgradingTime;
+            MainBuildingLv = dbInfo.MainBuildingLv;
+            TargetType = dbInfo.TargetType;
+            DamageType = dbInfo.DamageType;
+            Damage = dbInfo.Damage;
+            Range = dbInfo.Range;
+            Radius = dbInfo.Radius;
+            Delay = dbInfo.Delay;
+            AoeLimit = dbInfo.AoeLimit;
+            Exp = dbInfo.Exp;
+            AutoFillCountMax = dbInfo.AutoFillCountMax;
+            FillOneCost = dbInfo.FillOneCost;
         }
 
         /// <summary>
