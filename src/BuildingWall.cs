@@ -1609,10 +1609,10 @@ public class BuildingWall : BuildingBase
         for (int i = buildingList.Count - 1; i >= 0; i--)
         {
             BuildingBase b = buildingList[i];
-            // Skips other walls, destroyed buildings and ones with no block area; type 3 at level
-            // 0 is left out as well.
+            // Skips other walls, destroyed buildings and ones with no block area; a level-0 alliance
+            // center is left out as well.
             if (b.BuildingType == BuildingType || b.IsDestroyed() || b.BlockSize <= 0 || 
-                (b.BuildingLevel == 0 && b.BuildingType == 3))
+                (b.BuildingLevel == 0 && b.BuildingType == (int)AutoGenerate.Type.BuildingType.AllianceCenter))
             {
                 continue;
             }

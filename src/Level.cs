@@ -838,7 +838,7 @@ class Level : MonoBehaviour
             bNeedLogin = false;
             RecordManager.Instance().CurrentMapData.Clear();
 
-            CgLoginByToken login = MessageFactory.NewMessage(101) as CgLoginByToken;
+            CgLoginByToken login = MessageFactory.NewMessage(MessageType.CG_LOGIN_BY_TOKEN) as CgLoginByToken;
             login.PgId = pgid + string.Empty;
             // The name sent at login is a random number from 0 to 999999, and the local map data
             // keeps the same value.
@@ -895,7 +895,7 @@ class Level : MonoBehaviour
                 // get all info
                 RecordManager.Instance().CurrentMapData.Clear();
                 DebugLog.Log("Get data from server");
-                CgRequestAllInfo requestAllInfo = MessageFactory.NewMessage(103) as CgRequestAllInfo;
+                CgRequestAllInfo requestAllInfo = MessageFactory.NewMessage(MessageType.CG_REQUEST_ALL_INFO) as CgRequestAllInfo;
                 requestAllInfo.PlayerId = MapDataCollection.PlayerId;
                 NetMessageCenter.Instance.SendMessageImmediately(requestAllInfo);
                 RecordManager.Instance().SetDataNotPrepare();

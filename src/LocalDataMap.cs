@@ -264,7 +264,7 @@ class LocalDataMap : IRecordData
             recordAchievement.Claimed = 0;
             recordAchievement.CompleteNum = completeNum;
             // 创建通知服务器更新的消息
-            CgAchievementChange changeMessage = (CgAchievementChange)Message.MessageFactory.NewMessage(152);
+            CgAchievementChange changeMessage = (CgAchievementChange)Message.MessageFactory.NewMessage(Message.MessageType.CG_ACHIEVEMENT_CHANGE);
             changeMessage.PlayerId = MapDataCollection.PlayerId;
             changeMessage.Uid = id;
             changeMessage.ChangeType = 1;

@@ -212,7 +212,7 @@ public class LoginHelper : MonoBehaviour
         //Demo测试
         if (IsFakeBuilding)
         {
-            var msg = (Message.CgLoginByToken)Message.MessageFactory.NewMessage(101);
+            var msg = (Message.CgLoginByToken)Message.MessageFactory.NewMessage(Message.MessageType.CG_LOGIN_BY_TOKEN);
             msg.PgId = const_result.PGID.ToString();
             msg.Name = UnityEngine.Random.Range(0, 1000000).ToString();
             msg.Version = ConfigManager.VersionNumber;

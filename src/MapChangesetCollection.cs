@@ -165,7 +165,7 @@ public class MapChangesetCollection
                         // positive value is stored.
                         if (changeValueEvent.IsChanged() && changeValueEvent.valueInt > 0)
                         {
-                            CgChangeActiveHero cgChangeActiveHero = (CgChangeActiveHero)MessageFactory.NewMessage(115);
+                            CgChangeActiveHero cgChangeActiveHero = (CgChangeActiveHero)MessageFactory.NewMessage(MessageType.CG_CHANGE_ACTIVE_HERO);
                             cgChangeActiveHero.PlayerId = MapDataCollection.PlayerId;
                             cgChangeActiveHero.CurrentActiveHeroName = changeValueEvent.valueInt;
                             NetMessageCenter.Instance.AddMessage(cgChangeActiveHero);

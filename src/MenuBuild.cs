@@ -180,14 +180,14 @@ public class MenuBuild : ItemBase
                     return;
                 }
 
-                // Type 21 and traps do not need an idle worker; every other building needs one or
+                // The worker shack and traps do not need an idle worker; every other building needs one or
                 // the worker-lack popup opens.
-                if (WorkerManage.Instance.IsHaveLeisureWorker || building.BuildingType == 21 || building is BuildingTrap)
+                if (WorkerManage.Instance.IsHaveLeisureWorker || building.BuildingType == (int)BuildingType.WorkerShack || building is BuildingTrap)
                 {
                     int cost = define.BuildingCost;
 
                     CostType costType = define.CostType;
-                    if (building.BuildingType == 21)
+                    if (building.BuildingType == (int)BuildingType.WorkerShack)
                     {
                         //工人小屋升级 计算下组工人的钱
                         cost = WorkerManage.Instance.GetNextWorkerShackCost();
@@ -245,7 +245,7 @@ public class MenuBuild : ItemBase
             }
 
             //工人小屋升级，成功后记录
-            if (building.BuildingType == 21)
+            if (building.BuildingType == (int)BuildingType.WorkerShack)
             {
                 System.Collections.Generic.Dictionary<string,string> storeWorkerDict = new System.Collections.Generic.Dictionary<string, string>();
                 storeWorkerDict.Add("NumBefore",WorkerManage.Instance.GetWorkerTotal.ToString());

@@ -219,7 +219,7 @@ class PanelBuildingFuncToolBar : PanelGrid
                 tempData.type = (int)PanelBuildingFuncToolBar.FuncType.Info;
                 _datas.Add(tempData);
             }
-            else if ((int)Level.Instance.gameScene.GameMode == 0 && _selBuilding.BuildingType == 3) // 被摧毁的联盟大厅
+            else if ((int)Level.Instance.gameScene.GameMode == 0 && _selBuilding.BuildingType == (int)BuildingType.AllianceCenter) // 被摧毁的联盟大厅
             {
 				title.text = Localization.instance.Get ("ALLIANCECENTER_RUIN");
 

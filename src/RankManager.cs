@@ -208,7 +208,7 @@ class RankManager
             return;
         }
         // 个人排行榜
-        if (netMsg.Type == 156)
+        if (netMsg.Type == MessageType.GC_PLAYER_RANKINGS)
         {
             // The old list is cleared before the reply is read, so a reply with no rankings leaves
             // an empty list and the next unforced query goes back to the server.
@@ -238,7 +238,7 @@ class RankManager
             }
             UIRankMsg.SendUIRankMsg(MsgUIRankDefine.RankPlayerRefresh);
         }// 部落排行榜
-        else if (netMsg.Type == 325)
+        else if (netMsg.Type == MessageType.GC_ALLIANCE_RANKINGS)
         {
             ClanRankings.Clear();
             GcAllianceRankings rankMessage = netMsg as GcAllianceRankings;
@@ -256,7 +256,7 @@ class RankManager
             }
             UIRankMsg.SendUIRankMsg(MsgUIRankDefine.RankClanRefresh);
         }//活动排行榜
-        else if (netMsg.Type == 174)
+        else if (netMsg.Type == MessageType.GC_ACTIVITY_PLAYER_RANKINGS)
         {
             Debug.Log("GC_ACTIVITY_PLAYER_RANKINGS:" + netMsg);
             ActivityPlayerRankings.Clear();
@@ -279,13 +279,13 @@ class RankManager
             }
             UIRankMsg.SendUIRankMsg(MsgUIRankDefine.RankActivityRefresh);
         }
-        else if(netMsg.Type == 858)
+        else if(netMsg.Type == MessageType.GC_DYNAMIC_RANK_INFO)
         {
             var data = netMsg as GcDynamicRankInfo;
             this.CurrentDynamicRankType = data.RankType;
             this.DynamicRankTitle = data.RankName;
         }
-        else if(netMsg.Type == 863)
+        else if(netMsg.Type == MessageType.GC_CHALLENGE_RANK_INFO)
         {
             var data = netMsg as GcChallengeRankInfo;
             RankManager.CurrentChallengeEndDataInSeconds = data.OverTime;

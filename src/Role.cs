@@ -1605,8 +1605,8 @@ public class Role
 	{
 		foreach (BuildingBase building in _buildingList)
 		{
-			// Skips non-positive building types, type 11 and traps.
-			if (building.BuildingType <= 0 || building.BuildingType == 11 || building is BuildingTrap)
+			// Skips non-positive building types, walls and traps.
+			if (building.BuildingType <= 0 || building.BuildingType == (int)BuildingType.Wall || building is BuildingTrap)
 			{
 				continue;
 			}

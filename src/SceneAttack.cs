@@ -74,7 +74,7 @@ public class SceneAttack : SceneBase
 							building.ReadFuncRecord(resourceRecord);
 						}
 						//如果防守方建築是部落中心，則載入時，根據建築裡的Alliance(部落ID==0)，切換模型到野蠻人。
-						if (building.BuildingType == 3)
+						if (building.BuildingType == (int)AutoGenerate.Type.BuildingType.AllianceCenter)
 						{
 							BuildingAllianceCenter center = building as BuildingAllianceCenter;
 							if (center != null)
@@ -146,10 +146,10 @@ public class SceneAttack : SceneBase
 			MapDataCollection mapTmp = RecordManager.Instance().CurrentMapData;
 			foreach (RecordBuildingInfoMacro info in mapTmp.buildingRecords)
 			{
-				if (info.BuildingType == 9
-					|| info.BuildingType == 6
-					|| info.BuildingType == 7
-					|| info.BuildingType == 1)
+				if (info.BuildingType == (int)AutoGenerate.Type.BuildingType.Camp
+					|| info.BuildingType == (int)AutoGenerate.Type.BuildingType.GoldStorage
+					|| info.BuildingType == (int)AutoGenerate.Type.BuildingType.ManaStorage
+					|| info.BuildingType == (int)AutoGenerate.Type.BuildingType.Main)
 					BuildABuilding(info, Level.Instance.PlayerRole, null);
 			}
 			Level.Instance.PlayerRole.ReadFuncRecord(mapTmp);
@@ -412,7 +412,7 @@ public class SceneAttack : SceneBase
 			bool bWriteData = building.TotalAccumulationDamage > 0 || building.IsDestroyed();
 			float fCurHp = building.Hp;
 			//如果對防禦建築還未來得及施加傷害時使用終止技能, 由於計算效率問題Hp值都還是初始值, 需要這裡額外處理
-			if (!bWriteData && AttackView.hasStartedBattle && building.BuildingType == 23)
+			if (!bWriteData && AttackView.hasStartedBattle && building.BuildingType == (int)AutoGenerate.Type.BuildingType.FogTrap)
 			{
 				bWriteData = true;
 			}
@@ -884,9 +884,9 @@ public class SceneAttack : SceneBase
 					&& !_selBuilding.IsDestroyed()
 					&& !(_selBuilding is BuildingTrap))
 				{
-                    // A level-0 type-3 building cannot be targeted, so the hero walks to the
+                    // A level-0 alliance center cannot be targeted, so the hero walks to the
                     // tapped point instead.
-                    if (!(_selBuilding.BuildingLevel == 0 && _selBuilding.BuildingType == 3))
+                    if (!(_selBuilding.BuildingLevel == 0 && _selBuilding.BuildingType == (int)AutoGenerate.Type.BuildingType.AllianceCenter))
 					{
 						opType = OpType.SelBuilding;
 						_replay.AddOp(new ReplayOp(opType, pos, Level.Instance.levelTime, _selBuilding.id, 0));

@@ -208,7 +208,7 @@ public class GameService
                 }
                 player.Buildings.Add(record);
                 // 金矿和魔法井从建好的时候开始产出，和客户端的FinishUpgrade一样（建造的时间是秒）
-                if (record.BuildingType == 4 || record.BuildingType == 5)
+                if (record.BuildingType == (byte)BuildingType.GoldMine || record.BuildingType == (byte)BuildingType.ManaSource)
                 {
                     player.ResourceProducing.Add(new RecordResourceProducingMacro(record.Uid, record.UpgradeEndTime * 1000L, 0f, 0f));
                 }
@@ -673,7 +673,7 @@ public class GameService
         case MessageType.CG_BUY_RESOURCE:
             {
                 CgBuyResource msg = (CgBuyResource)message;
-                RecordResourceProducingMacro storage = Storage(player, msg.BuyResourceType == 1 ? 6 : 7);
+                RecordResourceProducingMacro storage = Storage(player, msg.BuyResourceType == 1 ? (int)BuildingType.GoldStorage : (int)BuildingType.ManaStorage);
                 if (msg.BuyResourceType == 4)
                 {
                     // 战魂
@@ -1342,9 +1342,9 @@ public class GameService
         produced.Energy = 0;
         produced.LastCheckedTime = collect.CollectTime;
         // 和客户端一样：先放进大本营，满了再放进仓库
-        bool gold = mine.BuildingType == 4;
+        bool gold = mine.BuildingType == (byte)BuildingType.GoldMine;
         float value = collect.ResourceValue;
-        RecordBuildingInfoMacro main = player.Buildings.Find(b => b.BuildingType == 1);
+        RecordBuildingInfoMacro main = player.Buildings.Find(b => b.BuildingType == (byte)BuildingType.Main);
         if (main != null)
         {
             MainBuildingProperty property = Tables().MainBuildingPropertyData.GetPropertyByKeyName(main.Level);

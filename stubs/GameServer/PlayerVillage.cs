@@ -79,27 +79,27 @@ public class PlayerVillage
 
         // 各占各的地（表里的边长：大本营和兵营16，小屋8，陷阱4，其他12），中间(32,20)一带空着放新建筑
         MainBuildingProperty main = GameService.Tables().MainBuildingPropertyData.GetPropertyByKeyName(1);
-        AddBuilding(1, 1, 12f, 20f);    // Main
-        AddBuilding(4, 1, 34f, 6f);     // GoldMine
-        AddBuilding(5, 1, 22f, 6f);     // ManaSource
-        AddBuilding(6, GoldStorageLevel(main), 10f, 34f);    // GoldStorage，和大本营一起装得下赌博的金币
-        AddBuilding(7, 1, 22f, 34f);    // ManaStorage
-        AddBuilding(8, 1, 34f, 34f);    // Barracks
-        AddBuilding(9, 1, 52f, 20f);    // Camp
-        AddBuilding(10, 1, 46f, 34f);   // Shrine
-        AddBuilding(21, 1, 28f, 46f);   // WorkerShack
-        AddBuilding(19, 1, 52f, 6f);    // Trap
-        AddBuilding(3, 0, 58f, 34f);    // AllianceCenter，废墟
+        AddBuilding((byte)BuildingType.Main, 1, 12f, 20f);
+        AddBuilding((byte)BuildingType.GoldMine, 1, 34f, 6f);
+        AddBuilding((byte)BuildingType.ManaSource, 1, 22f, 6f);
+        AddBuilding((byte)BuildingType.GoldStorage, GoldStorageLevel(main), 10f, 34f);    // 和大本营一起装得下赌博的金币
+        AddBuilding((byte)BuildingType.ManaStorage, 1, 22f, 34f);
+        AddBuilding((byte)BuildingType.Barracks, 1, 34f, 34f);
+        AddBuilding((byte)BuildingType.Camp, 1, 52f, 20f);
+        AddBuilding((byte)BuildingType.Shrine, 1, 46f, 34f);
+        AddBuilding((byte)BuildingType.WorkerShack, 1, 28f, 46f);
+        AddBuilding((byte)BuildingType.Trap, 1, 52f, 6f);
+        AddBuilding((byte)BuildingType.AllianceCenter, 0, 58f, 34f);    // 废墟
         if (main.LuckyHouseLimit > 0)
         {
-            AddBuilding(22, 1, 44f, 6f);    // LuckyHouse
+            AddBuilding((byte)BuildingType.LuckyHouse, 1, 44f, 6f);
         }
         foreach (RecordBuildingInfoMacro building in Buildings)
         {
-            if (building.BuildingType >= 4 && building.BuildingType <= 7)
+            if (building.BuildingType >= (byte)BuildingType.GoldMine && building.BuildingType <= (byte)BuildingType.ManaStorage)
             {
-                float gold = building.BuildingType == 6 ? 1000f : 0f;
-                float energy = building.BuildingType == 7 ? 1000f : 0f;
+                float gold = building.BuildingType == (byte)BuildingType.GoldStorage ? 1000f : 0f;
+                float energy = building.BuildingType == (byte)BuildingType.ManaStorage ? 1000f : 0f;
                 ResourceProducing.Add(new RecordResourceProducingMacro(building.Uid, now, gold, energy));
             }
         }

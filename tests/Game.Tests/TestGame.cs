@@ -99,7 +99,7 @@ public static class TestGame
         foreach (Message.RecordBuildingInfoMacro building in record.Buildings)
         {
             Message.RecordResourceProducingMacro producing = record.ResourceProducing.Find(r => r.Uid == building.Uid);
-            if (producing != null && (building.BuildingType == 1 || building.BuildingType == (gold ? 6 : 7)))
+            if (producing != null && (building.BuildingType == (byte)AutoGenerate.Type.BuildingType.Main || building.BuildingType == (byte)(gold ? AutoGenerate.Type.BuildingType.GoldStorage : AutoGenerate.Type.BuildingType.ManaStorage)))
             {
                 held += gold ? producing.Gold : producing.Energy;
             }
