@@ -366,7 +366,7 @@ public class ClanBook
         foreach (KeyValuePair<int, int> troop in msg.TroopTypeList)
         {
             RecordTroopInfoMacro info = Array.Find(player.TroopTechnology.TroopInfoList, t => t.TroopType == troop.Key);
-            byte level = info == null ? (byte)1 : (byte)info.TroopLevel;
+            byte level = info == null ? (byte)1 : info.TroopLevel;
             given.Add(new AllianceTroopMacro((byte)troop.Key, troop.Value, level));
             AllianceTroopMacro same = held.Find(t => t.Type == troop.Key && t.Level == level);
             if (same != null)

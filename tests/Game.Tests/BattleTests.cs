@@ -100,8 +100,7 @@ public class BattleTests
                 .OfType<GcRefreshBattleReportLog>().Single().BattleReportLogList.Single();
             Assert.Equal(battleId, log.BattleId);
             Assert.Equal(MapDataCollection.PlayerId, log.AttackerId);
-            DamagedBuildingMacro shackDamage = log.Report.BuildingList.Single(b => b.Uid == shack.id);
-            Assert.Equal(0f, shackDamage.CurHp);
+            Assert.Equal(0f, log.Report.BuildingList.Single(b => b.Uid == shack.id).CurHp);
             // The footman's blows, all the shack's hit points at least, are the report's damage; none is the hero's.
             Assert.True(log.Report.TotalDamage >= shack.HpMax);
             Assert.Equal(0f, log.Report.HeroDamage);

@@ -117,8 +117,7 @@ public class CoreTests
         var clanMsgs = new List<MsgUIClanDefine>();
         OnMsgDelegate clanView = msg => clanMsgs.Add(((UIClanMsg)msg).msgType);
         MsgCenter.GUICenter.AddListener(clanView, MsgInternalDefine.UIClan);
-        var chat = new ClanMessageChatMacro(7, "a", 1, 0, "hi", 1000);
-        var message = new GcClanMessage(new[] { chat }, null);
+        var message = new GcClanMessage(new[] { new ClanMessageChatMacro(7, "a", 1, 0, "hi", 1000) }, null);
 
         MailBoxManager.Instance.OnReceivedMsg(303, message);
         MailBoxManager.Instance.OnReceivedMsg(303, message);
