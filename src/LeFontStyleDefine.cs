@@ -1,5 +1,5 @@
 /// <summary>
-/// Named label styles (font colour, effect colour, effect) of ItemDragDrop.LeFontStyleSet.
+/// Named label styles (font colour, effect colour, effect) of Toolkit.LeFontStyleSet.
 /// </summary>
 public enum LeFontStyleDefine
 {
