@@ -1245,6 +1245,7 @@ class BattleLogManager
     {
         _battleOpInfo = msg.OpData;
         _battleOpEquipmentInfo = null;
+        _battleOpHeroSlotInfos = null;
 
         if (_challengeReportLogs != null)
         {
@@ -1253,6 +1254,10 @@ class BattleLogManager
                 if (log.battleId == msg.Uid)
                 {
                     _battleOpEquipmentInfo = log.equipmentInfo;
+                    if (log.report.dropedHeroInfo != null)
+                    {
+                        _battleOpHeroSlotInfos = log.report.dropedHeroInfo.slotInfos;
+                    }
                     break;
                 }
             }

@@ -94,14 +94,14 @@ public class ReplayTests
     /// The neighbour the server seeds logs in and reports an attack on the player's village with
     /// the given replay, as the neighbour's own client would; gives the battle's id.
     /// </summary>
-    private static short NeighbourAttacks(GameServer server, byte[] replay, int gold, out long neighbourId)
+    private static short NeighbourAttacks(GameServer server, byte[] replay, int gold, out long neighbourId, DropedHeroInfoMacro hero = null)
     {
         List<AbstractNetMessage> login = server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, "0", "Neighbour", string.Empty, 0) });
         GcLoginResult result = (GcLoginResult)login[0];
         List<AbstractNetMessage> target = server.Game.Process(result.SessionId, new List<AbstractNetMessage> { new CgAttackAppointTarget(result.PlayerId, MapDataCollection.PlayerId) });
         short battleId = ((GcAttackTargetInfo)target[0]).BattleId;
         neighbourId = result.PlayerId;
-        BattleReportMacro report = new BattleReportMacro(true, 0.5f, gold, 20, 0, null, null, false, null, 1, false, 0, 0);
+        BattleReportMacro report = new BattleReportMacro(true, 0.5f, gold, 20, 0, null, hero, false, null, 1, false, 0, 0);
         server.Game.Process(result.SessionId, new List<AbstractNetMessage> { new CgReportBattle(result.PlayerId, MapDataCollection.PlayerId, battleId, 0, -1, report, replay, 180) });
         return battleId;
     }
@@ -361,6 +361,47 @@ public class ReplayTests
             TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_003" && ((SceneReplay)Level.Instance.gameScene).Replay != null
                 && ((SceneReplay)Level.Instance.gameScene).Replay.IsPlay());
             TestGame.RunFramesUntil(() => Level.Instance.AttackRole.Troops.dropedSoldiers.Count == 2);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
+    /// The hero of a challenge's replay wears the rune slots its own log gives, not those of the
+    /// defence replayed before it.
+    /// </summary>
+    [Fact]
+    public void AChallengeReplaysHeroTakesTheRuneSlotsOfItsOwnLog()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            int heroType = Level.Instance.PlayerRole.CurActiveHeroInfo().HeroName;
+            long neighbourId;
+            short battleId = NeighbourAttacks(server, WriteReplay(0f, 6f), 100, out neighbourId,
+                new DropedHeroInfoMacro(heroType, 1, 0, 100, null, 0, new[] { new HeroSlotInfoMarco(1, true, 7) }));
+            GcLoginResult neighbour = (GcLoginResult)server.Game.Process(0, new List<AbstractNetMessage> { new CgLoginByToken(string.Empty, "0", "Neighbour", string.Empty, 0) })[0];
+            GcChallengeTargetInfo target = (GcChallengeTargetInfo)server.Game.Process(neighbour.SessionId,
+                new List<AbstractNetMessage> { new CgGmChallengeById(neighbour.PlayerId, MapDataCollection.PlayerId) })[0];
+            ChallengeReportMacro report = new ChallengeReportMacro(true, 0.5f, null,
+                new DropedHeroInfoMacro(heroType, 1, 0, 100, null, 0, new[] { new HeroSlotInfoMarco(2, true, 9) }), false, 0, 0);
+            server.Game.Process(neighbour.SessionId, new List<AbstractNetMessage> {
+                new CgReportChallenge(neighbour.PlayerId, MapDataCollection.PlayerId, target.BattleId, report, WriteReplay(0f, 6f), 180) });
+            BattleLogManager.Instance.RequestBattleLogs();
+            TestGame.RunFramesUntil(() => BattleLogManager.Instance.GetChallengeReportLogs().Count == 1);
+
+            BattleLogManager.Instance.SendGetBattleReplay(battleId);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_003" && Level.Instance.IsInited()
+                && ((SceneReplay)Level.Instance.gameScene).Replay != null);
+            Replay defence = ((SceneReplay)Level.Instance.gameScene).Replay;
+            Assert.Equal(new[] { "1:7" }, Level.Instance.AttackRole.Troops.GetHeroInfo().heroSlotInfoList.ConvertAll(s => s.SlotId + ":" + s.RuneIdEquiped));
+
+            BattleLogManager.Instance.SendGetChallengeReplay(target.BattleId);
+            TestGame.RunFramesUntil(() => Level.Instance != null && Level.Instance.IsInited() && Level.Instance.gameScene is SceneReplay
+                && ((SceneReplay)Level.Instance.gameScene).Replay != null && ((SceneReplay)Level.Instance.gameScene).Replay != defence);
+            Assert.Equal(new[] { "2:9" }, Level.Instance.AttackRole.Troops.GetHeroInfo().heroSlotInfoList.ConvertAll(s => s.SlotId + ":" + s.RuneIdEquiped));
         }
         finally
         {
