@@ -131,14 +131,15 @@ public class BuildingResearchCenter : BuildingBase
 	/// <returns></returns>
 	public bool CancelResearch()
 	{
-		// Refunds the research cost as gold and queues a cancel message, but only in free mode for
-		// the player's own role.
+		// Refunds the research cost in mana, as it was paid, and queues a cancel message, but only
+		// in free mode for the player's own role.
 		if (upgradingTroopType > 0) 
 		{
 			leftTime = -1;
             if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building && _role == Level.Instance.PlayerRole)
             {
-                Level.Instance.PlayerRole.ResourceManager.AddGold(_nextLevelData.ResearchCost);
+                GetNextLevelData(upgradingTroopType, _nextLevelData);
+                Level.Instance.PlayerRole.ResourceManager.AddMana(_nextLevelData.ResearchCost);
                 Message.AbstractNetMessage m = MapChangesetCollection.Instance().encoder.CreateAndFillCancelResearchMessage(upgradingTroopType);
                 NetMessageCenter.Instance.AddMessage(m);
             }

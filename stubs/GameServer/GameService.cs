@@ -478,10 +478,10 @@ public class GameService
             }
             break;
         case MessageType.CG_CANCEL_RESEACH:
-            // 客户端把研究价钱退成金币
+            // 客户端把研究价钱退成魔法
             if (player.TroopTechnology.UpgradingTroopType > 0)
             {
-                Gain(player, true, NextResearchCost(player, player.TroopTechnology.UpgradingTroopType));
+                Gain(player, false, NextResearchCost(player, player.TroopTechnology.UpgradingTroopType));
             }
             player.TroopTechnology.UpgradingTroopType = 0;
             player.TroopTechnology.LeftTime = 0;

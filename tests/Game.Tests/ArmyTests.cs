@@ -306,6 +306,38 @@ public class ArmyTests
     }
 
     [Fact]
+    public void CancellingAResearchGivesItsManaBackHereAndOnTheServer()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingResearchCenter lab = BuildLab();
+            int level = Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level;
+            int cost = Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman, level + 1).ResearchCost;
+            Player.ResourceManager.AddMana(Player.ResourceManager.ManaCapacity);
+            lab.UpgradeTroop((int)TroopName.Footman);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).TroopTechnology.UpgradingTroopType == (int)TroopName.Footman);
+            int mana = Player.ResourceManager.Mana;
+            int gold = Player.ResourceManager.Gold;
+            int serverMana = ServerResource(server, false);
+            int serverGold = ServerResource(server, true);
+
+            Assert.True(lab.CancelResearch());
+
+            Assert.Equal(mana + cost, Player.ResourceManager.Mana);
+            Assert.Equal(gold, Player.ResourceManager.Gold);
+            Pass(91);
+            TestGame.RunFramesUntil(() => PlayerRecord(server).TroopTechnology.UpgradingTroopType == 0);
+            Assert.Equal(serverMana + cost, ServerResource(server, false));
+            Assert.Equal(serverGold, ServerResource(server, true));
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void TheLabRefusesASecondResearchWhileOneRunsAndTakesNoMana()
     {
         GameServer server = Boot();
