@@ -207,12 +207,11 @@ public class BuildingResearchCenter : BuildingBase
 	}
 
 	/// <summary>
-	/// The flag is set before the crystal cost callback, so the finish that follows is treated as a
-	/// crystal finish.
+	/// The flag is set in the crystal cost callback, once the crystals are accepted, so the finish
+	/// that follows is treated as a crystal finish.
 	/// </summary>
 	public void SpeedResearch(float time, int costCrystals)
     {
-        isCrystalFinish = true;
         _speededTime = time;
         ResourceManager.costCrystalsContex.costEventType = Message.RecordMessageEncoder.CostCrystalsEventType.speedupTech;
         ResourceManager.costCrystalsContex.techId = upgradingTroopType;
@@ -226,6 +225,7 @@ public class BuildingResearchCenter : BuildingBase
             // Takes the bought seconds off the remaining time, then checks at once so the research
             // can finish in the same call.
             leftTime -= (int)_speededTime;
+            isCrystalFinish = true;
             TimeCheck(TimerManager.GetSecondFromTodayDateTime());
         }
 	}

@@ -338,6 +338,32 @@ public class ArmyTests
     }
 
     [Fact]
+    public void AFinishNowRefusedForWantOfCrystalsStillTellsTheServerWhenTheResearchTimeEnds()
+    {
+        GameServer server = Boot();
+        try
+        {
+            BuildingResearchCenter lab = BuildLab();
+            int level = Player.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level;
+            Player.ResourceManager.AddMana(Player.ResourceManager.ManaCapacity);
+            lab.UpgradeTroop((int)TroopName.Footman);
+            Player.Crystal = 0;
+
+            lab.SpeedResearch(lab.LeftTime, ResourceManager.NeedCostCrystal2Speed(lab.LeftTime));
+            Assert.True(lab.IsUpgradingTroop());
+
+            Pass(lab.LeftTime);
+            TestGame.RunFramesUntil(() => TroopLevel(server, TroopName.Footman) == level + 1);
+            Assert.Equal(level + 1, TroopLevel(server, TroopName.Footman));
+            Assert.Equal(0, PlayerRecord(server).TroopTechnology.UpgradingTroopType);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void TheLabRefusesASecondResearchWhileOneRunsAndTakesNoMana()
     {
         GameServer server = Boot();
