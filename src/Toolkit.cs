@@ -46,10 +46,10 @@ public class Toolkit
         return new DateTime(1900, 1, 1).AddMilliseconds(ms);
     }
 
-    public static int GetMsFromTodayDateTime()
+    public static long GetMsFromTodayDateTime()
     {
         var dt2 = new DateTime(1900, 1, 1);
-        return DateTime.Today.Millisecond - dt2.Millisecond;
+        return (long)(DateTime.Today - dt2).TotalMilliseconds;
     }
 
     public static byte[] BitArrayToByteArray(System.Collections.BitArray bits)

@@ -146,4 +146,10 @@ public class CoreTests
         Assert.Equal(7, UidTool.UIDInfo.sundryUid);
         Assert.Equal(9, UidTool.UIDInfo.adorningUid);
     }
+
+    [Fact]
+    public void TodayInMillisecondsSince1900CountsBackToTodaysMidnight()
+    {
+        Assert.Equal(DateTime.Today, new DateTime(1900, 1, 1).AddMilliseconds(Toolkit.GetMsFromTodayDateTime()));
+    }
 }
