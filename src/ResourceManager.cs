@@ -1206,14 +1206,12 @@ public class ResourceManager
     private float _lootedMana;
 
     /// <summary>
-    /// Captures the current lootable totals as ceilings and resets the looted counters. In PVP only
-    /// this manager's registered buildings are initialised; otherwise every building of the
-    /// defending role is.
+    /// Resets the looted counters, initialises the buildings' lootable amounts and captures their
+    /// totals as ceilings. In PVP only this manager's registered buildings are initialised;
+    /// otherwise every building of the defending role is.
     /// </summary>
     public void InitLoot(int baseDiffLv)
     {
-        _avaiableLootGoldCeiling = AvailableLootGold;
-        _avaiableLootManaCeiling = AvailableLootMana;
         _lootedGold = 0f;
         _lootedMana = 0f;
         if (LevelStageConfig.Pvp)
@@ -1250,6 +1248,8 @@ public class ResourceManager
                 building.InitLoot(baseDiffLv);
             }
         }
+        _avaiableLootGoldCeiling = AvailableLootGold;
+        _avaiableLootManaCeiling = AvailableLootMana;
     }
 
     public int AvaiableLootGoldCeiling

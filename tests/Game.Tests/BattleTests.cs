@@ -117,6 +117,28 @@ public class BattleTests
     }
 
     /// <summary>
+    /// A searched village's loot ceilings, taken as the raid starts, are the loot its storages
+    /// offer, as the attack view shows it.
+    /// </summary>
+    [Fact]
+    public void ARaidsLootCeilingsAreTheLootTheAttackViewShowsAtItsStart()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            EnterBattle("FindButton");
+            ResourceManager loot = Level.Instance.DefendRole.ResourceManager;
+            TestGame.RunFramesUntil(() => GameObject.Find("UIRoot/Camera/AttackViewInterface/availableLootGold").GetComponent<UILabel>().text != "0");
+            Assert.Equal(GameObject.Find("UIRoot/Camera/AttackViewInterface/availableLootGold").GetComponent<UILabel>().text, loot.AvaiableLootGoldCeiling.ToString());
+            Assert.Equal(GameObject.Find("UIRoot/Camera/AttackViewInterface/availableLootMana").GetComponent<UILabel>().text, loot.AvaiableLootManaCeiling.ToString());
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
     /// The searched village's town hall, knocked down, drops the potion its drop rule gives
     /// into the attack HUD's bag; the battle won, the drop list shows it, and keeping it puts it in
     /// the bag here and on the server.
