@@ -464,7 +464,7 @@ public class SceneAttack : SceneBase
 		report.Fame_atk_win = BattleLogManager.Instance.Fame_atk_win;
 		report.Fame_atk_lose = BattleLogManager.Instance.Fame_atk_lose;
 		report.Fame_def_win = BattleLogManager.Instance.Fame_def_win;
-		report.Fame_def_lost = BattleLogManager.Instance.Fame_atk_lose;
+		report.Fame_def_lost = BattleLogManager.Instance.Fame_def_lose;
 		// A winner gets the fixed win soul. A loser's soul is adjusted by the floored damage
 		// percent.
 		report.soul = report.bVictory ? BattleLogManager.Instance.WinBattleSoul : BattleLogManager.AdjustFaildSoul(BattleLogManager.Instance.LoseBattleSoul, report.damageExtent);

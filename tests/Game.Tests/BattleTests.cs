@@ -139,6 +139,38 @@ public class BattleTests
     }
 
     /// <summary>
+    /// The arena's challenge button opens the arena battle; the challenge's report, built once a
+    /// footman is down, gives the defender's lost fame as the server set it, not the attacker's.
+    /// </summary>
+    [Fact]
+    public void AnArenaChallengesReportGivesTheDefendersOwnLostFame()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            PlayerVillage player = server.Game.FindPlayer(MapDataCollection.PlayerId);
+            player.AddBuilding((byte)BuildingType.Arena, 1, 32f, 20f);
+            BuildingBase arena = Level.Instance.gameScene.BuildABuilding(player.Buildings[player.Buildings.Count - 1]);
+            PanelBuildingFuncToolBar toolBar = ((ViewInterface)Level.Instance.interfaceView).buildingFuncToolBar;
+            arena.OnSelect();
+            ItemFuncToolBtn challenge = null;
+            TestGame.RunFramesUntil(() => (challenge = (ItemFuncToolBtn)toolBar.GetItemButtons.Find(b => b.gameObject.activeSelf
+                && ((ItemFuncToolBtn)b).funcName.text == Localization.instance.Get("CHALLENGE_START"))) != null);
+            UICamera.Click(challenge.btn.gameObject);
+            TestGame.RunFramesUntil(() => Application.loadedLevelName == "ui_challenge" && Level.Instance != null && Level.Instance.IsInited());
+
+            SceneAttack scene = (SceneAttack)Level.Instance.gameScene;
+            Drop(scene, TroopName.Footman, new Vector3(2f, 0f, 2f));
+            Assert.NotEqual(BattleLogManager.Instance.Fame_atk_lose, BattleLogManager.Instance.Fame_def_lose);
+            Assert.Equal(BattleLogManager.Instance.Fame_def_lose, scene.CaculateChallengeGameReport().Fame_def_lost);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    /// <summary>
     /// The searched village's town hall, knocked down, drops the potion its drop rule gives
     /// into the attack HUD's bag; the battle won, the drop list shows it, and keeping it puts it in
     /// the bag here and on the server.
