@@ -306,9 +306,9 @@ public class TimerManager : MonoBehaviour
         {
             if (displayLength_ == 1)
             {
-                // With a single unit the value is rounded up by adding 1. For example, 90 s gives
-                // "2" minutes, and 60 s also gives 2.
-                return (day + 1) + Localization.instance.Get("INFO_LOGINTIME_DAYS");
+                // With a single unit the value is rounded up when a remainder is left. For example,
+                // 90 s gives "2" minutes, and 60 s gives 1.
+                return (hour > 0 || minute > 0 || second > 0 ? day + 1 : day) + Localization.instance.Get("INFO_LOGINTIME_DAYS");
             }
             str += day + Localization.instance.Get("INFO_LOGINTIME_DAYS");
             n++;
@@ -324,7 +324,7 @@ public class TimerManager : MonoBehaviour
         {
             if (displayLength_ == 1)
             {
-                return (hour + 1) + Localization.instance.Get("INFO_LOGINTIME_HOURS");
+                return (minute > 0 || second > 0 ? hour + 1 : hour) + Localization.instance.Get("INFO_LOGINTIME_HOURS");
             }
             if (str != string.Empty)
             {
@@ -342,7 +342,7 @@ public class TimerManager : MonoBehaviour
         {
             if (displayLength_ == 1)
             {
-                return (minute + 1) + Localization.instance.Get("INFO_LOGINTIME_MINUTES");
+                return (second > 0 ? minute + 1 : minute) + Localization.instance.Get("INFO_LOGINTIME_MINUTES");
             }
             if (str != string.Empty)
             {
@@ -360,7 +360,7 @@ public class TimerManager : MonoBehaviour
         {
             if (displayLength_ == 1)
             {
-                return (second + 1) + Localization.instance.Get("INFO_LOGINTIME_SECONDS");
+                return second + Localization.instance.Get("INFO_LOGINTIME_SECONDS");
             }
             if (str != string.Empty)
             {

@@ -212,6 +212,8 @@ public class LiveOpsTests
             {
                 Heartbeat(() => VipManager.Instance.vipLevel == 1);
             }
+            // the time left is two whole hours as the view opens
+            TestGame.Pass((int)(VipManager.Instance.GetRemainSeconds() - 2 * 3600));
             UICamera.Click(GameObject.Find("UIRoot/Camera/ViewInterface/btnVip"));
             ViewVipDetail view = (ViewVipDetail)UIManager.Instance.GetViewByType(typeof(ViewVipDetail));
             TestGame.RunFramesUntil(() => view.gameObject.activeSelf);
@@ -222,6 +224,8 @@ public class LiveOpsTests
             // the table's daily bonus of VIP level 1
             Assert.Equal(10, VipManager.Instance.GetBonusPointsForLoginPerDay());
             Assert.InRange(VipManager.Instance.GetRemainSeconds(), 2 * 3600 - 10, 2 * 3600);
+            // two whole hours are 2 hours, not 3
+            Assert.Equal("VIP_LEFTTIME2INFO_LOGINTIME_HOURS", view.VipLefttime.text);
             Assert.True(VipManager.Instance.CanClaimBonus());
         }
         finally
