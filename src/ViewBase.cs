@@ -77,8 +77,8 @@ public class ViewBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs once, guarded by _inited. It ends with DeActive, so every view starts hidden, and then
-    /// moves to its own Z depth.
+    /// Runs once, guarded by _inited. It ends with DeActive, so every view starts hidden unless Active
+    /// is showing it (a view first woken by being opened), and then moves to its own Z depth.
     /// </summary>
     protected virtual void Init()
     {
@@ -115,7 +115,10 @@ public class ViewBase : MonoBehaviour
         }
 
         _inited = true;
-        DeActive();
+        if (!_isActive)
+        {
+            DeActive();
+        }
         transform.localPosition = new Vector3(0, 0, ZPos);
     }
 

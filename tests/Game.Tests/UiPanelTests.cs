@@ -115,6 +115,32 @@ public class UiPanelTests
     }
 
     [Fact]
+    public void AViewHeldHiddenInItsSceneShowsWhenFirstOpened()
+    {
+        GameObject levelObject = new GameObject("Level");
+        levelObject.SetActive(false);
+        levelObject.AddComponent<Level>().gameScene = levelObject.AddComponent<SceneBase>();
+        levelObject.SetActive(true);
+        try
+        {
+            // hidden, the view has not woken: opening it wakes and inits it
+            GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("ui/Help"));
+            go.SetActive(false);
+            ViewHelp view = go.AddComponent<ViewHelp>();
+
+            UIManager.Instance.GotoView(view);
+            RunFrames(5);
+
+            Assert.True(go.activeSelf);
+            Assert.True(view.IsActive());
+        }
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(levelObject);
+        }
+    }
+
+    [Fact]
     public void HoldButtonRepeatsWhileHeldAndItsReleaseIsNoExtraClick()
     {
         GameObject go = new GameObject("Hold");
