@@ -111,7 +111,9 @@ internal class ViewGamble : ViewBase {
                     ActionAfterDealWithItem();
                     break;
                 case MsgUIDefine.onUpdateEquipmentSlotCount:
-                    RefreshBagButton();
+                    // Only a shown result has a take button; the draw screen's button stays the gamble.
+                    if (_equipmentInfo != null)
+                        RefreshBagButton();
                     break;
             }
         }
@@ -359,7 +361,8 @@ internal class ViewGamble : ViewBase {
     }
 
     /// <summary>
-    /// Also run on slot count updates, so freeing a slot turns the button back into "take".
+    /// Also run on slot count updates while a result is shown, so freeing a slot turns the button
+    /// back into "take".
     /// </summary>
     private void RefreshBagButton()
     {

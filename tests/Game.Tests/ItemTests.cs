@@ -396,6 +396,34 @@ public class ItemTests
     }
 
     [Fact]
+    public void TheGambleButtonStillRollsAfterTheStoreGrowsUnderTheDrawScreen()
+    {
+        GameServer server = TestGame.Boot();
+        try
+        {
+            Role role = Level.Instance.PlayerRole;
+            role.ResourceManager.AddGold(ViewGamble.GambleCost);
+            ViewGamble view = (ViewGamble)UIManager.Instance.GetViewByType(typeof(ViewGamble));
+            view.OpenView(null, ViewGamble.OpenType.Open4Gamble);
+            PlayerLoop.RunFrame();
+
+            // The store bought a slot bigger while the draw screen shows no roll.
+            ViewInventoryMain inventory = (ViewInventoryMain)UIManager.Instance.GetViewByType(typeof(ViewInventoryMain));
+            inventory.OpenView(null, true);
+            Click(inventory, "Expand");
+            PlayerLoop.RunFrame();
+
+            Assert.True(UICamera.Click(view.btnBag.gameObject));
+            PlayerLoop.RunFrame();
+            Assert.NotNull(ViewGamble._equipmentInfo);
+        }
+        finally
+        {
+            TestGame.Stop(server);
+        }
+    }
+
+    [Fact]
     public void PuttingTheSecondOfTwoPendingPiecesInTheBagLeavesTheFirstPending()
     {
         GameServer server = TestGame.Boot();
